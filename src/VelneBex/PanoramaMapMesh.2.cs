@@ -1,0 +1,14 @@
+using CommonData;
+
+namespace VelneBex
+{
+    /// <summary>
+    /// Holds no state and has no members.
+    /// </summary>
+    public class PanoramaMapMesh
+    {
+        public PanoramaMapMesh()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace VelneBex
+{
+    /// <summary>
+    /// Holds no state or members.
+    /// </summary>
+    public class PanoramicCurveDetector
+    {
+    }
+}

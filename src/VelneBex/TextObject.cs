@@ -1,0 +1,168 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace VelneBex
+{
+	[Serializable]
+	public partial class TextObject : ViewerObject
+	{
+		[NonSerialized]
+		private EventHandler alvb = null;
+
+		[NonSerialized]
+		private EventHandler alvc = null;
+
+		private bool m_drawInOverlay = false;
+
+		private double m_depthOffset = 0.0;
+
+		protected TextObject(Viewer viewer) : base(viewer)
+		{
+			try
+			{
+				Type |= ViewerObjectType.Marker;
+				m_drawInOverlay = false;
+				m_depthOffset = 0.0;
+			}
+			catch
+			{
+				base.Dispose(true);
+				throw;
+			}
+		}
+
+		public event EventHandler OnTextChanged
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				alvb = (EventHandler)Delegate.Combine(alvb, value);
+				GC.KeepAlive(this);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				alvb = (EventHandler)Delegate.Remove(alvb, value);
+				GC.KeepAlive(this);
+			}
+		}
+
+		[SpecialName]
+		protected void raise_OnTextChanged(object value0, EventArgs value1)
+		{
+			EventHandler eventHandler = alvb;
+			if (eventHandler != null)
+			{
+				eventHandler(value0, value1);
+			}
+		}
+
+		public event EventHandler OnFontSizeChanged
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				alvc = (EventHandler)Delegate.Combine(alvc, value);
+				GC.KeepAlive(this);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				alvc = (EventHandler)Delegate.Remove(alvc, value);
+				GC.KeepAlive(this);
+			}
+		}
+
+		[SpecialName]
+		protected void raise_OnFontSizeChanged(object value0, EventArgs value1)
+		{
+			EventHandler eventHandler = alvc;
+			if (eventHandler != null)
+			{
+				eventHandler(value0, value1);
+			}
+		}
+
+		public void RaiseOnTextChangedEvent()
+		{
+			OnPropertyChanged("Text");
+			EventHandler eventHandler = alvb;
+			EventArgs e = new EventArgs();
+			if (eventHandler != null)
+			{
+				eventHandler(this, e);
+			}
+		}
+
+		public void RaiseFontSizeChangedEvent()
+		{
+			OnPropertyChanged("FontSize");
+			EventHandler eventHandler = alvc;
+			EventArgs e = new EventArgs();
+			if (eventHandler != null)
+			{
+				eventHandler(this, e);
+			}
+		}
+
+		public double RenderDepthOffset
+		{
+			get
+			{
+				return base.RenderDepthOffset;
+			}
+			set
+			{
+				if (m_drawInOverlay)
+				{
+					m_depthOffset = value;
+				}
+				else
+				{
+					base.RenderDepthOffset = value;
+				}
+			}
+		}
+
+		public bool DrawInOverlay
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return m_drawInOverlay;
+			}
+			[param: MarshalAs(UnmanagedType.U1)]
+			set
+			{
+				if (value)
+				{
+					if (!m_drawInOverlay)
+					{
+						m_drawInOverlay = true;
+						m_depthOffset = base.RenderDepthOffset;
+						base.RenderDepthOffset = 3.4028234663852886E+38;
+					}
+					return;
+				}
+				if (m_drawInOverlay)
+				{
+					m_drawInOverlay = false;
+					double depthOffset = m_depthOffset;
+					base.RenderDepthOffset = depthOffset;
+				}
+			}
+		}
+
+		public override ViewerObject CloneForSecondaryView(ISecondarySceneViewControl control)
+		{
+			TextObject textObject = new TextObject(control.GetViewer(), Text, FontSize);
+			textObject.BillboardMode = BillboardMode;
+			textObject.DrawInOverlay = m_drawInOverlay;
+			textObject.HorizontalAlignment = HorizontalAlignment;
+			textObject.VerticalAlignment = VerticalAlignment;
+			GC.KeepAlive(this);
+			return textObject;
+		}
+	}
+}

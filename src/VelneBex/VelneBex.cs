@@ -1,0 +1,722 @@
+#nullable enable
+
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Xml.Serialization;
+
+namespace VelneBex
+{
+    // ================================================================
+    //  BackgroundGradient
+    // ================================================================
+    public struct BackgroundGradient
+    {
+        public System.Drawing.Color ColorStart;
+        public System.Drawing.Color ColorEnd;
+        public double angle;
+        public bool m_Enabled;
+        public double startOffset;
+        public double endOffset;
+        public BackgroundGradient(System.Drawing.Color ColorStart, System.Drawing.Color ColorEnd, double angle, double startOffset, double endOffset)
+        {
+            this.ColorStart = ColorStart; this.ColorEnd = ColorEnd; this.angle = angle;
+            this.startOffset = startOffset; this.endOffset = endOffset;
+            m_Enabled = true;
+        }
+        /// <summary>
+        /// startOffset and endOffset stay 0, while the gradient is still enabled.
+        /// </summary>
+        public BackgroundGradient(System.Drawing.Color ColorStart, System.Drawing.Color ColorEnd, double angle)
+        {
+            this.ColorStart = ColorStart; this.ColorEnd = ColorEnd; this.angle = angle;
+            m_Enabled = true;
+        }
+    }
+
+    // ================================================================
+    //  MelsaRenNatives
+    // ================================================================
+    public static partial class MelsaRenNatives
+    {
+        // --- static ---
+
+        static MelsaRenNatives()
+        {
+            RedirectStandardOutToTraceListenerIfRequired();
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool RedirectStandardOutToTraceListenerIfRequired()
+        {
+            string commandLine = Environment.CommandLine;
+            // A plain substring test: either switch anywhere on the command line requests the
+            // redirect.
+            bool flag = commandLine.Contains("/DebugRedirectOutputToTrace") || commandLine.Contains("/DebugShowConsole");
+            if (!Debugger.IsAttached && !VelneBexInfo.IsDebuggerNativePresent)
+            {
+                if (flag && Trace.Listeners is not null)
+                {
+                    foreach (TraceListener listener in Trace.Listeners)
+                    {
+                        // An existing console listener already writes to standard output. In that
+                        // case the method returns false and leaves AutoFlush unchanged.
+                        if (listener is ConsoleTraceListener) { flag = false; break; }
+                    }
+                    if (flag) Trace.AutoFlush = true;
+                }
+                // Returns false when neither switch is present.
+                return flag;
+            }
+            // Reached whenever a managed debugger is attached or a native debugger is reported.
+            // Because the static constructor calls this method, MelsaRenNatives then fails type
+            // initialization, and every member access throws TypeInitializationException.
+            throw new InvalidOperationException();
+        }
+
+        public static ulong GetFirstTimeValue() => NativeModule.GetFirstTimeValue();
+        public static void SetExternalApplicationVersionNumber(ulong vn) => NativeModule.SetExternalApplicationVersionNumber(vn);
+
+        /// <summary>
+        /// Licensing is never supported. The serial-number getters always throw, and the machine
+        /// GUID is always null.
+        /// </summary>
+        public static bool SoftLicenseSupported
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get => false;
+        }
+        public static string SoftLicenseSerialNumber => throw new NotImplementedException("SoftLicenseSerialNumber not supported");
+        public static string SoftLicenseSerialNumberGuid => throw new NotImplementedException("SoftLicenseSerialNumberGuid not supported");
+        public static string? SoftLicenseMachineGuidN => null;
+        public static int SoftLicenseSetData(string LicenseData, ref string? in_out_SerialNumber, ref string? out_SerialNumberGuid, string? in_MachineGuidLOrNull)
+        {
+            // Because the parameter is passed by ref, the caller's variable is already overwritten
+            // when the exception propagates.
+            out_SerialNumberGuid = "";
+            throw new NotImplementedException("SoftLicenseSetData not supported");
+        }
+
+        public static unsafe string CryptoMeshExtension_NestingInterop => NativeModule.ToManagedString(NativeModule.CryptoMeshExtensionNestingInterop());
+        public static unsafe string CryptoMeshExtension_Nesting => NativeModule.ToManagedString(NativeModule.CryptoMeshExtensionNesting());
+        public static unsafe string CryptoMeshLoadExtension => NativeModule.ToManagedString(NativeModule.CryptoMeshLoadExtension());
+        public static unsafe string CryptoMeshSaveExtension => NativeModule.ToManagedString(NativeModule.CryptoMeshSaveExtension());
+        public static unsafe string CryptoPointCloudWithNormalsExtension => NativeModule.ToManagedString(NativeModule.CryptoPointCloudWithNormalsExtension());
+
+        /// <summary>
+        /// Process-wide native setting, kept per data-type id.
+        /// </summary>
+        public static void SetAllowForeignDataType(int id, [MarshalAs(UnmanagedType.U1)] bool onOff) => NativeModule.SetAllowForeignDataType(id, onOff);
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool GetAllowForeignDataType(int id) => NativeModule.GetAllowForeignDataType(id);
+        /// <summary>
+        /// Process-wide native setting, shared by every later PLY load.
+        /// </summary>
+        public static void SetMeshPlyLoaderReadFlags(ulong flag) => NativeModule.MeshPlyLoaderReadFlags = flag;
+        public static ulong GetMeshPlyLoaderReadFlags() => NativeModule.MeshPlyLoaderReadFlags;
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool SetAllowLCSDFADataType([MarshalAs(UnmanagedType.U1)] bool onOff)
+        {
+            // Always returns true, whatever the native side does.
+            NativeModule.SetAllowLCSDFADataType(onOff);
+            return true;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static bool GetAllowLCSDFADataType() => NativeModule.GetAllowLCSDFADataType();
+
+        /// <summary>
+        /// Always returns null.
+        /// </summary>
+        public static byte[]? LoadCryptoBlob(string fname) => null;
+
+        public static void SaveCryptoBlob(string fname, byte[] blob)
+        {
+            // Both a null and an empty name raise ArgumentNullException, and so does an empty
+            // blob.
+            if (string.IsNullOrEmpty(fname)) throw new ArgumentNullException(nameof(fname));
+            if (blob == null || blob.Length == 0) throw new ArgumentNullException(nameof(blob));
+            if (File.Exists(fname)) File.Delete(fname);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static unsafe bool IsMeshForbiddenToBeUsedForLibraryPurposesBecauseOfLicenseIssues(MelsaRen.IMesh* pMesh)
+        {
+            // A null mesh is reported as not forbidden.
+            if (pMesh == null) return false;
+            // Always passes the default (zero) value of MeshFileFormat.
+            return NativeModule.IsMeshForbiddenForLibraryUse(default(MelsaRen.mesh.io.MeshFileFormat), pMesh);
+        }
+
+        public static void LogToSessionEventOrTrace(string sessionEvent, [MarshalAs(UnmanagedType.U1)] bool IsGlobalStaticErrorThatMightAffectAllSesssions)
+        {
+            // The handler is copied to a local so that another thread setting the field to null
+            // between the check and the call cannot cause a NullReferenceException.
+            Action<string, bool>? logHandler = LogToSessionEventOrTraceHandler;
+            if (logHandler is not null)
+                logHandler(sessionEvent, IsGlobalStaticErrorThatMightAffectAllSesssions);
+            else
+            {
+                // Example: the event "abc" is written as "VelneBex::SessionEvent(abc)".
+                // The global-error flag is not used on this path.
+                string message = "VelneBex::SessionEvent(" + sessionEvent;
+                Trace.WriteLine(message + ")");
+            }
+        }
+
+        /// <summary>
+        /// Fixed values, not detected at run time.
+        /// </summary>
+        public static int MSC_VER => 1944;
+        public static bool IsCompiledByVisualStudio2019OrNewer
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get => true;
+        }
+        public static bool IsCompiledByVisualStudio2022OrNewer
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get => true;
+        }
+
+        /// <summary>
+        /// Setting this to null restores the Trace fallback.
+        /// </summary>
+        public static Action<string, bool>? LogToSessionEventOrTraceHandler;
+    }
+
+    // ================================================================
+    //  Conversions
+    // ================================================================
+    public static class Conversions
+    {
+        /// <summary>
+        /// Divides before multiplying. Example: 90 becomes 0.5 * π, about 1.5708.
+        /// </summary>
+        public static double DegToRad(double degree) => degree / 180.0 * Math.PI;
+        /// <summary>
+        /// Example: π becomes 180.
+        /// </summary>
+        public static double RadToDeg(double radians) => radians * 180.0 / Math.PI;
+    }
+
+    // ================================================================
+    //  WeightFunction
+    // ================================================================
+    [Serializable]
+    public partial struct WeightFunction
+    {
+        /// <summary>
+        /// ExponentionFalloffLower and ExponentionFalloffUpper read and write the lambda and ratio
+        /// fields respectively.
+        /// </summary>
+        private double radiusOfInfluence, strength;
+        private double linFalloff, squaredFalloff, cubicFalloff;
+        private double exponentionFalloffLambda, exponentionFalloffRatio;
+
+        /// <summary>
+        /// A null pointer is ignored. The cast is not checked, so the pointer must really address
+        /// the double variant.
+        /// </summary>
+        public unsafe void getNativeWeightFunctionDoublePointer(void* pWfncDouble)
+        {
+            if (pWfncDouble != null)
+                getNativeWeightFunction((MelsaRen.WeightFunctionDouble*)pWfncDouble);
+        }
+        /// <summary>
+        /// The pointer must really address the float variant.
+        /// </summary>
+        public unsafe void getNativeWeightFunctionFloatPointer(void* pWfncFloat)
+        {
+            if (pWfncFloat != null)
+                getNativeWeightFunction((MelsaRen.WeightFunctionFloat*)pWfncFloat);
+        }
+
+        public double Strength => strength;
+        public double RadiusOfInfluence => radiusOfInfluence;
+        public double LinFalloff => linFalloff;
+        public double SquaredFalloff => squaredFalloff;
+        public double CubicFalloff => cubicFalloff;
+        public double ExponentionFalloffLower => exponentionFalloffLambda;
+        public double ExponentionFalloffUpper => exponentionFalloffRatio;
+
+        public static WeightFunction Create(double RadiusOfInfluence, double Strength,
+            double LinFalloff, double SquaredFalloff, double CubeFalloff,
+            double ExponentionFalloffLower, double ExponentionFalloffUpper)
+        {
+            WeightFunction r = default;
+            r.radiusOfInfluence = RadiusOfInfluence; r.strength = Strength;
+            r.linFalloff = LinFalloff; r.squaredFalloff = SquaredFalloff;
+            r.cubicFalloff = CubeFalloff;
+            r.exponentionFalloffLambda = ExponentionFalloffLower;
+            r.exponentionFalloffRatio = ExponentionFalloffUpper;
+            return r;
+        }
+
+        /// <summary>
+        /// Each CreateManipulated method changes a copy, so the receiver is left untouched.
+        /// </summary>
+        public WeightFunction CreateManipulatedRadiusOfInfluence(double newValue) { var r = this; r.radiusOfInfluence = newValue; return r; }
+        public WeightFunction CreateManipulatedStrength(double newValue)          { var r = this; r.strength = newValue; return r; }
+        public WeightFunction CreateManipulatedLinFalloff(double newValue)        { var r = this; r.linFalloff = newValue; return r; }
+        public WeightFunction CreateManipulatedSquaredFalloff(double newValue)    { var r = this; r.squaredFalloff = newValue; return r; }
+        public WeightFunction CreateManipulatedCubeFalloff(double newValue)       { var r = this; r.cubicFalloff = newValue; return r; }
+        public WeightFunction CreateManipulatedExponentionFalloffLower(double newValue) { var r = this; r.exponentionFalloffLambda = newValue; return r; }
+        public WeightFunction CreateManipulatedExponentionFalloffUpper(double newValue) { var r = this; r.exponentionFalloffRatio = newValue; return r; }
+
+        public static unsafe WeightFunction CreateFromNativeWeightFunction(MelsaRen.WeightFunctionFloat* wfnc)
+        { WeightFunction r = default; r.setByNativeWeightFunction(wfnc); return r; }
+        public static unsafe WeightFunction CreateFromNativeWeightFunction(MelsaRen.WeightFunctionDouble* wfnc)
+        { WeightFunction r = default; r.setByNativeWeightFunction(wfnc); return r; }
+        /// <summary>
+        /// A null pointer yields an all-zero weight function.
+        /// </summary>
+        public static unsafe WeightFunction CreateFromNativeWeightFunctionFloatPointer(void* pWfncFloat)
+        { WeightFunction r = default; if (pWfncFloat != null) r.setByNativeWeightFunction((MelsaRen.WeightFunctionFloat*)pWfncFloat); return r; }
+        public static unsafe WeightFunction CreateFromNativeWeightFunctionDoublePointer(void* pWfncDouble)
+        { WeightFunction r = default; if (pWfncDouble != null) r.setByNativeWeightFunction((MelsaRen.WeightFunctionDouble*)pWfncDouble); return r; }
+    }
+
+    // ================================================================
+    //  ViewerTouchScreenEventArgs
+    // ================================================================
+    public class ViewerTouchScreenEventArgs : EventArgs
+    {
+        public ViewerTouchScreenEventArgs() { }
+    }
+
+    // ================================================================
+    //  ViewerDotNetSerializableInfo
+    // ================================================================
+    [Serializable]
+    public class ViewerDotNetSerializableInfo
+    {
+        public InterlockedInteger m_NextViewerObjectID;
+        public ViewerObjectType m_PickableObjectTypes;
+        public bool m_IlluminatePickableState;
+        public string? m_Description;
+        public List<ViewerObject> m_PickableObjects;
+        public ViewerDotNetSerializableInfo()
+        {
+            m_PickableObjectTypes = ViewerObjectType.Undefined;
+            m_PickableObjects = new List<ViewerObject>();
+            m_IlluminatePickableState = true;
+            m_Description = "ViewerDotNetInfo Uninitialized!";
+            // Viewer object IDs start at 1.
+            m_NextViewerObjectID.Value = 1;
+            GC.KeepAlive(this);
+        }
+    }
+
+    // ================================================================
+    //  MelsaRenLogging
+    // ================================================================
+    public class MelsaRenLogging
+    {
+        /// <summary>
+        /// Reads a long through the pointer returned by the native queue getter, so that pointer
+        /// must not be null.
+        /// </summary>
+        public static unsafe void ClearLastErrorMessageQueueInformation()
+            => NativeModule.ClearLastErrorMessageQueue(*(long*)NativeModule.GetLastErrorMessageQueue());
+        public static void Error(string str) => MelsaRenNatives.Error(str);
+        /// <summary>
+        /// Note the swapped argument order: the level comes first in the native call.
+        /// </summary>
+        public static void Error(string str, int Level) => MelsaRenNatives.Error(Level, str);
+    }
+
+    // ================================================================
+    //  ABox3
+    // ================================================================
+    [Serializable]
+    public partial struct ABox3
+    {
+        private Vec3 m_Min;
+        private Vec3 m_Max;
+        /// <summary>
+        /// Starts empty and copies the first non-empty box whole. It then extends by that same box
+        /// again, which changes nothing, and by every later non-empty box. A null or all-empty list
+        /// yields EmptyBox.
+        /// </summary>
+        public ABox3(List<ABox3>? boxes)
+        {
+            MakeEmpty();
+            if (boxes is not null && boxes.Count > 0)
+            {
+                int i = 0;
+                if (i < boxes.Count)
+                {
+                    while (true)
+                    {
+                        if (!boxes[i].IsEmpty) { this = boxes[i]; break; }
+                        i++;
+                        if (i >= boxes.Count) break;
+                    }
+                }
+                if (i < boxes.Count)
+                {
+                    for (; i < boxes.Count; i++)
+                    {
+                        if (!boxes[i].IsEmpty) { ExtendBy(boxes[i]); }
+                    }
+                }
+            }
+        }
+        public ABox3(Vec3 Min, Vec3 Max) { m_Min = Min; m_Max = Max; }
+        /// <summary>
+        /// Example: Min (0,0,0) and Max (2,4,6) give (1,2,3). For EmptyBox the sum of infinities is
+        /// NaN.
+        /// </summary>
+        public Vec3 Center { get { Vec3 m = m_Min; return (m_Max + m) / 2.0; } }
+        /// <summary>
+        /// Scales each half-extent about the centre. Example: Min (0,0,0), Max (2,2,2), s (2,1,1)
+        /// gives centre (1,1,1), Max (3,2,2) and Min (-1,0,0). A negative factor swaps the bounds
+        /// on that axis, so the result counts as empty.
+        /// </summary>
+        public ABox3 GetScaled(Vec3 s)
+        {
+            Vec3 c = Center;
+            Vec3 newMax = (m_Max - c).MultiplyComponents(s) + c;
+            Vec3 c2 = Center;
+            Vec3 newMin = (m_Min - c2).MultiplyComponents(s) + c2;
+            var box = default(ABox3); box.m_Min = newMin; box.m_Max = newMax; return box;
+        }
+        public ABox3 GetScaled(double d)
+        {
+            Vec3 c = Center;
+            Vec3 newMax = (m_Max - c) * d + c;
+            Vec3 c2 = Center;
+            Vec3 newMin = (m_Min - c2) * d + c2;
+            var box = default(ABox3); box.m_Min = newMin; box.m_Max = newMax; return box;
+        }
+        public Vec3 Min { get => m_Min; set => m_Min = value; }
+        public Vec3 Max { get => m_Max; set => m_Max = value; }
+        public static ABox3 EmptyBox
+        {
+            // The bounds are inverted with infinities so that IsEmpty holds on every axis.
+            get { var box = default(ABox3); box.m_Min = Vec3.PositiveInfinity; box.m_Max = Vec3.NegativeInfinity; return box; }
+        }
+        public void MakeEmpty()
+        {
+            m_Min = Vec3.PositiveInfinity;
+            m_Max = Vec3.NegativeInfinity;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Intersect(ABox3 box)
+        {
+            if (!IsEmpty && !box.IsEmpty) { ABox3 isect = GetIntersection(box); if (!isect.IsEmpty) return true; }
+            return false;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Intersect(Vec3 p)
+        {
+            if (IsEmpty) return false;
+            double x = p.x, y = p.y, z = p.z;
+            // Bounds are inclusive, so a point on a face counts as inside. A NaN coordinate is
+            // never inside.
+            return x >= m_Min.x && y >= m_Min.y && z >= m_Min.z &&
+                   x <= m_Max.x && y <= m_Max.y && z <= m_Max.z;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Contains(Vec3 p) => Intersect(p);
+        public bool IsEmpty
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get => m_Min.x > m_Max.x || m_Min.y > m_Max.y || m_Min.z > m_Max.z;
+        }
+        public void ExtendBy(Vec3 v)
+        {
+            // The whole box is reset to the point if any single axis is inverted. The other axes'
+            // bounds are discarded rather than merged.
+            if (IsEmpty)
+            {
+                m_Min = v;
+                m_Max = v;
+            }
+            else
+            {
+                double x = v.x, y = v.y, z = v.z;
+                if (m_Min.x > x) m_Min.x = x;
+                if (m_Max.x < x) m_Max.x = x;
+                if (m_Min.y > y) m_Min.y = y;
+                if (m_Max.y < y) m_Max.y = y;
+                if (m_Min.z > z) m_Min.z = z;
+                if (m_Max.z < z) m_Max.z = z;
+            }
+        }
+        /// <summary>
+        /// An empty argument box is not filtered here. Its infinite corners would stretch this box
+        /// to infinity on every axis, so callers must skip empty boxes, as the list constructors
+        /// do.
+        /// </summary>
+        public void ExtendBy(ABox3 box) { ExtendBy(box.m_Min); ExtendBy(box.m_Max); }
+        public ABox3 GetExtendedAxisLengthOffset(double x, double y, double z) { var r = this; r.ExtendAxisLengthOffset(x, y, z); return r; }
+        public ABox3 GetExtendedAxisLengthOffset(Vec3 v) { var r = this; r.ExtendAxisLengthOffset(v); return r; }
+        public ABox3 GetExtendedAxisLengthOffset(double v) { var r = this; r.ExtendAxisLengthOffset(v, v, v); return r; }
+        public void ExtendAxisLengthOffset(Vec3 v) => ExtendAxisLengthOffset(v.x, v.y, v.z);
+        /// <summary>
+        /// Moves each face outward by the offset, so each axis length grows by twice the offset.
+        /// Example: x from 0..10 with offset 1 becomes -1..11, length 12. A negative offset larger
+        /// than half the length inverts the axis and empties the box.
+        /// </summary>
+        public void ExtendAxisLengthOffset(double x, double y, double z)
+        {
+            Vec3 v = new Vec3(x, y, z);
+            m_Min = m_Min - v;
+            m_Max += v;
+        }
+        public void ExtendAxisLengthOffset(double v) => ExtendAxisLengthOffset(v, v, v);
+
+        public unsafe void __fromNative(void* pAbox3) => __fromNative((MelsaRen.NativeABox3*)pAbox3);
+        public unsafe void __toNative(void* pAbox3) => __toNative((MelsaRen.NativeABox3*)pAbox3);
+        public Vec3 GetNearestPoint(Vec3 point, [MarshalAs(UnmanagedType.U1)] bool onSurfaceOnly)
+            => GetNearestPoint(point, onSurfaceOnly, out _);
+        /// <summary>
+        /// Returns half the extent along the dominant axis only. Example: Extends (4,2,6) and axis
+        /// 2 give (0,0,3).
+        /// </summary>
+        public Vec3 GetAxis(Vec3 axisThatCorrespondsToThis)
+            => Vec3.Axis(GetAxisId(axisThatCorrespondsToThis)).MultiplyComponents(Extends * 0.5);
+        public Vec3 GetAxis(int axisID)
+            => Vec3.Axis(axisID).MultiplyComponents(Extends * 0.5);
+        /// <summary>
+        /// Picks the component with the largest magnitude. Ties favour x over y and y over z,
+        /// because z wins only when strictly larger. For example, (1,1,1) gives 0, (0,1,1) gives 1,
+        /// and the zero vector gives 0.
+        /// </summary>
+        public int GetAxisId(Vec3 axisThatCorrespondsToThisDirection)
+        {
+            double absZ = Math.Abs(axisThatCorrespondsToThisDirection.z);
+            double absY = Math.Abs(axisThatCorrespondsToThisDirection.y);
+            double absX = Math.Abs(axisThatCorrespondsToThisDirection.x);
+            if (absX >= absY) return absX < absZ ? 2 : 0;
+            else return absY < absZ ? 2 : 1;
+        }
+        public double DiagonalLength { get { Vec3 e = Extends; return e.GetLength(); } }
+        /// <summary>
+        /// For EmptyBox this is negative infinity on every axis.
+        /// </summary>
+        public Vec3 Extends => m_Max - m_Min;
+    }
+
+    // ================================================================
+    //  OBox3
+    // ================================================================
+    [Serializable]
+    public partial struct OBox3
+    {
+        private Matrix4 _MatrixFromStandardBox;
+        public OBox3(List<ABox3>? boxes)
+        {
+            OBox3 empty = EmptyBox;
+            this = empty;
+            if (boxes is not null && boxes.Count > 0)
+            {
+                int i = 0;
+                if (i < boxes.Count)
+                {
+                    while (true)
+                    {
+                        if (!boxes[i].IsEmpty) { this = (OBox3)boxes[i]; break; }
+                        i++;
+                        if (i >= boxes.Count) break;
+                    }
+                }
+                if (i < boxes.Count)
+                {
+                    for (; i < boxes.Count; i++)
+                    {
+                        if (!boxes[i].IsEmpty) { ExtendBy(boxes[i], false); }
+                    }
+                }
+            }
+        }
+        public OBox3(Matrix4 MatrixFromStandardBox) { _MatrixFromStandardBox = MatrixFromStandardBox; }
+        public static System.Collections.Generic.List<KeyValuePair<int, int>> EdgeIDs => ABox3.EdgeIDs;
+        public Matrix4 MatrixFromStandardBox { get => _MatrixFromStandardBox; set => _MatrixFromStandardBox = value; }
+        public Vec3 GetNearestPoint(Vec3 point, [MarshalAs(UnmanagedType.U1)] bool onSurfaceOnly)
+        {
+            // The extra result of the full overload is discarded.
+            bool dummyBool = false;
+            return GetNearestPoint(point, onSurfaceOnly, ref dummyBool);
+        }
+        public OBox3 GetScaled(double s)
+        {
+            Vec3 sv = new Vec3(s, s, s);
+            return GetScaled(sv);
+        }
+        /// <summary>
+        /// The inverse is recomputed on every get, and the setter stores the inverse of the value
+        /// it is given.
+        /// </summary>
+        public Matrix4 MatrixToStandardBox { get => _MatrixFromStandardBox.Inverse(); set => _MatrixFromStandardBox = value.Inverse(); }
+        /// <summary>
+        /// Oriented boxes mark emptiness with a zero matrix, not with inverted bounds.
+        /// </summary>
+        public static OBox3 EmptyBox { get { var box = default(OBox3); box._MatrixFromStandardBox = Matrix4.Zero; return box; } }
+        public void MakeEmpty() => this = EmptyBox;
+        public OBox3 GetExtendedAxisLengthOffset(double x, double y, double z) { var r = this; r.ExtendAxisLengthOffset(x, y, z); return r; }
+        public OBox3 GetExtendedAxisLengthOffset(Vec3 v) { var r = this; r.ExtendAxisLengthOffset(v); return r; }
+        public OBox3 GetExtendedAxisLengthOffset(double v) { var r = this; r.ExtendAxisLengthOffset(v, v, v); return r; }
+        public void ExtendAxisLengthOffset(Vec3 v) => ExtendAxisLengthOffset(v.x, v.y, v.z);
+        public void ExtendAxisLengthOffset(double v) => ExtendAxisLengthOffset(v, v, v);
+        public Vec3 GetAxis(Vec3 axisThatCorrespondsToThis) => GetAxis(GetAxisId(axisThatCorrespondsToThis));
+        public double DiagonalLength { get { Vec3 d = Diagonal; return d.GetLength(); } }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Contains(Vec3 p) => Intersect(p);
+        /// <summary>
+        /// Each entry is the length of the matching axis vector, returned in x, y, z order.
+        /// </summary>
+        public Vec3 AxisLengths
+        {
+            get
+            {
+                Vec3 axis2 = GetAxis(2);
+                double dz = axis2.GetLength();
+                Vec3 axis1 = GetAxis(1);
+                double dy = axis1.GetLength();
+                Vec3 axis0 = GetAxis(0);
+                double dx = axis0.GetLength();
+                return new Vec3(dx, dy, dz);
+            }
+        }
+    }
+
+    // ================================================================
+    //  OBox3CenterAndAxisRepresentation
+    // ================================================================
+    [Serializable]
+    public struct OBox3CenterAndAxisRepresentation
+    {
+        public Vec3 AxisX, AxisY, AxisZ;
+        private Vec3 _center;
+        private bool _centerIsSpecified;
+
+        public OBox3CenterAndAxisRepresentation(Vec3 center, Vec3 axisX, Vec3 axisY, Vec3 axisZ)
+        {
+            AxisX = axisX; AxisY = axisY; AxisZ = axisZ;
+            _center = center; _centerIsSpecified = !center.isNaN_Or_Infinity;
+        }
+
+        /// <summary>
+        /// XmlSerializer honours a public bool named &lt;Member&gt;Specified, so AxisX is left out
+        /// of the XML when it is zero or non-finite. XmlIgnore keeps the flag itself out of the
+        /// output.
+        /// </summary>
+        [XmlIgnore]
+        public bool AxisXSpecified => !AxisX.isNaN_Or_Infinity && !AxisX.isZeroVector;
+        [XmlIgnore]
+        public bool AxisYSpecified => !AxisY.isNaN_Or_Infinity && !AxisY.isZeroVector;
+        [XmlIgnore]
+        public bool AxisZSpecified => !AxisZ.isNaN_Or_Infinity && !AxisZ.isZeroVector;
+
+        public Vec3 Center
+        {
+            get => _center;
+            // A non-finite value only clears the specified flag. The getter keeps returning the
+            // previous centre.
+            set { if (!value.isNaN_Or_Infinity) { _center = value; _centerIsSpecified = true; } else _centerIsSpecified = false; }
+        }
+        [XmlIgnore]
+        public bool CenterSpecified => _centerIsSpecified;
+
+        /// <summary>
+        /// All four parts must be finite, and the axes must be non-zero. Otherwise the result has a
+        /// zero matrix, the same representation EmptyBox uses.
+        /// </summary>
+        public OBox3 GetOBox3()
+        {
+            OBox3 invalid = default;
+            if (_centerIsSpecified && !AxisX.isNaN_Or_Infinity && !AxisX.isZeroVector
+                && !AxisY.isNaN_Or_Infinity && !AxisY.isZeroVector
+                && !AxisZ.isNaN_Or_Infinity && !AxisZ.isZeroVector)
+            {
+                Vec3 c = _center;
+                return new OBox3(c, AxisX, AxisY, AxisZ);
+            }
+            invalid.MatrixFromStandardBox = Matrix4.Zero;
+            return invalid;
+        }
+
+        public OBox3CenterAndAxisRepresentation GetTransformed(Matrix4 mat)
+        {
+            Vec3 z = mat.MultDirMatrix(AxisZ);
+            Vec3 y = mat.MultDirMatrix(AxisY);
+            Vec3 x = mat.MultDirMatrix(AxisX);
+            Vec3 pos;
+            if (_centerIsSpecified)
+            {
+                Vec3 c = _center;
+                Matrix4 m = mat;
+                pos = m.Mult(c);
+            }
+            else
+            {
+                // A NaN centre makes the new instance's constructor mark its centre as unspecified
+                // again.
+                pos = Vec3.NaN;
+            }
+            return new OBox3CenterAndAxisRepresentation(pos, x, y, z);
+        }
+    }
+
+    // ================================================================
+    //  MeshFileIOExceptionDotNet
+    // ================================================================
+    public class MeshFileIOExceptionDotNet : Exception
+    {
+        public MeshFileIOExceptionDotNet(string Reason) : base(Reason) { }
+        public override string ToString()
+        {
+            string baseStr = base.ToString();
+            // Example: the result reads "MeshFileIOExceptionDotNet_" followed by the usual type
+            // name, message and stack trace.
+            string result = "MeshFileIOExceptionDotNet_" + baseStr;
+            GC.KeepAlive(this);
+            return result;
+        }
+        public MeshFileIOExceptionDotNet() { }
+    }
+
+    // ================================================================
+    //  MeshFileIOInvalidEncryptionExceptionDotNet
+    // ================================================================
+    public class MeshFileIOInvalidEncryptionExceptionDotNet : MeshFileIOExceptionDotNet
+    {
+        public MeshFileIOInvalidEncryptionExceptionDotNet(string Reason) : base(Reason) { }
+        public MeshFileIOInvalidEncryptionExceptionDotNet() { }
+    }
+
+    // ================================================================
+    //  MeshFileIOInvalidEncryptionExceptionInvalidCertificateFileDotNet
+    // ================================================================
+    public class MeshFileIOInvalidEncryptionExceptionInvalidCertificateFileDotNet : MeshFileIOInvalidEncryptionExceptionDotNet
+    {
+        /// <summary>
+        /// Only the parameterless constructor exists, so the message is always the default one.
+        /// </summary>
+        public MeshFileIOInvalidEncryptionExceptionInvalidCertificateFileDotNet() { }
+    }
+
+    // ================================================================
+    //  MeshFileIO
+    // ================================================================
+    public class MeshFileIO
+    {
+        public class SaveOptions
+        {
+            /// <summary>
+            /// Process-wide native setting that affects every later save, not just one call.
+            /// </summary>
+            public static bool Default_SaveTextureForcePNGFormat {
+                [return: MarshalAs(UnmanagedType.U1)] get => NativeModule.GetSaveTextureForcePNGFormat();
+                [param: MarshalAs(UnmanagedType.U1)] set => NativeModule.SetSaveTextureForcePNGFormat(value);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace VelneBex
+{
+    /// <summary>
+    /// OnVisualizeDistancesChangedEvent.
+    /// </summary>
+    [Serializable]
+    public delegate void VelneBex_OnVisualizeDistancesChangedEvent(ViewerObject objThatChanged);
+}

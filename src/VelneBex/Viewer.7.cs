@@ -1,0 +1,852 @@
+using System;
+
+namespace VelneBex {
+public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposable, System.Runtime.Serialization.ISerializable, System.Runtime.Serialization.IDeserializationCallback {
+	public ViewerObject GetSetObject3DRefRunningRightNowForThisObject() { return m_SetObject3DRefRunningRightNowForThisObject; }
+	public ViewerObject GetViewerObject(int ViewerObject_ViewerObjectID) {
+		unchecked {
+			if (m_Map_ID_TO_ViewerObject == null) return null;
+			lock (m_Map_ID_TO_ViewerObject) {
+				if (m_Map_ID_TO_ViewerObject.ContainsKey(ViewerObject_ViewerObjectID)) {
+					var ret = (ViewerObject)m_Map_ID_TO_ViewerObject[ViewerObject_ViewerObjectID];
+					GC.KeepAlive(this);
+					return ret;
+				}
+				GC.KeepAlive(this);
+				return null;
+			}
+		}
+	}
+	public unsafe ViewerObject GetViewerObject(MelsaRen.Object3D* pObj, bool allowViewerObjectByAnyOtherViewer) {
+		unchecked {
+			if (m_Map_ID_TO_ViewerObject == null) return null;
+			lock (m_Map_ID_TO_ViewerObject) {
+				// A null pointer and a native ID of 0 both mean no object, so either returns null.
+				int objectId = pObj != null ? Module1.anit(pObj) : 0;
+				if (objectId == 0) {
+					GC.KeepAlive(this);
+					return null;
+				}
+				ViewerObject viewerObj = null;
+				if (m_Map_ID_TO_ViewerObject.ContainsKey(objectId)) {
+					viewerObj = (ViewerObject)m_Map_ID_TO_ViewerObject[objectId];
+				}
+				// Without cross-viewer lookup, a map entry is only returned if it still wraps the
+				// same native pointer. An ID now mapped to another object gives null.
+				if (viewerObj == null && !allowViewerObjectByAnyOtherViewer) {
+					GC.KeepAlive(this);
+					return null;
+				}
+				MelsaRen.Object3D* vobjObj = viewerObj != null ? viewerObj.GetObject3D() : null;
+				// With cross-viewer lookup, a missing or mismatched local entry falls back to the
+				// reference kept with the native object, which may belong to any viewer. A missing
+				// reference or collected target yields null.
+				if (allowViewerObjectByAnyOtherViewer) {
+					if (viewerObj == null || vobjObj != pObj) {
+						msclr.yp* dlyp = Module1.anis(pObj);
+						if (dlyp != null) {
+							WeakReference weakref = Module1.yoi(dlyp);
+							if (weakref == null) {
+								GC.KeepAlive(this);
+								return null;
+							}
+							var objargfin = weakref.Target as ViewerObject;
+							GC.KeepAlive(this);
+							return objargfin;
+						}
+						GC.KeepAlive(this);
+						return null;
+					}
+				}
+				else {
+					if (vobjObj != pObj) {
+						GC.KeepAlive(this);
+						return null;
+					}
+				}
+				GC.KeepAlive(this);
+				return viewerObj;
+			}
+		}
+	}
+	public unsafe ViewerObject GetViewerObject(MelsaRen.Object3D* pObj) {
+		unchecked {
+			return GetViewerObject(pObj, false);
+		}
+	}
+	public unsafe int GetViewerObjectID(MelsaRen.Object3D* pObj) {
+		unchecked {
+			if (pObj == null) return 0;
+			var viewerobj = GetViewerObject(pObj);
+			if (viewerobj == null) return 0;
+			var ret = viewerobj.ViewerObjectID;
+			GC.KeepAlive(this);
+			return ret;
+		}
+	}
+	public bool LockMapIDToViewerObjectIsAcquiredByThisThread{
+		get {
+			unchecked {
+				// Monitor.IsEntered only reports whether the calling thread holds the lock, not
+				// whether another thread does.
+				var ret = (byte)(m_Map_ID_TO_ViewerObject != null && System.Threading.Monitor.IsEntered(m_Map_ID_TO_ViewerObject) ? 1 : 0);
+				GC.KeepAlive(this);
+				return ret != 0;
+			}
+		}
+	}
+	public void ReleaseViewerObjectID(int id) {
+		unchecked {
+			// The map is left alone only once disposal has fully finished.
+			if (!IsDisposed || !m_IsDisposedFinished) {
+				lock (m_Map_ID_TO_ViewerObject) {
+					if (m_Map_ID_TO_ViewerObject.ContainsKey(id)) {
+						m_Map_ID_TO_ViewerObject.Remove(id);
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public int AcquireNextViewerObjectID(ViewerObject obj) {
+		unchecked {
+			lock (m_Map_ID_TO_ViewerObject) {
+				// The counter is bumped before the first probe, so the first ID handed out is one
+				// more than the stored counter value.
+				m_pInfo.m_NextViewerObjectID++;
+				int idProbe = m_pInfo.m_NextViewerObjectID.Value;
+				// IDs still held in the map are skipped. If the probe finds this same object
+				// already registered, its existing ID is returned and no second entry is added.
+				while (m_Map_ID_TO_ViewerObject.ContainsKey(idProbe)) {
+					ViewerObject obj_other = (ViewerObject)m_Map_ID_TO_ViewerObject[idProbe];
+					if ((object)obj_other == obj) {
+						GC.KeepAlive(this);
+						return idProbe;
+					}
+					m_pInfo.m_NextViewerObjectID++;
+					idProbe = m_pInfo.m_NextViewerObjectID.Value;
+				}
+				// Only reached with an ID not in the map, so Add cannot throw for a duplicate key.
+				m_Map_ID_TO_ViewerObject.Add(idProbe, new WeakReferenceT<ViewerObject>(obj, true));
+				GC.KeepAlive(this);
+				return idProbe;
+			}
+		}
+	}
+	public void InvokeOnRemoveObjectEvent(ViewerObject obj) { raise_OnRemoveObject(obj); }
+	public System.Collections.Generic.List<ViewerObject> GetViewerObjectsSortedByDistanceTo(Vec3 location, ViewerObjectType type) {
+		unchecked {
+			var list_sorted = new System.Collections.Generic.List<ViewerObject>();
+			// None shares no flag bits, so an empty list is returned. Otherwise objects match on
+			// any shared flag bit, and disposed ones are left out.
+			if (type == ViewerObjectType.None) {
+				return list_sorted;
+			}
+			list_sorted.Capacity = this.ViewerObjects.Count;
+			foreach (var viewerobj in this.ViewerObjects) {
+				if (!viewerobj.IsDisposedViewerObject && (viewerobj.Type & type) != 0) {
+					list_sorted.Add(viewerobj);
+				}
+			}
+			list_sorted.Sort(new ViewerObject.CompareByDistanceTo(location));
+			GC.KeepAlive(this);
+			return list_sorted;
+		}
+	}
+	public System.Collections.Generic.List<ViewerObject> GetViewerObjectsSortedByDistanceTo(Vec3 location) {
+		unchecked {
+			return this.GetViewerObjectsSortedByDistanceTo(location, ViewerObjectType.Any);
+		}
+	}
+	public bool InvokeOnNativeViewerStartsDrawing(bool updateInput, bool doFreeformingIfNeeded) {
+		unchecked {
+			// Returns false while this control or its form is hidden, or the form is minimized.
+			// With no parent form yet it still returns true.
+			if (!Visible) { return false; }
+			var foundform = this.FindForm();
+			if (foundform == null) { return true; }
+			if (!foundform.Visible) {
+				GC.KeepAlive(this);
+				return false;
+			}
+			if (foundform.WindowState == System.Windows.Forms.FormWindowState.Minimized) {
+				GC.KeepAlive(this);
+				return false;
+			}
+			// DoEvents only runs for plain forced draws that request neither input update nor
+			// freeforming. It pumps the message queue, so other handlers can run before the draw
+			// continues.
+			if (!updateInput && !doFreeformingIfNeeded && DoEventsDuringForcedDraws) {
+				System.Windows.Forms.Application.DoEvents();
+			}
+			GC.KeepAlive(this);
+			return true;
+		}
+	}
+	public void InvokeOnViewerCallbackMessage(object sender, string message) {
+		unchecked {
+			var viewerobj = sender as ViewerObject;
+			viewerobj?.InvokeOnViewerCallbackMessage(viewerobj, message);
+			GC.KeepAlive(this);
+		}
+	}
+	public RetVal AddOrUpdateOverlayRenderControl(System.Windows.Forms.Control ctrl) { return RetVal.Unsupported; }
+	public RetVal UpdateOverlayRenderControlOnlyIfItWasAdded(System.Windows.Forms.Control ctrl) {
+		unchecked {
+			if ((object)(ctrl) != null && m_OverlayRenderControls != null) {
+				var sortedidx = m_OverlayRenderControls.Keys.IndexOf(ctrl);
+				if (sortedidx < 0) {
+					GC.KeepAlive(this);
+					return RetVal.CouldNotBeFound;
+				}
+				OverlayRenderControlInfo pOverlayRenderControlInfo = m_OverlayRenderControls[ctrl];
+				if (pOverlayRenderControlInfo != null) pOverlayRenderControlInfo.CatchPaintEventHandler(null, null);
+				GC.KeepAlive(this);
+				return RetVal.Unimplemented;
+			}
+			return RetVal.CouldNotBeFound;
+		}
+	}
+	public RetVal RemoveOverlayRenderControl(System.Windows.Forms.Control ctrl) {
+		unchecked {
+			if ((object)(ctrl) != null && m_OverlayRenderControls != null) {
+				if (!m_OverlayRenderControls.ContainsKey(ctrl)) {
+					GC.KeepAlive(this);
+					return RetVal.CouldNotBeFound;
+				}
+				OverlayRenderControlInfo pOverlayRenderControlInfo = m_OverlayRenderControls[ctrl];
+				// The info is disposed before its entry is removed from the collection.
+				if (pOverlayRenderControlInfo != null) (pOverlayRenderControlInfo).Dispose();
+				m_OverlayRenderControls.Remove(ctrl);
+				GC.KeepAlive(this);
+				return RetVal.Unimplemented;
+			}
+			return RetVal.CouldNotBeFound;
+		}
+	}
+	public System.Windows.Forms.Control GetOverlayControlAtPoint(System.Drawing.Point pointInViewerCoordinates, bool findOverlayControlsChildAtPoint) {
+		unchecked {
+			if (m_OverlayRenderControls == null) return null;
+			for (int i = 0; i < m_OverlayRenderControls.Count; ++i) {
+				System.Windows.Forms.Control overlayctrl = m_OverlayRenderControls.Keys[i];
+				OverlayRenderControlInfo overlaycontrolinfo = m_OverlayRenderControls.Values[i];
+				if ((object)overlayctrl != null && overlaycontrolinfo != null) {
+					var pointInScreenCoordinates = this.PointToScreen(pointInViewerCoordinates);
+					System.Windows.Forms.Control parent_ctrl = overlayctrl;
+					var pointInControlCoordinates = overlayctrl.PointToClient(pointInScreenCoordinates);
+					// Walks down from the overlay control while the point lies inside the current
+					// control. The same screen point is converted into each child's coordinates,
+					// and the deepest hit is returned. Overlays are tried in collection order and
+					// the first hit wins.
+					while (pointInControlCoordinates.X >= 0 && parent_ctrl.Width > pointInControlCoordinates.X && pointInControlCoordinates.Y >= 0 && parent_ctrl.Height > pointInControlCoordinates.Y) {
+						if (!findOverlayControlsChildAtPoint) return parent_ctrl;
+						var childAtPoint = parent_ctrl.GetChildAtPoint(pointInControlCoordinates);
+						if ((object)childAtPoint == null) return parent_ctrl;
+						parent_ctrl = childAtPoint;
+						pointInControlCoordinates = childAtPoint.PointToClient(pointInScreenCoordinates);
+					}
+				}
+			}
+			GC.KeepAlive(this);
+			return null;
+		}
+	}
+	public bool ViewerIsDrawingOverlayControls {
+		get {
+			unchecked {
+				// Any positive counter means drawing. Unlike
+				// ViewerIsDrawingOverlayControlsRightNow, a negative value reads false here.
+				var ret = m_ViewerIsDrawingOverlayControls.Value > 0;
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+	}
+	public void InitMeshAcceleratorsForRays() {
+		foreach (var viewerobj in this.ViewerObjects) {
+			viewerobj.InitMeshAcceleratorsForRays();
+		}
+		GC.KeepAlive(this);
+	}
+	public unsafe bool ViewerHibernation {
+		get {
+			unchecked {
+				MelsaRen.Viewer* sys = m_pViewer;
+				if (sys == null) {
+					return false;
+				}
+				var ret = Module1.anls(sys);
+				// Keeps this control reachable until the native call above has returned.
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				// Does nothing without a native viewer or when the requested state equals the
+				// current one, so a repeated set neither retakes nor replays the snapshot.
+				if (m_pViewer == null || value == this.ViewerHibernation) return;
+				if (value) {
+					// Accelerator state is recorded before the native call switches state. Bit 2
+					// means rays and bit 1 means point search, so an object with both gets 3 and
+					// one with point search only gets 1.
+					m_ViewerHibernationInitMeshAcceleratorInfo = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<WeakReferenceT<ViewerObject>, int>>();
+					foreach (var viewerobj in this.ViewerObjects) {
+						if (viewerobj.IsDisposedViewerObject) continue;
+						int initmeshacceleratorconfig = ((viewerobj.HasMeshAcceleratorForRays() ? 1 : 0) * 2 + ((viewerobj.HasMeshAcceleratorForPointSearch() ? 1 : 0)));
+						var weakrefViewerObject = new WeakReferenceT<ViewerObject>(viewerobj);
+						var keyval = new System.Collections.Generic.KeyValuePair<WeakReferenceT<ViewerObject>, int>(weakrefViewerObject, initmeshacceleratorconfig);
+						m_ViewerHibernationInitMeshAcceleratorInfo.Add(keyval);
+					}
+				}
+				Module1.anlr(m_pViewer, value);
+				if (!value) {
+					if (m_ViewerHibernationInitMeshAcceleratorInfo != null) {
+						for (int i = 0; i < m_ViewerHibernationInitMeshAcceleratorInfo.Count; ++i) {
+							var weakReference = m_ViewerHibernationInitMeshAcceleratorInfo[i].Key;
+							if (weakReference == null) { continue; }
+							var viewerobj = weakReference.Target;
+							if (viewerobj == null) { continue; }
+							if (viewerobj.IsDisposedViewerObject) { continue; }
+							var initmeshacceleratorconfig = m_ViewerHibernationInitMeshAcceleratorInfo[i].Value;
+							// Objects that had no accelerators (0) are skipped, as are ones
+							// collected or disposed in the meantime.
+							if (initmeshacceleratorconfig == 0) continue;
+							var forRays = (initmeshacceleratorconfig & 2) != 0;
+							var forPointSearch = (initmeshacceleratorconfig & 1) != 0;
+							// The parameter order is point search first, then rays, the reverse of
+							// the bit layout above.
+							viewerobj.InitMeshAccelerators(forPointSearch, forRays);
+						}
+					}
+				}
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public void ProcessPrintfFromMelsaRenInternal(string msg, int ErrorIndicator) {
+		unchecked {
+			m_PrintfQueue.Add(msg);
+			raise_OnPrintfFromMelsaRen(msg, ErrorIndicator);
+		}
+	}
+	public bool ViewerIsDrawingOverlayControlsRightNow {
+		get {
+			unchecked {
+				var ret = m_ViewerIsDrawingOverlayControls.Value == 0 ? false : true;
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+	}
+	public unsafe void DestroyOverlayImage() {
+		unchecked {
+			if (m_OverlayImage != null) { m_OverlayImage.Dispose(); }
+			m_OverlayImage = null;
+			MelsaRen.Viewer* pViewer = getViewerNative();
+			if (pViewer != null) {
+				// true selects the overlay. DestroyUnderlayImage passes false for the underlay.
+				Module1.anni(pViewer, true);
+			}
+			GC.KeepAlive(this);
+		}
+	}
+	public System.Drawing.Bitmap GetOverlayImage(bool create_if_does_not_exist) {
+		unchecked {
+			if (m_OverlayImage == null && create_if_does_not_exist) {
+				// Created at the control's current size on first request and not resized here
+				// later. A zero width or height makes the Bitmap constructor throw.
+				m_OverlayImage = new System.Drawing.Bitmap(this.Width, this.Height);
+			}
+			return m_OverlayImage;
+		}
+	}
+	public unsafe void DestroyUnderlayImage() {
+		unchecked {
+			if (m_UnderlayImage != null) { m_UnderlayImage.Dispose(); }
+			m_UnderlayImage = null;
+			MelsaRen.Viewer* pViewer = getViewerNative();
+			if (pViewer != null) {
+				Module1.anni(pViewer, false);
+			}
+			GC.KeepAlive(this);
+		}
+	}
+	public System.Drawing.Bitmap GetUnderlayImage(bool create_if_does_not_exist) {
+		unchecked {
+			if (m_UnderlayImage == null && create_if_does_not_exist) {
+				m_UnderlayImage = new System.Drawing.Bitmap(this.Width, this.Height);
+			}
+			return m_UnderlayImage;
+		}
+	}
+	public void SetOverlayOrUnderlayImage(bool setOverlay, System.Drawing.Bitmap bmp) {
+		unchecked {
+			SetOverlayOrUnderlayImage(setOverlay, bmp, 0, 0, true);
+		}
+	}
+	public unsafe bool UseAmbientOcclusion {
+		get {
+			unchecked {
+				var viewer = getViewerNative();
+				if (viewer == null) {
+					return false;
+				}
+				var ret = Module1.annb(Module1.amte(viewer));
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				var viewer = getViewerNative();
+				if (viewer != null) {
+					Module1.annc(viewer, value);
+					GC.KeepAlive(this);
+				}
+			}
+		}
+	}
+	public float AmbientOcclusionDistance {
+		get {
+			unchecked {
+				var ret = Module1.anmz();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anna(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public float AmbientOcclusionPower {
+		get {
+			unchecked {
+				var ret = Module1.anmy();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmx(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public int AmbientOcclusionKernelsize {
+		get {
+			unchecked {
+				var ret = Module1.anmw();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmv(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public float AmbientOcclusionSpatialVariance {
+		get {
+			unchecked {
+				var ret = Module1.anmu();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmt(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public float AmbientOcclusionIntensityVariance {
+		get {
+			unchecked {
+				var ret = Module1.anms();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmr(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public int AmbientOcclusionDownsamplingFactor {
+		get {
+			unchecked {
+				var ret = Module1.anmq();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmp(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public float AmbientOcclusionOutputMinClamp {
+		get {
+			unchecked {
+				var ret = Module1.anmo();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmn(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public float AmbientOcclusionOutputMaxClamp {
+		get {
+			unchecked {
+				var ret = Module1.anmm();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anml(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public float AmbientOcclusionInputMinClamp {
+		get {
+			unchecked {
+				var ret = Module1.anmk();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmj(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public float AmbientOcclusionInputMaxClamp {
+		get {
+			unchecked {
+				var ret = Module1.anmi();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmh(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public bool AmbientOcclusionMultiBounceApprox {
+		get {
+			unchecked {
+				var ret = Module1.anmg();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmf(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public bool AmbientOcclusionUseCS {
+		get {
+			unchecked {
+				var ret = Module1.anme();
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anmd(value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public unsafe bool LimitUserZoom {
+		get {
+			unchecked {
+				var ret = Module1.anxn(m_pViewer);
+				GC.KeepAlive(this);
+				return ret;
+			}
+		}
+		set {
+			unchecked {
+				Module1.anxo(m_pViewer, value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public unsafe float MinimumUserZoomWidth {
+		set {
+			unchecked {
+				Module1.anxm(m_pViewer, value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public unsafe float MaximumUserZoomWidth {
+		set {
+			unchecked {
+				Module1.anxl(m_pViewer, value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public unsafe float MinimumUserZoomHeight {
+		set {
+			unchecked {
+				Module1.anxk(m_pViewer, value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	public unsafe float MaximumUserZoomHeight {
+		set {
+			unchecked {
+				Module1.anxj(m_pViewer, value);
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	protected override void OnNotifyMessage(System.Windows.Forms.Message msg) {
+		unchecked {
+			// Overlays see the message first. The base handler only runs when they report it as
+			// ignored.
+			if (OnNotifyMessageToOverlays(msg) == RetVal.Ignored) {
+				base.OnNotifyMessage(msg);
+			}
+		}
+	}
+	protected override void OnHandleDestroyed(System.EventArgs args) {
+		unchecked {
+			// Native teardown runs before the base handler raises HandleDestroyed.
+			this.Uninitialize();
+			base.OnHandleDestroyed(args);
+		}
+	}
+	private void InvokeNativeDrawCall(object sender, System.EventArgs e) {
+		unchecked {
+			do_native_draw(false, false);
+		}
+	}
+	public unsafe void ViewerDotNet_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
+		unchecked {
+			this.IdleMode = false;
+			Module1.anlp(m_pViewer, (int)e.KeyCode);
+			TriggerRedrawViewerOnGuiEventIfNecessary();
+		}
+	}
+	public unsafe void ViewerDotNet_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e) {
+		unchecked {
+			Module1.anlo(m_pViewer, (int)e.KeyCode);
+			this.IdleMode = false;
+			TriggerRedrawViewerOnGuiEventIfNecessary();
+		}
+	}
+	public void ViewerDotNet_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e) {
+		unchecked {
+			this.IdleMode = false;
+			TriggerRedrawViewerOnGuiEventIfNecessary();
+		}
+	}
+	public void ViewerDotNet_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
+
+	}
+	public void ViewerDotNet_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+
+	}
+	public void ViewerDotNet_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
+
+	}
+	public virtual unsafe void ViewerDotNet_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e) {
+		unchecked {
+			if (e.Delta != 0 && (System.Windows.Forms.Control.ModifierKeys & (System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Control)) == 0) {
+				// One wheel notch maps to 1.0. With the usual scroll delta of 120, a delta of -240
+				// is passed as -2.0. A zero delta, or wheel input with Shift or Ctrl held, is not
+				// forwarded.
+				Module1.anlh(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
+				if (this.IdleMode && Module1.anlg(m_pViewer) != 0) {
+					this.IdleMode = false;
+				}
+			}
+		}
+	}
+	// Better to call TriggerRedrawViewerOnGuiEventIfNecessary rather than rely on native "Visible" concept because the native
+	// visible concept is not a good proxy for the actual time when we need to render, so its better to check explicitly whether
+	// we really do need to render
+	protected unsafe void TriggerRedrawViewerOnGuiEventIfNecessary() {
+		unchecked {
+			if (this.IdleMode) {
+				// In idle mode, a redraw only happens, and idle mode only ends, when the native
+				// anhb check returns true.
+				if (!Module1.anhb(m_pViewer)) {
+					return;
+				}
+				this.IdleMode = false;
+			}
+			timerCallNativeDraw_Tick(null, null);
+		}
+	}
+	protected override void OnPaint(System.Windows.Forms.PaintEventArgs e) {
+		unchecked {
+			ViewerDotNet_Paint(this, e);
+		}
+	}
+	protected override unsafe void OnPaintBackground(System.Windows.Forms.PaintEventArgs e) {
+		unchecked {
+			if (m_pViewer != null && RendererInitializationState == Diagnostics.RendererInitializationState.Initialized) {
+				// Once the renderer is initialized, the background is only cleared under these
+				// conditions: drawing is suppressed or the init flag is not 1, no draw is in
+				// progress, and the native check returns false. Otherwise the frame is left
+				// untouched.
+				if ((m_InitializeUninitializeCalled.Value != 1 || SuppressDraw) && !m_ViewerIsDrawingRightNow && !Module1.anhi(Module1.aniw()->__unnamed_3.d3d11_dc_native)) {
+					e.Graphics.Clear(this.BackColor);
+				}
+			}
+			else {
+				// Before the renderer is initialized, the background is always cleared.
+				e.Graphics.Clear(this.BackColor);
+			}
+			GC.KeepAlive(this);
+		}
+	}
+	protected override unsafe void OnGotFocus(System.EventArgs e) {
+		unchecked {
+			if (m_pViewer != null) {
+				Module1.anlf(m_pViewer);
+				if (!this.ViewerInputFocus) {
+					this.ViewerInputFocus = true;
+				}
+				// Cursor lookup and assignment are guarded so a failure there cannot stop focus
+				// handling from reaching the base handler.
+				try {
+					var cursor = this.CursorOnFocus;
+					if ((object)(cursor) != (System.Windows.Forms.Cursor)null && cursor != System.Windows.Forms.Cursors.Default) {
+						this.Cursor = cursor;
+					}
+				}
+				catch (System.Exception) {
+				}
+				this.IdleMode = false;
+				TriggerRedrawViewerOnGuiEventIfNecessary();
+			}
+			base.OnGotFocus(e);
+		}
+	}
+	protected override unsafe void OnLostFocus(System.EventArgs e) {
+		unchecked {
+			if (m_pViewer != null) {
+				if (this.TouchScreenAutoResetToggleButtonsOnLostFocus || !Module1.anfq()) {
+					this.TouchScreenResetTouchDownFingerDataNow();
+					this.SetTouchScreenButtonStateAllOff();
+				}
+			}
+			base.OnLostFocus(e);
+		}
+	}
+	// Resize/Layout not only handles resize, but also window arrangement which can hide/show
+	private void ViewerDotNet_Layout(object sender, System.Windows.Forms.LayoutEventArgs e) {
+		unchecked {
+			ViewerDotNet_Resize(sender, e);
+		}
+	}
+	private unsafe void ViewerDotNet_Enter(object sender, System.EventArgs e) {
+		unchecked {
+			if (m_pViewer != null) {
+				Module1.angc(m_pViewer, true, -1, -1, -1);
+			}
+			this.IdleMode = false;
+			this.EnforceDrawNow();
+		}
+	}
+	private unsafe void ViewerDotNet_MouseEnter(object sender, System.EventArgs e) {
+		unchecked {
+			if (m_pViewer != null) {
+				Module1.angc(m_pViewer, true, -1, -1, -1);
+			}
+			this.IdleMode = false;
+		}
+	}
+	private unsafe void ViewerDotNet_MouseLeave(object sender, System.EventArgs e) {
+		unchecked {
+			if (m_pViewer != null) {
+				Module1.angc(m_pViewer, true, -1, -1, -1);
+			}
+			GC.KeepAlive(this);
+		}
+	}
+	private void ContextMenu_CloseLastContextMenu(object sender, System.EventArgs e) {
+		unchecked {
+			System.Windows.Forms.ContextMenuStrip contextmenu;
+			var contextmenuRef = m_lastContextMenuStripReference;
+			if (contextmenuRef != null) {
+				contextmenu = (contextmenuRef.Target as System.Windows.Forms.ContextMenuStrip);
+				// The reference is cleared before Close, so a second call finds nothing to close.
+				m_lastContextMenuStripReference = null;
+				if ((object)(contextmenu) != null) {
+					contextmenu.Close();
+				}
+				GC.KeepAlive(this);
+			}
+		}
+	}
+	private unsafe void ContextMenu_OnClosed(object sender, System.Windows.Forms.ToolStripDropDownClosedEventArgs e) {
+		unchecked {
+			if (m_pViewer != null) {
+				Module1.angc(m_pViewer, true, -1, -1, -1);
+			}
+			GC.KeepAlive(this);
+		}
+	}
+	private void ViewerDotNet_Click(object sender, System.EventArgs e) {
+
+	}
+
+	public bool intern_IsViewKeyboardHotkeyAllowed(int key, int shift, int control) {
+		unchecked {
+			// prevent up/down/pageup/pagedown keypresses from going to Viewer so that the program doesn't lose its focus when these keys are used
+			if ((object)Module1.aetr() != null) {
+				switch (key) {
+				case (int)System.Windows.Forms.Keys.Up:
+				case (int)System.Windows.Forms.Keys.Down:
+				case (int)System.Windows.Forms.Keys.PageUp:
+				case (int)System.Windows.Forms.Keys.PageDown:
+					GC.KeepAlive(this);
+					return false;
+				}
+			}
+			return true;
+		}
+	}
+
+	public void intern_MyIViewerCallbacks_OnDrawObjectsBefore() {
+
+	}
+}
+}

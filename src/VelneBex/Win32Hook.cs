@@ -1,0 +1,62 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Reflection.Emit;
+using MelsaRen;
+
+namespace VelneBex
+{
+   partial class Win32Hook       // A hook on Windows internal window callback
+   {
+      /// <summary>
+      /// Signature of the managed event raised for each window message seen by the hook.
+      /// </summary>
+      public delegate void CallWndProcEvent(IntPtr hwnd, uint msg, Int32 wParam, Int32 lParam);
+      public static event Win32Hook.CallWndProcEvent OnCallWndProc;
+      
+      // Internal hook to catch messages
+      private delegate Int32 HOOKPROC(Int32 nCode, Int32 wParam, Int32 lParam);
+
+      /// <summary>
+      /// Hook type that sees messages before the window procedure gets them.
+      /// </summary>
+      private const UInt32 WH_CALLWNDPROC = 4;
+
+      // the System window HOOK procedure
+      private static HOOKPROC hookProc;
+         
+      /// <summary>
+      /// The hook is installed for the thread that first touches this class, so only that thread's
+      /// windows are watched.
+      /// </summary>
+      [DllImport("kernel32")]
+         static extern Int32 GetCurrentThreadId();
+      [DllImport("user32")]
+         static extern Int32 SetWindowsHookEx(UInt32 idHook, HOOKPROC lpfn, Int32 hmod, Int32 dwThreadId);
+      [DllImport("user32")]
+      static extern Int32 CallNextHookEx(IntPtr hhook, Int32 nCode, Int32 wParam, Int32 lparam);
+      
+      
+      /// <summary>
+      /// The delegate is kept in a static field so the garbage collector does not free the callback
+      /// while native code still holds it.
+      /// </summary>
+      static Win32Hook()
+      {
+         // Program has started.
+         // Install my internal callback mechanism with the win platform
+         hookProc = HookProcCallback;
+         var thisSystemThreadId = GetCurrentThreadId();
+         SetWindowsHookEx(WH_CALLWNDPROC, hookProc, 0, thisSystemThreadId);
+      }      
+      
+      protected static void raise_OnCallWndProc(IntPtr value0, UInt32 value1, Int32 value2, Int32 value3)
+      {
+         if (OnCallWndProc != null)
+         {
+            OnCallWndProc(value0, value1, value2, value3);
+         }
+      }      
+   }
+}
