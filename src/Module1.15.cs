@@ -208,9 +208,6 @@ internal partial class Module1 {
 	internal static unsafe void ReleaseHy(MelsaRen.HyRecord* a) {
 		ahpx((MelsaRen.ReferenceBase*)a);
 	}
-	internal static double AbsDouble(double v) {
-		return System.Math.Abs(v);
-	}
 	internal static bool ReturnTrue() {
 		return true;
 	}

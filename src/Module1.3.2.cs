@@ -362,28 +362,6 @@ internal unsafe partial class Module1
         }
     }
 
-    /// <summary>
-    /// Searches only the direct children of cont, not nested containers. Returns the first checked
-    /// radio button in Controls order, or null if none is checked.
-    /// </summary>
-    internal static System.Windows.Forms.RadioButton FindCheckedRadioButton(System.Windows.Forms.Control cont)
-    {
-        int i = 0;
-        while (i < cont.Controls.Count)
-        {
-            System.Windows.Forms.RadioButton radio = cont.Controls[i] as System.Windows.Forms.RadioButton;
-
-            if ((radio != null) && (radio.Checked == true))
-            {
-                return radio;
-            }
-
-            i++;
-        }
-
-        return null;
-    }
-
     internal static bool TryParseDouble(string str, ref double d)
     {
         try

@@ -52,6 +52,25 @@ public partial struct Vec3
     }
 
     /// <summary>
+    /// The components with the given number of decimals, invariant culture, separated by "; ",
+    /// in brackets when withBrackets is set: "(1.00; 2.00; 3.00)". TryParse reads both forms.
+    /// </summary>
+    public string ToString(int precision, bool withBrackets)
+    {
+        return Module1.VectorToString(new double[] { x, y, z }, precision, withBrackets);
+    }
+
+    /// <summary>
+    /// On failure result is NaN and false is returned.
+    /// </summary>
+    public static bool TryParse(string str, out Vec3 result)
+    {
+        double[] d = Module1.ParseVectorComponents(str, 3);
+        result = d == null ? NaN : new Vec3(d[0], d[1], d[2]);
+        return d != null;
+    }
+
+    /// <summary>
     /// Valid indices are 0 to 2; any other index throws a plain System.Exception, not
     /// IndexOutOfRangeException.
     /// </summary>
@@ -185,10 +204,10 @@ public partial struct Vec3
     {
         get
         {
-            double num = Module1.axdd(z);
-            double num2 = Module1.axdd(y);
+            double num = Module1.AbsDouble(z);
+            double num2 = Module1.AbsDouble(y);
             Vec3 vec;
-            vec.x = Module1.axdd(x);
+            vec.x = Module1.AbsDouble(x);
             vec.y = num2;
             vec.z = num;
             return vec;
@@ -390,6 +409,23 @@ public partial struct Vec3
         return -num10 <= num7 && num7 <= num10 && -num10 <= num8 && num8 <= num10 && -num10 <= num9 && num9 <= num10;
     }
 
+    public bool isAlmostEqual(Vec3 v)
+    {
+        return isEqual(v);
+    }
+
+    /// <summary>
+    /// The per-component box test of isEqual(Vec3) with the single-precision tolerance alnz.
+    /// </summary>
+    public bool isAlmostEqual_SinglePrecision(Vec3 v)
+    {
+        double num = Module1.alnz();
+        double num2 = x - v.x;
+        double num3 = y - v.y;
+        double num4 = z - v.z;
+        return -num <= num2 && num2 <= num && -num <= num3 && num3 <= num && -num <= num4 && num4 <= num;
+    }
+
     public bool isAlmostZero(double epsilon)
     {
         return isEqual(Zero, epsilon);
@@ -449,7 +485,7 @@ public partial struct Vec3
     /// </summary>
     public double CalculateInnerAngleOneSided(Vec3 otherVector)
     {
-        return Math.Acos(Module1.axdd(CalculateInnerAngleCos(otherVector)));
+        return Math.Acos(Module1.AbsDouble(CalculateInnerAngleCos(otherVector)));
     }
 
     /// <summary>
@@ -506,6 +542,37 @@ public partial struct Vec3
         Vec3 vec4 = this - vec3;
         this = vec4;
         return num2;
+    }
+
+    /// <summary>
+    /// Right-handed: AxisX.Cross(AxisY) is AxisZ.
+    /// </summary>
+    public Vec3 Cross(Vec3 v)
+    {
+        Vec3 vec;
+        vec.x = y * v.z - z * v.y;
+        vec.y = z * v.x - x * v.z;
+        vec.z = x * v.y - y * v.x;
+        return vec;
+    }
+
+    /// <summary>
+    /// A zero-length vector is returned as it is.
+    /// </summary>
+    public Vec3 GetNormalized()
+    {
+        double length = GetLength();
+        if (length == 0.0)
+            return this;
+        return this / length;
+    }
+
+    /// <summary>
+    /// A unit vector orthogonal to this one, built with the axis this vector is least aligned to.
+    /// </summary>
+    public Vec3 GetOrthogonalVector()
+    {
+        return Cross(Axis(Abs.MinCoord)).GetNormalized();
     }
 
     /// <summary>

@@ -44,6 +44,17 @@ public partial struct Vec4
     }
 
     /// <summary>
+    /// Reads the form of Vec3.ToString(int, bool) with four components; on failure result is NaN
+    /// and false is returned.
+    /// </summary>
+    public static bool TryParse(string str, out Vec4 result)
+    {
+        double[] d = Module1.ParseVectorComponents(str, 4);
+        result = d == null ? NaN : new Vec4(d[0], d[1], d[2], d[3]);
+        return d != null;
+    }
+
+    /// <summary>
     /// Valid indices are 0 to 3; any other index throws a plain System.Exception.
     /// </summary>
     public double this[int i]

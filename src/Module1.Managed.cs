@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+
+/// <summary>
+/// The Module1 functions that the built managed code calls, moved here from the decompiled
+/// native-function files (which stay out of the build), and the few that no file held.
+/// </summary>
+internal partial class Module1
+{
+    /// <summary>
+    /// Searches only the direct children of cont, not nested containers. Returns the first checked
+    /// radio button in Controls order, or null if none is checked.
+    /// </summary>
+    internal static System.Windows.Forms.RadioButton FindCheckedRadioButton(System.Windows.Forms.Control cont)
+    {
+        int i = 0;
+        while (i < cont.Controls.Count)
+        {
+            System.Windows.Forms.RadioButton radio = cont.Controls[i] as System.Windows.Forms.RadioButton;
+
+            if ((radio != null) && (radio.Checked == true))
+            {
+                return radio;
+            }
+
+            i++;
+        }
+
+        return null;
+    }
+
+    internal static double AbsDouble(double v)
+    {
+        return System.Math.Abs(v);
+    }
+
+    /// <summary>
+    /// The single-precision tolerance (float machine epsilon, 2^-23).
+    /// </summary>
+    internal static float alnz()
+    {
+        return 1.1920929E-07f;
+    }
+
+    /// <summary>
+    /// The double tolerance of isAlmostZero.
+    /// </summary>
+    internal static double aknl()
+    {
+        return 1E-08;
+    }
+
+    internal static string VectorToString(double[] components, int precision, bool withBrackets)
+    {
+        string format = "F" + precision;
+        string text = string.Join("; ", Array.ConvertAll(components, c => c.ToString(format, CultureInfo.InvariantCulture)));
+        return withBrackets ? "(" + text + ")" : text;
+    }
+
+    /// <summary>
+    /// Reads count numbers (invariant culture) separated by ';', ',' or blanks, optionally in
+    /// brackets; returns null unless exactly count numbers are found.
+    /// </summary>
+    internal static double[] ParseVectorComponents(string str, int count)
+    {
+        if (str == null)
+            return null;
+        string[] parts = str.Trim().TrimStart('(', '[').TrimEnd(')', ']').Split(new[] { ';', ',', ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length != count)
+            return null;
+        double[] result = new double[count];
+        for (int i = 0; i < count; i++)
+        {
+            if (!double.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out result[i]))
+                return null;
+        }
+        return result;
+    }
+}
