@@ -1,4 +1,3 @@
-using CommonData;
 
 namespace VelneBex
 {
