@@ -948,17 +948,6 @@ internal partial class Module1
 
   internal static unsafe void* PlacementNew(ulong size, void* _Where, ch.__clr_placement_new_t tag) => _Where;
 
-  /// <summary>
-  /// Reads the file set through aipw. numfilenames gives how many entries `filenames` holds.
-  /// </summary>
-  internal static unsafe MelsaRenDicom.DicomInfo* LoadDicomInfo(
-    char** filenames,
-    int numfilenames,
-    sbyte* out_errorbuffer)
-  {
-    return aipw(filenames, numfilenames);
-  }
-
   internal static unsafe void ReleaseReferenceIu(MelsaRen.ReferenceIu* self) => ahpx((MelsaRen.ReferenceBase*) self);
 
   /// <summary>

@@ -84,7 +84,64 @@ namespace VelneBex
                 }
             }
 
+            Load();
             GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Reads the file set (each entry taken relative to the root directory) through the
+        /// engine into Patients; files that are no DICOM image go into SkippedFiles.
+        /// </summary>
+        private unsafe void Load()
+        {
+            int count = filenames.Count;
+            char** names = (char**)Marshal.AllocHGlobal(Math.Max(count, 1) * IntPtr.Size);
+            sbyte* errors = stackalloc sbyte[Module1.DicomErrorBufferSize];
+            errors[0] = 0;
+            for (int i = 0; i < count; ++i)
+                names[i] = null;
+            try {
+                for (int i = 0; i < count; ++i)
+                    names[i] = (char*)Marshal.StringToHGlobalUni(FullPath(filenames[i]));
+                native_info = Module1.LoadDicomInfo(names, count, errors);
+            } finally {
+                for (int i = 0; i < count; ++i)
+                    Marshal.FreeHGlobal((IntPtr)names[i]);
+                Marshal.FreeHGlobal((IntPtr)names);
+            }
+
+            int length = 0;
+            while (errors[length] != 0)
+                ++length;
+            load_errors = new string(errors, 0, length, System.Text.Encoding.UTF8);
+
+            skipped_files = new Dictionary<string, DicomSeries.RecoverableErrorFlags>();
+            int skipped = MelsaRenDicom.DicomInfo.get_skipped_count(native_info);
+            for (int i = 0; i < skipped; ++i) {
+                int file;
+                uint flags = MelsaRenDicom.DicomInfo.get_skipped(native_info, i, out file);
+                skipped_files[filenames[file]] = (DicomSeries.RecoverableErrorFlags)flags;
+            }
+
+            Patients = new List<DicomPatient>();
+            int patients = MelsaRenDicom.DicomInfo.get_patient_count(native_info);
+            for (int i = 0; i < patients; ++i)
+                Patients.Add(new DicomPatient(this, MelsaRenDicom.DicomInfo.get_patient(native_info, i)));
+        }
+
+        /// <summary>
+        /// An entry of the file list as a full path: relative entries (also the "../" ones the
+        /// constructor writes) are taken from the root directory.
+        /// </summary>
+        private string FullPath(string filename)
+        {
+            try {
+                return Path.GetFullPath(Path.Combine(root_directory ?? "", filename));
+            } catch (Exception e) when (e is ArgumentException || e is NotSupportedException ||
+                                        e is PathTooLongException || e is System.Security.SecurityException) {
+                // Passed on as it is; the engine reports it as unreadable.
+                return filename;
+            }
         }
 
         private unsafe DicomInfo(
@@ -101,7 +158,29 @@ namespace VelneBex
 
         private void Dispose_()
         {
+            // The patients, studies, series and images let go of their native objects before
+            // these are freed.
+            if (Patients != null) {
+                foreach (var patient in Patients)
+                    patient.Dispose();
+            }
             Finalize_(); 
+        }
+
+        /// <summary>
+        /// Frees the native file set (the tree of all patients down to the images).
+        /// </summary>
+        private unsafe void Finalize_()
+        {
+            if (native_info != null) {
+                MelsaRenDicom.DicomInfo.destroy(native_info);
+                native_info = null;
+            }
+        }
+
+        ~DicomInfo()
+        {
+            Dispose(false);
         }
 
         public void ReleaseAllVolumeData()
@@ -179,6 +258,28 @@ namespace VelneBex
             }
         }
         
+        /// <summary>
+        /// The files of the list that were skipped while loading (keyed as in Filenames):
+        /// WrongSOPClass for a DICOM file that is no image, UnknownError for one that is missing
+        /// or cannot be read as DICOM. Null when nothing was loaded (a deserialized file set).
+        /// </summary>
+        public Dictionary<string, DicomSeries.RecoverableErrorFlags> SkippedFiles
+        {
+            get {
+                return skipped_files;
+            }
+        }
+
+        /// <summary>
+        /// The engine's report on the skipped files, a line "path: reason" each.
+        /// </summary>
+        public string LoadErrors
+        {
+            get {
+                return load_errors;
+            }
+        }
+
         public string RootDirectory
         {
             set {
@@ -209,6 +310,8 @@ namespace VelneBex
         public List<DicomPatient> Patients;
         List<string> filenames;
         string root_directory;
+        Dictionary<string, DicomSeries.RecoverableErrorFlags> skipped_files;
+        string load_errors;
 
         private static bool? _PreloadDependencyDLLsResult = null;
     }

@@ -13,12 +13,36 @@ namespace VelneBex
 
         public List<DicomStudy> Studies;
 
-        private void Dispose_()
+        /// <summary>
+        /// Copies the native patient's tags and builds its studies. The patient reads its name
+        /// from the native object, which its DicomInfo owns.
+        /// </summary>
+        internal unsafe DicomPatient(DicomInfo parent, MelsaRenDicom.DicomPatient* np)
+            : base((MelsaRenDicom.DicomBase*)np)
         {
+            native_patient = np;
+            this.parent = parent;
+            // Tag (0010,0030) is Patient's Birth Date.
+            birthdate = ParseDateTime(GetTagValue(0x10, 0x30), null);
+            Studies = new List<DicomStudy>();
+            int count = MelsaRenDicom.DicomPatient.get_study_count(np);
+            for (int i = 0; i < count; i++)
+                Studies.Add(new DicomStudy(this, MelsaRenDicom.DicomPatient.get_study(np, i)));
         }
 
-        private void Finalize_()
+        private void Dispose_()
         {
+            foreach (var study in Studies)
+                study.Dispose();
+            Finalize_();
+        }
+
+        /// <summary>
+        /// Lets go of the native patient (its DicomInfo frees it); the name then reads empty.
+        /// </summary>
+        private unsafe void Finalize_()
+        {
+            native_patient = null;
         }
 
         public DicomInfo Info

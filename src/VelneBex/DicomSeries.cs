@@ -30,12 +30,56 @@ namespace VelneBex
 
         public List<DicomImage> Images;
 
-        private void Dispose_()
+        /// <summary>
+        /// Copies the native series' tags, windows and images. Image Type comes from the first
+        /// image, as the series holds only series-level tags.
+        /// </summary>
+        internal unsafe DicomSeries(DicomStudy parent, MelsaRenDicom.DicomSeries* ns)
+            : base((MelsaRenDicom.DicomBase*)ns)
         {
+            native_series = ns;
+            this.parent = parent;
+            // Tags (0008,0021) and (0008,0031) are Series Date and Series Time.
+            date_time = ParseDateTime(GetTagValue(0x8, 0x21), GetTagValue(0x8, 0x31));
+
+            windows = new List<DicomWindow>();
+            int count = MelsaRenDicom.DicomSeries.get_window_count(ns);
+            for (int i = 0; i < count; i++) {
+                MelsaRenDicom.DicomWindowPreset* w = MelsaRenDicom.DicomSeries.get_window(ns, i);
+                windows.Add(new DicomWindow(w->center, w->width, new string(w->explanation)));
+            }
+
+            Images = new List<DicomImage>();
+            count = MelsaRenDicom.DicomSeries.get_image_count(ns);
+            for (int i = 0; i < count; i++)
+                Images.Add(new DicomImage(this, MelsaRenDicom.DicomSeries.get_image(ns, i)));
+            // Tag (0008,0008) is Image Type.
+            image_type = Images.Count > 0 ? Images[0].GetTagValue(0x8, 0x8) : null;
         }
 
-        private void Finalize_()
+        private void Dispose_()
         {
+            foreach (var image in Images)
+                image.Dispose();
+            Finalize_();
+        }
+
+        /// <summary>
+        /// Lets go of the native series (its DicomInfo frees it); the UID then reads empty.
+        /// </summary>
+        private unsafe void Finalize_()
+        {
+            native_series = null;
+        }
+
+        /// <summary>
+        /// Releases the series' volume. The loader reads no pixel data and nothing else builds a
+        /// volume for a series yet, so a series holds no volume memory and this has nothing to
+        /// free (VolumeDataHash stays null).
+        /// </summary>
+        public void ReleaseVolumeData()
+        {
+            GC.KeepAlive(this);
         }
         
         public DicomStudy Study
@@ -114,7 +158,7 @@ namespace VelneBex
                     return false;
                 }
                 else {
-                    var value = Images[0].has_volume_data_media_storage_class;
+                    var value = Images[0].HasVolumeDataMediaStorageClass;
                     GC.KeepAlive(this);
                     return value;
                 }

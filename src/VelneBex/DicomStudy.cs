@@ -13,12 +13,32 @@ namespace VelneBex
 
         public List<DicomSeries> Series;
 
-        private void Dispose_()
+        internal unsafe DicomStudy(DicomPatient parent, MelsaRenDicom.DicomStudy* ns)
+            : base((MelsaRenDicom.DicomBase*)ns)
         {
+            native_study = ns;
+            this.parent = parent;
+            // Tags (0008,0020) and (0008,0030) are Study Date and Study Time.
+            date_time = ParseDateTime(GetTagValue(0x8, 0x20), GetTagValue(0x8, 0x30));
+            Series = new List<DicomSeries>();
+            int count = MelsaRenDicom.DicomStudy.get_series_count(ns);
+            for (int i = 0; i < count; i++)
+                Series.Add(new DicomSeries(this, MelsaRenDicom.DicomStudy.get_series(ns, i)));
         }
 
-        private void Finalize_()
+        private void Dispose_()
         {
+            foreach (var series in Series)
+                series.Dispose();
+            Finalize_();
+        }
+
+        /// <summary>
+        /// Lets go of the native study (its DicomInfo frees it); the UID then reads empty.
+        /// </summary>
+        private unsafe void Finalize_()
+        {
+            native_study = null;
         }
         
         public void ReleaseAllVolumeData()

@@ -71,6 +71,59 @@ namespace VelneBex
             return IDs;
         }
 
+        /// <summary>
+        /// Copies the native object's data elements into the tag dictionary (value and the
+        /// standard's name as description); a null object gives an empty dictionary.
+        /// </summary>
+        private unsafe void setDicomBaseDataElements(MelsaRenDicom.DicomBase* nb)
+        {
+            tag_dict = new Dictionary<DicomTagID, DicomTag>();
+            if (nb == null)
+                return;
+            int count = MelsaRenDicom.DicomBase.get_tag_count(nb);
+            for (int i = 0; i < count; i++)
+            {
+                uint key = MelsaRenDicom.DicomBase.get_tag_id(nb, i);
+                DicomTag tag = new DicomTag();
+                tag.group = (ushort)(key >> 16);
+                tag.element = (ushort)key;
+                tag.Value = new string(MelsaRenDicom.DicomBase.get_tag_value(nb, i));
+                tag.Description = new string(MelsaRenDicom.DicomBase.get_tag_description(nb, i));
+                tag_dict[tag.id] = tag;
+            }
+        }
+
+        /// <summary>
+        /// The value of a tag, or null when it is absent.
+        /// </summary>
+        internal string GetTagValue(uint group, uint element)
+        {
+            DicomTag tag = GetTag(group, element);
+            return tag != null ? tag.Value : null;
+        }
+
+        /// <summary>
+        /// A DICOM date (DA "YYYYMMDD", or the old "YYYY.MM.DD") with an optional time (TM
+        /// "HH[MM[SS[.F...]]]", or the old "HH:MM:SS"); null when the date is absent or no date.
+        /// A time that does not parse is left out.
+        /// </summary>
+        protected static DateTime? ParseDateTime(string date, string time)
+        {
+            var invariant = System.Globalization.CultureInfo.InvariantCulture;
+            var exact = System.Globalization.DateTimeStyles.None;
+            DateTime day, clock;
+            if (date == null || !DateTime.TryParseExact(date.Replace(".", ""), "yyyyMMdd", invariant, exact, out day))
+                return null;
+            string t = (time ?? "").Replace(":", "").Trim();
+            int dot = t.IndexOf('.');
+            if (!DateTime.TryParseExact((dot >= 0 ? t.Substring(0, dot) : t).PadRight(6, '0'), "HHmmss", invariant, exact, out clock))
+                return day;
+            double fraction;
+            if (dot < 0 || !double.TryParse("0" + t.Substring(dot), System.Globalization.NumberStyles.AllowDecimalPoint, invariant, out fraction))
+                fraction = 0;
+            return day + clock.TimeOfDay + TimeSpan.FromTicks((long)Math.Round(fraction * TimeSpan.TicksPerSecond));
+        }
+
 
     }
 }

@@ -11,6 +11,13 @@ namespace VelneBex
         private unsafe MelsaRenDicom.DicomImage* native_image;
         private DicomSeries parent;
 
+        internal unsafe DicomImage(DicomSeries parent, MelsaRenDicom.DicomImage* ni)
+            : base((MelsaRenDicom.DicomBase*)ni)
+        {
+            native_image = ni;
+            this.parent = parent;
+        }
+
         public unsafe MelsaRenDicom.DicomImage* get_native()
         {
             return native_image;
@@ -95,8 +102,12 @@ namespace VelneBex
             @__private__finalizer();
         }
 
-        private void @__private__finalizer()
+        /// <summary>
+        /// Lets go of the native image (its DicomInfo frees it); the UID then reads empty.
+        /// </summary>
+        private unsafe void @__private__finalizer()
         {
+            native_image = null;
         }
     }
 }
