@@ -2,7 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace VelneBex
 {
@@ -19,6 +21,41 @@ namespace VelneBex
         [DllImport("user32.dll", EntryPoint = "SendMessage")]
         static extern unsafe int SendMessage(
             IntPtr handle, uint message, int wParam, int* lParam);
+
+        /// <summary>
+        /// Fills tbMatrix with the 16 elements, one matrix row a line (element [4 * row + column]),
+        /// tab-separated, each with the invariant digits that read back to the same double. The
+        /// tab stop is set to the longest value plus two characters, and width to four such
+        /// columns plus the text box's border.
+        /// </summary>
+        private unsafe void MakeMatrixString(Matrix4 mat)
+        {
+            string[] values = new string[16];
+            int longest = 0;
+            for (int i = 0; i < 16; i++)
+            {
+                values[i] = mat[i].ToString("R", CultureInfo.InvariantCulture);
+                longest = Math.Max(longest, values[i].Length);
+            }
+            StringBuilder text = new StringBuilder();
+            for (int row = 0; row < 4; row++)
+            {
+                if (row > 0)
+                    text.Append("\r\n");
+                text.Append(string.Join("\t", values, 4 * row, 4));
+            }
+            tbMatrix.Text = text.ToString();
+
+            // Tab stops count in dialog units, four to the font's average character width, which
+            // Windows takes from the width of the 52 letters.
+            int columnChars = longest + 2;
+            int tabStop = columnChars * 4;
+            SendMessage(tbMatrix.Handle, EM_SETTABSTOPS, 1, &tabStop);
+            Size letters = TextRenderer.MeasureText("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz",
+                tbMatrix.Font, Size.Empty, TextFormatFlags.NoPadding);
+            double averageCharWidth = letters.Width / 52.0;
+            width = (int)Math.Ceiling(4 * columnChars * averageCharWidth) + tbMatrix.Width - tbMatrix.ClientSize.Width;
+        }
 
         /// <summary>
         /// The height is known only once the form is shown, after the text box has its content and
