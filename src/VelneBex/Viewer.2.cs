@@ -165,12 +165,12 @@ public partial class Viewer : UserControl, ISerializable {
         // objects, so a raise that has already copied the field still invokes the old list.
         [MethodImpl(MethodImplOptions.Synchronized)]
         add {
-            aqcn = (PolygonSelectionModeDoneEventHandler)Delegate.Combine(aqcn, value);
+            m_PolygonSelectionModeDoneHandler1 = (PolygonSelectionModeDoneEventHandler)Delegate.Combine(m_PolygonSelectionModeDoneHandler1, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove {
-            aqcn = (PolygonSelectionModeDoneEventHandler)Delegate.Remove(aqcn, value);
+            m_PolygonSelectionModeDoneHandler1 = (PolygonSelectionModeDoneEventHandler)Delegate.Remove(m_PolygonSelectionModeDoneHandler1, value);
             GC.KeepAlive(this);
         }
     }
@@ -179,38 +179,38 @@ public partial class Viewer : UserControl, ISerializable {
         PolygonSelectionModeDoneEventHandler handler;
         // The field is copied to a local first, so a concurrent remove cannot set it to null
         // between the check and the call.
-        handler = aqcn;
+        handler = m_PolygonSelectionModeDoneHandler1;
         if(handler is not null) handler(value0, value1);
     }
 
     public event PolygonSelectionModeDoneEventHandler OnPolygonSelectionPolygonDrawingChanged {
         [MethodImpl(MethodImplOptions.Synchronized)]
         add {
-            aqco = (PolygonSelectionModeDoneEventHandler)Delegate.Combine(aqco, value);
+            m_PolygonSelectionModeDoneHandler2 = (PolygonSelectionModeDoneEventHandler)Delegate.Combine(m_PolygonSelectionModeDoneHandler2, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove {
-            aqco = (PolygonSelectionModeDoneEventHandler)Delegate.Remove(aqco, value);
+            m_PolygonSelectionModeDoneHandler2 = (PolygonSelectionModeDoneEventHandler)Delegate.Remove(m_PolygonSelectionModeDoneHandler2, value);
             GC.KeepAlive(this);
         }
     }
 
     protected void raise_OnPolygonSelectionPolygonDrawingChanged(Viewer value0, List<PolygonSelectionClick> value1) {
         PolygonSelectionModeDoneEventHandler handler;
-        handler = aqco;
+        handler = m_PolygonSelectionModeDoneHandler2;
         if(handler is not null) handler(value0, value1);
     }
 
     public event OnViewerFreeformMovementEventHandler OnViewerFreeformMovement {
         [MethodImpl(MethodImplOptions.Synchronized)]
         add {
-            aqcp = (OnViewerFreeformMovementEventHandler)Delegate.Combine(aqcp, value);
+            m_OnViewerFreeformMovementHandler = (OnViewerFreeformMovementEventHandler)Delegate.Combine(m_OnViewerFreeformMovementHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove {
-            aqcp = (OnViewerFreeformMovementEventHandler)Delegate.Remove(aqcp, value);
+            m_OnViewerFreeformMovementHandler = (OnViewerFreeformMovementEventHandler)Delegate.Remove(m_OnViewerFreeformMovementHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -221,26 +221,26 @@ public partial class Viewer : UserControl, ISerializable {
     /// </summary>
     protected void raise_OnViewerFreeformMovement(ViewerObject value0, Matrix4 value1, ViewerObject value2) {
         OnViewerFreeformMovementEventHandler handler;
-        handler = aqcp;
+        handler = m_OnViewerFreeformMovementHandler;
         if(handler is not null) handler(value0, value1, value2);
     }
 
     public event EventHandler OnViewerFreeformModePropertiesChanged {
         [MethodImpl(MethodImplOptions.Synchronized)]
         add {
-            aqcq = (EventHandler)Delegate.Combine(aqcq, value);
+            m_SimpleEventHandler1 = (EventHandler)Delegate.Combine(m_SimpleEventHandler1, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove {
-            aqcq = (EventHandler)Delegate.Remove(aqcq, value);
+            m_SimpleEventHandler1 = (EventHandler)Delegate.Remove(m_SimpleEventHandler1, value);
             GC.KeepAlive(this);
         }
     }
 
     protected void raise_OnViewerFreeformModePropertiesChanged(object value0, EventArgs value1) {
         EventHandler handler;
-        handler = aqcq;
+        handler = m_SimpleEventHandler1;
         if(handler is not null) handler(value0, value1);
     }
 
@@ -300,12 +300,12 @@ public partial class Viewer : UserControl, ISerializable {
     public event OnViewerFreeformMovementBeginEventHandler OnViewerFreeformMovementBegin {
         [MethodImpl(MethodImplOptions.Synchronized)]
         add {
-            aqcr = (OnViewerFreeformMovementBeginEventHandler)Delegate.Combine(aqcr, value);
+            m_OnViewerFreeformMovementBeginHandler = (OnViewerFreeformMovementBeginEventHandler)Delegate.Combine(m_OnViewerFreeformMovementBeginHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove {
-            aqcr = (OnViewerFreeformMovementBeginEventHandler)Delegate.Remove(aqcr, value);
+            m_OnViewerFreeformMovementBeginHandler = (OnViewerFreeformMovementBeginEventHandler)Delegate.Remove(m_OnViewerFreeformMovementBeginHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -316,7 +316,7 @@ public partial class Viewer : UserControl, ISerializable {
         ViewerObject value2
     ) {
         OnViewerFreeformMovementBeginEventHandler handler;
-        handler = aqcr;
+        handler = m_OnViewerFreeformMovementBeginHandler;
         // With several handlers, each one receives the cancel flag as the previous handler left
         // it. The caller sees the last value written, so a later handler can clear an earlier
         // cancel.
@@ -335,11 +335,11 @@ public partial class Viewer : UserControl, ISerializable {
         // BOOL default.
         [return: MarshalAs(UnmanagedType.U1)]
         get {
-            return aqcs;
+            return m_ViewerEventFlag;
         }
         [param: MarshalAs(UnmanagedType.U1)]
         set {
-            aqcs = value;
+            m_ViewerEventFlag = value;
         }
     }
 
@@ -349,12 +349,12 @@ public partial class Viewer : UserControl, ISerializable {
     public event OnViewerInputDeviceEventHandler OnViewerInputDeviceEvent {
         [MethodImpl(MethodImplOptions.Synchronized)]
         add {
-            aqct = (OnViewerInputDeviceEventHandler)Delegate.Combine(aqct, value);
+            m_OnViewerInputDeviceHandler = (OnViewerInputDeviceEventHandler)Delegate.Combine(m_OnViewerInputDeviceHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove {
-            aqct = (OnViewerInputDeviceEventHandler)Delegate.Remove(aqct, value);
+            m_OnViewerInputDeviceHandler = (OnViewerInputDeviceEventHandler)Delegate.Remove(m_OnViewerInputDeviceHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -368,7 +368,7 @@ public partial class Viewer : UserControl, ISerializable {
         ref bool value5
     ) {
         OnViewerInputDeviceEventHandler handler;
-        handler = aqct;
+        handler = m_OnViewerInputDeviceHandler;
         // With several handlers, the ref flag is passed along the invocation list, and the caller
         // gets the value written by the last handler.
         if(handler is not null) handler(value0, value1, value2, value3, value4, ref value5);
@@ -447,19 +447,19 @@ public partial class Viewer : UserControl, ISerializable {
     public event EventHandler OnTouchScreenButtonsRenderedAtLeastOnceChanged {
         [MethodImpl(MethodImplOptions.Synchronized)]
         add {
-            aqcu = (EventHandler)Delegate.Combine(aqcu, value);
+            m_SimpleEventHandler2 = (EventHandler)Delegate.Combine(m_SimpleEventHandler2, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove {
-            aqcu = (EventHandler)Delegate.Remove(aqcu, value);
+            m_SimpleEventHandler2 = (EventHandler)Delegate.Remove(m_SimpleEventHandler2, value);
             GC.KeepAlive(this);
         }
     }
 
     protected void raise_OnTouchScreenButtonsRenderedAtLeastOnceChanged(object value0, EventArgs value1) {
         EventHandler handler;
-        handler = aqcu;
+        handler = m_SimpleEventHandler2;
         if(handler is not null) handler(value0, value1);
     }
 

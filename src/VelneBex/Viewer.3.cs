@@ -1047,7 +1047,5 @@ namespace VelneBex
       // Each call returns a new binder instance.
       return new ViewerDotNetSerializationBinder();
     }
-
-    static ulong g_setViewerNativeGlobalCallNumber = 0;
   }
 }

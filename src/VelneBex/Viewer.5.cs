@@ -27,59 +27,59 @@ namespace VelneBex
 		public event OnObjectsUnderCursorChangedEvent OnObjectsUnderCursorChanged
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdh = (OnObjectsUnderCursorChangedEvent)Delegate.Combine(aqdh, value); GC.KeepAlive(this); }
+			add { m_OnObjectsUnderCursorChangedHandler = (OnObjectsUnderCursorChangedEvent)Delegate.Combine(m_OnObjectsUnderCursorChangedHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdh = (OnObjectsUnderCursorChangedEvent)Delegate.Remove(aqdh, value); GC.KeepAlive(this); }
+			remove { m_OnObjectsUnderCursorChangedHandler = (OnObjectsUnderCursorChangedEvent)Delegate.Remove(m_OnObjectsUnderCursorChangedHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnAddObjectEvent OnAddObject
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdi = (OnAddObjectEvent)Delegate.Combine(aqdi, value); GC.KeepAlive(this); }
+			add { m_OnAddObjectHandler = (OnAddObjectEvent)Delegate.Combine(m_OnAddObjectHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdi = (OnAddObjectEvent)Delegate.Remove(aqdi, value); GC.KeepAlive(this); }
+			remove { m_OnAddObjectHandler = (OnAddObjectEvent)Delegate.Remove(m_OnAddObjectHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnRemoveObjectEvent OnRemoveObject
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdj = (OnRemoveObjectEvent)Delegate.Combine(aqdj, value); GC.KeepAlive(this); }
+			add { m_OnRemoveObjectHandler = (OnRemoveObjectEvent)Delegate.Combine(m_OnRemoveObjectHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdj = (OnRemoveObjectEvent)Delegate.Remove(aqdj, value); GC.KeepAlive(this); }
+			remove { m_OnRemoveObjectHandler = (OnRemoveObjectEvent)Delegate.Remove(m_OnRemoveObjectHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnMouseEnterObjectEvent OnMouseEnterObject
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdk = (OnMouseEnterObjectEvent)Delegate.Combine(aqdk, value); GC.KeepAlive(this); }
+			add { m_OnMouseEnterObjectHandler = (OnMouseEnterObjectEvent)Delegate.Combine(m_OnMouseEnterObjectHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdk = (OnMouseEnterObjectEvent)Delegate.Remove(aqdk, value); GC.KeepAlive(this); }
+			remove { m_OnMouseEnterObjectHandler = (OnMouseEnterObjectEvent)Delegate.Remove(m_OnMouseEnterObjectHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnMouseLeaveObjectEvent OnMouseLeaveObject
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdl = (OnMouseLeaveObjectEvent)Delegate.Combine(aqdl, value); GC.KeepAlive(this); }
+			add { m_OnMouseLeaveObjectHandler = (OnMouseLeaveObjectEvent)Delegate.Combine(m_OnMouseLeaveObjectHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdl = (OnMouseLeaveObjectEvent)Delegate.Remove(aqdl, value); GC.KeepAlive(this); }
+			remove { m_OnMouseLeaveObjectHandler = (OnMouseLeaveObjectEvent)Delegate.Remove(m_OnMouseLeaveObjectHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnMouseMoveOverObjectEvent OnMouseMoveOverObject
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdm = (OnMouseMoveOverObjectEvent)Delegate.Combine(aqdm, value); GC.KeepAlive(this); }
+			add { m_OnMouseMoveOverObjectHandler1 = (OnMouseMoveOverObjectEvent)Delegate.Combine(m_OnMouseMoveOverObjectHandler1, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdm = (OnMouseMoveOverObjectEvent)Delegate.Remove(aqdm, value); GC.KeepAlive(this); }
+			remove { m_OnMouseMoveOverObjectHandler1 = (OnMouseMoveOverObjectEvent)Delegate.Remove(m_OnMouseMoveOverObjectHandler1, value); GC.KeepAlive(this); }
 		}
 		public event OnMouseDownObjectEvent OnMouseDownObject
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdn = (OnMouseDownObjectEvent)Delegate.Combine(aqdn, value); GC.KeepAlive(this); }
+			add { m_OnMouseDownObjectHandler1 = (OnMouseDownObjectEvent)Delegate.Combine(m_OnMouseDownObjectHandler1, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdn = (OnMouseDownObjectEvent)Delegate.Remove(aqdn, value); GC.KeepAlive(this); }
+			remove { m_OnMouseDownObjectHandler1 = (OnMouseDownObjectEvent)Delegate.Remove(m_OnMouseDownObjectHandler1, value); GC.KeepAlive(this); }
 		}
 
 		public event OnMouseUpObjectEvent OnMouseUpObject
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdo = (OnMouseUpObjectEvent)Delegate.Combine(aqdo, value); GC.KeepAlive(this); }
+			add { m_OnMouseUpObjectHandler1 = (OnMouseUpObjectEvent)Delegate.Combine(m_OnMouseUpObjectHandler1, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdo = (OnMouseUpObjectEvent)Delegate.Remove(aqdo, value); GC.KeepAlive(this); }
+			remove { m_OnMouseUpObjectHandler1 = (OnMouseUpObjectEvent)Delegate.Remove(m_OnMouseUpObjectHandler1, value); GC.KeepAlive(this); }
 		}
 		/// <summary>
 		/// This event uses the same delegate type as OnMouseDownObject but has its own backing
@@ -88,87 +88,87 @@ namespace VelneBex
 		public event OnMouseDownObjectEvent OnMouseDownObjectBeforeProcessingObjects
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdp = (OnMouseDownObjectEvent)Delegate.Combine(aqdp, value); GC.KeepAlive(this); }
+			add { m_OnMouseDownObjectHandler2 = (OnMouseDownObjectEvent)Delegate.Combine(m_OnMouseDownObjectHandler2, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdp = (OnMouseDownObjectEvent)Delegate.Remove(aqdp, value); GC.KeepAlive(this); }
+			remove { m_OnMouseDownObjectHandler2 = (OnMouseDownObjectEvent)Delegate.Remove(m_OnMouseDownObjectHandler2, value); GC.KeepAlive(this); }
 		}
 		public event OnMouseMoveOverObjectEvent OnMouseMoveOverObjectBeforeProcessingObjects
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdq = (OnMouseMoveOverObjectEvent)Delegate.Combine(aqdq, value); GC.KeepAlive(this); }
+			add { m_OnMouseMoveOverObjectHandler2 = (OnMouseMoveOverObjectEvent)Delegate.Combine(m_OnMouseMoveOverObjectHandler2, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdq = (OnMouseMoveOverObjectEvent)Delegate.Remove(aqdq, value); GC.KeepAlive(this); }
+			remove { m_OnMouseMoveOverObjectHandler2 = (OnMouseMoveOverObjectEvent)Delegate.Remove(m_OnMouseMoveOverObjectHandler2, value); GC.KeepAlive(this); }
 		}
 		public event OnMouseUpObjectEvent OnMouseUpObjectBeforeProcessingObjects
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdr = (OnMouseUpObjectEvent)Delegate.Combine(aqdr, value); GC.KeepAlive(this); }
+			add { m_OnMouseUpObjectHandler2 = (OnMouseUpObjectEvent)Delegate.Combine(m_OnMouseUpObjectHandler2, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdr = (OnMouseUpObjectEvent)Delegate.Remove(aqdr, value); GC.KeepAlive(this); }
+			remove { m_OnMouseUpObjectHandler2 = (OnMouseUpObjectEvent)Delegate.Remove(m_OnMouseUpObjectHandler2, value); GC.KeepAlive(this); }
 		}
 		public event OnFinishedFrameEvent OnFinishedFrame
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqds = (OnFinishedFrameEvent)Delegate.Combine(aqds, value); GC.KeepAlive(this); }
+			add { m_OnFinishedFrameHandler = (OnFinishedFrameEvent)Delegate.Combine(m_OnFinishedFrameHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqds = (OnFinishedFrameEvent)Delegate.Remove(aqds, value); GC.KeepAlive(this); }
+			remove { m_OnFinishedFrameHandler = (OnFinishedFrameEvent)Delegate.Remove(m_OnFinishedFrameHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnBeginFrameEvent OnBeginFrame
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdt = (OnBeginFrameEvent)Delegate.Combine(aqdt, value); GC.KeepAlive(this); }
+			add { m_OnBeginFrameHandler = (OnBeginFrameEvent)Delegate.Combine(m_OnBeginFrameHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdt = (OnBeginFrameEvent)Delegate.Remove(aqdt, value); GC.KeepAlive(this); }
+			remove { m_OnBeginFrameHandler = (OnBeginFrameEvent)Delegate.Remove(m_OnBeginFrameHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnTouchScreenInputEvent OnTouchScreenInput
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdu = (OnTouchScreenInputEvent)Delegate.Combine(aqdu, value); GC.KeepAlive(this); }
+			add { m_OnTouchScreenInputHandler = (OnTouchScreenInputEvent)Delegate.Combine(m_OnTouchScreenInputHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdu = (OnTouchScreenInputEvent)Delegate.Remove(aqdu, value); GC.KeepAlive(this); }
+			remove { m_OnTouchScreenInputHandler = (OnTouchScreenInputEvent)Delegate.Remove(m_OnTouchScreenInputHandler, value); GC.KeepAlive(this); }
 		}
 		
 		public event OnViewerCameraChangedByUserInputEvent OnViewerCameraChangedByUserInput
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdv = (OnViewerCameraChangedByUserInputEvent)Delegate.Combine(aqdv, value); GC.KeepAlive(this); }
+			add { m_OnViewerCameraChangedByUserInputHandler = (OnViewerCameraChangedByUserInputEvent)Delegate.Combine(m_OnViewerCameraChangedByUserInputHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdv = (OnViewerCameraChangedByUserInputEvent)Delegate.Remove(aqdv, value); GC.KeepAlive(this); }
+			remove { m_OnViewerCameraChangedByUserInputHandler = (OnViewerCameraChangedByUserInputEvent)Delegate.Remove(m_OnViewerCameraChangedByUserInputHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnViewerDrawingAfterInputEvent OnViewerDrawingAfterInput
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdw = (OnViewerDrawingAfterInputEvent)Delegate.Combine(aqdw, value); GC.KeepAlive(this); }
+			add { m_OnViewerDrawingAfterInputHandler = (OnViewerDrawingAfterInputEvent)Delegate.Combine(m_OnViewerDrawingAfterInputHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdw = (OnViewerDrawingAfterInputEvent)Delegate.Remove(aqdw, value); GC.KeepAlive(this); }
+			remove { m_OnViewerDrawingAfterInputHandler = (OnViewerDrawingAfterInputEvent)Delegate.Remove(m_OnViewerDrawingAfterInputHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnViewerDrawingAfterFreformEvent OnViewerDrawingAfterFreeform
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdx = (OnViewerDrawingAfterFreformEvent)Delegate.Combine(aqdx, value); GC.KeepAlive(this); }
+			add { m_OnViewerDrawingAfterFreformHandler = (OnViewerDrawingAfterFreformEvent)Delegate.Combine(m_OnViewerDrawingAfterFreformHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdx = (OnViewerDrawingAfterFreformEvent)Delegate.Remove(aqdx, value); GC.KeepAlive(this); }
+			remove { m_OnViewerDrawingAfterFreformHandler = (OnViewerDrawingAfterFreformEvent)Delegate.Remove(m_OnViewerDrawingAfterFreformHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnViewerAnimateFinishedEvent OnViewerAnimateFinished
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdy = (OnViewerAnimateFinishedEvent)Delegate.Combine(aqdy, value); GC.KeepAlive(this); }
+			add { m_OnViewerAnimateFinishedHandler = (OnViewerAnimateFinishedEvent)Delegate.Combine(m_OnViewerAnimateFinishedHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdy = (OnViewerAnimateFinishedEvent)Delegate.Remove(aqdy, value); GC.KeepAlive(this); }
+			remove { m_OnViewerAnimateFinishedHandler = (OnViewerAnimateFinishedEvent)Delegate.Remove(m_OnViewerAnimateFinishedHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnViewerDrawingViewChangedEvent OnViewerDrawingViewChanged
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqdz = (OnViewerDrawingViewChangedEvent)Delegate.Combine(aqdz, value); GC.KeepAlive(this); }
+			add { m_OnViewerDrawingViewChangedHandler = (OnViewerDrawingViewChangedEvent)Delegate.Combine(m_OnViewerDrawingViewChangedHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqdz = (OnViewerDrawingViewChangedEvent)Delegate.Remove(aqdz, value); GC.KeepAlive(this); }
+			remove { m_OnViewerDrawingViewChangedHandler = (OnViewerDrawingViewChangedEvent)Delegate.Remove(m_OnViewerDrawingViewChangedHandler, value); GC.KeepAlive(this); }
 		}
 		public event OnViewerDrawingScreenMatrixChangedEvent OnViewerDrawingScreenMatrixChanged
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { aqea = (OnViewerDrawingScreenMatrixChangedEvent)Delegate.Combine(aqea, value); GC.KeepAlive(this); }
+			add { m_OnViewerDrawingScreenMatrixChangedHandler = (OnViewerDrawingScreenMatrixChangedEvent)Delegate.Combine(m_OnViewerDrawingScreenMatrixChangedHandler, value); GC.KeepAlive(this); }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { aqea = (OnViewerDrawingScreenMatrixChangedEvent)Delegate.Remove(aqea, value); GC.KeepAlive(this); }
+			remove { m_OnViewerDrawingScreenMatrixChangedHandler = (OnViewerDrawingScreenMatrixChangedEvent)Delegate.Remove(m_OnViewerDrawingScreenMatrixChangedHandler, value); GC.KeepAlive(this); }
 		}
 		#endregion
 
@@ -461,7 +461,7 @@ namespace VelneBex
 		/// </summary>
 		protected void raise_OnObjectsUnderCursorChanged(Viewer viewer)
 		{
-			OnObjectsUnderCursorChangedEvent handler = aqdh;
+			OnObjectsUnderCursorChangedEvent handler = m_OnObjectsUnderCursorChangedHandler;
 			if(handler != null)
 				handler(viewer);
 		}
@@ -469,7 +469,7 @@ namespace VelneBex
 		#region OnAddObject
 		protected void raise_OnAddObject(ViewerObject viewerObject)
 		{
-			OnAddObjectEvent handler = aqdi;
+			OnAddObjectEvent handler = m_OnAddObjectHandler;
 			if(handler != null)
 				handler(viewerObject);
 		}
@@ -477,7 +477,7 @@ namespace VelneBex
 		#region OnRemoveObject
 		protected void raise_OnRemoveObject(ViewerObject viewerObject)
 		{
-			OnRemoveObjectEvent handler = aqdj;
+			OnRemoveObjectEvent handler = m_OnRemoveObjectHandler;
 			if(handler != null)
 				handler(viewerObject);
 		}
@@ -485,7 +485,7 @@ namespace VelneBex
 		#region OnMouseEnterObject
 		protected void raise_OnMouseEnterObject(ViewerMouseEventArgs e)
 		{
-			OnMouseEnterObjectEvent handler = aqdk;
+			OnMouseEnterObjectEvent handler = m_OnMouseEnterObjectHandler;
 			if(handler != null)
 				handler(e);
 		}
@@ -493,7 +493,7 @@ namespace VelneBex
 		#region OnMouseLeaveObject
 		protected void raise_OnMouseLeaveObject(ViewerMouseEventArgs e)
 		{
-			OnMouseLeaveObjectEvent handler = aqdl;
+			OnMouseLeaveObjectEvent handler = m_OnMouseLeaveObjectHandler;
 			if(handler != null)
 				handler(e);
 		}
@@ -501,7 +501,7 @@ namespace VelneBex
 		#region OnMouseMoveOverObject
 		protected void raise_OnMouseMoveOverObject(ViewerMouseEventArgs e)
 		{
-			OnMouseMoveOverObjectEvent handler = aqdm;
+			OnMouseMoveOverObjectEvent handler = m_OnMouseMoveOverObjectHandler1;
 			if(handler != null)
 				handler(e);
 		}
@@ -509,7 +509,7 @@ namespace VelneBex
 		#region OnMouseDownObject
 		protected void raise_OnMouseDownObject(ViewerMouseEventArgs e)
 		{
-			OnMouseDownObjectEvent handler = aqdn;
+			OnMouseDownObjectEvent handler = m_OnMouseDownObjectHandler1;
 			if(handler != null)	// STANDARD
 				handler(e);
 		}
@@ -517,7 +517,7 @@ namespace VelneBex
 		#region OnMouseUpObject
 		protected void raise_OnMouseUpObject(ViewerMouseEventArgs e)
 		{
-			OnMouseUpObjectEvent handler = aqdo;
+			OnMouseUpObjectEvent handler = m_OnMouseUpObjectHandler1;
 			if(handler != null)
 				handler(e);
 		}
@@ -525,7 +525,7 @@ namespace VelneBex
 		#region OnMouseDownObjectBeforeProcessingObjects
 		protected void raise_OnMouseDownObjectBeforeProcessingObjects(ViewerMouseEventArgs e)
 		{
-			OnMouseDownObjectEvent handler = aqdp;
+			OnMouseDownObjectEvent handler = m_OnMouseDownObjectHandler2;
 			if(handler != null)
 				handler(e);
 		}
@@ -533,7 +533,7 @@ namespace VelneBex
 		#region OnMouseMoveOverObjectBeforeProcessingObjects
 		protected void raise_OnMouseMoveOverObjectBeforeProcessingObjects(ViewerMouseEventArgs e)
 		{
-			OnMouseMoveOverObjectEvent handler = aqdq;
+			OnMouseMoveOverObjectEvent handler = m_OnMouseMoveOverObjectHandler2;
 			if(handler != null)
 				handler(e);
 		}
@@ -541,7 +541,7 @@ namespace VelneBex
 		#region OnMouseUpObjectBeforeProcessingObjects
 		protected void raise_OnMouseUpObjectBeforeProcessingObjects(ViewerMouseEventArgs e)
 		{
-			OnMouseUpObjectEvent handler = aqdr;
+			OnMouseUpObjectEvent handler = m_OnMouseUpObjectHandler2;
 			if(handler != null)
 				handler(e);
 		}
@@ -549,7 +549,7 @@ namespace VelneBex
 		#region OnFinishedFrame
 		protected void raise_OnFinishedFrame(Viewer viewer)
 		{
-			OnFinishedFrameEvent handler = aqds;
+			OnFinishedFrameEvent handler = m_OnFinishedFrameHandler;
 			if(handler != null)
 				handler(viewer);
 		}
@@ -557,7 +557,7 @@ namespace VelneBex
 		#region OnBeginFrame
 		protected void raise_OnBeginFrame(Viewer viewer)
 		{
-			OnBeginFrameEvent handler = aqdt;
+			OnBeginFrameEvent handler = m_OnBeginFrameHandler;
 			if(handler != null)
 				handler(viewer);
 		}
@@ -565,7 +565,7 @@ namespace VelneBex
 		#region OnTouchScreenInput
 		protected void raise_OnTouchScreenInput(Viewer viewer, ViewerTouchScreenEventArgs e)
 		{
-			OnTouchScreenInputEvent handler = aqdu;
+			OnTouchScreenInputEvent handler = m_OnTouchScreenInputHandler;
 			if(handler != null)
 				handler(viewer, e);
 		}
@@ -573,7 +573,7 @@ namespace VelneBex
 		#region OnViewerCameraChangedByUserInput
 		protected void raise_OnViewerCameraChangedByUserInput(Viewer viewer)
 		{
-			OnViewerCameraChangedByUserInputEvent handler = aqdv;
+			OnViewerCameraChangedByUserInputEvent handler = m_OnViewerCameraChangedByUserInputHandler;
 			if(handler != null)
 				handler(viewer);
 		}
@@ -581,7 +581,7 @@ namespace VelneBex
 		#region OnViewerDrawingAfterInput
 		protected void raise_OnViewerDrawingAfterInput(Viewer viewer)
 		{
-			OnViewerDrawingAfterInputEvent handler = aqdw;
+			OnViewerDrawingAfterInputEvent handler = m_OnViewerDrawingAfterInputHandler;
 			if(handler != null)
 				handler(viewer);
 		}
@@ -589,7 +589,7 @@ namespace VelneBex
 		#region OnViewerDrawingAfterFreeform
 		protected void raise_OnViewerDrawingAfterFreeform(Viewer viewer, RetVal result)
 		{
-			OnViewerDrawingAfterFreformEvent handler = aqdx;
+			OnViewerDrawingAfterFreformEvent handler = m_OnViewerDrawingAfterFreformHandler;
 			if(handler != null)
 				handler(viewer, result);
 		}
@@ -597,7 +597,7 @@ namespace VelneBex
 		#region OnViewerAnimateFinished
 		protected void raise_OnViewerAnimateFinished(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool bLastPosition)
 		{
-			OnViewerAnimateFinishedEvent handler = aqdy;
+			OnViewerAnimateFinishedEvent handler = m_OnViewerAnimateFinishedHandler;
 			if(handler != null)
 				handler(viewer, bLastPosition);
 		}
@@ -605,7 +605,7 @@ namespace VelneBex
 		#region OnViewerDrawingViewChanged
 		protected void raise_OnViewerDrawingViewChanged(Viewer viewer)
 		{
-			OnViewerDrawingViewChangedEvent handler = aqdz;
+			OnViewerDrawingViewChangedEvent handler = m_OnViewerDrawingViewChangedHandler;
 			if(handler != null)
 				handler(viewer);
 		}
@@ -613,11 +613,321 @@ namespace VelneBex
 		#region OnViewerDrawingScreenMatrixChanged
 		protected void raise_OnViewerDrawingScreenMatrixChanged(Viewer viewer)
 		{
-			OnViewerDrawingScreenMatrixChangedEvent handler = aqea;
+			OnViewerDrawingScreenMatrixChangedEvent handler = m_OnViewerDrawingScreenMatrixChangedHandler;
 			if(handler != null)
 				handler(viewer);
 		}
 		#endregion
         #endregion
+		protected void raise_OnSetRotationCenterBySimulatedMouseWheel(VelneBex.Viewer value0)
+		{
+			OnSetRotationCenterBySimulatedMouseWheelDelegate obj;
+			obj = also;
+			if (obj != null)
+			{
+				obj(value0);
+			}
+		}
+
+		public CylinderObject AddCylinderMarker(Vec3 position, double radius, Vec3 axis, double height, Color color, [MarshalAs(UnmanagedType.U1)] bool SizeRelativeToView)
+		{
+			CylinderObject cylinderObject = new CylinderObject(this, position, radius, axis, height, SizeRelativeToView);
+			// Markers are excluded from serialization and never act as mouse colliders, so they
+			// are not saved and do not block picking. The collider state is set after AddObject.
+			cylinderObject.SerializationDisabled = true;
+			RenderMaterial renderMaterial = RenderMaterial.GetDefaultRenderMaterial(color);
+			cylinderObject.RenderMaterial = renderMaterial;
+			cylinderObject.Lighting = false;
+			cylinderObject.Type = ViewerObjectType.Marker;
+			AddObject(cylinderObject);
+			cylinderObject.IsMouseCollider = MouseColliderState.Never;
+			GC.KeepAlive(this);
+			return cylinderObject;
+		}
+
+		public SphereObject AddSphereMarker(Vec3 position, double radius, Color color, [MarshalAs(UnmanagedType.U1)] bool RadiusRelativeToView)
+		{
+			SphereObject sphereObject = new SphereObject(this, position, radius, RadiusRelativeToView);
+			sphereObject.SerializationDisabled = true;
+			RenderMaterial renderMaterial = RenderMaterial.GetDefaultRenderMaterial(color);
+			sphereObject.RenderMaterial = renderMaterial;
+			sphereObject.Lighting = false;
+			sphereObject.Type = ViewerObjectType.Marker;
+			AddObject(sphereObject);
+			sphereObject.IsMouseCollider = MouseColliderState.Never;
+			GC.KeepAlive(this);
+			return sphereObject;
+		}
+
+		public ArrowObject AddArrowMarker(Vec3 sourcePosition, Vec3 targetPosition, Color color, [MarshalAs(UnmanagedType.U1)] bool is3DArrow, double BodyRadiusToLengthRatio, double HeadRadiusToBodyRadiusRatio, double BodyHeadLengthRatio)
+		{
+			LineSegment lineSegment = new LineSegment(sourcePosition, targetPosition);
+			ArrowObject arrowObject = new ArrowObject(this, lineSegment);
+			// NaN means the arrow keeps its own default for that ratio. The shorter overloads pass
+			// NaN for all three.
+			if (!double.IsNaN(BodyRadiusToLengthRatio))
+			{
+				arrowObject.BodyRadiusToLengthRatio = BodyRadiusToLengthRatio;
+			}
+			if (!double.IsNaN(HeadRadiusToBodyRadiusRatio))
+			{
+				arrowObject.HeadRadiusToBodyRadiusRatio = HeadRadiusToBodyRadiusRatio;
+			}
+			if (!double.IsNaN(BodyHeadLengthRatio))
+			{
+				arrowObject.BodyHeadLengthRatio = BodyHeadLengthRatio;
+			}
+			arrowObject.SerializationDisabled = true;
+			if (is3DArrow)
+			{
+				arrowObject.DrawStyle3D = DrawStyle3D.TriangleMesh;
+			}
+			else
+			{
+				arrowObject.DrawStyle3D = DrawStyle3D.WireFrame;
+			}
+			RenderMaterial renderMaterial = RenderMaterial.GetDefaultRenderMaterial(color);
+			arrowObject.RenderMaterial = renderMaterial;
+			arrowObject.Type = ViewerObjectType.Marker;
+			AddObject(arrowObject);
+			arrowObject.IsMouseCollider = MouseColliderState.Never;
+			GC.KeepAlive(this);
+			return arrowObject;
+		}
+
+		public ArrowObject AddArrowMarker(Vec3 sourcePosition, Vec3 targetPosition, Color color, [MarshalAs(UnmanagedType.U1)] bool is3DArrow)
+		{
+			return AddArrowMarker(sourcePosition, targetPosition, color, is3DArrow, double.NaN, double.NaN, double.NaN);
+		}
+
+		public ArrowObject AddArrowMarker(Vec3 sourcePosition, Vec3 targetPosition, Color color)
+		{
+			return AddArrowMarker(sourcePosition, targetPosition, color, false);
+		}
+
+		public TextObject AddTextMarker(Vec3 position, string text, double FontSize, Color color)
+		{
+			TextObject textObject = new TextObject(this, text, FontSize);
+			RenderMaterial renderMaterial = RenderMaterial.GetDefaultRenderMaterial(color);
+			textObject.RenderMaterial = renderMaterial;
+			textObject.SerializationDisabled = true;
+			textObject.Location = position;
+			textObject.Type = ViewerObjectType.Marker;
+			textObject.ColorDiffuse = color;
+			textObject.ColorSpecular = color;
+			AddObject(textObject);
+			textObject.IsMouseCollider = MouseColliderState.Never;
+			GC.KeepAlive(this);
+			return textObject;
+		}
+
+		public CaptionTextObject AddCaptionTextMarker(ViewerObject captionObj, Vec3 position, string text, double fontSize, Color color)
+		{
+			CaptionTextObject captionTextObject = new CaptionTextObject(this, captionObj, text, fontSize);
+			RenderMaterial renderMaterial = RenderMaterial.GetDefaultRenderMaterial(color);
+			captionTextObject.RenderMaterial = renderMaterial;
+			captionTextObject.SerializationDisabled = true;
+			captionTextObject.Location = position;
+			captionTextObject.Type = ViewerObjectType.Marker;
+			captionTextObject.ColorDiffuse = color;
+			captionTextObject.ColorSpecular = color;
+			AddObject(captionTextObject);
+			captionTextObject.IsMouseCollider = MouseColliderState.Never;
+			GC.KeepAlive(this);
+			return captionTextObject;
+		}
+
+		public ArrowTextObject AddArrowTextMarker(ArrowObject arrow, string text, double fontSize)
+		{
+			ArrowTextObject arrowTextObject = new ArrowTextObject(this, arrow, text, fontSize);
+			arrowTextObject.SerializationDisabled = true;
+			arrowTextObject.Type = ViewerObjectType.Marker;
+			AddObject(arrowTextObject);
+			arrowTextObject.IsMouseCollider = MouseColliderState.Never;
+			GC.KeepAlive(this);
+			return arrowTextObject;
+		}
+
+		public BoxObject AddBoxMarker(OBox3 box, Color color)
+		{
+			BoxObject boxObject = new BoxObject(this);
+			boxObject.SerializationDisabled = true;
+			boxObject.ColorDiffuse = color;
+			boxObject.Box = box;
+			RenderMaterial renderMaterial = RenderMaterial.GetDefaultRenderMaterial(color);
+			boxObject.RenderMaterial = renderMaterial;
+			boxObject.Lighting = false;
+			boxObject.Type = ViewerObjectType.Marker;
+			AddObject(boxObject);
+			boxObject.IsMouseCollider = MouseColliderState.Never;
+			GC.KeepAlive(this);
+			return boxObject;
+		}
+
+		public WeightFunctionShapeObject AddWeightFunctionShapeObject(Vec3 position)
+		{
+			// A zero vector is passed as the second argument.
+			Vec3 v = new Vec3(0.0, 0.0, 0.0);
+			WeightFunctionShapeObject result = AddWeightFunctionShapeObject(position, v);
+			GC.KeepAlive(this);
+			return result;
+		}
+
+		public Cursor CursorOnFocus
+		{
+			get
+			{
+				// A null per-instance cursor falls back to the shared static default.
+				if (m_CursorOnFocus == null)
+				{
+					Cursor cursorOnFocusDefault = CursorOnFocusDefault;
+					GC.KeepAlive(this);
+					return cursorOnFocusDefault;
+				}
+				GC.KeepAlive(this);
+				return m_CursorOnFocus;
+			}
+			set
+			{
+				m_CursorOnFocus = value;
+			}
+		}
+
+		public static Cursor CursorOnFocusDefault
+		{
+			get
+			{
+				// A null override falls back to the cross cursor.
+				if (m_CursorOnFocusDefault != null)
+				{
+					return m_CursorOnFocusDefault;
+				}
+				return Cursors.Cross;
+			}
+			set
+			{
+				m_CursorOnFocusDefault = value;
+			}
+		}
+
+		public virtual unsafe MelsaRen.Viewer* getViewerNative()
+		{
+			return m_pViewer;
+		}
+
+		public int ViewerIdentifierBySetViewerNativeCallNumber
+		{
+			get
+			{
+				return m_setViewerNativeGlobalCallNumber;
+			}
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool IsPickableObject(ViewerObject pObj)
+		{
+			bool result = m_pInfo.m_PickableObjects.Contains(pObj);
+			GC.KeepAlive(this);
+			return result;
+		}
+
+		public void SetPickableObject(ViewerObject pObj, [MarshalAs(UnmanagedType.U1)] bool onOff)
+		{
+			if (pObj == null)
+			{
+				return;
+			}
+			// The list is changed and the event raised only on a real state change and only if
+			// membership actually differs. The illumination colour is refreshed in every case.
+			if (pObj.Pickable != onOff)
+			{
+				if (!onOff)
+				{
+					if (m_pInfo.m_PickableObjects.Contains(pObj))
+					{
+						m_pInfo.m_PickableObjects.Remove(pObj);
+						pObj.RaisePickableChanged(false);
+					}
+				}
+				else if (!m_pInfo.m_PickableObjects.Contains(pObj))
+				{
+					m_pInfo.m_PickableObjects.Add(pObj);
+					pObj.RaisePickableChanged(onOff);
+				}
+			}
+			pObj.updateIlluminationColorToObject3d(false);
+			GC.KeepAlive(this);
+		}
+
+		public int PickableObjectCount
+		{
+			get
+			{
+				int count = m_pInfo.m_PickableObjects.Count;
+				GC.KeepAlive(this);
+				return count;
+			}
+		}
+
+		public void ShowAllObjects()
+		{
+			foreach (ViewerObject viewerObject in ViewerObjects)
+			{
+				if (viewerObject != null && !viewerObject.IsDisposedViewerObject)
+				{
+					viewerObject.HideDistantObjects = float.MaxValue;
+					// Every object gets the largest hide distance. Only objects that are neither
+					// markers nor internal are also made visible.
+					if ((viewerObject.Type & (ViewerObjectType.Marker | ViewerObjectType.Internal)) == 0)
+					{
+						viewerObject.Visible = true;
+					}
+				}
+			}
+			GC.KeepAlive(this);
+		}
+
+		public List<ViewerObject> ViewerObjects
+		{
+			get
+			{
+				SortedDictionary<int, WeakReferenceT<ViewerObject>> map_ID_TO_ViewerObject = m_Map_ID_TO_ViewerObject;
+				if (map_ID_TO_ViewerObject == null)
+				{
+					return new List<ViewerObject>();
+				}
+				// The snapshot is built under the map lock so concurrent adds and removes cannot
+				// corrupt the enumeration. The returned list is a copy that callers may keep after
+				// the lock is released.
+				Monitor.Enter(map_ID_TO_ViewerObject);
+				try
+				{
+					List<ViewerObject> list = new List<ViewerObject>(m_Map_ID_TO_ViewerObject.Values.Count);
+					foreach (WeakReferenceT<ViewerObject> item in m_Map_ID_TO_ViewerObject.Values)
+					{
+						if (item == null)
+						{
+							continue;
+						}
+						// The weak reference is converted to its target, which is null once the
+						// object has been collected. Null and disposed entries are skipped.
+						ViewerObject viewerObject = (ViewerObject)item;
+						// Unlike ViewerObjectsKnown, this keeps only objects currently added to
+						// the viewer.
+						if (viewerObject != null && !viewerObject.IsDisposedViewerObject && viewerObject.IsAddedToViewer)
+						{
+							list.Add(viewerObject);
+						}
+					}
+					GC.KeepAlive(this);
+					return list;
+				}
+				finally
+				{
+					Monitor.Exit(map_ID_TO_ViewerObject);
+				}
+			}
+		}
+
     }
 }

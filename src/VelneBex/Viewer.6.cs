@@ -1022,14 +1022,14 @@ namespace VelneBex
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                aqeg = (OnAnimationPlayerFrameDelegate)Delegate.Combine(aqeg, value);
+                m_OnAnimationPlayerFrameHandler = (OnAnimationPlayerFrameDelegate)Delegate.Combine(m_OnAnimationPlayerFrameHandler, value);
                 GC.KeepAlive(this);
             }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                aqeg = (OnAnimationPlayerFrameDelegate)Delegate.Remove(aqeg, value);
+                m_OnAnimationPlayerFrameHandler = (OnAnimationPlayerFrameDelegate)Delegate.Remove(m_OnAnimationPlayerFrameHandler, value);
                 GC.KeepAlive(this);
             }
         }
@@ -1038,7 +1038,7 @@ namespace VelneBex
         {
             // The handler is copied to a local, so a concurrent remove cannot null it between the
             // check and the call.
-            OnAnimationPlayerFrameDelegate onAnimationPlayerFrame = aqeg;
+            OnAnimationPlayerFrameDelegate onAnimationPlayerFrame = m_OnAnimationPlayerFrameHandler;
             if (onAnimationPlayerFrame != null)
             {
                 onAnimationPlayerFrame(value0);
@@ -1073,5 +1073,99 @@ namespace VelneBex
             GC.KeepAlive(this);
             return prd;
         }
+    public void AnimateTo(int duration, [MarshalAs(UnmanagedType.U1)] bool interruptCurrentAnimation)
+    {
+        if (!m_AnimateFromActive)
+        {
+            // AnimateTo only has an effect after an AnimateFrom has captured the starting view.
+            // Otherwise the call is ignored.
+            return;
+        }
+
+        Monitor.Enter(m_viewAnimationPlayer);
+        try
+        {
+            if (duration > 0)
+            {
+                Track track2;
+                int position;
+                Track track;
+                Frame frame;
+                Matrix4 viewMatToPremultiply;
+                int position2;
+                Track track3;
+                ViewerFrame viewerFrame2;
+                VelneBex.Animation.Animation animation;
+                Track track4;
+                Matrix4 viewMatToPremultiply2;
+                // When an animation is already queued, the new target frame is attached to the
+                // existing MATRIX track of animation 0 rather than queued as a new animation. Only
+                // an empty player gets a fresh animation.
+                if (interruptCurrentAnimation && !m_viewAnimationPlayer.IsEmpty())
+                {
+                    position = m_viewAnimationPlayer.Position;
+                    track2 = m_viewAnimationPlayer.GetAnimation(0).Get(this, VelneBex.Animation.ValueType.MATRIX);
+                    viewerFrame2 = new ViewerFrame(ViewMatrix, ZoomFactor);
+                    frame = track2.FrameAt(position);
+                    // An interrupting call starts a transition from the frame being shown at the
+                    // current position toward the view that was set since AnimateFrom. That view
+                    // is the current ViewMatrix and ZoomFactor at this point.
+                    track2.InterruptWithTransition(position, duration, frame, viewerFrame2, duration);
+                }
+                else if (!m_viewAnimationPlayer.IsEmpty())
+                {
+                    position2 = m_viewAnimationPlayer.Position;
+                    track = m_viewAnimationPlayer.GetAnimation(0).Get(this, VelneBex.Animation.ValueType.MATRIX);
+                    if (interruptCurrentAnimation)
+                    {
+                        viewMatToPremultiply = ViewMatrix;
+                        track.AppendWithTransition(position2, duration, new ViewerFrame(viewMatToPremultiply, ZoomFactor), duration);
+                    }
+                    else
+                    {
+                        viewMatToPremultiply2 = ViewMatrix;
+                        track.Append(new ViewerFrame(viewMatToPremultiply2, ZoomFactor), duration);
+                    }
+                }
+                else
+                {
+                    animation = new VelneBex.Animation.Animation();
+                    track3 = new Track();
+                    animation.Append(new TrackIdentifier(this, VelneBex.Animation.ValueType.MATRIX), track3);
+                    // The track starts at time 0 with the view captured when AnimateFrom began. It
+                    // ends, after the given duration, at the view the caller has set since then.
+                    track3.Insert(0, new ViewerFrame(m_AnimateFromViewMatrix, m_AnimateFromZoomFactor));
+                    m_viewAnimationPlayer.Enqueue(animation);
+                    m_viewAnimationPlayer.Play();
+                    track4 = track3;
+                    Matrix4 vMDuration = ViewMatrix;
+                    track4.Append(new ViewerFrame(vMDuration, ZoomFactor), duration);
+                }
+                // The target view now lives only in the track. The viewer is reset to the starting
+                // view so that the first drawn frame begins there and does not jump to the target.
+                // The unchecked setter is used for this reset.
+                SetViewMatrixUnchecked(m_AnimateFromViewMatrix);
+                ZoomFactor = m_AnimateFromZoomFactor;
+            }
+
+            // With duration <= 0 nothing is animated, and the view set since AnimateFrom stays as
+            // it is. Either way the AnimateFrom session ends here.
+            m_AnimateFromActive = false;
+        }
+        finally
+        {
+            Monitor.Exit(m_viewAnimationPlayer);
+        }
+
+        // The draw-suppression lock taken for the AnimateFrom session is released only after the
+        // player monitor has been exited. This means drawing resumes outside the animation lock.
+        SuppressDrawLock animateFromDrawLock = m_AnimateFromDrawLock;
+        if (animateFromDrawLock != null)
+        {
+            animateFromDrawLock.Dispose();
+            m_AnimateFromDrawLock = null;
+        }
+    }
+
     }
 }

@@ -848,5 +848,115 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public void intern_MyIViewerCallbacks_OnDrawObjectsBefore() {
 
 	}
+
+	#region SetOverlayOrUnderlayImage
+
+	/**
+	target offset targetX: Left-to-Right [0, infinity]
+	target offset targetY: Bottom-to-Top [0, infinity]
+	Zero bottom left is included, source image [0..width-1]x[0..height-1] is used.
+
+	deleteOldBitmap==true overrides andy underlay or overlay bitmap which is no longer used and removes its backing memory..
+      */
+		public unsafe void SetOverlayOrUnderlayImage(bool setOverlay, Bitmap bmp, int targetX, int targetY, bool deleteOldBmp)
+		{
+			int col;
+			int row;
+
+			if (setOverlay)
+			{
+					// Assigning the same bitmap again must not dispose it, because that would
+					// leave the field pointing at a disposed object.
+					if (!ReferenceEquals(m_OverlayImage, bmp))
+					{
+							// With deleteOldBmp false, the caller keeps ownership of the previous
+							// bitmap and must dispose it.
+							if (deleteOldBmp)
+							{
+									m_OverlayImage?.Dispose();
+							}
+							m_OverlayImage = bmp;
+					}
+			}
+			else
+			{
+					if (!ReferenceEquals(m_UnderlayImage, bmp))
+					{
+							if (deleteOldBmp)
+							{
+									m_UnderlayImage?.Dispose();
+							}
+							m_UnderlayImage = bmp;
+					}
+			}
+
+			//--------------------------------------------
+			var pViewer = getViewerNative();
+      // A null bitmap clears the image on the native side with a null pointer and zero size. The
+      // managed field has already been set to null above.
+      if (bmp == null)
+      {
+        if (pViewer != null)
+        {
+          pViewer->SetOverlayOrUnderlayImage(setOverlay, (MelsaRen.ColorRGBA*) (void*)IntPtr.Zero, 0, 0, 0, 0, 0, targetX, targetY);
+				}
+				// The KeepAlive calls keep this control, and with it the native viewer it owns,
+				// from being finalized while a raw native pointer taken from it is still in use.
+				GC.KeepAlive(this);
+				return;
+      }
+			if (pViewer == null)
+			{
+				GC.KeepAlive(this);
+				return;
+			}
+
+			//--------------------------------------------
+			BitmapData srcData = null;
+			try
+			{
+				row = bmp.Height;
+				col = bmp.Width;
+				var roi = new System.Drawing.Rectangle(0, 0, col, row);
+				// LockBits with Format32bppArgb hands back pixels in that layout whatever the
+				// bitmap's own format is, so the native side always receives 4 bytes per pixel.
+				// The bitmap stays locked until the finally block below, so no other code may lock
+				// it in the meantime.
+				srcData = bmp.LockBits(roi, ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+
+				var Scan0 = srcData.Scan0;
+
+				var Scan0Address = Scan0;
+				int sizeForDebug = bmp.Width*bmp.Height*4;
+
+				IntPtr Scan0AddressIntPtr = Scan0Address;
+				row = bmp.Height;
+				col = bmp.Width;
+				void* Scan0AddressArgForNative = Scan0AddressIntPtr.ToPointer();
+				int iXOffset = 0;
+				int iYOffset = 0;
+				ulong stridedummy = 0; //for BitmapData.Format32bppArgb == srcData.PixelFormat there is no stride.
+				// The whole bitmap is passed from offset 0,0. The pointer is only valid until
+				// UnlockBits in the finally block, so the native call must copy the pixels or
+				// finish using them before it returns.
+				pViewer->SetOverlayOrUnderlayImage(setOverlay, (MelsaRen.ColorRGBA*)Scan0AddressArgForNative, iXOffset, iYOffset, col, row, stridedummy, targetX, targetY);
+			}
+			catch (Exception ex)
+			{
+				LogPrintf("SetOverlayOrUnderlayImage " + ex);
+			}
+			finally
+			{
+				// srcData is still null if LockBits threw, and then there is nothing to unlock.
+				// Unlocking only after a successful lock keeps the finally block from throwing on
+				// top of the logged exception.
+				if (srcData != null)
+				{
+					bmp.UnlockBits(srcData);
+				}
+			}
+			GC.KeepAlive(this);
+		}
+	#endregion SetOverlayOrUnderlayImage
 }
 }

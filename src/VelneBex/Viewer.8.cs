@@ -638,11 +638,11 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
   public event EventHandler OnVisibilityGroupNameChanged
   {
     [MethodImpl(MethodImplOptions.Synchronized)] add{
-    aqeh = (EventHandler) Delegate.Combine((Delegate) aqeh, (Delegate) value);
+    m_SimpleEventHandler3 = (EventHandler) Delegate.Combine((Delegate) m_SimpleEventHandler3, (Delegate) value);
     GC.KeepAlive((object) this);
   }
   [MethodImpl(MethodImplOptions.Synchronized)] remove{
-    aqeh = (EventHandler) Delegate.Remove((Delegate) aqeh, (Delegate) value);
+    m_SimpleEventHandler3 = (EventHandler) Delegate.Remove((Delegate) m_SimpleEventHandler3, (Delegate) value);
     GC.KeepAlive((object) this);
   }
   }
@@ -652,7 +652,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
   {
     // Copied to a local so a concurrent remove between the null check and the call cannot cause a
     // null invocation.
-    EventHandler eventHandler = aqeh;
+    EventHandler eventHandler = m_SimpleEventHandler3;
     if (eventHandler == null)
       return;
     eventHandler(value0, value1);
@@ -804,9 +804,9 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
   public string m_debugName
   {
     get{
-    return this.aqei;
+    return this.m_DeserializedControlName;
   } set{
-    this.aqei = value;
+    this.m_DeserializedControlName = value;
   }
   }
 
