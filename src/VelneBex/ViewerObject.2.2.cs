@@ -793,51 +793,6 @@ namespace VelneBex
 				x(this);
 		}
 
-		/// <summary>
-		/// Informs that the object has been added to the viewer, raising the addition first and then the visibility change.
-		/// </summary>
-		public void InvokeOnAddObjectToViewerEvent()
-		{
-			// Addition is raised before visibility, so listeners already know of the object when
-			// its visibility change comes.
-			RaiseOnAddObjectToViewer();
-			RaiseOnVisibilityChanged();
-		}
-
-
-		/// <summary>
-		/// True: get: True if the object is added to the viewer, else false.
-		/// true: set: add it to the viewer.
-		/// false: set: remove it from the viewer.
-		/// </summary>
-		/// <value></value>
-		public bool IsAddedToViewer
-		{
-			get
-			{
-				if (m_ViewerRef == null)
-					return false;
-				return m_ViewerRef.IsAddedObject(this);
-			}
-			set
-			{
-				// The state is read first so that adding or removing only happens when it changes.
-				// With no viewer, reading gives false and setting to true calls AddObject on a
-				// null reference.
-				bool wemvalue = IsAddedToViewer;
-				if (wemvalue)
-				{
-					if (value == false)
-						m_ViewerRef.RemoveObject(this, false);
-				}
-				else
-				{
-					if (value == true)
-						m_ViewerRef.AddObject(this);
-				}
-			}
-		}
-
 		#endregion
 	}
 }

@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 
 namespace VelneBex
 {
-    [Serializable]
     public partial class ViewerObject : IComparable, IDisposable, INotifyPropertyChanged
     {
         public event OnStopBeforeSerializationEvent OnStopBeforeSerialization
@@ -13,15 +12,15 @@ namespace VelneBex
             // Synchronized add and remove lock on this instance, so concurrent subscribers do not
             // lose each other's delegates. The same applies to the other events below.
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { aptz += value; }
+            add { m_OnStopBeforeSerialization += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { aptz -= value; }
+            remove { m_OnStopBeforeSerialization -= value; }
         }
 
         protected void raise_OnStopBeforeSerialization()
         {
             // Copy to a temporary variable to be thread-safe.
-            OnStopBeforeSerializationEvent onStopBeforeSerialization = aptz;
+            OnStopBeforeSerializationEvent onStopBeforeSerialization = m_OnStopBeforeSerialization;
             // A handler removed after the copy was taken is still called once for this raise.
             if (onStopBeforeSerialization != null)
                 onStopBeforeSerialization();
@@ -31,7 +30,7 @@ namespace VelneBex
         public void InvokeOnStopBeforeSerializationEvent()
         {
             // Copy to a temporary variable to be thread-safe.
-            OnStopBeforeSerializationEvent onStopBeforeSerialization = aptz;
+            OnStopBeforeSerializationEvent onStopBeforeSerialization = m_OnStopBeforeSerialization;
             // Handlers run before the name is recorded. A rename made by a handler while stopping
             // is what gets stored.
             if (onStopBeforeSerialization != null)
@@ -45,15 +44,15 @@ namespace VelneBex
         public event OnObject3DReferenceChangedEvent OnObject3DReferenceChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apua += value; }
+            add { m_OnObject3DReferenceChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apua -= value; }
+            remove { m_OnObject3DReferenceChanged -= value; }
         }
 
         protected void raise_OnObject3DReferenceChanged(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnObject3DReferenceChangedEvent onObject3DReferenceChanged = apua;
+            OnObject3DReferenceChangedEvent onObject3DReferenceChanged = m_OnObject3DReferenceChanged;
             if (onObject3DReferenceChanged != null)
                 onObject3DReferenceChanged(value0);
         }
@@ -63,22 +62,22 @@ namespace VelneBex
         {
             // Always passes this as the sender. raise_OnObject3DReferenceChanged lets a derived
             // class pass another object.
-            OnObject3DReferenceChangedEvent onObject3DReferenceChanged = apua;
+            OnObject3DReferenceChangedEvent onObject3DReferenceChanged = m_OnObject3DReferenceChanged;
             if (onObject3DReferenceChanged != null)
                 onObject3DReferenceChanged(this);
         }
         public event OnUseVertexColoringChangedEvent OnUseVertexColoringChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apub += value; }
+            add { m_OnUseVertexColoringChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apub -= value; }
+            remove { m_OnUseVertexColoringChanged -= value; }
         }
 
         protected void raise_OnUseVertexColoringChanged(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnUseVertexColoringChangedEvent onUseVertexColoringChanged = apub;
+            OnUseVertexColoringChangedEvent onUseVertexColoringChanged = m_OnUseVertexColoringChanged;
             if (onUseVertexColoringChanged != null)
                 onUseVertexColoringChanged(value0);
         }
@@ -88,7 +87,7 @@ namespace VelneBex
         {
             // Always passes this as the sender. Being virtual, a derived class can change what is
             // raised.
-            OnUseVertexColoringChangedEvent onUseVertexColoringChanged = apub;
+            OnUseVertexColoringChangedEvent onUseVertexColoringChanged = m_OnUseVertexColoringChanged;
             if (onUseVertexColoringChanged != null)
                 onUseVertexColoringChanged(this);
         }
@@ -96,15 +95,15 @@ namespace VelneBex
         public event OnVisibilityChangedEvent OnVisibilityChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apuc += value; }
+            add { m_OnVisibilityChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apuc -= value; }
+            remove { m_OnVisibilityChanged -= value; }
         }
 
         protected void raise_OnVisibilityChanged(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnVisibilityChangedEvent onVisibilityChanged = apuc;
+            OnVisibilityChangedEvent onVisibilityChanged = m_OnVisibilityChanged;
             if (onVisibilityChanged != null)
                 onVisibilityChanged(value0);
         }
@@ -112,15 +111,15 @@ namespace VelneBex
         public event OnOpacityChangedEventHandler OnOpacityChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apud += value; }
+            add { m_OnOpacityChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apud -= value; }
+            remove { m_OnOpacityChanged -= value; }
         }
 
         protected void raise_OnOpacityChanged(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnOpacityChangedEventHandler onOpacityChanged = apud;
+            OnOpacityChangedEventHandler onOpacityChanged = m_OnOpacityChanged;
             if (onOpacityChanged != null)
                 onOpacityChanged(value0);
         }
@@ -128,15 +127,15 @@ namespace VelneBex
         public event OnColorChangedEventHandler OnColorChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apue += value; }
+            add { m_OnColorChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apue -= value; }
+            remove { m_OnColorChanged -= value; }
         }
 
         protected void raise_OnColorChanged(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnColorChangedEventHandler onColorChanged = apue;
+            OnColorChangedEventHandler onColorChanged = m_OnColorChanged;
             if (onColorChanged != null)
                 onColorChanged(value0);
         }
@@ -144,15 +143,15 @@ namespace VelneBex
         public event OnAddObjectToViewerEvent OnAddObjectToViewer
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apuf += value; }
+            add { m_OnAddObjectToViewer += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apuf -= value; }
+            remove { m_OnAddObjectToViewer -= value; }
         }
 
         protected void raise_OnAddObjectToViewer(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnAddObjectToViewerEvent onAddObjectToViewer = apuf;
+            OnAddObjectToViewerEvent onAddObjectToViewer = m_OnAddObjectToViewer;
             if (onAddObjectToViewer != null)
                 onAddObjectToViewer(value0);
         }
@@ -160,15 +159,15 @@ namespace VelneBex
         public event OnRemoveObjectFromViewerEvent OnRemoveObjectFromViewer
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apug += value; }
+            add { m_OnRemoveObjectFromViewer += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apug -= value; }
+            remove { m_OnRemoveObjectFromViewer -= value; }
         }
 
         protected void raise_OnRemoveObjectFromViewer(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnRemoveObjectFromViewerEvent onRemoveObjectFromViewer = apug;
+            OnRemoveObjectFromViewerEvent onRemoveObjectFromViewer = m_OnRemoveObjectFromViewer;
             if (onRemoveObjectFromViewer != null)
                 onRemoveObjectFromViewer(value0);
         }
@@ -176,15 +175,15 @@ namespace VelneBex
         public event OnTruSmileUpdateNeededEventHandler OnTruSmileUpdateNeeded
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apuh += value; }
+            add { m_OnTruSmileUpdateNeeded += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apuh -= value; }
+            remove { m_OnTruSmileUpdateNeeded -= value; }
         }
 
         protected void raise_OnTruSmileUpdateNeeded(ViewerObject value0)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnTruSmileUpdateNeededEventHandler onTruSmileUpdateNeeded = apuh;
+            OnTruSmileUpdateNeededEventHandler onTruSmileUpdateNeeded = m_OnTruSmileUpdateNeeded;
             if (onTruSmileUpdateNeeded != null)
                 onTruSmileUpdateNeeded(value0);
         }
@@ -193,7 +192,7 @@ namespace VelneBex
         {
             // Always passes this as the sender. Unlike the other Invoke methods, this one is not
             // virtual.
-            OnTruSmileUpdateNeededEventHandler onTruSmileUpdateNeeded = apuh;
+            OnTruSmileUpdateNeededEventHandler onTruSmileUpdateNeeded = m_OnTruSmileUpdateNeeded;
             if (onTruSmileUpdateNeeded != null)
                 onTruSmileUpdateNeeded(this);
         }
@@ -202,15 +201,15 @@ namespace VelneBex
         public event OnTextureChannelConfigurationChangedEventHandler OnTextureChannelConfigurationChanged
         {
             [MethodImpl(MethodImplOptions.Synchronized)]
-            add { apui += value; }
+            add { m_OnTextureChannelConfigurationChanged += value; }
             [MethodImpl(MethodImplOptions.Synchronized)]
-            remove { apui -= value; }
+            remove { m_OnTextureChannelConfigurationChanged -= value; }
         }
 
         protected void raise_OnTextureChannelConfigurationChanged(ViewerObject value0, int value1, int value2, bool value3, bool value4)
         {
             // Copy to a temporary variable to be thread-safe.
-            OnTextureChannelConfigurationChangedEventHandler onTextureChannelConfigurationChanged = apui;
+            OnTextureChannelConfigurationChangedEventHandler onTextureChannelConfigurationChanged = m_OnTextureChannelConfigurationChanged;
             if (onTextureChannelConfigurationChanged != null)
                 onTextureChannelConfigurationChanged(value0, value1, value2, value3, value4);
         }
@@ -220,7 +219,7 @@ namespace VelneBex
         {
             // The channel id, dimension and flags are passed through unchanged, with this as the
             // sender.
-            OnTextureChannelConfigurationChangedEventHandler onTextureChannelConfigurationChanged = apui;
+            OnTextureChannelConfigurationChangedEventHandler onTextureChannelConfigurationChanged = m_OnTextureChannelConfigurationChanged;
             if (onTextureChannelConfigurationChanged != null)
                 onTextureChannelConfigurationChanged(this, textureChannelId, textureDimensionIfKnown, validTextureAvailable, onOff);
         }
@@ -732,7 +731,7 @@ namespace VelneBex
         public void InvokeOnOpacityChangedEvent()
         {
             // Copy to a temporary variable to be thread-safe.
-            OnOpacityChangedEventHandler onOpacityChanged = apud;
+            OnOpacityChangedEventHandler onOpacityChanged = m_OnOpacityChanged;
             if (onOpacityChanged != null)
                 onOpacityChanged(this);
         }
@@ -740,10 +739,55 @@ namespace VelneBex
         public void InvokeOnColorChangedEvent()
         {
             // Copy to a temporary variable to be thread-safe.
-            OnColorChangedEventHandler onColorChanged = apue;
+            OnColorChangedEventHandler onColorChanged = m_OnColorChanged;
             if (onColorChanged != null)
                 onColorChanged(this);
         }
+
+		/// <summary>
+		/// Informs that the object has been added to the viewer, raising the addition first and then the visibility change.
+		/// </summary>
+		public void InvokeOnAddObjectToViewerEvent()
+		{
+			// Addition is raised before visibility, so listeners already know of the object when
+			// its visibility change comes.
+			RaiseOnAddObjectToViewer();
+			RaiseOnVisibilityChanged();
+		}
+
+
+		/// <summary>
+		/// True: get: True if the object is added to the viewer, else false.
+		/// true: set: add it to the viewer.
+		/// false: set: remove it from the viewer.
+		/// </summary>
+		/// <value></value>
+		public bool IsAddedToViewer
+		{
+			get
+			{
+				if (m_ViewerRef == null)
+					return false;
+				return m_ViewerRef.IsAddedObject(this);
+			}
+			set
+			{
+				// The state is read first so that adding or removing only happens when it changes.
+				// With no viewer, reading gives false and setting to true calls AddObject on a
+				// null reference.
+				bool wemvalue = IsAddedToViewer;
+				if (wemvalue)
+				{
+					if (value == false)
+						m_ViewerRef.RemoveObject(this, false);
+				}
+				else
+				{
+					if (value == true)
+						m_ViewerRef.AddObject(this);
+				}
+			}
+		}
 
     }
 }

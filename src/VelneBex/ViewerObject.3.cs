@@ -92,34 +92,34 @@ namespace VelneBex
 
         public event OnViewerObjectSelectedEvent OnViewerObjectSelected
         {
-            add { apuj += value; }
-            remove { apuj -= value; }
+            add { m_OnViewerObjectSelected += value; }
+            remove { m_OnViewerObjectSelected -= value; }
         }
         public void InvokeOnViewerObjectSelectedEvent()
         {
             // The object's own handlers run first, then the viewer's. A viewer is required.
-            if (null != apuj)
+            if (null != m_OnViewerObjectSelected)
             {
-                apuj(this);
+                m_OnViewerObjectSelected(this);
             }
             m_ViewerRef.InvokeOnViewerObjectSelectedEvent(this);
         }
 
         public event OnPickableChangedEvent OnPickableChanged
         {
-            add { apuk += value; }
-            remove { apuk -= value; }
+            add { m_OnPickableChanged += value; }
+            remove { m_OnPickableChanged -= value; }
         }
         public event OnMouseInOutEvent OnMouseInOut
         {
-            add { apul += value; }
-            remove { apul -= value; }
+            add { m_OnMouseInOut += value; }
+            remove { m_OnMouseInOut -= value; }
         }
 
         public event OnMouseEnterObjectEvent OnMouseEnterObject
         {
-            add { apum += value; }
-            remove { apum -= value; }
+            add { m_OnMouseEnterObject += value; }
+            remove { m_OnMouseEnterObject -= value; }
         }
         /// <summary>
         /// The arguments are passed on as given and may be null, so handlers must accept null. The
@@ -127,61 +127,61 @@ namespace VelneBex
         /// </summary>
         public void InvokeOnMouseEnterObjectEvent(ViewerMouseEventArgs argsMayBeNull)
         {
-            if (null != apum)
+            if (null != m_OnMouseEnterObject)
             {
-                apum(argsMayBeNull);
+                m_OnMouseEnterObject(argsMayBeNull);
             }
         }
 
         public event OnMouseLeaveObjectEvent OnMouseLeaveObject
         {
-            add { apun += value; }
-            remove { apun -= value; }
+            add { m_OnMouseLeaveObject += value; }
+            remove { m_OnMouseLeaveObject -= value; }
         }
         public void InvokeOnMouseLeaveObjectEvent(ViewerMouseEventArgs argsMayBeNull)
         {
-            if (null != apun)
+            if (null != m_OnMouseLeaveObject)
             {
-                apun(argsMayBeNull);
+                m_OnMouseLeaveObject(argsMayBeNull);
             }
         }
 
         public event OnMouseMoveOverObjectEvent OnMouseMoveOverObject
         {
-            add { apuo += value; }
-            remove { apuo -= value; }
+            add { m_OnMouseMoveOverObject += value; }
+            remove { m_OnMouseMoveOverObject -= value; }
         }
         public void InvokeOnMouseMoveOverObjectEvent(ViewerMouseEventArgs argsMayBeNull)
         {
-            if (null != apuo)
+            if (null != m_OnMouseMoveOverObject)
             {
-                apuo(argsMayBeNull);
+                m_OnMouseMoveOverObject(argsMayBeNull);
             }
         }
 
         public event OnMouseDownObjectEvent OnMouseDownObject
         {
-            add { apup += value; }
-            remove { apup -= value; }
+            add { m_OnMouseDownObject += value; }
+            remove { m_OnMouseDownObject -= value; }
         }
         public void InvokeOnMouseDownObjectEvent(ViewerMouseEventArgs argsMayBeNull)
         {
-            if (null != apup)
+            if (null != m_OnMouseDownObject)
             {
-                apup(argsMayBeNull);
+                m_OnMouseDownObject(argsMayBeNull);
             }
         }
 
         public event OnMouseUpObjectEvent OnMouseUpObject
         {
-            add { apuq += value; }
-            remove { apuq -= value; }
+            add { m_OnMouseUpObject += value; }
+            remove { m_OnMouseUpObject -= value; }
         }
         public void InvokeOnMouseUpObjectEvent(ViewerMouseEventArgs argsMayBeNull)
         {
-            if (null != apuq)
+            if (null != m_OnMouseUpObject)
             {
-                apuq(argsMayBeNull);
+                m_OnMouseUpObject(argsMayBeNull);
             }
         }
 
@@ -301,8 +301,8 @@ namespace VelneBex
 
         public event OnViewerObjectLocationChangedEvent OnViewerObjectLocationChanged
         {
-            add { apur += value; }
-            remove { apur -= value; }
+            add { m_OnViewerObjectLocationChanged += value; }
+            remove { m_OnViewerObjectLocationChanged -= value; }
         }
 
         public virtual void TransformWithDataUpdate(Matrix4 transformationMatrix)
@@ -463,9 +463,9 @@ namespace VelneBex
             else
             {
                 // The object's own handlers run before the viewer's event.
-                if (apuc != null)
+                if (m_OnVisibilityChanged != null)
                 {
-                    apuc(this);
+                    m_OnVisibilityChanged(this);
                 }
                 if (m_ViewerRef != null)
                 {
@@ -486,15 +486,15 @@ namespace VelneBex
             }
             else
             {
-                // Add raises apuf before apuc, and removal below raises apuc before apug. Handlers
+                // Add raises m_OnAddObjectToViewer before m_OnVisibilityChanged, and removal below raises m_OnVisibilityChanged before m_OnRemoveObjectFromViewer. Handlers
                 // that depend on that order should keep it.
-                if (apuf != null)
+                if (m_OnAddObjectToViewer != null)
                 {
-                    apuf(this);
+                    m_OnAddObjectToViewer(this);
                 }
-                if (apuc != null)
+                if (m_OnVisibilityChanged != null)
                 {
-                    apuc(this);
+                    m_OnVisibilityChanged(this);
                 }
                 // The group-name event is raised only when a group name is set.
                 if (m_VisibilityGroupName != null)
@@ -514,13 +514,13 @@ namespace VelneBex
             }
             else
             {
-                if (apuc != null)
+                if (m_OnVisibilityChanged != null)
                 {
-                    apuc(this);
+                    m_OnVisibilityChanged(this);
                 }
-                if (apug != null)
+                if (m_OnRemoveObjectFromViewer != null)
                 {
-                    apug(this);
+                    m_OnRemoveObjectFromViewer(this);
                 }
                 if (m_VisibilityGroupName != null)
                 {
@@ -621,19 +621,19 @@ namespace VelneBex
         // Setting the abort flag cancels the save.
         public event OnSaveToFileByUserQueryMatrixEventHandler OnSaveToFileByUserQueryMatrix
         {
-            add { apus += value; }
-            remove { apus -= value; }
+            add { m_OnSaveToFileByUserQueryMatrix += value; }
+            remove { m_OnSaveToFileByUserQueryMatrix -= value; }
         }
 
         public virtual RetVal SaveToFileByUser(MeshFileFormat fmt, string fileName)
         {
             Matrix4 sessionTransformationMatrix = Matrix4.Identity;
             bool abortedByUser = false;
-            if (apus != null)
+            if (m_OnSaveToFileByUserQueryMatrix != null)
             {
                 // With several handlers, both ref values pass from one to the next, so the last
                 // handler to write the matrix or the abort flag wins.
-                apus(this, fmt, fileName, ref abortedByUser, ref sessionTransformationMatrix);
+                m_OnSaveToFileByUserQueryMatrix(this, fmt, fileName, ref abortedByUser, ref sessionTransformationMatrix);
                 // An abort returns before the matrix is checked, so a cancelled save never throws.
                 if (abortedByUser)
                 {

@@ -22,8 +22,8 @@ namespace VelneBex
 
 		protected void raise_OnVisibilityGroupNameChanged(object value0, EventArgs value1)
 		{
-			if (!object.ReferenceEquals(aput, null))
-				aput(value0, value1);
+			if (!object.ReferenceEquals(m_OnVisibilityGroupNameChanged, null))
+				m_OnVisibilityGroupNameChanged(value0, value1);
 		}
 
 		public ITexture SetTexture(int textureID, [MarshalAs(UnmanagedType.U1)] bool enabled, System.Drawing.Bitmap writeThisBitmapToMesh, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel, [MarshalAs(UnmanagedType.U1)] bool flipY)
@@ -289,6 +289,9 @@ namespace VelneBex
 			}
 		}
 
+		[NonSerialized]
+		private EventHandler m_OnVisibilityGroupNameChanged;
+
 		public event EventHandler OnVisibilityGroupNameChanged
 		{
 			// Synchronized locks on this instance, which is the same monitor
@@ -297,7 +300,7 @@ namespace VelneBex
 			add
 			{
 				{
-					aput = (EventHandler)global::System.Delegate.Combine(aput, value);
+					m_OnVisibilityGroupNameChanged = (EventHandler)global::System.Delegate.Combine(m_OnVisibilityGroupNameChanged, value);
 					GC.KeepAlive(this);
 				}
 			}
@@ -305,7 +308,7 @@ namespace VelneBex
 			remove
 			{
 				{
-					aput = (EventHandler)Delegate.Remove(aput, value);
+					m_OnVisibilityGroupNameChanged = (EventHandler)Delegate.Remove(m_OnVisibilityGroupNameChanged, value);
 					GC.KeepAlive(this);
 				}
 			}

@@ -429,63 +429,63 @@ namespace VelneBex
         public event EventHandler OpacityIsFixedForUsersChanged;
 
         [field: NonSerialized]
-        public event OnStopBeforeSerializationEvent OnStopBeforeSerialization;
+        private OnStopBeforeSerializationEvent m_OnStopBeforeSerialization;
 
         [field: NonSerialized]
-        public event OnObject3DReferenceChangedEvent OnObject3DReferenceChanged;
+        private OnObject3DReferenceChangedEvent m_OnObject3DReferenceChanged;
 
         [field: NonSerialized]
-        public event OnUseVertexColoringChangedEvent OnUseVertexColoringChanged;
+        private OnUseVertexColoringChangedEvent m_OnUseVertexColoringChanged;
         private Boolean? _TextureLightInfluenceUserChangableOverwrite;
 
         [field: NonSerialized]
-        public event OnVisibilityChangedEvent OnVisibilityChanged;
+        private OnVisibilityChangedEvent m_OnVisibilityChanged;
 
         [field: NonSerialized]
-        public event OnOpacityChangedEventHandler OnOpacityChanged;
+        private OnOpacityChangedEventHandler m_OnOpacityChanged;
 
         [field: NonSerialized]
-        public event OnColorChangedEventHandler OnColorChanged;
+        private OnColorChangedEventHandler m_OnColorChanged;
 
         [field: NonSerialized]
-        public event OnAddObjectToViewerEvent OnAddObjectToViewer;
+        private OnAddObjectToViewerEvent m_OnAddObjectToViewer;
 
         [field: NonSerialized]
-        public event OnRemoveObjectFromViewerEvent OnRemoveObjectFromViewer;
+        private OnRemoveObjectFromViewerEvent m_OnRemoveObjectFromViewer;
 
         [field: NonSerialized]
-        public event OnTruSmileUpdateNeededEventHandler OnTruSmileUpdateNeeded;
+        private OnTruSmileUpdateNeededEventHandler m_OnTruSmileUpdateNeeded;
 
         [field: NonSerialized]
-        public event OnTextureChannelConfigurationChangedEventHandler OnTextureChannelConfigurationChanged;
+        private OnTextureChannelConfigurationChangedEventHandler m_OnTextureChannelConfigurationChanged;
 
         public bool UseVertexColoringAllowUserChangeInContextMenu;
 
 
         [field: NonSerialized]
-        public event OnViewerObjectSelectedEvent OnViewerObjectSelectedEvent;
+        private OnViewerObjectSelectedEvent m_OnViewerObjectSelected;
 
-        public event OnPickableChangedEvent OnPickableChangedEvent;
+        private OnPickableChangedEvent m_OnPickableChanged;
 
-        public event OnMouseInOutEvent OnMouseInOutEvent;
-
-        [field: NonSerialized]
-        public event OnMouseEnterObjectEvent OnMouseEnterObjectEvent;
+        private OnMouseInOutEvent m_OnMouseInOut;
 
         [field: NonSerialized]
-        public event OnMouseLeaveObjectEvent OnMouseLeaveObjectEvent;
+        private OnMouseEnterObjectEvent m_OnMouseEnterObject;
 
         [field: NonSerialized]
-        public event OnMouseMoveOverObjectEvent OnMouseMoveOverObjectEvent;
+        private OnMouseLeaveObjectEvent m_OnMouseLeaveObject;
 
         [field: NonSerialized]
-        public event OnMouseDownObjectEvent OnMouseDownObjectEvent;
+        private OnMouseMoveOverObjectEvent m_OnMouseMoveOverObject;
 
         [field: NonSerialized]
-        public event OnMouseUpObjectEvent OnMouseUpObjectEvent;
+        private OnMouseDownObjectEvent m_OnMouseDownObject;
 
         [field: NonSerialized]
-        public event OnViewerObjectLocationChangedEvent OnViewerObjectLocationChangedEvent;
+        private OnMouseUpObjectEvent m_OnMouseUpObject;
+
+        [field: NonSerialized]
+        private OnViewerObjectLocationChangedEvent m_OnViewerObjectLocationChanged;
 
         public GetContextMenuStripContentEvent GetContextMenuStripContent;
 
@@ -501,7 +501,7 @@ namespace VelneBex
         String m_renderEffectBeforeOutline;
 
         [field: NonSerialized]
-        public event OnSaveToFileByUserQueryMatrixEventHandler OnSaveToFileByUserQueryMatrixEvent;
+        private OnSaveToFileByUserQueryMatrixEventHandler m_OnSaveToFileByUserQueryMatrix;
 
         #region VisibilityGroup
         DateTime m_ObjectCreationTime;
