@@ -26,10 +26,5 @@ namespace VelneBex
         {
             MelsaRenNatives.Error(Level, str);
         }
-
-        public static void LogPrintf(string str)
-        {
-            MelsaRenNatives.LogPrintf(str);
-        }
     }
 }

@@ -180,6 +180,10 @@ public partial struct Vertex
 		}
 	}
 
+	public double PositionX { get { return Position.x; } }
+	public double PositionY { get { return Position.y; } }
+	public double PositionZ { get { return Position.z; } }
+
 	public double x
 	{
 		get

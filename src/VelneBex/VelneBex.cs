@@ -328,6 +328,11 @@ namespace VelneBex
         /// Note the swapped argument order: the level comes first in the native call.
         /// </summary>
         public static void Error(string str, int Level) => MelsaRenNatives.Error(Level, str);
+
+        public static void LogPrintf(string str)
+        {
+            MelsaRenNatives.LogPrintf(str);
+        }
     }
 
     // ================================================================

@@ -110,9 +110,6 @@ namespace VelneBex
                 }
             }
         }
-        public double PositionX { get { return Position.x; } }
-        public double PositionY { get { return Position.y; } }
-        public double PositionZ { get { return Position.z; } }
 
         #region Values
         unsafe public void SetColorAlpha(byte alphaAsByte)

@@ -6,68 +6,6 @@ namespace VelneBex.Animation
 {
     public class ViewerFrame : Frame
     {
-        public void ApplyViewToViewer(Viewer viewer)
-        {
-            viewer.ViewMatrix = this.viewMatrix;
-            viewer.Camera.SetViewMode(this.viewMode, false);
-            ViewerCamera.ViewMode viewMode = this.viewMode;
-            // Orthographic frames take the zoom and a zero frustum offset. The two perspective
-            // modes take FOV and offset. Any other mode only gets the matrix and mode set above.
-            if (viewMode != ViewerCamera.ViewMode.Orthographic)
-            {
-                if (viewMode != ViewerCamera.ViewMode.Perspective)
-                {
-                    if (viewMode != ViewerCamera.ViewMode.PerspectiveImageViewer)
-                    {
-                        return;
-                    }
-                }
-                viewer.Camera.SetPerspectiveViewFOV(this.FOV, null);
-                viewer.Camera.SetViewFrustumOffset(this.frustumOffset);
-                return;
-            }
-            viewer.Camera.SetOrthographicZoomFactor(this.zoom);
-            viewer.Camera.SetViewFrustumOffset(default(Vec3));
-        }
-
-        public double Zoom
-        {
-            get { return this.zoom; }
-        }
-
-        public Matrix4 ViewMatrix
-        {
-            get { return this.viewMatrix; }
-        }
-
-        public ViewerCamera.ViewMode ViewMode
-        {
-            get { return this.viewMode; }
-        }
-
-        public ViewerFrame(int time, Matrix4 viewMatrix, double zoom, ViewerCamera.ViewMode viewMode, double FOV, Vec3 frustumOffset) : base(time)
-        {
-            this.viewMatrix = viewMatrix;
-            this.zoom = zoom;
-            this.viewMode = viewMode;
-            this.FOV = FOV;
-            // This stores cot(FOV/2) with FOV taken in degrees, so 90° gives 1. Interpolate blends
-            // this value, not the angle itself.
-            this.cotangent = 1 / Math.Tan(FOV * 0.5 / 180.0 * 3.141592653589793);
-            this.frustumOffset = frustumOffset;
-        }
-
-        public ViewerFrame(Matrix4 viewMatrix, double zoom, ViewerCamera.ViewMode viewMode, double FOV, Vec3 frustumOffset) : this(0, viewMatrix, zoom, viewMode, FOV, frustumOffset)
-        {
-        }
-
-        public static ViewerFrame CreateSphereAnimationFrame(Matrix4 viewMatrix, double zoom)
-        {
-            // The FOV of 45 is not used in orthographic mode. It still sets the cotangent that is
-            // blended when this frame is interpolated against a perspective frame.
-            return new ViewerFrame(viewMatrix, zoom, ViewerCamera.ViewMode.Orthographic, 45.0, Vec3.Zero);
-        }
-
         public override Frame Interpolate(int time, float t, Frame f0, Frame f1)
         {
             ViewerFrame viewerFrame = (ViewerFrame)f0;
@@ -128,36 +66,9 @@ namespace VelneBex.Animation
             return true;
         }
 
-        private static Vec3 BiasFrustumOffset(ViewerFrame f0, ViewerFrame f1, Vec3 interpolatedOffset, double interpolatedCotangent)
-        {
-            ViewerFrame viewerFrame = f0;
-            ViewerFrame viewerFrame2 = f1;
-            // viewerFrame ends up as the frame with the larger cotangent, which is the narrower
-            // FOV. Its offset is the one the result is pulled toward.
-            if (f0.cotangent < f1.cotangent)
-            {
-                viewerFrame = f1;
-                viewerFrame2 = f0;
-            }
-            // The weight is (smaller cotangent / blended cotangent)³. At the wide end it is 1, so
-            // the offset is the plain blend. For cotangents 1 and 2 with a blend of 1.5, the
-            // weight is 0.296, so the result leans toward the narrow frame's offset.
-            double num = Math.Pow(viewerFrame2.cotangent / interpolatedCotangent, 3.0);
-            Vec3 rhs = interpolatedOffset * num;
-            return viewerFrame.frustumOffset * (1.0 - num) + rhs;
-        }
-
         private Matrix4 viewMatrix;
 
         private double zoom;
-
-        private ViewerCamera.ViewMode viewMode;
-
-        private double FOV;
-
-        private double cotangent;
-
-        private Vec3 frustumOffset;
     }
 
     public class ViewerObjectMatrixTrack : Track
