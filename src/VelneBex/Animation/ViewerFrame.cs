@@ -31,7 +31,7 @@ public class ViewerFrame : Frame
         // Matrix and zoom both use the four-frame form of afxq, with t taken as the position
         // between f1 and f2.
         var matrix = Module1.afxq(t, ((ViewerFrame)f0).viewMatrix, ((ViewerFrame)f1).viewMatrix, ((ViewerFrame)f2).viewMatrix, ((ViewerFrame)f3).viewMatrix);
-        var zoomValue = Module1.afxq((double)t, ((ViewerFrame)f0).zoom, ((ViewerFrame)f1).zoom, ((ViewerFrame)f2).zoom, ((ViewerFrame)f3).zoom);
+        var zoomValue = Interpolator.interpolate((double)t, ((ViewerFrame)f0).zoom, ((ViewerFrame)f1).zoom, ((ViewerFrame)f2).zoom, ((ViewerFrame)f3).zoom);
         ViewerFrame frame = new ViewerFrame(time, matrix, zoomValue);
         GC.KeepAlive(this);
         return frame;
