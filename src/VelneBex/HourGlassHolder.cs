@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Dental3ShapeWrapper;
 
 namespace VelneBex
 {
@@ -36,7 +35,7 @@ namespace VelneBex
                                 if (aform != null && !aform.InvokeRequired) // must not be called from another thread. proven to cause InvalidOperationException.
                                 {
                                     ulong i = (ulong)aform.Handle.ToInt64();
-                                    Dental3ShapeWrapper.Module1.SendMessage(aform.Handle.ToInt64(), 0x20, i, 0x1);
+                                    OverlayRenderControlInfo.SendMessage(aform.Handle, 0x20, (int)i, 0x1);
                                 }
                             }
                         }

@@ -719,7 +719,7 @@ public partial class Viewer
     /// </summary>
     public double TruSmileSelectedColorInfluence
     {
-        get => m_TruSmileSelectedColorInfluence;
+        get => m_SollaDorSelectedColorInfluence;
         set
         {
             double num;
@@ -727,7 +727,7 @@ public partial class Viewer
                 num = 0.0;
             else
                 num = value > 1.0 ? 1.0 : value;
-            m_TruSmileSelectedColorInfluence = num;
+            m_SollaDorSelectedColorInfluence = num;
             GC.KeepAlive((object) this);
         }
     }
@@ -737,8 +737,8 @@ public partial class Viewer
     /// </summary>
     public System.Nullable<Color> TruSmileSelectedColor
     {
-        get => m_TruSmileSelectedColor;
-        set => m_TruSmileSelectedColor = value;
+        get => m_SollaDorSelectedColor;
+        set => m_SollaDorSelectedColor = value;
     }
 
     public bool VisualizeDisableAllHighlightEffects

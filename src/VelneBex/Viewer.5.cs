@@ -622,7 +622,7 @@ namespace VelneBex
 		protected void raise_OnSetRotationCenterBySimulatedMouseWheel(VelneBex.Viewer value0)
 		{
 			OnSetRotationCenterBySimulatedMouseWheelDelegate obj;
-			obj = also;
+			obj = m_OnSetRotationCenterBySimulatedMouseWheelHandler;
 			if (obj != null)
 			{
 				obj(value0);

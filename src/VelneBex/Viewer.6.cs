@@ -7,6 +7,7 @@ namespace VelneBex
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Runtime.Serialization;
+    using System.Threading;
     using System.Windows.Forms;
     using VelneBex.Animation;
 

@@ -177,12 +177,12 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
 
     private void OnDispose()
     {
-      aqeq();
+      ReleaseDrawLockState();
     }
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      aqeq();
+      ReleaseDrawLockState();
     }
 
     public void Dispose()
@@ -816,7 +816,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     {
       try
       {
-        aqek();
+        Dispose_internalCS();
       }
       finally
       {
@@ -829,7 +829,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     {
       try
       {
-        aqej();
+        finalize_internalCS();
       }
       finally
       {

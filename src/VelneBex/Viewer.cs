@@ -89,11 +89,11 @@ namespace VelneBex
         [NonSerialized]
         private EventHandler m_SimpleEventHandler2;
         [NonSerialized]
-        private OnVisibilityChangedEvent m_OnVisibilityChangedHandler;
+        private OnVisibilityChangedEvent m_OnVisibilityOfObjectChanged;
         [NonSerialized]
         public OnPrintfFromMelsaRenEvent OnPrintfFromMelsaRenInternal;
         [NonSerialized]
-        private OnPrintfFromMelsaRenEvent m_OnPrintfFromMelsaRenHandler;
+        private OnPrintfFromMelsaRenEvent m_OnPrintfFromMelsaRen;
 
         [NonSerialized]
         private bool m_AnimateFromActive;
@@ -802,9 +802,9 @@ namespace VelneBex
         [NonSerialized]
         private TemporaryExternal3DMouseEventBlockedCheckerEventHandler m_TemporaryExternal3DMouseEventBlockedCheckerHandler;
         [NonSerialized]
-        private KeyEventHandler m_KeyEventHandler1;
+        private KeyEventHandler m_OnViewerKeyDownHandler;
         [NonSerialized]
-        private KeyEventHandler m_KeyEventHandler2;
+        private KeyEventHandler m_OnViewerKeyUpHandler;
         [NonSerialized]
         private OnViewerObjectSelectedEvent m_OnViewerObjectSelectedHandler;
         #endregion

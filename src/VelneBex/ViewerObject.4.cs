@@ -7,8 +7,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Forms;
-using WPFInteropHelper;
-using dc = MelsaRen.MelsaRen_ViewerConnector;
+using dc = q;
 
 namespace VelneBex
 {

@@ -519,7 +519,7 @@ namespace VelneBex
 			}
 		}
 
-		public class ProcessMeshChangedDisabledLock : of
+		public class ProcessMeshChangedDisabledLock : ViewerObjectLock
 		{
 			public ProcessMeshChangedDisabledLock(ViewerObject vobj) : base(vobj)
 			{
@@ -918,7 +918,7 @@ namespace VelneBex
 			}
 		}
 
-		public class Backup_TemporarilyDisabledLock : of
+		public class Backup_TemporarilyDisabledLock : ViewerObjectLock
 		{
 			private nint nativeBackupPointer;
 		}
