@@ -618,7 +618,7 @@ namespace VelneBex
 				[return: MarshalAs(UnmanagedType.U1)]
 				get
 				{
-					return (m_ViewerObject != null) ? Conversions.ToBoolean(1) : Conversions.ToBoolean(0);
+					return (m_ViewerObject != null) ? Microsoft.VisualBasic.CompilerServices.Conversions.ToBoolean(1) : Microsoft.VisualBasic.CompilerServices.Conversions.ToBoolean(0);
 				}
 			}
 
