@@ -15,7 +15,7 @@ using System.Runtime.CompilerServices;
 
 namespace VelneBex
 {
-  public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserializationCallback
+  public unsafe partial class Viewer : UserControl, IDisposable, ISerializable, IDeserializationCallback
   {
     /// <summary>
     /// Any exception thrown here surfaces as a TypeInitializationException, and the Viewer type

@@ -631,7 +631,7 @@ namespace VelneBex
                     // Visibility listeners are told first, then opacity listeners. Both fire only
                     // when Visible actually changed.
                     this.RaiseOnVisibilityChanged();
-                    OnOpacityChangedEventHandler invoker = OnOpacityChanged;
+                    OnOpacityChangedEventHandler invoker = m_OnOpacityChanged;
                     if (invoker != null) invoker(this);
                 }
             }
