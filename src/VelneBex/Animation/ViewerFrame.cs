@@ -28,9 +28,9 @@ public class ViewerFrame : Frame
 
     public override Frame Interpolate(int time, float t, Frame f0, Frame f1, Frame f2, Frame f3)
     {
-        // Matrix and zoom both use the four-frame form of afxq, with t taken as the position
+        // Matrix and zoom both use the four-frame form of interpolate, with t taken as the position
         // between f1 and f2.
-        var matrix = Module1.afxq(t, ((ViewerFrame)f0).viewMatrix, ((ViewerFrame)f1).viewMatrix, ((ViewerFrame)f2).viewMatrix, ((ViewerFrame)f3).viewMatrix);
+        var matrix = Interpolator.interpolate(t, ((ViewerFrame)f0).viewMatrix, ((ViewerFrame)f1).viewMatrix, ((ViewerFrame)f2).viewMatrix, ((ViewerFrame)f3).viewMatrix);
         var zoomValue = Interpolator.interpolate((double)t, ((ViewerFrame)f0).zoom, ((ViewerFrame)f1).zoom, ((ViewerFrame)f2).zoom, ((ViewerFrame)f3).zoom);
         ViewerFrame frame = new ViewerFrame(time, matrix, zoomValue);
         GC.KeepAlive(this);
@@ -39,8 +39,8 @@ public class ViewerFrame : Frame
 
     public override Frame Interpolate(int time, float t, Frame f0, Frame f1)
     {
-        var matrix = Module1.afxq(t, ((ViewerFrame)f0).viewMatrix, ((ViewerFrame)f1).viewMatrix);
-        // Zoom is blended linearly while the matrix uses the two-frame afxq.
+        var matrix = Interpolator.interpolate(t, ((ViewerFrame)f0).viewMatrix, ((ViewerFrame)f1).viewMatrix);
+        // Zoom is blended linearly while the matrix uses the two-frame interpolate.
         var zoomValue = Module1.LerpDouble(t, ((ViewerFrame)f0).zoom, ((ViewerFrame)f1).zoom);
         ViewerFrame frame = new ViewerFrame(time, matrix, zoomValue);
         GC.KeepAlive(this);
