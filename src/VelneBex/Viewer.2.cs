@@ -35,7 +35,7 @@ public partial class Viewer : UserControl, ISerializable {
                 // Without a viewer, None is returned and no native call is made.
                 return TransparencyRenderMode.None;
             }
-            MelsaRen.Renderer* pRenderer = Module1.amte(pThis);
+            MelsaRen.Renderer* pRenderer = Module1.Viewer_GetRenderer(pThis);
             if(pRenderer is null) {
                 // GC.KeepAlive(this) keeps the control reachable until the native call has
                 // returned, so it cannot be collected while a raw pointer taken from it is still
@@ -43,7 +43,7 @@ public partial class Viewer : UserControl, ISerializable {
                 GC.KeepAlive(this);
                 return TransparencyRenderMode.None;
             }
-            MelsaRen.Renderer.TransparencyRenderMode result = Module1.ansi(pRenderer);
+            MelsaRen.Renderer.TransparencyRenderMode result = Module1.Renderer_GetTransparencyMode(pRenderer);
             GC.KeepAlive(this);
             // The managed and native enums are converted by numeric value, so their members must
             // keep matching values.
@@ -56,14 +56,14 @@ public partial class Viewer : UserControl, ISerializable {
                 // later.
                 return;
             }
-            MelsaRen.Renderer* pRenderer = Module1.amte(pThis);
+            MelsaRen.Renderer* pRenderer = Module1.Viewer_GetRenderer(pThis);
             if(pRenderer is null) {
                 GC.KeepAlive(this);
                 return;
             }
             // The cast relies on the managed and native enum members having the same numeric
             // values.
-            Module1.ansh(pRenderer, (MelsaRen.Renderer.TransparencyRenderMode)value);
+            Module1.Renderer_SetTransparencyMode(pRenderer, (MelsaRen.Renderer.TransparencyRenderMode)value);
             GC.KeepAlive(this);
         }
     }
@@ -107,12 +107,12 @@ public partial class Viewer : UserControl, ISerializable {
                 // which means shader support is unknown rather than absent.
                 return default;
             }
-            MelsaRen.Renderer* pRenderer = Module1.amte(pThis);
+            MelsaRen.Renderer* pRenderer = Module1.Viewer_GetRenderer(pThis);
             if(pRenderer is null) {
                 GC.KeepAlive(this);
                 return null;
             }
-            bool? pResult = Module1.anhw(pRenderer);
+            bool? pResult = Module1.Renderer_HasShaderSupport(pRenderer);
             GC.KeepAlive(this);
             return pResult;
         }
@@ -410,9 +410,9 @@ public partial class Viewer : UserControl, ISerializable {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
                 bool value0 = m_TouchScreenButtonsRenderedAtLeastOnce;
-                if(value0 != Module1.anrf(pThis)) {
+                if(value0 != Module1.RenderWindow_TouchScreenButtonsRenderedAtLeastOnce(pThis)) {
                     m_TouchScreenButtonsRenderedAtLeastOnce = value;
-                    Module1.anre(m_pViewer, value);
+                    Module1.RenderWindow_TouchScreenButtonsRenderedAtLeastOnce_set(m_pViewer, value);
                     raise_OnTouchScreenButtonsRenderedAtLeastOnceChanged(this, new EventArgs());
                 }
                 else {
@@ -438,7 +438,7 @@ public partial class Viewer : UserControl, ISerializable {
             m_TouchScreenButtonsAllowedToRender = value;
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anrd(pThis, value);
+                Module1.RenderWindow_TouchScreenButtonsAllowedToRender_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -470,7 +470,7 @@ public partial class Viewer : UserControl, ISerializable {
         MelsaRen.Viewer* pThis = m_pViewer;
         if(pThis is not null) {
             // Without a native viewer there is no finger data to reset, and the call does nothing.
-            Module1.anrg(pThis);
+            Module1.RenderWindow_TouchScreenResetTouchDownFingerDataNow(pThis);
         }
         GC.KeepAlive(this);
     }
@@ -486,7 +486,7 @@ public partial class Viewer : UserControl, ISerializable {
             return true;
         }
 
-        if(m_pViewer is not null && Module1.anok()) {
+        if(m_pViewer is not null && Module1.RenderWindow_TouchScreen_IsTouchScreenActive_WM_MOUSEMOVE()) {
             GC.KeepAlive(this);
             return true;
         }
@@ -500,7 +500,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                bool pResult2 = Module1.anrc(pThis);
+                bool pResult2 = Module1.RenderWindow_TouchScreenShowRulerWithTwoFingers(pThis);
                 GC.KeepAlive(this);
                 return pResult2;
             }
@@ -511,7 +511,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anrb(pThis, value);
+                Module1.RenderWindow_TouchScreenShowRulerWithTwoFingers_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -564,7 +564,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                int pResult2 = Module1.anrp(pThis);
+                int pResult2 = Module1.RenderWindow_TouchScreenButtonVisibilityByDefault_get(pThis);
                 GC.KeepAlive(this);
                 return pResult2;
             }
@@ -575,7 +575,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anro(pThis, value);
+                Module1.RenderWindow_TouchScreenButtonVisibilityByDefault_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -592,7 +592,7 @@ public partial class Viewer : UserControl, ISerializable {
                 // Without a viewer, the getter reports false and the setter drops the value.
                 return default;
             }
-            bool pResult = Module1.anhu(pThis);
+            bool pResult = Module1.RenderWindow_TouchScreenWasUsedOnceSinceStart(pThis);
             GC.KeepAlive(this);
             return pResult;
         }
@@ -600,7 +600,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anht(pThis, value);
+                Module1.RenderWindow_TouchScreenWasUsedOnceSinceStart_set(pThis, value);
             }
         }
     }
@@ -613,7 +613,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                bool pResult2 = Module1.anra(pThis);
+                bool pResult2 = Module1.RenderWindow_TouchScreenOneFingerRotationMode(pThis);
                 GC.KeepAlive(this);
                 return pResult2;
             }
@@ -624,7 +624,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqz(pThis, value);
+                Module1.RenderWindow_TouchScreenOneFingerRotationMode_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -637,7 +637,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                int pResult = Module1.anqw(pThis);
+                int pResult = Module1.RenderWindow_TouchScreenThreeFingerRotationFlags(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -649,7 +649,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqv(pThis, value);
+                Module1.RenderWindow_TouchScreenThreeFingerRotationFlags_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -662,7 +662,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                float pResult = Module1.anqs(pThis);
+                float pResult = Module1.RenderWindow_TouchScreenThreeFingerRotationSpeedFactorXY(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -674,7 +674,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqr(pThis, value);
+                Module1.RenderWindow_TouchScreenThreeFingerRotationSpeedFactorXY_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -687,7 +687,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                float pResult = Module1.anqq(pThis);
+                float pResult = Module1.RenderWindow_TouchScreenThreeFingerRotationSpeedFactorZ(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -699,7 +699,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqp(pThis, value);
+                Module1.RenderWindow_TouchScreenThreeFingerRotationSpeedFactorZ_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -712,7 +712,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                int pResult = Module1.anal(pThis, (long)0, (long)0, (long)0, (long)0, (long)0);
+                int pResult = Module1.RenderWindow_TouchScreenFingersOnScreenCountRightNow(pThis, (long)0, (long)0, (long)0, (long)0, (long)0);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -729,7 +729,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                int pResult = Module1.anqj(pThis);
+                int pResult = Module1.RenderWindow_TouchScreenWidgetMode_get(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -739,7 +739,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqi(pThis, value);
+                Module1.RenderWindow_TouchScreenWidgetMode_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -753,7 +753,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                bool pResult = Module1.anqh(pThis);
+                bool pResult = Module1.RenderWindow_TouchScreenWidgetModeEnabledNow(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -770,7 +770,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                float pResult2 = Module1.anqg(pThis);
+                float pResult2 = Module1.RenderWindow_TouchScreenWidgetModePixelSize(pThis);
                 GC.KeepAlive(this);
                 return pResult2;
             }
@@ -782,7 +782,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqf(pThis, value);
+                Module1.RenderWindow_TouchScreenWidgetModePixelSize_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -795,7 +795,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                float pResult2 = Module1.anqe(pThis);
+                float pResult2 = Module1.RenderWindow_TouchScreenWidgetDrawReductionFactor(pThis);
                 GC.KeepAlive(this);
                 return pResult2;
             }
@@ -805,7 +805,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqd(pThis, value);
+                Module1.RenderWindow_TouchScreenWidgetDrawReductionFactor_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -818,7 +818,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                float pResult = Module1.anqc(pThis);
+                float pResult = Module1.RenderWindow_TouchScreenWidgetMaxWorldSizeParameter(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -828,7 +828,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anqb(pThis, value);
+                Module1.RenderWindow_TouchScreenWidgetMaxWorldSizeParameter_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -841,7 +841,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                float pResult = Module1.anpz(pThis);
+                float pResult = Module1.RenderWindow_TouchScreenWidgetVisualizationOpacity(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -853,7 +853,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anpy(pThis, value);
+                Module1.RenderWindow_TouchScreenWidgetVisualizationOpacity_set(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -867,7 +867,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                bool pResult = Module1.anpw(pThis);
+                bool pResult = Module1.RenderWindow_TouchScreenFingerTipRayIsCurrentlyUsed(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -889,7 +889,7 @@ public partial class Viewer : UserControl, ISerializable {
         MelsaRen.Viewer* pThis = m_pViewer;
         // Both the native viewer and its renderer must exist, because the textures are created for
         // this viewer. If either is missing, no texture is created and the call does nothing.
-        if(!(pThis is null || Module1.amte(pThis) is null)) {
+        if(!(pThis is null || Module1.Viewer_GetRenderer(pThis) is null)) {
             void*
                 pTexCtrlImageActivated = default,
                 pTexCtrlImage = default,
@@ -917,8 +917,8 @@ public partial class Viewer : UserControl, ISerializable {
             // The argument order here is ctrl, shift, ctrl activated, shift activated. It differs
             // from both the parameter order and the creation order above, so it must stay matched
             // to the native signature when this code is edited.
-            Module1.anfa(m_pViewer, pTexCtrlImage, pTexShiftImage, pTexCtrlImageActivated, pTexShiftImageActivated);
-            // The managed texture wrappers are kept reachable until anfa has returned, so none of
+            Module1.RenderWindow_TouchScreen_SetButtonByImage(m_pViewer, pTexCtrlImage, pTexShiftImage, pTexCtrlImageActivated, pTexShiftImageActivated);
+            // The managed texture wrappers are kept reachable until RenderWindow_TouchScreen_SetButtonByImage has returned, so none of
             // them can be collected while its raw pointer is still being passed to the native
             // side.
             GC.KeepAlive(disposeOnlyAtEnd1);
@@ -943,7 +943,7 @@ public partial class Viewer : UserControl, ISerializable {
     ) {
         MelsaRen.Viewer* pThis = m_pViewer;
         if(pThis is not null) {
-            bool pResult = Module1.anrl(pThis, shift, ctrl, ctrlShift);
+            bool pResult = Module1.RenderWindow_TouchScreen_SetButtonState(pThis, shift, ctrl, ctrlShift);
             GC.KeepAlive(this);
             return pResult;
         }
@@ -959,7 +959,7 @@ public partial class Viewer : UserControl, ISerializable {
     public unsafe bool SetTouchScreenButtonStateAllOff() {
         MelsaRen.Viewer* pThis = m_pViewer;
         if(pThis is not null) {
-            bool pResult = Module1.anri(pThis);
+            bool pResult = Module1.RenderWindow_TouchScreen_SetButtonStateAllOff(pThis);
             GC.KeepAlive(this);
             return pResult;
         }
@@ -977,7 +977,7 @@ public partial class Viewer : UserControl, ISerializable {
     ) {
         MelsaRen.Viewer* pThis = m_pViewer;
         if(pThis is not null) {
-            Module1.anrh(pThis, (MelsaRen.TouchScreenButtonActivationStates)shiftButton, (MelsaRen.TouchScreenButtonActivationStates)ctrlButton);
+            Module1.RenderWindow_TouchScreen_SetButtonActivationStates(pThis, (MelsaRen.TouchScreenButtonActivationStates)shiftButton, (MelsaRen.TouchScreenButtonActivationStates)ctrlButton);
         }
         GC.KeepAlive(this);
     }
@@ -988,7 +988,7 @@ public partial class Viewer : UserControl, ISerializable {
     public unsafe int GetTouchScreenButtonIndexBelowMousePos(int mousePosX, int mousePosY) {
         MelsaRen.Viewer* pThis = m_pViewer;
         if(pThis is not null) {
-            int pResult = Module1.anrj(pThis, mousePosX, mousePosY);
+            int pResult = Module1.RenderWindow_TouchScreen_GetButtonIndexBelowMousePos(pThis, mousePosX, mousePosY);
             GC.KeepAlive(this);
             return pResult;
         }
@@ -1006,7 +1006,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                bool pResult = Module1.anrn(pThis);
+                bool pResult = Module1.RenderWindow_TouchScreen_GetButtonToggling(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }
@@ -1017,7 +1017,7 @@ public partial class Viewer : UserControl, ISerializable {
         set {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                Module1.anrm(pThis, value);
+                Module1.RenderWindow_TouchScreen_SetButtonToggling(pThis, value);
             }
             GC.KeepAlive(this);
         }
@@ -1050,7 +1050,7 @@ public partial class Viewer : UserControl, ISerializable {
                 // setter drops the value in that case.
                 return 1.0;
             }
-            double pResult = Module1.anpi(pThis);
+            double pResult = Module1.RenderWindow_SuggestedControlPointSizeFactor(pThis);
             GC.KeepAlive(this);
             return pResult;
         }
@@ -1059,7 +1059,7 @@ public partial class Viewer : UserControl, ISerializable {
             if(pThis is not null) {
                 // The value is narrowed to float, so reading it back can give a slightly different
                 // double. For example, 0.1 is stored as about 0.10000000149.
-                Module1.anpj(pThis, (float)value);
+                Module1.RenderWindow_SuggestedControlPointSizeFactor_set(pThis, (float)value);
                 GC.KeepAlive(this);
             }
         }
@@ -1073,11 +1073,11 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             // This static property reads and writes a process-wide native setting shared by all
             // viewers.
-            return Module1.anmb();
+            return Module1.Global_RenderWindow_DisableOpenCLGet();
         }
         [param: MarshalAs(UnmanagedType.U1)]
         set {
-            Module1.anmc(value);
+            Module1.Global_RenderWindow_DisableOpenCLSet(value);
         }
     }
 
@@ -1089,11 +1089,11 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             // This static property uses a process-wide native setting. The getter and setter call
             // different native functions.
-            return Module1.amtf();
+            return Module1.Global_RenderWindow_RangeImageGPURendererSupportedGlobally_get();
         }
         [param: MarshalAs(UnmanagedType.U1)]
         set {
-            Module1.anma(value);
+            Module1.Global_RenderWindow_RangeImageGPURendererSupportedGlobally_set(value);
         }
     }
 

@@ -24,7 +24,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			if (m_Map_ID_TO_ViewerObject == null) return null;
 			lock (m_Map_ID_TO_ViewerObject) {
 				// A null pointer and a native ID of 0 both mean no object, so either returns null.
-				int objectId = pObj != null ? Module1.anit(pObj) : 0;
+				int objectId = pObj != null ? Module1.GetObject3DViewerObjectID(pObj) : 0;
 				if (objectId == 0) {
 					GC.KeepAlive(this);
 					return null;
@@ -45,9 +45,9 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// reference or collected target yields null.
 				if (allowViewerObjectByAnyOtherViewer) {
 					if (viewerObj == null || vobjObj != pObj) {
-						msclr.yp* dlyp = Module1.anis(pObj);
+						msclr.yp* dlyp = Module1.GetObject3DViewerObjectReference(pObj);
 						if (dlyp != null) {
-							WeakReference weakref = Module1.yoi(dlyp);
+							WeakReference weakref = Module1.GetWeakTarget(dlyp);
 							if (weakref == null) {
 								GC.KeepAlive(this);
 								return null;
@@ -277,7 +277,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				if (sys == null) {
 					return false;
 				}
-				var ret = Module1.anls(sys);
+				var ret = Module1.GetViewerHibernation(sys);
 				// Keeps this control reachable until the native call above has returned.
 				GC.KeepAlive(this);
 				return ret;
@@ -301,7 +301,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 						m_ViewerHibernationInitMeshAcceleratorInfo.Add(keyval);
 					}
 				}
-				Module1.anlr(m_pViewer, value);
+				Module1.SetViewerHibernation(m_pViewer, value);
 				if (!value) {
 					if (m_ViewerHibernationInitMeshAcceleratorInfo != null) {
 						for (int i = 0; i < m_ViewerHibernationInitMeshAcceleratorInfo.Count; ++i) {
@@ -348,7 +348,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			MelsaRen.Viewer* pViewer = getViewerNative();
 			if (pViewer != null) {
 				// true selects the overlay. DestroyUnderlayImage passes false for the underlay.
-				Module1.anni(pViewer, true);
+				Module1.DestroyNativeOverlayOrUnderlayImage(pViewer, true);
 			}
 			GC.KeepAlive(this);
 		}
@@ -369,7 +369,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			m_UnderlayImage = null;
 			MelsaRen.Viewer* pViewer = getViewerNative();
 			if (pViewer != null) {
-				Module1.anni(pViewer, false);
+				Module1.DestroyNativeOverlayOrUnderlayImage(pViewer, false);
 			}
 			GC.KeepAlive(this);
 		}
@@ -394,7 +394,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				if (viewer == null) {
 					return false;
 				}
-				var ret = Module1.annb(Module1.amte(viewer));
+				var ret = Module1.annb(Module1.Viewer_GetRenderer(viewer));
 				GC.KeepAlive(this);
 				return ret;
 			}
@@ -592,14 +592,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe bool LimitUserZoom {
 		get {
 			unchecked {
-				var ret = Module1.anxn(m_pViewer);
+				var ret = Module1.GetLimitUserZoom(m_pViewer);
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anxo(m_pViewer, value);
+				Module1.SetLimitUserZoom(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -607,7 +607,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MinimumUserZoomWidth {
 		set {
 			unchecked {
-				Module1.anxm(m_pViewer, value);
+				Module1.SetMinimumUserZoomWidth(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -615,7 +615,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MaximumUserZoomWidth {
 		set {
 			unchecked {
-				Module1.anxl(m_pViewer, value);
+				Module1.SetMaximumUserZoomWidth(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -623,7 +623,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MinimumUserZoomHeight {
 		set {
 			unchecked {
-				Module1.anxk(m_pViewer, value);
+				Module1.SetMinimumUserZoomHeight(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -631,7 +631,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MaximumUserZoomHeight {
 		set {
 			unchecked {
-				Module1.anxj(m_pViewer, value);
+				Module1.SetMaximumUserZoomHeight(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -692,8 +692,8 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// One wheel notch maps to 1.0. With the usual scroll delta of 120, a delta of -240
 				// is passed as -2.0. A zero delta, or wheel input with Shift or Ctrl held, is not
 				// forwarded.
-				Module1.anlh(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
-				if (this.IdleMode && Module1.anlg(m_pViewer) != 0) {
+				Module1.MouseWheel(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
+				if (this.IdleMode && Module1.GetIsAnimationRunning(m_pViewer) != 0) {
 					this.IdleMode = false;
 				}
 			}
@@ -706,8 +706,8 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 		unchecked {
 			if (this.IdleMode) {
 				// In idle mode, a redraw only happens, and idle mode only ends, when the native
-				// anhb check returns true.
-				if (!Module1.anhb(m_pViewer)) {
+				// GetIsIdleViewerDrawn check returns true.
+				if (!Module1.GetIsIdleViewerDrawn(m_pViewer)) {
 					return;
 				}
 				this.IdleMode = false;
@@ -781,7 +781,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_Enter(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			this.IdleMode = false;
 			this.EnforceDrawNow();
@@ -790,7 +790,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_MouseEnter(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			this.IdleMode = false;
 		}
@@ -798,7 +798,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_MouseLeave(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			GC.KeepAlive(this);
 		}
@@ -821,7 +821,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ContextMenu_OnClosed(object sender, System.Windows.Forms.ToolStripDropDownClosedEventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			GC.KeepAlive(this);
 		}
@@ -833,7 +833,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public bool intern_IsViewKeyboardHotkeyAllowed(int key, int shift, int control) {
 		unchecked {
 			// prevent up/down/pageup/pagedown keypresses from going to Viewer so that the program doesn't lose its focus when these keys are used
-			if ((object)Module1.aetr() != null) {
+			if ((object)Module1.FindVisibleMenuWindow() != null) {
 				switch (key) {
 				case (int)System.Windows.Forms.Keys.Up:
 				case (int)System.Windows.Forms.Keys.Down:

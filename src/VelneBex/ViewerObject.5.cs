@@ -124,7 +124,7 @@ namespace VelneBex
 						return;
 					}
 
-					MelsaRen.Renderer * renderer = Module1.amte(nativeViewer);
+					MelsaRen.Renderer * renderer = Module1.Viewer_GetRenderer(nativeViewer);
 					if (renderer == null)
 					{
 						GC.KeepAlive(this);
