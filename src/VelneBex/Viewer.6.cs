@@ -7,6 +7,7 @@ namespace VelneBex
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Runtime.Serialization;
+    using System.Threading;
     using System.Windows.Forms;
     using VelneBex.Animation;
 
@@ -329,7 +330,7 @@ namespace VelneBex
         public unsafe void RemoveViewClipPlane(int planeID)
 
         {
-            Module1.ania(m_pViewer, planeID);
+            Module1.RemoveViewClipPlane(m_pViewer, planeID);
             GC.KeepAlive(this);
         }
 
@@ -408,7 +409,7 @@ namespace VelneBex
                 {
                     result = null;
                 }
-                else if (Module1.anhh(ptr))
+                else if (Module1.IsDrawingOffscreen(ptr))
                 {
                     GC.KeepAlive(this);
                     result = true;
@@ -434,7 +435,7 @@ namespace VelneBex
             {
                 return false;
             }
-            bool result = Module1.anun(ptr, index);
+            bool result = Module1.GetViewClipPlanesEnabled(ptr, index);
             // Keeps this control reachable until the native call has returned, because only a raw
             // pointer taken from it is in use during the call.
             GC.KeepAlive(this);
@@ -448,7 +449,7 @@ namespace VelneBex
                 MelsaRen.Viewer* ptr = m_pViewer;
                 if (ptr != null)
                 {
-                    Module1.anum(ptr, index, onOff);
+                    Module1.SetViewClipPlanesEnabled(ptr, index, onOff);
                     GC.KeepAlive(this);
                 }
             }
@@ -462,7 +463,7 @@ namespace VelneBex
             {
                 return false;
             }
-            bool result = Module1.anuj(ptr, planeID);
+            bool result = Module1.GetViewClipPlaneDrawIntersectionLine(ptr, planeID);
             GC.KeepAlive(this);
             return result;
         }
@@ -473,7 +474,7 @@ namespace VelneBex
                 MelsaRen.Viewer* ptr = m_pViewer;
                 if (ptr != null)
                 {
-                    Module1.anui(ptr, planeID, drawIntersectionLine);
+                    Module1.SetViewClipPlaneDrawIntersectionLine(ptr, planeID, drawIntersectionLine);
                     GC.KeepAlive(this);
                 }
             }
@@ -493,7 +494,7 @@ namespace VelneBex
                 {
                     return 1f;
                 }
-                float result = Module1.anuh(ptr, planeID);
+                float result = Module1.GetViewClipPlaneIntersectionLineWidth(ptr, planeID);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -503,7 +504,7 @@ namespace VelneBex
                     MelsaRen.Viewer* ptr = m_pViewer;
                     if (ptr != null)
                     {
-                        Module1.anug(ptr, planeID, value);
+                        Module1.SetViewClipPlaneIntersectionLineWidth(ptr, planeID, value);
                         GC.KeepAlive(this);
                     }
                 }
@@ -580,7 +581,7 @@ namespace VelneBex
                 {
                     return 0.0;
                 }
-                double result = Module1.antx(ptr);
+                double result = Module1.GetViewWidth(ptr);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -598,7 +599,7 @@ namespace VelneBex
                 if (ptr2 != null)
                 {
                     // The native side takes a float, so precision beyond float is lost.
-                    Module1.antw(ptr2, (float)ptr);
+                    Module1.SetViewWidth(ptr2, (float)ptr);
                 }
                 GC.KeepAlive(this);
             }
@@ -614,7 +615,7 @@ namespace VelneBex
                 {
                     return 0.0;
                 }
-                double result = Module1.antv(ptr);
+                double result = Module1.GetViewHeight(ptr);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -630,7 +631,7 @@ namespace VelneBex
                 MelsaRen.Viewer* ptr = m_pViewer;
                 if (ptr != null)
                 {
-                    Module1.antu(ptr, (float)ptr_1);
+                    Module1.SetViewHeight(ptr, (float)ptr_1);
                 }
                 GC.KeepAlive(this);
             }
@@ -1022,14 +1023,14 @@ namespace VelneBex
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                aqeg = (OnAnimationPlayerFrameDelegate)Delegate.Combine(aqeg, value);
+                m_OnAnimationPlayerFrameHandler = (OnAnimationPlayerFrameDelegate)Delegate.Combine(m_OnAnimationPlayerFrameHandler, value);
                 GC.KeepAlive(this);
             }
 
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                aqeg = (OnAnimationPlayerFrameDelegate)Delegate.Remove(aqeg, value);
+                m_OnAnimationPlayerFrameHandler = (OnAnimationPlayerFrameDelegate)Delegate.Remove(m_OnAnimationPlayerFrameHandler, value);
                 GC.KeepAlive(this);
             }
         }
@@ -1038,7 +1039,7 @@ namespace VelneBex
         {
             // The handler is copied to a local, so a concurrent remove cannot null it between the
             // check and the call.
-            OnAnimationPlayerFrameDelegate onAnimationPlayerFrame = aqeg;
+            OnAnimationPlayerFrameDelegate onAnimationPlayerFrame = m_OnAnimationPlayerFrameHandler;
             if (onAnimationPlayerFrame != null)
             {
                 onAnimationPlayerFrame(value0);
@@ -1073,5 +1074,99 @@ namespace VelneBex
             GC.KeepAlive(this);
             return prd;
         }
+    public void AnimateTo(int duration, [MarshalAs(UnmanagedType.U1)] bool interruptCurrentAnimation)
+    {
+        if (!m_AnimateFromActive)
+        {
+            // AnimateTo only has an effect after an AnimateFrom has captured the starting view.
+            // Otherwise the call is ignored.
+            return;
+        }
+
+        Monitor.Enter(m_viewAnimationPlayer);
+        try
+        {
+            if (duration > 0)
+            {
+                Track track2;
+                int position;
+                Track track;
+                Frame frame;
+                Matrix4 viewMatToPremultiply;
+                int position2;
+                Track track3;
+                ViewerFrame viewerFrame2;
+                VelneBex.Animation.Animation animation;
+                Track track4;
+                Matrix4 viewMatToPremultiply2;
+                // When an animation is already queued, the new target frame is attached to the
+                // existing MATRIX track of animation 0 rather than queued as a new animation. Only
+                // an empty player gets a fresh animation.
+                if (interruptCurrentAnimation && !m_viewAnimationPlayer.IsEmpty())
+                {
+                    position = m_viewAnimationPlayer.Position;
+                    track2 = m_viewAnimationPlayer.GetAnimation(0).Get(this, VelneBex.Animation.ValueType.MATRIX);
+                    viewerFrame2 = new ViewerFrame(ViewMatrix, ZoomFactor);
+                    frame = track2.FrameAt(position);
+                    // An interrupting call starts a transition from the frame being shown at the
+                    // current position toward the view that was set since AnimateFrom. That view
+                    // is the current ViewMatrix and ZoomFactor at this point.
+                    track2.InterruptWithTransition(position, duration, frame, viewerFrame2, duration);
+                }
+                else if (!m_viewAnimationPlayer.IsEmpty())
+                {
+                    position2 = m_viewAnimationPlayer.Position;
+                    track = m_viewAnimationPlayer.GetAnimation(0).Get(this, VelneBex.Animation.ValueType.MATRIX);
+                    if (interruptCurrentAnimation)
+                    {
+                        viewMatToPremultiply = ViewMatrix;
+                        track.AppendWithTransition(position2, duration, new ViewerFrame(viewMatToPremultiply, ZoomFactor), duration);
+                    }
+                    else
+                    {
+                        viewMatToPremultiply2 = ViewMatrix;
+                        track.Append(new ViewerFrame(viewMatToPremultiply2, ZoomFactor), duration);
+                    }
+                }
+                else
+                {
+                    animation = new VelneBex.Animation.Animation();
+                    track3 = new Track();
+                    animation.Append(new TrackIdentifier(this, VelneBex.Animation.ValueType.MATRIX), track3);
+                    // The track starts at time 0 with the view captured when AnimateFrom began. It
+                    // ends, after the given duration, at the view the caller has set since then.
+                    track3.Insert(0, new ViewerFrame(m_AnimateFromViewMatrix, m_AnimateFromZoomFactor));
+                    m_viewAnimationPlayer.Enqueue(animation);
+                    m_viewAnimationPlayer.Play();
+                    track4 = track3;
+                    Matrix4 vMDuration = ViewMatrix;
+                    track4.Append(new ViewerFrame(vMDuration, ZoomFactor), duration);
+                }
+                // The target view now lives only in the track. The viewer is reset to the starting
+                // view so that the first drawn frame begins there and does not jump to the target.
+                // The unchecked setter is used for this reset.
+                SetViewMatrixUnchecked(m_AnimateFromViewMatrix);
+                ZoomFactor = m_AnimateFromZoomFactor;
+            }
+
+            // With duration <= 0 nothing is animated, and the view set since AnimateFrom stays as
+            // it is. Either way the AnimateFrom session ends here.
+            m_AnimateFromActive = false;
+        }
+        finally
+        {
+            Monitor.Exit(m_viewAnimationPlayer);
+        }
+
+        // The draw-suppression lock taken for the AnimateFrom session is released only after the
+        // player monitor has been exited. This means drawing resumes outside the animation lock.
+        SuppressDrawLock animateFromDrawLock = m_AnimateFromDrawLock;
+        if (animateFromDrawLock != null)
+        {
+            animateFromDrawLock.Dispose();
+            m_AnimateFromDrawLock = null;
+        }
+    }
+
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 
 namespace VelneBex {
 public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposable, System.Runtime.Serialization.ISerializable, System.Runtime.Serialization.IDeserializationCallback {
@@ -22,7 +24,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			if (m_Map_ID_TO_ViewerObject == null) return null;
 			lock (m_Map_ID_TO_ViewerObject) {
 				// A null pointer and a native ID of 0 both mean no object, so either returns null.
-				int objectId = pObj != null ? Module1.anit(pObj) : 0;
+				int objectId = pObj != null ? Module1.GetObject3DViewerObjectID(pObj) : 0;
 				if (objectId == 0) {
 					GC.KeepAlive(this);
 					return null;
@@ -43,9 +45,9 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// reference or collected target yields null.
 				if (allowViewerObjectByAnyOtherViewer) {
 					if (viewerObj == null || vobjObj != pObj) {
-						msclr.yp* dlyp = Module1.anis(pObj);
+						msclr.yp* dlyp = Module1.GetObject3DViewerObjectReference(pObj);
 						if (dlyp != null) {
-							WeakReference weakref = Module1.yoi(dlyp);
+							WeakReference weakref = Module1.GetWeakTarget(dlyp);
 							if (weakref == null) {
 								GC.KeepAlive(this);
 								return null;
@@ -275,7 +277,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				if (sys == null) {
 					return false;
 				}
-				var ret = Module1.anls(sys);
+				var ret = Module1.GetViewerHibernation(sys);
 				// Keeps this control reachable until the native call above has returned.
 				GC.KeepAlive(this);
 				return ret;
@@ -299,7 +301,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 						m_ViewerHibernationInitMeshAcceleratorInfo.Add(keyval);
 					}
 				}
-				Module1.anlr(m_pViewer, value);
+				Module1.SetViewerHibernation(m_pViewer, value);
 				if (!value) {
 					if (m_ViewerHibernationInitMeshAcceleratorInfo != null) {
 						for (int i = 0; i < m_ViewerHibernationInitMeshAcceleratorInfo.Count; ++i) {
@@ -346,7 +348,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			MelsaRen.Viewer* pViewer = getViewerNative();
 			if (pViewer != null) {
 				// true selects the overlay. DestroyUnderlayImage passes false for the underlay.
-				Module1.anni(pViewer, true);
+				Module1.DestroyNativeOverlayOrUnderlayImage(pViewer, true);
 			}
 			GC.KeepAlive(this);
 		}
@@ -367,7 +369,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			m_UnderlayImage = null;
 			MelsaRen.Viewer* pViewer = getViewerNative();
 			if (pViewer != null) {
-				Module1.anni(pViewer, false);
+				Module1.DestroyNativeOverlayOrUnderlayImage(pViewer, false);
 			}
 			GC.KeepAlive(this);
 		}
@@ -392,7 +394,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				if (viewer == null) {
 					return false;
 				}
-				var ret = Module1.annb(Module1.amte(viewer));
+				var ret = Module1.annb(Module1.Viewer_GetRenderer(viewer));
 				GC.KeepAlive(this);
 				return ret;
 			}
@@ -590,14 +592,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe bool LimitUserZoom {
 		get {
 			unchecked {
-				var ret = Module1.anxn(m_pViewer);
+				var ret = Module1.GetLimitUserZoom(m_pViewer);
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anxo(m_pViewer, value);
+				Module1.SetLimitUserZoom(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -605,7 +607,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MinimumUserZoomWidth {
 		set {
 			unchecked {
-				Module1.anxm(m_pViewer, value);
+				Module1.SetMinimumUserZoomWidth(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -613,7 +615,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MaximumUserZoomWidth {
 		set {
 			unchecked {
-				Module1.anxl(m_pViewer, value);
+				Module1.SetMaximumUserZoomWidth(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -621,7 +623,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MinimumUserZoomHeight {
 		set {
 			unchecked {
-				Module1.anxk(m_pViewer, value);
+				Module1.SetMinimumUserZoomHeight(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -629,7 +631,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MaximumUserZoomHeight {
 		set {
 			unchecked {
-				Module1.anxj(m_pViewer, value);
+				Module1.SetMaximumUserZoomHeight(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -690,8 +692,8 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// One wheel notch maps to 1.0. With the usual scroll delta of 120, a delta of -240
 				// is passed as -2.0. A zero delta, or wheel input with Shift or Ctrl held, is not
 				// forwarded.
-				Module1.anlh(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
-				if (this.IdleMode && Module1.anlg(m_pViewer) != 0) {
+				Module1.MouseWheel(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
+				if (this.IdleMode && Module1.GetIsAnimationRunning(m_pViewer) != 0) {
 					this.IdleMode = false;
 				}
 			}
@@ -704,8 +706,8 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 		unchecked {
 			if (this.IdleMode) {
 				// In idle mode, a redraw only happens, and idle mode only ends, when the native
-				// anhb check returns true.
-				if (!Module1.anhb(m_pViewer)) {
+				// GetIsIdleViewerDrawn check returns true.
+				if (!Module1.GetIsIdleViewerDrawn(m_pViewer)) {
 					return;
 				}
 				this.IdleMode = false;
@@ -779,7 +781,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_Enter(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			this.IdleMode = false;
 			this.EnforceDrawNow();
@@ -788,7 +790,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_MouseEnter(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			this.IdleMode = false;
 		}
@@ -796,7 +798,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_MouseLeave(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			GC.KeepAlive(this);
 		}
@@ -819,7 +821,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ContextMenu_OnClosed(object sender, System.Windows.Forms.ToolStripDropDownClosedEventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.angc(m_pViewer, true, -1, -1, -1);
+				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			GC.KeepAlive(this);
 		}
@@ -831,7 +833,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public bool intern_IsViewKeyboardHotkeyAllowed(int key, int shift, int control) {
 		unchecked {
 			// prevent up/down/pageup/pagedown keypresses from going to Viewer so that the program doesn't lose its focus when these keys are used
-			if ((object)Module1.aetr() != null) {
+			if ((object)Module1.FindVisibleMenuWindow() != null) {
 				switch (key) {
 				case (int)System.Windows.Forms.Keys.Up:
 				case (int)System.Windows.Forms.Keys.Down:
@@ -848,5 +850,115 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public void intern_MyIViewerCallbacks_OnDrawObjectsBefore() {
 
 	}
+
+	#region SetOverlayOrUnderlayImage
+
+	/**
+	target offset targetX: Left-to-Right [0, infinity]
+	target offset targetY: Bottom-to-Top [0, infinity]
+	Zero bottom left is included, source image [0..width-1]x[0..height-1] is used.
+
+	deleteOldBitmap==true overrides andy underlay or overlay bitmap which is no longer used and removes its backing memory..
+      */
+		public unsafe void SetOverlayOrUnderlayImage(bool setOverlay, Bitmap bmp, int targetX, int targetY, bool deleteOldBmp)
+		{
+			int col;
+			int row;
+
+			if (setOverlay)
+			{
+					// Assigning the same bitmap again must not dispose it, because that would
+					// leave the field pointing at a disposed object.
+					if (!ReferenceEquals(m_OverlayImage, bmp))
+					{
+							// With deleteOldBmp false, the caller keeps ownership of the previous
+							// bitmap and must dispose it.
+							if (deleteOldBmp)
+							{
+									m_OverlayImage?.Dispose();
+							}
+							m_OverlayImage = bmp;
+					}
+			}
+			else
+			{
+					if (!ReferenceEquals(m_UnderlayImage, bmp))
+					{
+							if (deleteOldBmp)
+							{
+									m_UnderlayImage?.Dispose();
+							}
+							m_UnderlayImage = bmp;
+					}
+			}
+
+			//--------------------------------------------
+			var pViewer = getViewerNative();
+      // A null bitmap clears the image on the native side with a null pointer and zero size. The
+      // managed field has already been set to null above.
+      if (bmp == null)
+      {
+        if (pViewer != null)
+        {
+          pViewer->SetOverlayOrUnderlayImage(setOverlay, (MelsaRen.ColorRGBA*) (void*)IntPtr.Zero, 0, 0, 0, 0, 0, targetX, targetY);
+				}
+				// The KeepAlive calls keep this control, and with it the native viewer it owns,
+				// from being finalized while a raw native pointer taken from it is still in use.
+				GC.KeepAlive(this);
+				return;
+      }
+			if (pViewer == null)
+			{
+				GC.KeepAlive(this);
+				return;
+			}
+
+			//--------------------------------------------
+			BitmapData srcData = null;
+			try
+			{
+				row = bmp.Height;
+				col = bmp.Width;
+				var roi = new System.Drawing.Rectangle(0, 0, col, row);
+				// LockBits with Format32bppArgb hands back pixels in that layout whatever the
+				// bitmap's own format is, so the native side always receives 4 bytes per pixel.
+				// The bitmap stays locked until the finally block below, so no other code may lock
+				// it in the meantime.
+				srcData = bmp.LockBits(roi, ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+
+				var Scan0 = srcData.Scan0;
+
+				var Scan0Address = Scan0;
+				int sizeForDebug = bmp.Width*bmp.Height*4;
+
+				IntPtr Scan0AddressIntPtr = Scan0Address;
+				row = bmp.Height;
+				col = bmp.Width;
+				void* Scan0AddressArgForNative = Scan0AddressIntPtr.ToPointer();
+				int iXOffset = 0;
+				int iYOffset = 0;
+				ulong stridedummy = 0; //for BitmapData.Format32bppArgb == srcData.PixelFormat there is no stride.
+				// The whole bitmap is passed from offset 0,0. The pointer is only valid until
+				// UnlockBits in the finally block, so the native call must copy the pixels or
+				// finish using them before it returns.
+				pViewer->SetOverlayOrUnderlayImage(setOverlay, (MelsaRen.ColorRGBA*)Scan0AddressArgForNative, iXOffset, iYOffset, col, row, stridedummy, targetX, targetY);
+			}
+			catch (Exception ex)
+			{
+				LogPrintf("SetOverlayOrUnderlayImage " + ex);
+			}
+			finally
+			{
+				// srcData is still null if LockBits threw, and then there is nothing to unlock.
+				// Unlocking only after a successful lock keeps the finally block from throwing on
+				// top of the logged exception.
+				if (srcData != null)
+				{
+					bmp.UnlockBits(srcData);
+				}
+			}
+			GC.KeepAlive(this);
+		}
+	#endregion SetOverlayOrUnderlayImage
 }
 }
