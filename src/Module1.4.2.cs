@@ -29,13 +29,6 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void FreeCVertex(MelsaRen.CVertex* p)
-    {
-        if (p != null)
-        {
-            my_free(p);
-        }
-    }
 
     internal static unsafe void FreeSphere(MelsaRen.Sphere* p)
     {
@@ -206,14 +199,6 @@ internal partial class Module1
         return (MelsaRen.CVertex*)my_realloc(pOld, nNewElems * 88ul);
     }
 
-    internal static unsafe MelsaRen.CVertex* AllocateCVertexArray(ulong nElems)
-    {
-        if (nElems == 0ul)
-        {
-            return null;
-        }
-        return (MelsaRen.CVertex*)my_malloc(nElems * 88ul);
-    }
 
     /// <summary>
     /// The same resize pattern for Sphere at 16 bytes per element.

@@ -163,17 +163,6 @@ internal partial class Module1
     }
 
 
-    /// <summary>
-    /// Tolerates null so an empty array, which is represented as null, can be released without a
-    /// check by the caller.
-    /// </summary>
-    internal unsafe static void ytt(MelsaRen.CTriangle** p)
-    {
-        if (p != null)
-        {
-            my_free(p);
-        }
-    }
 
     internal unsafe static MelsaRen.CTriangle** ytv()
     {

@@ -23,16 +23,6 @@ internal partial class Module1
     internal static unsafe MelsaRen.CTriangle** acvh(MelsaRen.CTriangle** ptr, ulong nElems) =>
         (MelsaRen.CTriangle**)my_realloc((void*)ptr, nElems * 8ul);
 
-    /// <summary>
-    /// Resize rule: a null pOld gets a fresh block of nNewElems * 8 bytes, and an unchanged count
-    /// returns pOld without touching memory. Any other count reallocates, so callers must keep the
-    /// returned pointer, not pOld. Example: growing from 3 to 5 elements requests 40 bytes.
-    /// copyData is not read.
-    /// </summary>
-    internal static unsafe MelsaRen.CTriangle** acvi(MelsaRen.CTriangle** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
-        pOld == null ? (MelsaRen.CTriangle**)my_malloc(nNewElems * 8ul)
-        : nOldElems == nNewElems ? pOld
-        : (MelsaRen.CTriangle**)my_realloc((void*)pOld, nNewElems * 8ul);
 
     internal static unsafe MelsaRen.CTriangle** acvj(ulong nElems) =>
         (MelsaRen.CTriangle**)my_malloc(nElems * 8ul);
@@ -103,13 +93,9 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)] internal static unsafe bool acxw(bpj* self) => true;
 
     internal static unsafe CVertex** acxx(CVertex** ptr, ulong nElems) => (CVertex**)my_realloc((void*)ptr, nElems * 8ul);
-    internal static unsafe CVertex** acxy(CVertex** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
-        pOld == null ? (CVertex**)my_malloc(nNewElems * 8ul)
-        : nOldElems == nNewElems ? pOld : (CVertex**)my_realloc((void*)pOld, nNewElems * 8ul);
     internal static unsafe CVertex** acxz(ulong nElems) => (CVertex**)my_malloc(nElems * 8ul);
     internal static unsafe CVertex** acya(ulong nElems) => nElems == 0 ? null : (CVertex**)my_malloc(nElems * 8ul);
     internal static unsafe void acyb(CVertex** ptr) => my_free((void*)ptr);
-    internal static unsafe void acyc(CVertex** p) { if (p != null) { my_free((void*)p); } }
     internal static unsafe CVertex** acyd() => null;
     internal static unsafe CVertex** acye() => null;
 
