@@ -246,5 +246,90 @@ namespace VelneBex.Tests
             IMesh.Delete(m);
             IMesh.Delete(c);
         }
+
+        [Fact]
+        public void ObjectHoldsMeshAndCountsTransformationChanges()
+        {
+            IMesh* m = Square(out _);
+            Object3D* o = Object3D.Create(m);
+            float* mat = stackalloc float[16];
+            o->GetMatrixToWorld(mat);
+            Assert.True(mat[0] == 1 && mat[5] == 1 && mat[15] == 1 && mat[12] == 0);
+            int before = o->GetTransformationChangeNumber();
+            o->SetMatrixToWorld(mat);                         // same matrix: same number
+            Assert.Equal(before, o->GetTransformationChangeNumber());
+            mat[12] = 3;
+            o->SetMatrixToWorld(mat);
+            Assert.True(o->GetTransformationChangeNumber() > before);
+
+            o->SetMesh(m, true, false);                       // a copy of its own; m stays ours
+            Assert.True(o->GetMesh() != m && o->GetMesh()->GetTriangleCount() == 2);
+            o->SetMesh(m, false, true);                       // the copy is deleted, m taken over
+            Assert.True(o->GetMesh() == m);
+            Object3D.Delete(o);                               // deletes m with it
+        }
+
+        [Fact]
+        public void RenderLockIsPerThreadReentrantAndTimesOut()
+        {
+            IMesh* m = Module1.CreateMesh();
+            Assert.Equal(0, m->IsRenderLockActive());
+            Assert.True(m->AcquireRenderLock(0) && m->AcquireRenderLock(0));
+            Assert.Equal(1, m->IsRenderLockActive());
+            int seen = -1; bool got = true, released = true;
+            var t = new System.Threading.Thread(() => { seen = m->IsRenderLockActive(); got = m->AcquireRenderLock(20); released = m->ReleaseRenderLock(); });
+            t.Start(); t.Join();
+            Assert.True(seen == 2 && !got && !released);
+            Assert.True(m->ReleaseRenderLock());
+            Assert.Equal(1, m->IsRenderLockActive());          // taken twice, released once
+            Assert.True(m->ReleaseRenderLock());
+            Assert.Equal(0, m->IsRenderLockActive());
+            IMesh.Delete(m);
+        }
+
+        [Fact]
+        public void FeatureLabelBackupRestoresOnlyTheAskedBits()
+        {
+            IMesh* m = Square(out CVertex*[] v);
+            v[0]->SetFeatureLabel(0b0011);
+            IMesh.FeatureLabelBackup* b = IMesh.FeatureLabelBackup.Create(m);
+            v[0]->SetFeatureLabel(0b1100);
+            b->Restore(0b0001);
+            Assert.Equal(0b1101, v[0]->GetFeatureLabel());
+            b->ActivateFeatureLabelsFromBackupInMesh(0b0010);
+            Assert.Equal(0b1111, v[0]->GetFeatureLabel());
+            v[0]->SetFeatureLabel(0);
+            b->Destroy(true);
+            Assert.Equal(0b0011, v[0]->GetFeatureLabel());
+            v[0]->SetFeatureLabel(0);
+            b->Restore();                                     // destroyed: nothing left to restore
+            Assert.Equal(0, v[0]->GetFeatureLabel());
+            IMesh.FeatureLabelBackup.Delete(b);
+
+            IMesh.FeatureLabelBackupManual* mb = IMesh.FeatureLabelBackupManual.Create(m);
+            v[1]->SetFeatureLabel(8);
+            mb->Clear();
+            mb->Restore();
+            Assert.Equal(8, v[1]->GetFeatureLabel());
+            IMesh.FeatureLabelBackupManual.Delete(mb);
+            IMesh.Delete(m);
+        }
+
+        [Fact]
+        public void NeighborhoodStopsAtDistanceAndLabels()
+        {
+            IMesh* m = Module1.CreateMesh();
+            // A strip of 2 x 6 vertices, 1 apart, triangulated.
+            CVertex*[] v = new CVertex*[12];
+            for (int i = 0; i < 6; i++) { v[2 * i] = m->AddVertex(new Vec3(i, 0, 0)); v[2 * i + 1] = m->AddVertex(new Vec3(i, 1, 0)); }
+            for (int i = 0; i < 5; i++) { m->AddTriangle(v[2 * i], v[2 * i + 2], v[2 * i + 3]); m->AddTriangle(v[2 * i], v[2 * i + 3], v[2 * i + 1]); }
+            Assert.Equal(5, v[0]->GetNeighborhood(2.0, 0, 0, SurfaceType.UNDEFINED).Length);   // x <= 2 at y = 0, x <= 1 at y = 1
+            Assert.True((CVertex*)v[0]->GetNeighborhood(2.0, 0, 0, SurfaceType.UNDEFINED)[0] == v[0]);
+            v[2]->SetFeatureLabel(1); v[3]->SetFeatureLabel(1);                              // a wall at x = 1
+            Assert.Equal(2, v[0]->GetNeighborhood(10.0, 1, 0, SurfaceType.UNDEFINED).Length);
+            Assert.Single(v[0]->GetNeighborhood(10.0, 0, 2, SurfaceType.UNDEFINED));
+            Assert.Single(v[0]->GetNeighborhood(10.0, 0, 0, (SurfaceType)3));
+            IMesh.Delete(m);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using VelneBex;
 
@@ -439,6 +440,48 @@ namespace MelsaRen
         private double NeighborDistance(int i)
         {
             return (GetNeighbor(i)->GetPosition() - GetPosition()).GetLength();
+        }
+
+        /// <summary>
+        /// The vertices reachable from this one along mesh edges without leaving the ball of
+        /// radius maxEuclideanDistance around it, in breadth-first order, this vertex first. A
+        /// vertex carrying a bit of stopOnTheseFeatureLabels is neither taken nor passed through;
+        /// so is one without a bit of restrictToTheseFeatureLabels (when that is not 0) and one of
+        /// another surface type than restrictToSurfaceType (when that is not UNDEFINED). This
+        /// vertex itself is always taken.
+        /// </summary>
+        public IntPtr[] GetNeighborhood(double maxEuclideanDistance, int stopOnTheseFeatureLabels, int restrictToTheseFeatureLabels, SurfaceType restrictToSurfaceType)
+        {
+            List<IntPtr> result = new List<IntPtr>();
+            HashSet<IntPtr> seen = new HashSet<IntPtr>();
+            Vec3 center = GetPosition();
+            fixed (CVertex* self = &this)
+            {
+                result.Add(new IntPtr(self));
+                seen.Add(new IntPtr(self));
+            }
+            for (int next = 0; next < result.Count; next++)
+            {
+                CVertex* v = (CVertex*)result[next];
+                int n = v->GetNeighborCount();
+                for (int i = 0; i < n; i++)
+                {
+                    CVertex* w = v->GetNeighbor(i);
+                    if (!seen.Add(new IntPtr(w)))
+                    {
+                        continue;
+                    }
+                    if ((w->m_FeatureLabel & stopOnTheseFeatureLabels) != 0
+                        || (restrictToTheseFeatureLabels != 0 && (w->m_FeatureLabel & restrictToTheseFeatureLabels) == 0)
+                        || (restrictToSurfaceType != SurfaceType.UNDEFINED && w->m_SurfaceType != restrictToSurfaceType)
+                        || (w->GetPosition() - center).GetLength() > maxEuclideanDistance)
+                    {
+                        continue;
+                    }
+                    result.Add(new IntPtr(w));
+                }
+            }
+            return result.ToArray();
         }
 
         internal void AddTriangleRef(CTriangle* tri)

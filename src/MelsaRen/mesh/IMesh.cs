@@ -18,8 +18,8 @@ namespace MelsaRen
         internal const int ChunkSize = 256;
 
         /// <summary>
-        /// The last change number handed out, shared by all meshes so that a number is never
-        /// repeated, not even by a mesh that takes the place of a deleted one.
+        /// The last change number handed out, shared by all meshes and objects so that a number is
+        /// never repeated, not even by a mesh that takes the place of a deleted one.
         /// </summary>
         private static int s_LastChangeNumber;
 
@@ -196,12 +196,77 @@ namespace MelsaRen
 
         public void PositionDataChanged()
         {
-            m_ChangeNumberPositionData = Interlocked.Increment(ref s_LastChangeNumber);
+            m_ChangeNumberPositionData = NextChangeNumber();
         }
 
         public void IndexDataChanged()
         {
-            m_ChangeNumberIndexData = Interlocked.Increment(ref s_LastChangeNumber);
+            m_ChangeNumberIndexData = NextChangeNumber();
+        }
+
+        /// <summary>
+        /// The change numbers of meshes and of the transformations of Object3D come from here.
+        /// </summary>
+        internal static int NextChangeNumber()
+        {
+            return Interlocked.Increment(ref s_LastChangeNumber);
+        }
+
+        /// <summary>
+        /// 0 when nobody holds the mesh's render lock, 1 when the calling thread holds it, 2 when
+        /// another thread does (the values of VelneBex.IsRenderLockActiveFlags).
+        /// </summary>
+        public int IsRenderLockActive()
+        {
+            int owner = Volatile.Read(ref m_RenderLockThreadId);
+            if (owner == 0)
+            {
+                return 0;
+            }
+            return owner == Thread.CurrentThread.ManagedThreadId ? 1 : 2;
+        }
+
+        /// <summary>
+        /// Takes the render lock for the calling thread, waiting up to timeoutMilliseconds for
+        /// another thread to release it (a negative timeout waits for ever). The holder may take
+        /// it again; each take needs its own ReleaseRenderLock. False when the time ran out.
+        /// </summary>
+        public bool AcquireRenderLock(int timeoutMilliseconds)
+        {
+            int me = Thread.CurrentThread.ManagedThreadId;
+            if (Volatile.Read(ref m_RenderLockThreadId) == me)
+            {
+                m_RenderLockCount++;
+                return true;
+            }
+            long start = Environment.TickCount;
+            while (Interlocked.CompareExchange(ref m_RenderLockThreadId, me, 0) != 0)
+            {
+                if (timeoutMilliseconds >= 0 && Environment.TickCount - start >= timeoutMilliseconds)
+                {
+                    return false;
+                }
+                Thread.Sleep(1);
+            }
+            m_RenderLockCount = 1;
+            return true;
+        }
+
+        /// <summary>
+        /// Gives back one take of the render lock; the lock is free after the last one. A thread
+        /// that does not hold the lock changes nothing and gets false.
+        /// </summary>
+        public bool ReleaseRenderLock()
+        {
+            if (Volatile.Read(ref m_RenderLockThreadId) != Thread.CurrentThread.ManagedThreadId)
+            {
+                return false;
+            }
+            if (--m_RenderLockCount == 0)
+            {
+                Volatile.Write(ref m_RenderLockThreadId, 0);
+            }
+            return true;
         }
 
         /// <summary>
