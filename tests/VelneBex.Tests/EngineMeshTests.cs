@@ -331,5 +331,61 @@ namespace VelneBex.Tests
             Assert.Single(v[0]->GetNeighborhood(10.0, 0, 0, (SurfaceType)3));
             IMesh.Delete(m);
         }
+
+        static double SignedVolume(IMesh* m, out bool closed)
+        {
+            double vol = 0;
+            for (int t = 0; t < m->GetTriangleCount(); t++)
+            {
+                CTriangle* tri = m->GetTriangle(t);
+                vol += tri->GetVertex(0)->GetPosition().Dot(tri->GetVertex(1)->GetPosition().Cross(tri->GetVertex(2)->GetPosition())) / 6;
+            }
+            closed = true;
+            for (int i = 0; i < m->GetVertexCount(); i++)
+                closed &= !m->GetVertex(i)->IsBoundaryPoint();
+            return vol;
+        }
+
+        [Fact]
+        public void GeneratedCuboidAndSphereAreClosedAndFaceOutward()
+        {
+            IMesh* m = Module1.CreateMesh();
+            m->AddVertex(new Vec3(9, 9, 9));                  // Init replaces the old content
+            Module1.Mesh_InitCuboid(m, 2, 3, 4, 2, 3, 4);
+            Assert.Equal(54, m->GetVertexCount()); Assert.Equal(104, m->GetTriangleCount());
+            Assert.Equal(24.0, SignedVolume(m, out bool closed), 4);
+            Assert.True(closed);
+            Module1.Mesh_InitCuboid(m, 1, 1, 1, 0, 0, 0);   // at least one subdivision
+            Assert.Equal(8, m->GetVertexCount()); Assert.Equal(12, m->GetTriangleCount());
+
+            Module1.Mesh_InitSphere(m, 2, 2);
+            Assert.True(m->GetVertexCount() == 162 && m->GetTriangleCount() == 320);
+            double vol = SignedVolume(m, out closed);
+            Assert.True(closed && vol > 0.9 * 4 / 3.0 * Math.PI * 8 && vol < 4 / 3.0 * Math.PI * 8);
+            Assert.Equal(2.0, m->GetVertex(161)->GetPosition().GetLength(), 5);
+            IMesh.Delete(m);
+        }
+
+        [Fact]
+        public void GeneratedDiskAndRing()
+        {
+            IMesh* m = Module1.CreateMesh();
+            Module1.Mesh_InitDisk(m, 1, 6, 2, 0f);
+            Assert.True(m->GetVertexCount() == 13 && m->GetTriangleCount() == 6 * 3);
+            double area = 0;
+            for (int t = 0; t < m->GetTriangleCount(); t++)
+            {
+                CTriangle* tri = m->GetTriangle(t);
+                Vec3 a = tri->GetVertex(0)->GetPosition();
+                Vec3 n = (tri->GetVertex(1)->GetPosition() - a).Cross(tri->GetVertex(2)->GetPosition() - a);
+                Assert.True(n.z > 0);
+                area += tri->GetArea();
+            }
+            Assert.Equal(3 * Math.Sin(Math.PI / 3), area, 5);  // the regular hexagon
+            Assert.True(!m->GetVertex(0)->IsBoundaryPoint() && !m->GetVertex(1)->IsBoundaryPoint() && m->GetVertex(12)->IsBoundaryPoint());
+            Module1.Mesh_InitDisk(m, 2, 8, 1, 1f);
+            Assert.True(m->GetVertexCount() == 16 && m->GetTriangleCount() == 16 && m->GetVertex(0)->IsBoundaryPoint());
+            IMesh.Delete(m);
+        }
     }
 }
