@@ -242,7 +242,8 @@ namespace VelneBex.Tests
             c->TakeContentFrom(m);
             Assert.True(m->GetVertexCount() == 0 && c->GetVertex(2) == kept && kept->GetMesh() == c);
             Assert.True(c->GetTriangle(0)->GetMesh() == c && kept->GetNeighborCount() == 3);
-            Assert.Equal(7, c->GetMetaData_Int("n"));
+            c->CopyFrom(null);
+            Assert.True(c->GetVertexCount() == 0 && c->GetMetaData_Int("n") == 7);
             IMesh.Delete(m);
             IMesh.Delete(c);
         }

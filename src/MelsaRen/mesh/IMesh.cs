@@ -286,7 +286,8 @@ namespace MelsaRen
 
         /// <summary>
         /// Makes this mesh a copy of source: its vertices, triangles and metadata. The vertex
-        /// numbers are kept. Copying a mesh onto itself does nothing.
+        /// numbers are kept. Copying a mesh onto itself does nothing; a null source only clears
+        /// the vertices and triangles.
         /// </summary>
         public void CopyFrom(IMesh* source)
         {
@@ -298,6 +299,10 @@ namespace MelsaRen
                 }
             }
             Clear();
+            if (source == null)
+            {
+                return;
+            }
             CopyInto(source, null, true, 0, 0);
             SortedDictionary<string, MetaData> own = GetMetaDataEntries();
             own.Clear();
