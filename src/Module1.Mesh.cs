@@ -231,4 +231,88 @@ internal partial class Module1
             }
         }
     }
+    /// <summary>
+    /// True when the mesh is a manifold surface (with or without boundary): no edge lies in more
+    /// than two triangles, and the triangles at each vertex form a single fan, connected through
+    /// the edges at the vertex. Otherwise false, and pFirstNonManifoldVertex (may be null)
+    /// receives the first vertex, in mesh order, where this fails. A vertex without triangles
+    /// does not count against the mesh.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool MeshFactory_test_manifold_topology(MelsaRen.IMesh* mesh, MelsaRen.CVertex** pFirstNonManifoldVertex)
+    {
+        for (int i = 0; i < mesh->GetVertexCount(); i++)
+        {
+            MelsaRen.CVertex* v = mesh->GetVertex(i);
+            if (!IsManifoldVertex(v))
+            {
+                if (pFirstNonManifoldVertex != null)
+                {
+                    *pFirstNonManifoldVertex = v;
+                }
+                return false;
+            }
+        }
+        return true;
+    }
+
+    private static unsafe bool IsManifoldVertex(MelsaRen.CVertex* v)
+    {
+        int n = (int)v->GetTriangleCount();
+        if (n == 0)
+        {
+            return true;
+        }
+        // The fan: grow from the first triangle across edges at v that two triangles share.
+        bool[] reached = new bool[n];
+        reached[0] = true;
+        int nReached = 1;
+        for (bool grew = true; grew; )
+        {
+            grew = false;
+            for (int a = 0; a < n; a++)
+            {
+                for (int b = 0; b < n && reached[a]; b++)
+                {
+                    if (!reached[b] && SharedEdgeAt(v, v->GetTriangle(a), v->GetTriangle(b)))
+                    {
+                        reached[b] = true;
+                        nReached++;
+                        grew = true;
+                    }
+                }
+            }
+        }
+        if (nReached != n)
+        {
+            return false;
+        }
+        for (int k = 0; k < v->GetNeighborCount(); k++)
+        {
+            MelsaRen.CVertex* w = v->GetNeighbor(k);
+            int onEdge = 0;
+            for (int t = 0; t < n; t++)
+            {
+                onEdge += v->GetTriangle(t)->HasVertex(w) ? 1 : 0;
+            }
+            if (onEdge > 2)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    private static unsafe bool SharedEdgeAt(MelsaRen.CVertex* v, MelsaRen.CTriangle* a, MelsaRen.CTriangle* b)
+    {
+        for (int k = 0; k < 3; k++)
+        {
+            MelsaRen.CVertex* w = a->GetVertex(k);
+            if (w != v && b->HasVertex(w))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
 }

@@ -388,5 +388,24 @@ namespace VelneBex.Tests
             Assert.True(m->GetVertexCount() == 16 && m->GetTriangleCount() == 16 && m->GetVertex(0)->IsBoundaryPoint());
             IMesh.Delete(m);
         }
+
+        [Fact]
+        public void ManifoldTopologyFindsFinsAndBowties()
+        {
+            IMesh* m = Square(out CVertex*[] v);
+            Assert.True(Module1.MeshFactory_test_manifold_topology(m, null));
+            CVertex* fin = m->AddVertex(new Vec3(0.5, 0.5, 1));
+            m->AddTriangle(v[0], v[2], fin);                  // a third triangle on the diagonal
+            CVertex* bad = null;
+            Assert.False(Module1.MeshFactory_test_manifold_topology(m, &bad));
+            Assert.True(bad == v[0]);
+            m->Clear();
+            CVertex* c = m->AddVertex(new Vec3(0, 0, 0));     // two triangles touching in one corner
+            m->AddTriangle(c, m->AddVertex(new Vec3(1, 0, 0)), m->AddVertex(new Vec3(1, 1, 0)));
+            m->AddTriangle(c, m->AddVertex(new Vec3(-1, 0, 0)), m->AddVertex(new Vec3(-1, -1, 0)));
+            Assert.False(Module1.MeshFactory_test_manifold_topology(m, &bad));
+            Assert.True(bad == c);
+            IMesh.Delete(m);
+        }
     }
 }
