@@ -2,8 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 
 /// <summary>
-/// The Module1 functions of the DICOM code: LoadDicomInfo (moved here from Module1.5.2.cs), the
-/// image UID accessor, and the engine's allocator.
+/// The Module1 functions of the DICOM code: LoadDicomInfo (moved here from Module1.5.2.cs) and the
+/// image UID accessor.
 /// </summary>
 internal partial class Module1
 {
@@ -30,23 +30,5 @@ internal partial class Module1
   internal static unsafe char* DicomImage_getUID(MelsaRenDicom.DicomImage* image)
   {
     return MelsaRenDicom.DicomBase.find_tag((MelsaRenDicom.DicomBase*)image, 0x0008, 0x0018);
-  }
-
-  /// <summary>
-  /// The engine's operator new: size bytes of unmanaged memory (at least one byte, so every call
-  /// yields a distinct block).
-  /// </summary>
-  internal static unsafe void* @new(ulong size)
-  {
-    return (void*)Marshal.AllocHGlobal((IntPtr)(long)Math.Max(size, 1UL));
-  }
-
-  /// <summary>
-  /// The engine's operator delete for a block from @new; size is the size it was asked with.
-  /// </summary>
-  internal static unsafe void delete(void* p, ulong size)
-  {
-    if (p != null)
-      Marshal.FreeHGlobal((IntPtr)p);
   }
 }
