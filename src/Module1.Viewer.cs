@@ -122,7 +122,9 @@ internal partial class Module1
         r->m_GraphicsCardInfo = NativeString(info);
         lock (s_ViewerRegistryLock)
         {
-            s_LastRendererInfo = info;
+            delete(s_pLastRendererInfo, s_LastRendererInfoSize);
+            s_pLastRendererInfo = NativeString(info);
+            s_LastRendererInfoSize = (ulong)info.Length + 1;
         }
         v->m_pRenderer = r;
         v->m_RedrawPending = 1;
@@ -767,7 +769,25 @@ internal partial class Module1
 
     // ---------------------------------------------------------------- strings
 
-    private static string s_LastRendererInfo;
+    private static unsafe sbyte* s_pLastRendererInfo;
+    private static ulong s_LastRendererInfoSize;
+
+    /// <summary>
+    /// The description of the renderer made last in the process (it outlives that renderer), or
+    /// an empty string before the first one.
+    /// </summary>
+    internal static unsafe sbyte* Renderer_GetGraphicsCardInfoOfLastRenderer()
+    {
+        lock (s_ViewerRegistryLock)
+        {
+            if (s_pLastRendererInfo == null)
+            {
+                s_pLastRendererInfo = NativeString("");
+                s_LastRendererInfoSize = 1;
+            }
+            return s_pLastRendererInfo;
+        }
+    }
 
     /// <summary>Zero-terminated 8-bit copy of s in engine memory (s.Length + 1 bytes).</summary>
     internal static unsafe sbyte* NativeString(string s)
