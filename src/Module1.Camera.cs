@@ -1,8 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
 using MelsaRen;
-using MelsaRen.CameraUtils;
-using VelneBex.CameraUtils;
+using CameraObjectCallbacks = VelneBex.CameraUtils.CameraObjectCallbacks;
+using TemporaryViewSetupGuard = MelsaRen.CameraUtils.TemporaryViewSetupGuard;
+using ViewModeChangeByUserLock = MelsaRen.CameraUtils.ViewModeChangeByUserLock;
 
 /// <summary>
 /// The native camera: view and projection math in floats over MelsaRen.CameraObject, the view
@@ -213,7 +214,8 @@ internal partial class Module1
 
     /// <summary>
     /// Looks at the box from the current direction and fits it into the view: the centre goes to
-    /// the box centre, the bounding sphere fills the smaller side of the window, the depth range
+    /// the box centre, the bounding sphere fills the smaller side of the window (in perspective it
+    /// touches the frustum's sides), the depth range
     /// encloses the sphere, and the zoom factor becomes 1. An empty box (min above max) is
     /// refused.
     /// </summary>
@@ -241,8 +243,10 @@ internal partial class Module1
         CameraObject_SetOrthographicViewHeight(cam, height);
         cam->m_View.ZoomReferenceWidth = cam->m_View.OrthoWidth;
 
+        // In perspective the sphere must fit the narrower opening angle of the frustum.
+        double halfAngle = Math.Atan(Math.Tan(cam->m_View.FieldOfViewDegrees * Math.PI / 360.0) * Math.Min(1f, aspect));
         float distance = CameraObject_GetPerspectiveViewMode(cam)
-            ? (float)DistanceForPerspectiveHeight(cam, height)
+            ? (float)(radius / Math.Sin(halfAngle))
             : 2f * radius;
         float* dir = stackalloc float[3];
         CameraObject_GetViewDirection(cam, dir);
