@@ -275,6 +275,40 @@ internal partial class Module1
         }
     }
 
+    /// <summary>
+    /// Turns the eye and the up vector by angle radians around the axis through the focal point
+    /// (right-handed); the focal point stays. A zero axis leaves the camera as it is.
+    /// </summary>
+    internal static unsafe void CameraObject_RotateAroundCenter(CameraObject* cam, float* axis, float angle)
+    {
+        float* k = stackalloc float[3];
+        float* offset = stackalloc float[3];
+        Copy3(axis, k);
+        if (!Normalize3(k))
+        {
+            return;
+        }
+        Sub3(cam->m_View.Eye, cam->m_View.Center, offset);
+        RotateRodrigues(offset, k, angle);
+        RotateRodrigues(cam->m_View.Up, k, angle);
+        for (int i = 0; i < 3; i++)
+        {
+            cam->m_View.Eye[i] = cam->m_View.Center[i] + offset[i];
+        }
+    }
+
+    /// <summary>v turned by angle around the unit axis k (Rodrigues' formula).</summary>
+    private static unsafe void RotateRodrigues(float* v, float* k, float angle)
+    {
+        float* kxv = stackalloc float[3];
+        Cross3(k, v, kxv);
+        float c = (float)Math.Cos(angle), s = (float)Math.Sin(angle), kv = Dot3(k, v);
+        for (int i = 0; i < 3; i++)
+        {
+            v[i] = v[i] * c + kxv[i] * s + k[i] * kv * (1f - c);
+        }
+    }
+
     // ---------------------------------------------------------------- view mode
 
     /// <summary>The mode with number i, or the fallback when i names none.</summary>

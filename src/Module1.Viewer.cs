@@ -195,15 +195,43 @@ internal partial class Module1
         {
             return false;
         }
+        bool animating = Viewer_GetIsAnimationRunning(v) != 0;
+        if (animating)
+        {
+            Viewer_StepKioskAnimation(v, Stopwatch.GetTimestamp());
+        }
+        else
+        {
+            v->m_KioskAnimationLastTicks = 0;
+        }
         if (v->m_RedrawPending == 0 && v->m_LastRenderResultValid != 0)
         {
             return false;
         }
         v->m_FramesDrawn++;
-        v->m_RedrawPending = 0;
+        // A running animation asks for the next frame at once.
+        v->m_RedrawPending = (byte)(animating ? 1 : 0);
         v->m_LastRenderResultValid = 1;
         v->m_IdleViewerDrawn = 1;
         return true;
+    }
+
+    /// <summary>
+    /// The kiosk turntable: the camera turns around the up axis through the focal point by the
+    /// rotation speed times the time since the last step (Stopwatch ticks). The first step only
+    /// takes the time.
+    /// </summary>
+    internal static unsafe void Viewer_StepKioskAnimation(MelsaRen.Viewer* v, long nowTicks)
+    {
+        long last = v->m_KioskAnimationLastTicks;
+        v->m_KioskAnimationLastTicks = nowTicks;
+        if (last == 0 || nowTicks <= last)
+        {
+            return;
+        }
+        double seconds = (nowTicks - last) / (double)Stopwatch.Frequency;
+        CameraObject_RotateAroundCenter(v->m_pCamera, v->m_pCamera->m_View.Up, (float)(v->m_KioskModeRotationAngleSpeed * seconds));
+        v->m_RedrawPending = 1;
     }
 
     /// <summary>
@@ -475,9 +503,17 @@ internal partial class Module1
 
     internal static unsafe int Viewer_GetKioskMode(MelsaRen.Viewer* v) => v->m_KioskMode;
 
-    /// <summary>Leaving kiosk mode (0) stops its animation.</summary>
+    /// <summary>
+    /// Entering kiosk mode starts from the kiosk default view when one was set; leaving it (0)
+    /// stops its animation.
+    /// </summary>
     internal static unsafe void Viewer_SetKioskMode(MelsaRen.Viewer* v, int mode)
     {
+        if (v->m_KioskMode == 0 && mode != 0 && v->m_HasKioskDefaultView != 0)
+        {
+            CameraObject_SetViewState(v->m_pCamera, &v->m_KioskDefaultView);
+            v->m_RedrawPending = 1;
+        }
         v->m_KioskMode = mode;
         if (mode == 0)
         {
@@ -488,7 +524,7 @@ internal partial class Module1
     internal static unsafe int Viewer_GetKioskModeAnimationRunning(MelsaRen.Viewer* v) => v->m_KioskModeAnimationRunning;
     internal static unsafe void Viewer_SetKioskModeAnimationRunning(MelsaRen.Viewer* v, int running) { v->m_KioskModeAnimationRunning = running; }
 
-    /// <summary>The current view becomes the one kiosk mode returns to.</summary>
+    /// <summary>The current view becomes the one kiosk mode starts from.</summary>
     internal static unsafe void Viewer_SetKioskModeDefaultViewToCurrentView(MelsaRen.Viewer* v)
     {
         CameraObject_GetViewState(v->m_pCamera, &v->m_KioskDefaultView);

@@ -115,11 +115,23 @@ internal partial class Module1
     private static bool s_TouchScreenUseTwoCoordTouchDown;
 
     /// <summary>
-    /// True while the mouse messages come from a touch screen (a WM_TOUCH came first). No touch
-    /// driver is attached here, so no touch is active.
+    /// True while the mouse messages come from a touch screen: a finger is down on a live
+    /// viewer.
     /// </summary>
-    internal static bool RenderWindow_TouchScreen_IsTouchScreenActive_WM_MOUSEMOVE() => s_TouchScreenActiveForMouseMessages;
-    private static bool s_TouchScreenActiveForMouseMessages;
+    internal static unsafe bool RenderWindow_TouchScreen_IsTouchScreenActive_WM_MOUSEMOVE()
+    {
+        lock (s_ViewerRegistryLock)
+        {
+            foreach (IntPtr p in s_LiveViewers)
+            {
+                if (((MelsaRen.Viewer*)p)->m_TouchFingersDown > 0)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
 
     internal static unsafe bool RenderWindow_TouchScreenButtonsRenderedAtLeastOnce(MelsaRen.Viewer* v) => v->m_TouchButtonsRenderedAtLeastOnce != 0;
     internal static unsafe void RenderWindow_TouchScreenButtonsRenderedAtLeastOnce_set(MelsaRen.Viewer* v, bool value) { v->m_TouchButtonsRenderedAtLeastOnce = (byte)(value ? 1 : 0); }

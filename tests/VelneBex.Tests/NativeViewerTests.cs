@@ -302,6 +302,19 @@ namespace VelneBex.Tests
                 Assert.Equal(6f, v->m_KioskDefaultView.OrthoWidth);
                 NativeViewerApi.SetKioskMode(v, 0);
                 Assert.Equal(0, NativeViewerApi.GetKioskModeAnimationRunning(v));
+                // Entering kiosk mode starts from its default view.
+                Module1.Viewer_SetViewWidth(v, 9f);
+                NativeViewerApi.SetKioskMode(v, 1);
+                Assert.Equal(6.0, Module1.Viewer_GetViewWidth(v), 4);
+
+                // The turntable turns the eye around the up axis: a quarter turn in one second.
+                NativeViewerApi.SetKioskModeRotationAngleSpeed(v, (float)(Math.PI / 2));
+                Module1.Viewer_StepKioskAnimation(v, 1000);
+                Module1.Viewer_StepKioskAnimation(v, 1000 + System.Diagnostics.Stopwatch.Frequency);
+                float* eye = stackalloc float[3];
+                Module1.CameraObject_GetEye(Module1.Viewer_GetCamera(v), eye);
+                Assert.Equal(10f, eye[0], 3);
+                Assert.Equal(0f, eye[2], 3);
             }
             finally
             {

@@ -29,6 +29,8 @@ namespace MelsaRen
         internal byte m_IdleViewerDrawn;
         internal byte m_DrawingOffscreen;
         internal long m_FramesDrawn;
+        /// <summary>Stopwatch time of the last frame of a running kiosk animation, 0 before the first.</summary>
+        internal long m_KioskAnimationLastTicks;
 
         // --- input ---
         internal int m_MouseX;
