@@ -174,7 +174,6 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe Color Viewer_GetBackgroundColor(MelsaRen.Viewer* v) => Color.FromArgb(v->m_BackgroundArgb);
 
     internal static unsafe void Viewer_SetBackgroundColor(MelsaRen.Viewer* v, Color color)
     {
@@ -547,7 +546,6 @@ internal partial class Module1
     internal static unsafe bool Viewer_GetViewerRotCenterDuringRot(MelsaRen.Viewer* v) => v->m_RotationCenterVisibleDuringRotation != 0;
     internal static unsafe void Viewer_SetViewerRotCenterVisibleDuringRot(MelsaRen.Viewer* v, bool visible) { v->m_RotationCenterVisibleDuringRotation = (byte)(visible ? 1 : 0); }
 
-    internal static unsafe PolygonSelectionModeBase Viewer_GetPolygonSelectionMode(MelsaRen.Viewer* v) => (PolygonSelectionModeBase)v->m_PolygonSelectionMode;
     internal static unsafe void Viewer_SetPolygonSelectionMode(MelsaRen.Viewer* v, PolygonSelectionModeBase mode) { v->m_PolygonSelectionMode = (int)mode; }
 
     // ---------------------------------------------------------------- view clip planes

@@ -135,7 +135,6 @@ internal partial class Module1
 
     internal static unsafe bool RenderWindow_TouchScreenButtonsRenderedAtLeastOnce(MelsaRen.Viewer* v) => v->m_TouchButtonsRenderedAtLeastOnce != 0;
     internal static unsafe void RenderWindow_TouchScreenButtonsRenderedAtLeastOnce_set(MelsaRen.Viewer* v, bool value) { v->m_TouchButtonsRenderedAtLeastOnce = (byte)(value ? 1 : 0); }
-    internal static unsafe bool RenderWindow_TouchScreenButtonsAllowedToRender(MelsaRen.Viewer* v) => v->m_TouchButtonsAllowedToRender != 0;
     internal static unsafe void RenderWindow_TouchScreenButtonsAllowedToRender_set(MelsaRen.Viewer* v, bool value) { v->m_TouchButtonsAllowedToRender = (byte)(value ? 1 : 0); }
 
     /// <summary>No finger counts as on the screen any more.</summary>
