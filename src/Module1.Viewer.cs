@@ -78,10 +78,7 @@ internal partial class Module1
         Viewer_UninitializeRenderer(v);
         DestroyNativeOverlayOrUnderlayImage(v, true);
         DestroyNativeOverlayOrUnderlayImage(v, false);
-        if (v->m_PrintfCallback.IsAllocated)
-        {
-            v->m_PrintfCallback.Free();
-        }
+        Viewer_SetPrintfCallback(v, null);
         CameraObject_Destroy(v->m_pCamera);
         delete(v->m_pViewClipPlanes, (ulong)(MaxViewClipPlanes * sizeof(ViewClipPlane)));
         delete(v, (ulong)sizeof(MelsaRen.Viewer));
@@ -164,13 +161,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void Viewer_SetPrintfCallback(MelsaRen.Viewer* v, Action<string, int> callback)
     {
-        if (v->m_PrintfCallback.IsAllocated)
+        // Under the registry lock, so a printf on another thread never sees a freed handle.
+        lock (s_ViewerRegistryLock)
         {
-            v->m_PrintfCallback.Free();
-        }
-        if (callback != null)
-        {
-            v->m_PrintfCallback = GCHandle.Alloc(callback);
+            if (v->m_PrintfCallback.IsAllocated)
+            {
+                v->m_PrintfCallback.Free();
+            }
+            if (callback != null)
+            {
+                v->m_PrintfCallback = GCHandle.Alloc(callback);
+            }
         }
     }
 

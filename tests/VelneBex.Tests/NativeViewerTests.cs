@@ -151,7 +151,9 @@ namespace VelneBex.Tests
                 Assert.Equal(CameraObject.ViewMode.Perspective, Module1.CameraObject_ViewModeFromInt(7, CameraObject.ViewMode.Perspective));
                 Assert.Equal(CameraObject.ViewMode.PerspectiveImageViewer, Module1.CameraObject_ViewModeFromInt(2, CameraObject.ViewMode.Orthographic));
 
-                // The guard puts the view back as it was, mode included.
+                // The guard puts the view back as it was, mode included; the managed side
+                // allocates the lock and the guard with these sizes.
+                Assert.True(sizeof(MelsaRen.CameraUtils.ViewModeChangeByUserLock) <= 8 && sizeof(MelsaRen.CameraUtils.TemporaryViewSetupGuard) == 104);
                 MelsaRen.CameraUtils.TemporaryViewSetupGuard guard;
                 Module1.CameraUtils_TemporaryViewSetupGuard_Init(&guard, cam);
                 Module1.CameraObject_SetViewMode(cam, CameraObject.ViewMode.Orthographic, false);
