@@ -38,6 +38,11 @@ namespace VelneBex
          /// from it.
          /// </summary>
          private ulong _lastFrameTime;
+         /// <summary>
+         /// Set by Play: the next RenderFrames takes its time as _lastFrameTime instead of
+         /// advancing.
+         /// </summary>
+         private bool _clockStartPending;
 
          private Viewer _viewer;
       
@@ -51,17 +56,45 @@ namespace VelneBex
          }
          
          // Pause/stop/enqueue/render
+         /// <summary>
+         /// A paused player does not count as playing, which is what the viewer's
+         /// AnimateContinue waits for (IsPaused and not IsPlaying) before it calls Play.
+         /// </summary>
          public void Pause()
          {
+            this._playing = false;
             this._paused = true;
          }
 
          /// <summary>
-         /// Does nothing unless playing; only the head animation is told that playback stopped.
+         /// Starts the head animation from its beginning, or resumes a paused one where it stopped.
+         /// The frames follow the viewer's draw timer: it passes its clock to RenderFrames, and the
+         /// first call after Play only takes that clock as the start, so neither the time before
+         /// Play nor a pause is played. Calling Play while playing changes nothing.
+         /// </summary>
+         public void Play()
+         {
+            if (this._playing && !this._paused)
+               return;
+
+            if (!this._paused)
+            {
+               this._playTime = 0;
+               if (!(this.AnimationCount() == 0))
+                  this._animations[0].StartedPlaying(false);
+            }
+
+            this._playing = true;
+            this._paused = false;
+            this._clockStartPending = true;
+         }
+
+         /// <summary>
+         /// Does nothing unless playing or paused; only the head animation is told that playback stopped.
          /// </summary>
          public void Stop()
          {
-            if (this._playing)
+            if (this._playing || this._paused)
             {
                this._playing = false;
                this._paused = false;
@@ -124,6 +157,11 @@ namespace VelneBex
             {
                if (!this._paused)
                {
+                  if (this._clockStartPending)
+                  {
+                     this._lastFrameTime = time;
+                     this._clockStartPending = false;
+                  }
                   // Capped at 100 ms so a long stall jumps the playback forward by at most 100 ms
                   // instead of skipping whole animations.
                   int deltaTime = (int)(time - this._lastFrameTime);
@@ -184,7 +222,7 @@ namespace VelneBex
             Animation currAnimation = this._animations[0];
             // Adds the time since the last rendered frame to the stored play time; this delta is
             // not capped at 100 like the one in RenderFrames.
-            int animationTime = (int)(time - this._lastFrameTime) + this._playTime;
+            int animationTime = (this._clockStartPending ? 0 : (int)(time - this._lastFrameTime)) + this._playTime;
             return currAnimation.FramesAt(animationTime);
          }
 
@@ -291,7 +329,8 @@ namespace VelneBex
          private void ViewerDestructionCallBack()
          {
             this.Stop();
-            this._viewer.OnAnimationPlayerFrame -= this.RenderFrames;
+            if (this._viewer != null)
+               this._viewer.OnAnimationPlayerFrame -= this.RenderFrames;
          }
 
 

@@ -298,6 +298,55 @@ namespace VelneBex
          this.m_LastUpdateNumber++;
       }// End of CatchChildControlRemoved()
 
+      /// <summary>
+      /// Paint handler of the control and its children: the painted area, in the control's client
+      /// coordinates, becomes dirty (merged into a pending one) so the overlay picks up the new
+      /// look on the next draw. Without a painting child (the viewer calls it with nulls to
+      /// refresh) the whole control is dirty.
+      /// </summary>
+      public void CatchPaintEventHandler(object sender, PaintEventArgs e)
+      {
+         Control painted = sender as Control;
+         if (this.ctrl == null || painted == null || painted == this.ctrl || painted.IsDisposed)
+         {
+            dirtyAll();
+            return;
+         }
+         Rectangle clip = e != null ? e.ClipRectangle : painted.ClientRectangle;
+         Rectangle rect = ctrl.RectangleToClient(painted.RectangleToScreen(clip));
+         if (this.m_LastUpdateNumber.Value != this.m_LastUpdateNumberDone.Value)
+            dirtyRectangle = Rectangle.Union(dirtyRectangle, rect);
+         else
+            dirtyRectangle = rect;
+         this.m_LastUpdateNumber++;
+      }
+
+      /// <summary>
+      /// Detaches from the hook and every tracked control and frees the GDI bitmap. The renderer,
+      /// its texture descriptor and the random generator belong to the renderer, so they are only
+      /// let go of here. Safe to call twice.
+      /// </summary>
+      private unsafe void _Dispose()
+      {
+         if (m_Win32Hook_CallWndProc != null)
+         {
+            Win32Hook.OnCallWndProc -= m_Win32Hook_CallWndProc;
+            m_Win32Hook_CallWndProc = null;
+         }
+         RemoveEventHandlerFromThisAndAllChildren();
+         DeleteBitmap();
+         if (rgn != null)
+         {
+            rgn.Dispose();
+            rgn = null;
+         }
+         m_pTextureDescriptor = null;
+         pRG = null;
+         pRenderer = null;
+         ctrl = null;
+         viewer = null;
+      }
+
       #region IDisposable Member
       protected virtual void Dispose(bool disposing)
       {

@@ -90,5 +90,43 @@ namespace VelneBex
         {
             FromNative(scaleSettings);
         }
+
+        /// <summary>
+        /// Every field at its zero value: scale and grid off, colours Color.Empty.
+        /// </summary>
+        public ScaleSettings()
+        {
+        }
+
+        private unsafe void FromNative(MelsaRen.ScaleObjectSettings* s)
+        {
+            Enabled = s->Enabled != 0;
+            GridEnabled = s->GridEnabled != 0;
+            AutoLayout = s->AutoLayout != 0;
+            UseDPIScalingAwareFontSize = s->UseDPIScalingAwareFontSize != 0;
+            AdaptiveGrid = s->AdaptiveGrid != 0;
+            DrawInForeground = s->DrawInForeground != 0;
+            DrawSubMMLines = s->DrawSubMMLines != 0;
+            FontSize = s->FontSize;
+            ScaleForegroundColor = System.Drawing.Color.FromArgb(unchecked((int)s->ScaleForegroundColor));
+            ScaleBackgroundColor = System.Drawing.Color.FromArgb(unchecked((int)s->ScaleBackgroundColor));
+            GridColor = System.Drawing.Color.FromArgb(unchecked((int)s->GridColor));
+            GridCMColor = System.Drawing.Color.FromArgb(unchecked((int)s->GridCMColor));
+            ScaleLineThickness = s->ScaleLineThickness;
+            ScaleLineBorderWidth = s->ScaleLineBorderWidth;
+            GridLineThickness = s->GridLineThickness;
+            GridCMLineThickness = s->GridCMLineThickness;
+            CmTickHeightInPixel = s->CmTickHeightInPixel;
+            HalfCmTickHeightInPixel = s->HalfCmTickHeightInPixel;
+            MmTickHeightInPixel = s->MmTickHeightInPixel;
+            ScalePosition = s->ScalePosition;
+            VerticalAutoLayoutOffset = s->VerticalAutoLayoutOffset;
+            HorizontalPixelPerMm = s->HorizontalPixelPerMm;
+            VerticalPixelPerMm = s->VerticalPixelPerMm;
+            MaxScaleWidth = s->MaxScaleWidth;
+            MaxScaleHeight = s->MaxScaleHeight;
+            GridOrigin = s->GridOrigin;
+            MinSpacingBetweenMmLinesInPixel = s->MinSpacingBetweenMmLinesInPixel;
+        }
     }
 }

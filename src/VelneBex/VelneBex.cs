@@ -82,6 +82,44 @@ namespace VelneBex
         public static void SetExternalApplicationVersionNumber(ulong vn) => NativeModule.SetExternalApplicationVersionNumber(vn);
 
         /// <summary>
+        /// Engine logging: LogPrintf writes to the trace; Error also queues the message (level 0
+        /// unless given) in the engine's error message queue.
+        /// </summary>
+        public static void LogPrintf(string str) => NativeModule.LogPrintf(str);
+        public static void Error(string str) => NativeModule.Error(0, str);
+        public static void Error(int level, string str) => NativeModule.Error(level, str);
+        public static unsafe string? NativeStringToManaged(sbyte* nativeString) => NativeModule.ToManagedString(nativeString);
+
+        /// <summary>
+        /// Per-mesh confidentiality flags: false for a null mesh and until enforced; enforcing
+        /// cannot be undone.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static unsafe bool IsOutputAsForgedMeshOnly(MelsaRen.IMesh* mesh) => NativeModule.IsOutputAsForgedMeshOnly(mesh);
+        public static unsafe void EnforceOutputAsForgedMeshOnly(MelsaRen.IMesh* mesh) => NativeModule.EnforceOutputAsForgedMeshOnly(mesh);
+        [return: MarshalAs(UnmanagedType.U1)]
+        public static unsafe bool IsSaveMeshToFileAllowCryptoOnly(MelsaRen.IMesh* mesh) => NativeModule.IsSaveMeshToFileAllowCryptoOnly(mesh);
+        public static unsafe void EnforceSaveMeshToFileAllowCryptoOnly(MelsaRen.IMesh* mesh) => NativeModule.EnforceSaveMeshToFileAllowCryptoOnly(mesh);
+        public static unsafe int CopyIsConfidentialActivatedFlags(MelsaRen.IMesh* target, MelsaRen.IMesh* source) => NativeModule.CopyIsConfidentialActivatedFlags(target, source);
+
+        /// <summary>
+        /// The id, version and customer of the dongle the engine reads. This engine has no dongle
+        /// reader, so all three are 0, the values of "no dongle".
+        /// </summary>
+        public static ulong YieDiD => 0;
+        public static int YieDiDVersion => 0;
+        public static int YieDiDCustomer => 0;
+
+        /// <summary>
+        /// True while one of this application's forms is the active window of the desktop.
+        /// </summary>
+        public static bool IsForegroundProcess
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get => System.Windows.Forms.Form.ActiveForm != null;
+        }
+
+        /// <summary>
         /// Licensing is never supported. The serial-number getters always throw, and the machine
         /// GUID is always null.
         /// </summary>
@@ -234,6 +272,40 @@ namespace VelneBex
         {
             if (pWfncFloat != null)
                 getNativeWeightFunction((MelsaRen.WeightFunctionFloat*)pWfncFloat);
+        }
+
+        /// <summary>
+        /// Writes these parameters into the native weight function.
+        /// </summary>
+        public unsafe void getNativeWeightFunction(MelsaRen.WeightFunctionDouble* wfnc)
+        {
+            wfnc->RadiusOfInfluence = radiusOfInfluence; wfnc->Strength = strength;
+            wfnc->LinFalloff = linFalloff; wfnc->SquaredFalloff = squaredFalloff; wfnc->CubicFalloff = cubicFalloff;
+            wfnc->ExponentionFalloffLambda = exponentionFalloffLambda; wfnc->ExponentionFalloffRatio = exponentionFalloffRatio;
+        }
+        /// <summary>
+        /// Rounds each parameter to single precision.
+        /// </summary>
+        public unsafe void getNativeWeightFunction(MelsaRen.WeightFunctionFloat* wfnc)
+        {
+            wfnc->RadiusOfInfluence = (float)radiusOfInfluence; wfnc->Strength = (float)strength;
+            wfnc->LinFalloff = (float)linFalloff; wfnc->SquaredFalloff = (float)squaredFalloff; wfnc->CubicFalloff = (float)cubicFalloff;
+            wfnc->ExponentionFalloffLambda = (float)exponentionFalloffLambda; wfnc->ExponentionFalloffRatio = (float)exponentionFalloffRatio;
+        }
+        /// <summary>
+        /// Takes all seven parameters from the native weight function.
+        /// </summary>
+        public unsafe void setByNativeWeightFunction(MelsaRen.WeightFunctionDouble* wfnc)
+        {
+            radiusOfInfluence = wfnc->RadiusOfInfluence; strength = wfnc->Strength;
+            linFalloff = wfnc->LinFalloff; squaredFalloff = wfnc->SquaredFalloff; cubicFalloff = wfnc->CubicFalloff;
+            exponentionFalloffLambda = wfnc->ExponentionFalloffLambda; exponentionFalloffRatio = wfnc->ExponentionFalloffRatio;
+        }
+        public unsafe void setByNativeWeightFunction(MelsaRen.WeightFunctionFloat* wfnc)
+        {
+            radiusOfInfluence = wfnc->RadiusOfInfluence; strength = wfnc->Strength;
+            linFalloff = wfnc->LinFalloff; squaredFalloff = wfnc->SquaredFalloff; cubicFalloff = wfnc->CubicFalloff;
+            exponentionFalloffLambda = wfnc->ExponentionFalloffLambda; exponentionFalloffRatio = wfnc->ExponentionFalloffRatio;
         }
 
         public double Strength => strength;
@@ -507,6 +579,68 @@ namespace VelneBex
         /// For EmptyBox this is negative infinity on every axis.
         /// </summary>
         public Vec3 Extends => m_Max - m_Min;
+
+        /// <summary>
+        /// The 12 edges as pairs of corner ids. Corner id bit 0 picks max x (else min x), bit 1
+        /// max y, bit 2 max z, so corner 0 is Min and corner 7 is Max; an edge joins two ids that
+        /// differ in one bit. A new list on every call.
+        /// </summary>
+        public static List<KeyValuePair<int, int>> EdgeIDs
+        {
+            get
+            {
+                var edges = new List<KeyValuePair<int, int>>(12);
+                for (int corner = 0; corner < 8; corner++)
+                {
+                    for (int bit = 1; bit < 8; bit <<= 1)
+                    {
+                        if ((corner & bit) == 0) edges.Add(new KeyValuePair<int, int>(corner, corner | bit));
+                    }
+                }
+                return edges;
+            }
+        }
+        /// <summary>
+        /// The overlap of both boxes: EmptyBox when either is empty, otherwise the larger minimum
+        /// and smaller maximum per axis, which is empty (inverted) when they do not overlap. Boxes
+        /// that only touch give a flat, non-empty box.
+        /// </summary>
+        public ABox3 GetIntersection(ABox3 box)
+        {
+            if (IsEmpty || box.IsEmpty) return EmptyBox;
+            var r = default(ABox3);
+            r.m_Min = new Vec3(Math.Max(m_Min.x, box.m_Min.x), Math.Max(m_Min.y, box.m_Min.y), Math.Max(m_Min.z, box.m_Min.z));
+            r.m_Max = new Vec3(Math.Min(m_Max.x, box.m_Max.x), Math.Min(m_Max.y, box.m_Max.y), Math.Min(m_Max.z, box.m_Max.z));
+            return r;
+        }
+        /// <summary>
+        /// The point of the box nearest to the given one, each coordinate clamped to the bounds;
+        /// pointIsInside tells whether the point lay in the box (bounds inclusive). With
+        /// onSurfaceOnly an inside point goes instead to the nearest face (on ties the x faces,
+        /// then the min faces). An empty box gives Vec3.NaN.
+        /// </summary>
+        public Vec3 GetNearestPoint(Vec3 point, [MarshalAs(UnmanagedType.U1)] bool onSurfaceOnly, out bool pointIsInside)
+        {
+            pointIsInside = Intersect(point);
+            if (IsEmpty) return Vec3.NaN;
+            var r = new Vec3(Math.Min(Math.Max(point.x, m_Min.x), m_Max.x),
+                             Math.Min(Math.Max(point.y, m_Min.y), m_Max.y),
+                             Math.Min(Math.Max(point.z, m_Min.z), m_Max.z));
+            if (pointIsInside && onSurfaceOnly)
+            {
+                int nearestAxis = 0; bool toMax = false; double nearest = double.PositiveInfinity;
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    double toMinFace = point[axis] - m_Min[axis], toMaxFace = m_Max[axis] - point[axis];
+                    if (toMinFace < nearest) { nearest = toMinFace; nearestAxis = axis; toMax = false; }
+                    if (toMaxFace < nearest) { nearest = toMaxFace; nearestAxis = axis; toMax = true; }
+                }
+                r[nearestAxis] = toMax ? m_Max[nearestAxis] : m_Min[nearestAxis];
+            }
+            return r;
+        }
+        public unsafe void __fromNative(MelsaRen.NativeABox3* pAbox3) { m_Min = pAbox3->Min; m_Max = pAbox3->Max; }
+        public unsafe void __toNative(MelsaRen.NativeABox3* pAbox3) { pAbox3->Min = m_Min; pAbox3->Max = m_Max; }
     }
 
     // ================================================================
@@ -589,6 +723,148 @@ namespace VelneBex
                 double dx = axis0.GetLength();
                 return new Vec3(dx, dy, dz);
             }
+        }
+
+        /// <summary>
+        /// The box around center whose half-axes are the given vectors: the standard box is the
+        /// cube from -1 to 1, mapped by the axes as rows 0 to 2 and center as row 3.
+        /// </summary>
+        public OBox3(Vec3 center, Vec3 axisX, Vec3 axisY, Vec3 axisZ)
+        {
+            _MatrixFromStandardBox = Matrix4.TransformationToCoordinateSystem(axisX, axisY, axisZ, center);
+        }
+        /// <summary>
+        /// The same box with world-aligned axes; an empty ABox3 gives EmptyBox.
+        /// </summary>
+        public static explicit operator OBox3(ABox3 box)
+        {
+            if (box.IsEmpty) return EmptyBox;
+            Vec3 half = box.Extends * 0.5;
+            return new OBox3(box.Center, Vec3.AxisX * half.x, Vec3.AxisY * half.y, Vec3.AxisZ * half.z);
+        }
+        /// <summary>
+        /// The half-axis of the box along its local axis 0, 1 or 2 (zero vectors for EmptyBox).
+        /// </summary>
+        public Vec3 GetAxis(int axisID) => _MatrixFromStandardBox.MultDirMatrix(Vec3.Axis(axisID));
+        /// <summary>
+        /// The local axis (0, 1 or 2) most parallel to the direction, either way round; ties
+        /// favour the lower id, as in ABox3.
+        /// </summary>
+        public int GetAxisId(Vec3 axisThatCorrespondsToThisDirection)
+        {
+            int best = 0; double bestCos = -1.0;
+            for (int id = 0; id < 3; id++)
+            {
+                double cos = Math.Abs(GetAxis(id).GetNormalized().Dot(axisThatCorrespondsToThisDirection.GetNormalized()));
+                if (cos > bestCos) { bestCos = cos; best = id; }
+            }
+            return best;
+        }
+        /// <summary>
+        /// From the corner at -1,-1,-1 of the standard box to the opposite one: twice the sum of
+        /// the half-axes.
+        /// </summary>
+        public Vec3 Diagonal => (GetAxis(0) + GetAxis(1) + GetAxis(2)) * 2.0;
+        /// <summary>
+        /// Bounds inclusive; an empty or flat box (no inverse) contains nothing.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool Intersect(Vec3 p)
+        {
+            Vec3 q = MatrixToStandardBox.Mult(p);
+            return Math.Abs(q.x) <= 1.0 && Math.Abs(q.y) <= 1.0 && Math.Abs(q.z) <= 1.0;
+        }
+        /// <summary>
+        /// Scales each half-axis by the matching component, about the center.
+        /// </summary>
+        public OBox3 GetScaled(Vec3 s)
+        {
+            var r = this;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                for (int c = 0; c < 3; c++) r._MatrixFromStandardBox[4 * axis + c] *= s[axis];
+            }
+            return r;
+        }
+        /// <summary>
+        /// Moves each face outward by the offset of its axis in world units, so each axis length
+        /// grows by twice the offset and the center stays. An axis that would get a negative
+        /// length empties the box, as for ABox3; a zero-length axis has no direction to grow in and
+        /// stays.
+        /// </summary>
+        public void ExtendAxisLengthOffset(double x, double y, double z)
+        {
+            if (_MatrixFromStandardBox.isZero) return;
+            var offsets = new Vec3(x, y, z);
+            var scale = new Vec3(1.0, 1.0, 1.0);
+            for (int axis = 0; axis < 3; axis++)
+            {
+                double halfLength = GetAxis(axis).GetLength();
+                if (halfLength + offsets[axis] < 0.0) { MakeEmpty(); return; }
+                if (halfLength > 0.0) scale[axis] = (halfLength + offsets[axis]) / halfLength;
+            }
+            this = GetScaled(scale);
+        }
+        /// <summary>
+        /// Grows the box to hold box as well (an empty box is skipped; an empty this becomes box).
+        /// The axes keep their directions and the box grows along them just enough; with
+        /// worldAxisAligned the result is instead the world-aligned box around both.
+        /// </summary>
+        public void ExtendBy(ABox3 box, [MarshalAs(UnmanagedType.U1)] bool worldAxisAligned)
+        {
+            if (box.IsEmpty) return;
+            if (_MatrixFromStandardBox.isZero) { this = (OBox3)box; return; }
+            Vec3[] axes = { GetAxis(0), GetAxis(1), GetAxis(2) };
+            Vec3 center = MatrixFromStandardBox.Mult(Vec3.Zero);
+            if (worldAxisAligned) axes = new[] { Vec3.AxisX, Vec3.AxisY, Vec3.AxisZ };
+            Vec3 min = Vec3.PositiveInfinity, max = Vec3.NegativeInfinity;
+            for (int corner = 0; corner < 16; corner++)
+            {
+                // Corners 0 to 7 are this box's, 8 to 15 those of box (id bits as in ABox3.EdgeIDs).
+                Vec3 p = corner < 8
+                    ? center + GetAxis(0) * ((corner & 1) != 0 ? 1.0 : -1.0) + GetAxis(1) * ((corner & 2) != 0 ? 1.0 : -1.0) + GetAxis(2) * ((corner & 4) != 0 ? 1.0 : -1.0)
+                    : new Vec3((corner & 1) != 0 ? box.Max.x : box.Min.x, (corner & 2) != 0 ? box.Max.y : box.Min.y, (corner & 4) != 0 ? box.Max.z : box.Min.z);
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    double along = axes[axis].GetNormalized().Dot(p - center);
+                    min[axis] = Math.Min(min[axis], along);
+                    max[axis] = Math.Max(max[axis], along);
+                }
+            }
+            Vec3 newCenter = center;
+            var halfAxes = new Vec3[3];
+            for (int axis = 0; axis < 3; axis++)
+            {
+                Vec3 direction = axes[axis].GetNormalized();
+                newCenter += direction * ((min[axis] + max[axis]) * 0.5);
+                halfAxes[axis] = direction * ((max[axis] - min[axis]) * 0.5);
+            }
+            this = new OBox3(newCenter, halfAxes[0], halfAxes[1], halfAxes[2]);
+        }
+        /// <summary>
+        /// Like ABox3.GetNearestPoint, in the box's own frame: clamped to the standard box and
+        /// mapped back, which is the nearest point for boxes with perpendicular axes; with
+        /// onSurfaceOnly an inside point goes to the face nearest in world units. An empty or flat
+        /// box gives Vec3.NaN and reports the point as outside.
+        /// </summary>
+        public Vec3 GetNearestPoint(Vec3 point, [MarshalAs(UnmanagedType.U1)] bool onSurfaceOnly, ref bool pointIsInside)
+        {
+            Vec3 q = MatrixToStandardBox.Mult(point);
+            pointIsInside = false;
+            if (q.isNaN_Or_Infinity) return Vec3.NaN;
+            var standardBox = new ABox3(new Vec3(-1.0, -1.0, -1.0), new Vec3(1.0, 1.0, 1.0));
+            Vec3 nearest = standardBox.GetNearestPoint(q, false, out pointIsInside);
+            if (pointIsInside && onSurfaceOnly)
+            {
+                int nearestAxis = 0; double nearestDistance = double.PositiveInfinity;
+                for (int axis = 0; axis < 3; axis++)
+                {
+                    double distance = (1.0 - Math.Abs(q[axis])) * GetAxis(axis).GetLength();
+                    if (distance < nearestDistance) { nearestDistance = distance; nearestAxis = axis; }
+                }
+                nearest[nearestAxis] = q[nearestAxis] < 0.0 ? -1.0 : 1.0;
+            }
+            return MatrixFromStandardBox.Mult(nearest);
         }
     }
 

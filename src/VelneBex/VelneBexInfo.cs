@@ -89,6 +89,58 @@ namespace VelneBex
         }
 
         /// <summary>
+        /// The value of one "Name: value" field of BuildSystemString (fields are separated by ", "),
+        /// or "" when the field is missing.
+        /// </summary>
+        private static string BuildSystemField(string name)
+        {
+            string prefix = name + ": ";
+            foreach (string field in BuildSystemString.Split(new[] { ", " }, StringSplitOptions.None))
+            {
+                if (field.StartsWith(prefix, StringComparison.Ordinal))
+                    return field.Substring(prefix.Length);
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// The build type the build system names (its "Type" field), which is what the build was
+        /// made for.
+        /// </summary>
+        public static string Customer
+        {
+            get
+            {
+                return BuildSystemField("Type");
+            }
+        }
+
+        /// <summary>
+        /// True unless the build comes from a release branch (its "BranchName" starts with
+        /// "release").
+        /// </summary>
+        public static bool IsInternalOrPrototypeVersion
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                return !BuildSystemField("BranchName").StartsWith("release", StringComparison.Ordinal);
+            }
+        }
+
+        /// <summary>
+        /// One line for about boxes and logs, e.g. "3.3.0.0 BuildDay 9823 generic-lab-net10 (6)":
+        /// assembly version, build day, Customer and CustomerID.
+        /// </summary>
+        public static string BuildInfo
+        {
+            get
+            {
+                return typeof(VelneBexInfo).Assembly.GetName().Version + " BuildDay " + BuildNumberDay + " " + Customer + " (" + CustomerID + ")";
+            }
+        }
+
+        /// <summary>
         /// A constant from the build. It does not query the toolchain on the machine running the
         /// code.
         /// </summary>

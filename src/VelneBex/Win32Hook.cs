@@ -51,6 +51,33 @@ namespace VelneBex
          SetWindowsHookEx(WH_CALLWNDPROC, hookProc, 0, thisSystemThreadId);
       }      
       
+      /// <summary>
+      /// The message a WH_CALLWNDPROC hook sees, as Windows lays it out.
+      /// </summary>
+      [StructLayout(LayoutKind.Sequential)]
+      private struct CWPSTRUCT
+      {
+         public IntPtr lParam;
+         public IntPtr wParam;
+         public UInt32 message;
+         public IntPtr hwnd;
+      }
+
+      /// <summary>
+      /// For nCode 0 (HC_ACTION) lParam points to the message about to reach its window procedure;
+      /// it is raised as OnCallWndProc. Negative codes go on untouched, as the hook contract
+      /// requires, and every message is passed on to the next hook.
+      /// </summary>
+      private static Int32 HookProcCallback(Int32 nCode, Int32 wParam, Int32 lParam)
+      {
+         if (nCode >= 0 && lParam != 0)
+         {
+            var message = (CWPSTRUCT)Marshal.PtrToStructure(new IntPtr(lParam), typeof(CWPSTRUCT));
+            raise_OnCallWndProc(message.hwnd, message.message, (Int32)message.wParam.ToInt64(), (Int32)message.lParam.ToInt64());
+         }
+         return CallNextHookEx(IntPtr.Zero, nCode, wParam, lParam);
+      }
+
       protected static void raise_OnCallWndProc(IntPtr value0, UInt32 value1, Int32 value2, Int32 value3)
       {
          if (OnCallWndProc != null)

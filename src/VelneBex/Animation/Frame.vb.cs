@@ -35,4 +35,34 @@ public abstract partial class Frame : ICloneable
         int time = (int)((float)span * (double)t) + f0.time;
         return f0.Interpolate(time, t, f0, f1);
     }
+
+    /// <summary>
+    /// The frame at the given time inside the segment from f1 to f2, with f0 and f3 as the outer
+    /// neighbours: t is the share of the segment elapsed, clamped to 0..1, so times before f1 give
+    /// f1's values. A segment that runs backwards wrapped around the end of a loop, so loopTime is
+    /// added to it. A zero-length segment gives a copy of f2 at the given time.
+    /// </summary>
+    public static Frame Interpolate(int time, Frame f0, Frame f1, Frame f2, Frame f3, int loopTime)
+    {
+        int span = f2.time - f1.time;
+        int elapsed = time - f1.time;
+        if (span < 0 && loopTime > 0)
+        {
+            span += loopTime;
+            if (elapsed < 0)
+            {
+                elapsed += loopTime;
+            }
+        }
+
+        if (span <= 0)
+        {
+            var copy = (Frame)f2.Clone();
+            copy.time = time;
+            return copy;
+        }
+
+        float t = Math.Min(Math.Max(elapsed / (float)span, 0f), 1f);
+        return f1.Interpolate(time, t, f0, f1, f2, f3);
+    }
 }

@@ -17,6 +17,23 @@ public class IdentifierSet<ValueTypeName> : IDisposable
 		return result;
 	}
 
+	/// <summary>
+	/// The value whose identifier names this viewer and value type; identifiers match by
+	/// reference, as TrackIdentifier.Is does. None throws KeyNotFoundException, like the other
+	/// Get.
+	/// </summary>
+	public ValueTypeName Get(Viewer viewer, ValueType valueType)
+	{
+		foreach (KeyValuePair<TrackIdentifier, ValueTypeName> entry in _set)
+		{
+			if (entry.Key.Is(viewer, valueType))
+			{
+				return entry.Value;
+			}
+		}
+		throw new KeyNotFoundException("No entry for this viewer and value type");
+	}
+
 	public void Append(TrackIdentifier identifier, ValueTypeName value)
 	{
 		// A duplicate identifier throws ArgumentException; Append never replaces an existing

@@ -407,6 +407,32 @@ public partial class Track : IDisposable
         return result;
     }
 
+    /// <summary>
+    /// The keyframes around the given time: framesBefore of them up to and including the one at or
+    /// before the time, then framesAfter following ones, e.g. 2 and 2 give the four frames of a
+    /// Catmull-Rom segment. Indices past either end repeat the end frame, or wrap around when
+    /// looping. Throws on an empty track.
+    /// </summary>
+    private Frame[] SurroundingFrames(int time, int framesBefore, int framesAfter, bool loop)
+    {
+        int count = _keyFrames.Count;
+        if (count == 0)
+        {
+            throw new Exception("Track is empty");
+        }
+
+        int current = FrameIndexAt(time);
+        var frames = new Frame[framesBefore + framesAfter];
+        for (int i = 0; i < frames.Length; i++)
+        {
+            int index = current - framesBefore + 1 + i;
+            index = loop ? ((index % count) + count) % count : Math.Min(Math.Max(index, 0), count - 1);
+            frames[i] = _keyFrames[index];
+        }
+
+        return frames;
+    }
+
     protected virtual void Dispose(bool disposing)
     {
         if (disposing)

@@ -26,4 +26,12 @@ public struct SaveOptions
 	long aqxf;
 }
 }
+/// <summary>
+/// The engine's mesh file formats, numbered as VelneBex.MeshFileFormat; 0 asks the engine to
+/// deduce the format from the file or the mesh itself.
+/// </summary>
+public enum MeshFileFormat
+{
+	DeduceFromFile = 0,
+}
 }
