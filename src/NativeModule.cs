@@ -149,7 +149,7 @@ internal static unsafe class NativeModule
     }
 
     /// <summary>
-    /// Queues the message with its level and writes it to the trace.
+    /// Queues the message with its level and prints it with the level as error indicator.
     /// </summary>
     internal static void Error(int level, string message)
     {
@@ -162,12 +162,12 @@ internal static unsafe class NativeModule
             }
             messages.Add(new KeyValuePair<int, string>(level, message));
         }
-        Trace.WriteLine("MelsaRen error (level " + level + "): " + message);
+        Module1.ViewerDotNet_MyPrintf(message, level);
     }
 
     internal static void LogPrintf(string message)
     {
-        Trace.WriteLine(message);
+        Module1.ViewerDotNet_MyPrintf(message, 0);
     }
 
     private static bool IsMetaDataFlagSet(IMesh* mesh, string name)

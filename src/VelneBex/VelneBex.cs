@@ -82,13 +82,10 @@ namespace VelneBex
         public static void SetExternalApplicationVersionNumber(ulong vn) => NativeModule.SetExternalApplicationVersionNumber(vn);
 
         /// <summary>
-        /// Engine logging: LogPrintf writes to the trace; Error also queues the message (level 0
-        /// unless given) in the engine's error message queue.
+        /// Engine logging, printed through the viewers' printf handlers (Error in
+        /// MelsaRenNatives.Viewer.cs also queues the message).
         /// </summary>
         public static void LogPrintf(string str) => NativeModule.LogPrintf(str);
-        public static void Error(string str) => NativeModule.Error(0, str);
-        public static void Error(int level, string str) => NativeModule.Error(level, str);
-        public static unsafe string? NativeStringToManaged(sbyte* nativeString) => NativeModule.ToManagedString(nativeString);
 
         /// <summary>
         /// Per-mesh confidentiality flags: false for a null mesh and until enforced; enforcing
@@ -109,15 +106,6 @@ namespace VelneBex
         public static ulong YieDiD => 0;
         public static int YieDiDVersion => 0;
         public static int YieDiDCustomer => 0;
-
-        /// <summary>
-        /// True while one of this application's forms is the active window of the desktop.
-        /// </summary>
-        public static bool IsForegroundProcess
-        {
-            [return: MarshalAs(UnmanagedType.U1)]
-            get => System.Windows.Forms.Form.ActiveForm != null;
-        }
 
         /// <summary>
         /// Licensing is never supported. The serial-number getters always throw, and the machine

@@ -14,14 +14,10 @@ namespace VelneBex
         public static void Error(string str) => Error(1, str);
 
         /// <summary>
-        /// Puts the message on the last-error queue and prints it with the level as error
-        /// indicator.
+        /// Puts the message on the engine's error message queue and prints it with the level as
+        /// error indicator.
         /// </summary>
-        public static void Error(int level, string str)
-        {
-            NativeModule.AddLastErrorMessage(str);
-            Module1.ViewerDotNet_MyPrintf(str, level);
-        }
+        public static void Error(int level, string str) => NativeModule.Error(level, str);
 
         /// <summary>
         /// 1 while the viewer lives (made and not destroyed), else 0. With requireRenderer nonzero
@@ -47,7 +43,7 @@ namespace VelneBex
         public static int GetInput3DMouseViewModeFlagsForAllViewers() => Module1.Viewer_GetInput3DMouseViewModeFlagsForAllViewers();
         public static void SetInput3DMouseViewModeFlagsForAllViewers(int flags) => Module1.Viewer_SetInput3DMouseViewModeFlagsForAllViewers(flags);
 
-        /// <summary>Zero-terminated 8-bit string to string; null gives "".</summary>
+        /// <summary>Zero-terminated 8-bit string to string; null stays null.</summary>
         public static string NativeStringToManaged(sbyte* s) => NativeModule.ToManagedString(s);
         public static sbyte* GetGraphicsCardInfoOfLastRenderer() => Module1.Renderer_GetGraphicsCardInfoOfLastRenderer();
 

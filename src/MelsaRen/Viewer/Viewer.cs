@@ -125,15 +125,6 @@ namespace MelsaRen
         internal float m_Distance;
     }
 
-    /// <summary>
-    /// A 32-bit pixel as Format32bppArgb lays it out in memory (0xAARRGGBB read as one uint).
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
-    public struct ColorRGBA
-    {
-        internal uint m_Argb;
-    }
-
     /// <summary>A copy of an overlay or underlay image, kept by the viewer.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct NativeImage
