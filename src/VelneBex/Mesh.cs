@@ -67,6 +67,30 @@ public partial struct Triangle
 	{
 		return pTri;
 	}
+
+	/// <summary>
+	/// The corner id (0..2) as a boxed Vertex; null for a null triangle, a bad id or a missing corner.
+	/// </summary>
+	public unsafe System.ValueType GetVertex(int id)
+	{
+		if (pTri == null)
+			return null;
+		MelsaRen.CVertex* pV = pTri->GetVertex(id);
+		if (pV == null)
+			return null;
+		return new Vertex(pV);
+	}
+
+	/// <summary>
+	/// Sets corner id (0..2) to the boxed Vertex v. Ignored for a null triangle, null v or a vertex the
+	/// native triangle refuses (another mesh, already a corner).
+	/// </summary>
+	public unsafe void SetVertex(System.ValueType v, int id)
+	{
+		if (pTri == null || ReferenceEquals(v, null))
+			return;
+		pTri->SetVertex(id, ((Vertex)v).__native());
+	}
 }
 
 /// <summary>
@@ -89,6 +113,47 @@ public partial struct Vertex
 			Vertex v;
 			v.pVertex = null;
 			return v;
+		}
+	}
+
+	/// <summary>
+	/// The position in the mesh's coordinate system; (0,0,0) for a null vertex, whose setter does
+	/// nothing. Setting it bumps the mesh's position change number.
+	/// </summary>
+	public unsafe Vec3 Position
+	{
+		get
+		{
+			MelsaRen.CVertex* pVertexNative = this.pVertex;
+			if (pVertexNative != null)
+				return pVertexNative->GetPosition();
+			return new Vec3(0, 0, 0);
+		}
+		set
+		{
+			MelsaRen.CVertex* pVertexNative = this.pVertex;
+			if (pVertexNative != null)
+				pVertexNative->SetPosition(value);
+		}
+	}
+
+	/// <summary>
+	/// The feature label bits of this vertex; 0 for a null vertex, whose setter does nothing.
+	/// </summary>
+	public unsafe FeatureLabel FeatureLabel
+	{
+		get
+		{
+			MelsaRen.CVertex* pVertexNative = this.pVertex;
+			if (pVertexNative != null)
+				return (FeatureLabel)pVertexNative->GetFeatureLabel();
+			return (FeatureLabel)0;
+		}
+		set
+		{
+			MelsaRen.CVertex* pVertexNative = this.pVertex;
+			if (pVertexNative != null)
+				pVertexNative->SetFeatureLabel((Int32)value);
 		}
 	}
 
@@ -512,6 +577,24 @@ public partial struct Vertex
 			, stopOnTheseFeatureLabels, restrictToTheseFeatureLabels, (SurfaceType)0);
 	}
 
+	/// <summary>
+	/// Breadth-first over the mesh edges from this vertex (which comes first), up to maxEuclideanDistance
+	/// from it. A restrictToSurfaceType of UNDEFINED means no restriction. Empty for a null vertex.
+	/// </summary>
+	public unsafe List<Vertex> GetNeighborhood(double maxEuclideanDistance
+		, FeatureLabel stopOnTheseFeatureLabels, FeatureLabel restrictToTheseFeatureLabels, SurfaceType restrictToSurfaceType)
+	{
+		List<Vertex> result = new List<Vertex>();
+		MelsaRen.CVertex* pVertexNative = this.pVertex;
+		if (pVertexNative == null)
+			return result;
+		IntPtr[] found = pVertexNative->GetNeighborhood(maxEuclideanDistance
+			, (Int32)stopOnTheseFeatureLabels, (Int32)restrictToTheseFeatureLabels, (MelsaRen.SurfaceType)restrictToSurfaceType);
+		foreach (IntPtr p in found)
+			result.Add(new Vertex((MelsaRen.CVertex*)p));
+		return result;
+	}
+
 
 
 	public unsafe MelsaRen.CVertex *GetVertex()
@@ -729,6 +812,43 @@ public partial class ITexture : IDisposable
 	{
 		this.ReleaseNative();
 	}
+
+	const string TexturesIssue = "Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers";
+
+	/// <summary>
+	/// Makes this wrapper refer to the same native texture as t (none for null t).
+	/// </summary>
+	public unsafe void op_Assign(ITexture t)
+	{
+		this.pNative = (t != null) ? t.pNative : null;
+	}
+
+	/// <summary>
+	/// Drops the native texture pointer. Every texture wrapped so far belongs to the mesh or viewer
+	/// that holds it, so nothing else is freed here.
+	/// </summary>
+	public unsafe void ReleaseNative()
+	{
+		this.pNative = null;
+	}
+
+	public static unsafe ITexture GetFromMesh(MelsaRen.IMesh* pMesh, int textureId) { throw new NotImplementedException(TexturesIssue); }
+	public static Bitmap SaveToBitmap(ITexture texture, [MarshalAs(UnmanagedType.U1)] bool flipY) { throw new NotImplementedException(TexturesIssue); }
+	public Byte[] OriginalDataBlob { get { throw new NotImplementedException(TexturesIssue); } }
+	public string OriginalFileExtension { get { throw new NotImplementedException(TexturesIssue); } }
+	public bool FlippedVerticallyOnImport { get { throw new NotImplementedException(TexturesIssue); } }
+	public static ITexture CreateFromBitmap(Viewer viewer, Bitmap bitmap, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel, [MarshalAs(UnmanagedType.U1)] bool flipY) { throw new NotImplementedException(TexturesIssue); }
+	public static ITexture LoadFromFile(Viewer viewer, string fileName, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel) { throw new NotImplementedException(TexturesIssue); }
+	public static ITexture CreateFalseColorTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool invertedColors
+		, Color colorMin_set_transparent_for_default_color, Color colorMax_set_transparent_for_default_color, int mixInFlag
+		, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, double rangeMin, double rangeMax) { throw new NotImplementedException(TexturesIssue); }
+	public static ITexture CreateFalseColorWithoutGreenTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool invertedColors
+		, Color colorMin_set_transparent_for_default_color, Color colorMax_set_transparent_for_default_color, int mixInFlag
+		, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, double rangeMin, double rangeMax) { throw new NotImplementedException(TexturesIssue); }
+	public static ITexture CreateTwoColorTexture1D(Viewer viewer, Color color1, Color color2, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel) { throw new NotImplementedException(TexturesIssue); }
+	public static ITexture CreateFalseColorTexture1DTwoSided(Viewer viewer, Color colorBelow, Color colorZero, Color colorAbove
+		, Color colorMin_set_transparent_for_default_color, Color colorMax_set_transparent_for_default_color, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel) { throw new NotImplementedException(TexturesIssue); }
+	public static ITexture CreateDiscreteColorTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, params Color[] arr) { throw new NotImplementedException(TexturesIssue); }
 
 
 	/// <summary>
@@ -1068,6 +1188,45 @@ public partial class FeatureLabelBackup : IDisposable
 	private void Destruct()
 	{
 		this.ReleaseNative();
+	}
+
+	/// <summary>
+	/// Backs up the feature labels of the object's mesh: all of them at once (fullBackup), or a manual
+	/// backup that stores what is put into it. An object without a mesh gets no native backup.
+	/// </summary>
+	public unsafe FeatureLabelBackup(ViewerObject vo, [MarshalAs(UnmanagedType.U1)] bool fullBackup)
+	{
+		m_MeshObject = vo;
+		m_FullBackup = fullBackup;
+		m_NativeBackup = null;
+		MelsaRen.IMesh* pMesh = (vo != null) ? vo.GetMesh() : null;
+		if (pMesh != null)
+		{
+			if (fullBackup)
+				m_NativeBackup = MelsaRen.IMesh.FeatureLabelBackup.Create(pMesh);
+			else
+				m_NativeBackup = MelsaRen.IMesh.FeatureLabelBackupManual.Create(pMesh);
+		}
+	}
+
+	~FeatureLabelBackup()
+	{
+		this.Dispose(false);
+	}
+
+	/// <summary>
+	/// Frees the native backup without restoring; further calls do nothing.
+	/// </summary>
+	public unsafe void ReleaseNative()
+	{
+		void* p = m_NativeBackup;
+		m_NativeBackup = null;
+		if (p == null)
+			return;
+		if (m_FullBackup)
+			MelsaRen.IMesh.FeatureLabelBackup.Delete((MelsaRen.IMesh.FeatureLabelBackup*)p);
+		else
+			MelsaRen.IMesh.FeatureLabelBackupManual.Delete((MelsaRen.IMesh.FeatureLabelBackupManual*)p);
 	}
 
 
