@@ -315,4 +315,21 @@ internal partial class Module1
         }
         return false;
     }
+
+    /// <summary>
+    /// The texture slot textureID of mesh (ViewerObject texture configuration); with the textures work.
+    /// </summary>
+    internal static unsafe MelsaRen.TextureDescriptor* amlk(MelsaRen.IMesh* mesh, int textureID)
+    {
+        throw new System.NotImplementedException("Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers");
+    }
+
+    /// <summary>
+    /// Whether texture coordinate iTextureCoord of the slot is clamped; with the textures work.
+    /// </summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe bool anno(MelsaRen.TextureDescriptor* texture, int iTextureCoord)
+    {
+        throw new System.NotImplementedException("Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers");
+    }
 }

@@ -5,6 +5,79 @@ namespace VelneBex
 	[Serializable]
 	public partial class ArrowObject : ViewerObject
 	{
+		private LineSegment m_LineSegment;
+
+		private double m_BodyRadiusToLengthRatio = 0.02;
+
+		private double m_HeadRadiusToBodyRadiusRatio = 2.5;
+
+		private double m_BodyHeadLengthRatio = 0.8;
+
+		public ArrowObject(Viewer viewer, LineSegment lineSegment) : base(viewer)
+		{
+			m_LineSegment = lineSegment;
+		}
+
+		/// <summary>
+		/// The arrow runs from Start (its tail) to End (the tip of its head).
+		/// </summary>
+		public LineSegment LineSegment
+		{
+			get
+			{
+				return m_LineSegment;
+			}
+			set
+			{
+				m_LineSegment = value;
+			}
+		}
+
+		/// <summary>
+		/// Radius of the body as a share of the arrow's length (default 0.02).
+		/// </summary>
+		public double BodyRadiusToLengthRatio
+		{
+			get
+			{
+				return m_BodyRadiusToLengthRatio;
+			}
+			set
+			{
+				m_BodyRadiusToLengthRatio = value;
+			}
+		}
+
+		/// <summary>
+		/// Radius of the head's base as a multiple of the body radius (default 2.5).
+		/// </summary>
+		public double HeadRadiusToBodyRadiusRatio
+		{
+			get
+			{
+				return m_HeadRadiusToBodyRadiusRatio;
+			}
+			set
+			{
+				m_HeadRadiusToBodyRadiusRatio = value;
+			}
+		}
+
+		/// <summary>
+		/// Length of the body as a share of the arrow's length, the head taking the rest (default 0.8).
+		/// </summary>
+		public double BodyHeadLengthRatio
+		{
+			get
+			{
+				return m_BodyHeadLengthRatio;
+			}
+			set
+			{
+				m_BodyHeadLengthRatio = value;
+			}
+		}
+
 		public Vec3 Start
 		{
 			get

@@ -32,6 +32,105 @@ namespace VelneBex
 			}
 		}
 
+		private string m_Text;
+
+		private double m_FontSize;
+
+		private bool m_BillboardMode = true;
+
+		private double m_HorizontalAlignment = 0.0;
+
+		private double m_VerticalAlignment = 0.0;
+
+		public TextObject(Viewer viewer, string text, double fontSize) : this(viewer)
+		{
+			m_Text = text;
+			m_FontSize = fontSize;
+		}
+
+		/// <summary>
+		/// Setting a different text raises OnTextChanged (and PropertyChanged "Text").
+		/// </summary>
+		public string Text
+		{
+			get
+			{
+				return m_Text;
+			}
+			set
+			{
+				if (m_Text != value)
+				{
+					m_Text = value;
+					RaiseOnTextChangedEvent();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Height of the text in world units. Setting a different size raises OnFontSizeChanged.
+		/// </summary>
+		public double FontSize
+		{
+			get
+			{
+				return m_FontSize;
+			}
+			set
+			{
+				if (m_FontSize != value)
+				{
+					m_FontSize = value;
+					RaiseFontSizeChangedEvent();
+				}
+			}
+		}
+
+		/// <summary>
+		/// True (the default): the text always faces the camera.
+		/// </summary>
+		public bool BillboardMode
+		{
+			get
+			{
+				return m_BillboardMode;
+			}
+			set
+			{
+				m_BillboardMode = value;
+			}
+		}
+
+		/// <summary>
+		/// Where Location lies across the text: 0 at its left edge, 0.5 in the middle, 1 at its right.
+		/// </summary>
+		public double HorizontalAlignment
+		{
+			get
+			{
+				return m_HorizontalAlignment;
+			}
+			set
+			{
+				m_HorizontalAlignment = value;
+			}
+		}
+
+		/// <summary>
+		/// Where Location lies up the text: 0 at its bottom, 0.5 in the middle, 1 at its top.
+		/// </summary>
+		public double VerticalAlignment
+		{
+			get
+			{
+				return m_VerticalAlignment;
+			}
+			set
+			{
+				m_VerticalAlignment = value;
+			}
+		}
+
 		public event EventHandler OnTextChanged
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]

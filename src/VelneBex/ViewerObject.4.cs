@@ -971,18 +971,18 @@ namespace VelneBex
             }
         }
 
-        public RetVal SetTexture(
+        public unsafe RetVal SetTexture(
            int textureID,
            [MarshalAs(UnmanagedType.U1)]
            bool enabled,
            ITexture tex)
         {
-            // Texture coordinates are always refreshed here, and 0 is passed for the last
+            // Texture coordinates are always refreshed here, and no texture descriptor is passed for the last
             // argument.
-            return SetTexture(textureID, enabled, tex, true, 0);
+            return SetTexture(textureID, enabled, tex, true, null);
         }
 
-        public RetVal SetTexture(
+        public unsafe RetVal SetTexture(
             int textureID,
             [MarshalAs(UnmanagedType.U1)]
             bool enabled,
@@ -990,9 +990,9 @@ namespace VelneBex
             [MarshalAs(UnmanagedType.U1)]
             bool alwaysRefreshTextureCoordinates)
         {
-            // default(ulong) is 0, so this matches the shorter overload apart from the refresh
+            // No texture descriptor either, so this matches the shorter overload apart from the refresh
             // flag.
-            return SetTexture(textureID, enabled, tex, alwaysRefreshTextureCoordinates, default(ulong));
+            return SetTexture(textureID, enabled, tex, alwaysRefreshTextureCoordinates, null);
         }
 
         public ITexture SetTexture(

@@ -360,6 +360,39 @@ namespace VelneBex
 		public partial class RenderLock : IDisposable
 		{
 			unsafe private void* m_pRenderLockNative;
+
+			/// <summary>
+			/// Takes the render lock of the object's mesh, waiting up to timeout ms (negative: for
+			/// ever); TimeoutException when it stays taken by another thread. An object without a
+			/// mesh gives a lock that holds nothing.
+			/// </summary>
+			public unsafe RenderLock(ViewerObject vobj, int timeout)
+			{
+				MelsaRen.IMesh* mesh = (vobj != null) ? vobj.GetMesh() : null;
+				if (mesh != null)
+				{
+					if (!mesh->AcquireRenderLock(timeout))
+						throw new TimeoutException("ViewerObject.RenderLock: render lock not acquired within " + timeout + " ms");
+					m_pRenderLockNative = mesh;
+				}
+				GC.KeepAlive(vobj);
+			}
+
+			~RenderLock()
+			{
+				Dispose(false);
+			}
+
+			/// <summary>
+			/// Gives the render lock back once; further calls do nothing.
+			/// </summary>
+			private unsafe void apwi()
+			{
+				MelsaRen.IMesh* mesh = (MelsaRen.IMesh*)m_pRenderLockNative;
+				m_pRenderLockNative = null;
+				if (mesh != null)
+					mesh->ReleaseRenderLock();
+			}
 			private void AfinalizerHandling()
 			{
 				apwi();
@@ -921,6 +954,22 @@ namespace VelneBex
 		public class Backup_TemporarilyDisabledLock : ViewerObjectLock
 		{
 			private nint nativeBackupPointer;
+
+			public Backup_TemporarilyDisabledLock(ViewerObject vobj) : base(vobj)
+			{
+			}
+
+			public override void IncrementLock(ViewerObject vobj)
+			{
+				if (!object.ReferenceEquals(vobj, null))
+					vobj.m_backup_TemporarilyDisabledLock.Increment();
+			}
+
+			public override void DecrementLock(ViewerObject vobj)
+			{
+				if (!object.ReferenceEquals(vobj, null))
+					vobj.m_backup_TemporarilyDisabledLock.Decrement();
+			}
 		}
 
 		public enum IlluminationAcquirationType

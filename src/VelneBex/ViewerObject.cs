@@ -226,7 +226,7 @@ namespace VelneBex
                     // Without a mesh here, the target is given a zero pointer and deleteOldMesh is
                     // forced true, whatever the caller passed.
                     bool deleteOldMesh_ = true;
-                    objectWithSharedMesh.SetMesh(0, /*disposecurrent = */ false, deleteOldMesh_);
+                    objectWithSharedMesh.SetMesh((MelsaRen.IMesh*)null, /*disposecurrent = */ false, deleteOldMesh_);
                 }
                 // Keeps both objects reachable until the native calls above have returned.
                 System.GC.KeepAlive(objectWithSharedMesh);
@@ -379,6 +379,7 @@ namespace VelneBex
                 }
                 return m_SerializationDisabled;
             }
+            set { m_SerializationDisabled = value; }
         }
         Vec3 m_LastMousePositionOnObject;
 

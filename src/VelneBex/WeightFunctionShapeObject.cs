@@ -11,6 +11,7 @@ namespace VelneBex
         /// Read by Direction; no shown member writes it.
         /// </summary>
         Vec3 m_Direction;
+        WeightFunction m_WeightFunction;
         public WeightFunctionShapeObject(Viewer viewer) : base(viewer)
         {
         }
@@ -29,6 +30,19 @@ namespace VelneBex
             {
                 SetWeightFunction(value);
             }
+        }
+
+        /// <summary>
+        /// The weight function this object shows.
+        /// </summary>
+        public WeightFunction GetWeightFunction()
+        {
+            return m_WeightFunction;
+        }
+
+        public void SetWeightFunction(WeightFunction weightFunction)
+        {
+            m_WeightFunction = weightFunction;
         }
 
         public Vec3 Direction

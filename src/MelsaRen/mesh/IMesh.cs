@@ -37,6 +37,10 @@ namespace MelsaRen
         internal IntPtr m_MetaData;
         internal int m_RenderLockThreadId;
         internal int m_RenderLockCount;
+        /// <summary>
+        /// Holders beyond the first (AddOwner); Delete only drops one of them while any are left.
+        /// </summary>
+        internal int m_ExtraOwners;
 
         /// <summary>
         /// A new empty mesh with no metadata; release it with Delete.
@@ -52,7 +56,8 @@ namespace MelsaRen
         }
 
         /// <summary>
-        /// Frees the mesh with its vertices, triangles and metadata. Null does nothing.
+        /// Frees the mesh with its vertices, triangles and metadata; a shared mesh (AddOwner) only
+        /// loses one holder. Null does nothing.
         /// </summary>
         public static void Delete(IMesh* mesh)
         {
@@ -60,11 +65,29 @@ namespace MelsaRen
             {
                 return;
             }
+            if (mesh->m_ExtraOwners > 0)
+            {
+                mesh->m_ExtraOwners--;
+                return;
+            }
             mesh->Clear();
             Module1.acyc(mesh->m_VertexChunks);
             Module1.ytt(mesh->m_TriangleChunks);
             GCHandle.FromIntPtr(mesh->m_MetaData).Free();
             Module1.delete(mesh, (ulong)sizeof(IMesh));
+        }
+
+        /// <summary>
+        /// Registers one more holder of the mesh (a shared mesh): it is freed by the Delete of its
+        /// last holder. Returns mesh; null does nothing.
+        /// </summary>
+        public static IMesh* AddOwner(IMesh* mesh)
+        {
+            if (mesh != null)
+            {
+                mesh->m_ExtraOwners++;
+            }
+            return mesh;
         }
 
         public int GetVertexCount()
