@@ -315,7 +315,7 @@ namespace VelneBex
 
         public virtual void TransformAdditionalData(Matrix4 transformationMatrix) { }
 
-        public virtual Vec3 Location { get { return GetCenter(); } set { Transform(Matrix4.Translation(value - GetCenter())); } }
+        public virtual Vec3 Location { get { return GetCenter(); } set { Transform(Matrix4.Translation(value - Location)); } }
         /// <summary>
         /// Describes Location. The base Location returns GetCenter(), so an override of one should
         /// be checked against the other.

@@ -419,7 +419,8 @@ namespace VelneBex
                 {
                     return;
                 }
-                Vec3 oldLocation = Location;
+                OnViewerObjectLocationChangedEvent invoker = m_OnViewerObjectLocationChanged;
+                Vec3 oldLocation = (invoker != null) ? Location : Vec3.Zero;
                 int before = pObject->GetTransformationChangeNumber();
                 float* m = stackalloc float[16];
                 for (int i = 0; i < 16; i++)
@@ -429,7 +430,6 @@ namespace VelneBex
                 pObject->SetMatrixToWorld(m);
                 if (pObject->GetTransformationChangeNumber() != before)
                 {
-                    OnViewerObjectLocationChangedEvent invoker = m_OnViewerObjectLocationChanged;
                     if (invoker != null) invoker(this, oldLocation);
                     NotifyMeshChanged(true, false, false);
                 }
