@@ -488,8 +488,9 @@ namespace VelneBex
         }
 
         /// <summary>
-        /// The box around the mesh whose Z axis is viewDirection and whose X and Y axes span the
-        /// plane across it; EmptyBox without vertices or with a zero direction.
+        /// The box around the mesh (world coordinates) whose Z axis is viewDirection and whose X and
+        /// Y axes span the plane across it; EmptyBox without vertices or with a zero direction. The
+        /// axes passed to OBox3 are full edge vectors (edge length times unit axis).
         /// </summary>
         public unsafe OBox3 GetBoundingBoxO_XY(Vec3 viewDirection)
         {
@@ -499,7 +500,14 @@ namespace VelneBex
             {
                 return OBox3.EmptyBox;
             }
-            Vec3 x = z.GetOrthogonalVector().GetNormalized();
+            // X is the world X axis laid into the plane across z (the world Y axis when z runs
+            // along X), so a view along Z gives the world X and Y axes.
+            Vec3 x = new Vec3(1, 0, 0);
+            if (Math.Abs(z.Dot(x)) > 0.999)
+            {
+                x = new Vec3(0, 1, 0);
+            }
+            x = (x - z * z.Dot(x)).GetNormalized();
             Vec3 y = z.Cross(x);
             Matrix4 toWorld = MatrixToWorld;
             ABox3 local = ABox3.EmptyBox;
