@@ -317,19 +317,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The texture slot textureID of mesh (ViewerObject texture configuration); with the textures work.
+    /// The ID of the ViewerObject that holds the native object (0: none).
     /// </summary>
-    internal static unsafe MelsaRen.TextureDescriptor* amlk(MelsaRen.IMesh* mesh, int textureID)
+    internal static unsafe int GetObject3DViewerObjectID(MelsaRen.Object3D* obj)
     {
-        throw new System.NotImplementedException("Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers");
-    }
-
-    /// <summary>
-    /// Whether texture coordinate iTextureCoord of the slot is clamped; with the textures work.
-    /// </summary>
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool anno(MelsaRen.TextureDescriptor* texture, int iTextureCoord)
-    {
-        throw new System.NotImplementedException("Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers");
+        return obj->GetViewerObjectID();
     }
 }

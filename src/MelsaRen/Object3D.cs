@@ -14,7 +14,14 @@ namespace MelsaRen
         internal fixed float m_MatrixToWorld[16];
         internal IMesh* m_Mesh;
         internal int m_TransformationChangeNumber;
-        internal int m_Padding;
+        /// <summary>
+        /// The ID of the ViewerObject that holds this object (0: none).
+        /// </summary>
+        internal int m_ViewerObjectID;
+        /// <summary>
+        /// A GCHandle (as a number) to a WeakReference to that ViewerObject, 0 when none is set.
+        /// </summary>
+        internal long m_ViewerObjectReference;
 
         /// <summary>
         /// A new object holding mesh (may be null), which it deletes with itself.
@@ -42,6 +49,7 @@ namespace MelsaRen
                 return;
             }
             IMesh.Delete(obj->m_Mesh);
+            obj->SetViewerObjectReference(null);
             Module1.delete(obj, (ulong)sizeof(Object3D));
         }
 
@@ -108,6 +116,44 @@ namespace MelsaRen
         public int GetTransformationChangeNumber()
         {
             return m_TransformationChangeNumber;
+        }
+
+        public int GetViewerObjectID()
+        {
+            return m_ViewerObjectID;
+        }
+
+        public void SetViewerObjectID(int id)
+        {
+            m_ViewerObjectID = id;
+        }
+
+        /// <summary>
+        /// The slot that holds the GCHandle of the WeakReference to the ViewerObject (0: none).
+        /// </summary>
+        public long* GetViewerObjectReference()
+        {
+            fixed (long* slot = &m_ViewerObjectReference)
+            {
+                return slot;
+            }
+        }
+
+        /// <summary>
+        /// Stores reference (a WeakReference to the ViewerObject) in the slot, freeing the handle
+        /// that was there; null only frees it.
+        /// </summary>
+        public void SetViewerObjectReference(System.WeakReference reference)
+        {
+            if (m_ViewerObjectReference != 0)
+            {
+                GCHandle.FromIntPtr(new System.IntPtr(m_ViewerObjectReference)).Free();
+                m_ViewerObjectReference = 0;
+            }
+            if (reference != null)
+            {
+                m_ViewerObjectReference = GCHandle.ToIntPtr(GCHandle.Alloc(reference)).ToInt64();
+            }
         }
     }
 }

@@ -414,6 +414,7 @@ namespace VelneBex
                     viewerTEMP.ReleaseViewerObjectID(this.m_ViewerObjectID);
                     m_ViewerRef = value;
                     m_ViewerObjectID = value.AcquireNextViewerObjectID(this);
+                    StoreViewerObjectInObject3D();
                     if (wasAdded)
                     {
                         value.AddObject(this);

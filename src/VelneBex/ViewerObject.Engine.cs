@@ -56,6 +56,7 @@ namespace VelneBex
             m_ViewerRef = viewer;
             m_pObject3D = (pObject != null) ? pObject : Object3D.Create(ObjectManager.create_new_typed_mesh());
             m_ViewerObjectID = (viewer != null) ? viewer.AcquireNextViewerObjectID(this) : 0;
+            StoreViewerObjectInObject3D();
             m_ObjectCreationTime = DateTime.Now;
             m_MultiThreadModificationLockObject = new object();
             m_RenderMaterial = RenderMaterial.GetDefaultRenderMaterial(Color.LightGray);
@@ -74,6 +75,20 @@ namespace VelneBex
             GetContextMenuStripContent += CreateContextMenuStripContent;
             OnRestartAfterDeserialization += CatchOnRestartAfterDeserializationEvent;
             updateIlluminationColorToObject3d(true);
+        }
+
+        /// <summary>
+        /// Records this object's ID and a weak reference to it in the native object, through which
+        /// a viewer finds the ViewerObject of a native object.
+        /// </summary>
+        unsafe void StoreViewerObjectInObject3D()
+        {
+            Object3D* pObject = m_pObject3D;
+            if (pObject != null)
+            {
+                pObject->SetViewerObjectID(m_ViewerObjectID);
+                pObject->SetViewerObjectReference(new WeakReference(this));
+            }
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace VelneBex.Tests
 {
-    public unsafe class ObjectManagerTests
+    public unsafe class ViewerObjectEngineTests
     {
         [Fact]
         public void NewTypedMeshIsEmpty()
@@ -29,5 +29,21 @@ namespace VelneBex.Tests
             Object3D.Delete(b);
             Assert.True(IMesh.AddOwner(null) == null);
         }
-    }
+    
+        [Fact]
+        public void NativeObjectFindsItsHolderThroughIdAndWeakReference()
+        {
+            Object3D* o = Object3D.Create(null);
+            var holder = new object();
+            Assert.True(Module1.GetObject3DViewerObjectID(o) == 0 && *o->GetViewerObjectReference() == 0);
+            o->SetViewerObjectID(7);
+            o->SetViewerObjectReference(new System.WeakReference(holder));
+            var handle = System.Runtime.InteropServices.GCHandle.FromIntPtr(new System.IntPtr(*o->GetViewerObjectReference()));
+            Assert.Same(holder, ((System.WeakReference)handle.Target).Target);
+            Assert.Equal(7, Module1.GetObject3DViewerObjectID(o));
+            o->SetViewerObjectReference(null);
+            Assert.Equal(0L, *o->GetViewerObjectReference());
+            Object3D.Delete(o);
+        }
+}
 }
