@@ -714,7 +714,7 @@ namespace VelneBex
             [MarshalAs(UnmanagedType.U1)]
             bool applyTransformationToMeshVertices)
         {
-            return this.GetMeshGeometryHashWithMatrix(false, -1.0f);
+            return this.GetMeshGeometryHashWithMatrix(applyTransformationToMeshVertices, -1.0f);
         }
 
         public void ShowContextMenuOfOtherObject(ObjectPartInfo objPart)
