@@ -315,4 +315,12 @@ internal partial class Module1
         }
         return false;
     }
+
+    /// <summary>
+    /// The ID of the ViewerObject that holds the native object (0: none).
+    /// </summary>
+    internal static unsafe int GetObject3DViewerObjectID(MelsaRen.Object3D* obj)
+    {
+        return obj->GetViewerObjectID();
+    }
 }

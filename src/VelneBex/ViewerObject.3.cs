@@ -315,7 +315,7 @@ namespace VelneBex
 
         public virtual void TransformAdditionalData(Matrix4 transformationMatrix) { }
 
-        public virtual Vec3 Location { get { return GetCenter(); } }
+        public virtual Vec3 Location { get { return GetCenter(); } set { Transform(Matrix4.Translation(value - Location)); } }
         /// <summary>
         /// Describes Location. The base Location returns GetCenter(), so an override of one should
         /// be checked against the other.
@@ -414,6 +414,7 @@ namespace VelneBex
                     viewerTEMP.ReleaseViewerObjectID(this.m_ViewerObjectID);
                     m_ViewerRef = value;
                     m_ViewerObjectID = value.AcquireNextViewerObjectID(this);
+                    StoreViewerObjectInObject3D();
                     if (wasAdded)
                     {
                         value.AddObject(this);
