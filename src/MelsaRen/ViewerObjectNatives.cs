@@ -31,14 +31,4 @@ namespace MelsaRen
     {
         internal int m_BoundObjectID;
     }
-
-    /// <summary>
-    /// A texture slot of a mesh (image, enabled state, coordinates). Its content comes with the
-    /// textures work; the managed code holds it by pointer only.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
-    public struct TextureDescriptor
-    {
-        internal int m_TextureID;
-    }
 }
