@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Diagnostics.Contracts;
 
@@ -216,6 +217,58 @@ namespace VelneBex
         }
         private void CircularProfileView_Load(object sender, EventArgs e)
         { 
+        }
+
+        /// <summary>
+        /// Fills the background (CheckedColor while checked), then draws the curve as a closed
+        /// polygon of NumberOfSlices points in ForeColor with LineWidth, scaled so it spans
+        /// FillRatio of the client area around its centre; without AnisotropicCurveScaling both
+        /// axes take the smaller scale, so the curve keeps its shape. The checked dot comes last.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (e == null)
+            {
+                return;
+            }
+            Graphics g = e.Graphics;
+            g.Clear(GetBackColorDependingOnCheckState());
+            if (m_CircularProfileCurve != null && ClientSize.Width > 0 && ClientSize.Height > 0)
+            {
+                PointF[] points = new PointF[m_NumberOfSlices];
+                float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
+                for (int i = 0; i < points.Length; i++)
+                {
+                    PointF p = m_CircularProfileCurve.GetPoint(2.0 * Math.PI * i / points.Length);
+                    points[i] = p;
+                    minX = Math.Min(minX, p.X); maxX = Math.Max(maxX, p.X);
+                    minY = Math.Min(minY, p.Y); maxY = Math.Max(maxY, p.Y);
+                }
+                // Room for half the line on each side; a flat curve (extent 0) gets no stretch.
+                float usableW = ClientSize.Width * m_FillRatio - m_LineWidth;
+                float usableH = ClientSize.Height * m_FillRatio - m_LineWidth;
+                float sx = maxX > minX ? usableW / (maxX - minX) : 0f;
+                float sy = maxY > minY ? usableH / (maxY - minY) : 0f;
+                if (!m_AnisotropicCurveScaling)
+                {
+                    float s = (sx == 0f) ? sy : (sy == 0f) ? sx : Math.Min(sx, sy);
+                    sx = s;
+                    sy = s;
+                }
+                float cx = (minX + maxX) * 0.5f, cy = (minY + maxY) * 0.5f;
+                for (int i = 0; i < points.Length; i++)
+                {
+                    // Screen y grows downward, so y is mirrored to keep +y at the top.
+                    points[i] = new PointF(ClientSize.Width * 0.5f + (points[i].X - cx) * sx,
+                                           ClientSize.Height * 0.5f - (points[i].Y - cy) * sy);
+                }
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                using (var pen = new Pen(ForeColor, m_LineWidth))
+                {
+                    g.DrawPolygon(pen, points);
+                }
+            }
+            base.OnPaint(e);
         }
 
     }

@@ -1,0 +1,81 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+using VelneBex;
+using Xunit;
+
+namespace VelneBex.Tests
+{
+    public class ScreensTests
+    {
+        /// <summary>Draws the control into a bitmap and keeps a copy under /tmp for a look.</summary>
+        internal static Bitmap Shot(Control c, string name)
+        {
+            var bmp = new Bitmap(c.Width, c.Height);
+            c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
+            bmp.Save("/tmp/screens-" + name + ".png", ImageFormat.Png);
+            return bmp;
+        }
+
+        static int CountPixels(Bitmap bmp, Color color)
+        {
+            int n = 0;
+            for (int y = 0; y < bmp.Height; y++)
+                for (int x = 0; x < bmp.Width; x++)
+                    if (bmp.GetPixel(x, y).ToArgb() == color.ToArgb())
+                        n++;
+            return n;
+        }
+
+        [Fact]
+        public void CircularProfileViewDrawsItsCurveAndClampsItsValues()
+        {
+            using (var view = new CircularProfileView { Size = new Size(200, 120), BackColor = Color.White, ForeColor = Color.Black, LineWidth = 2 })
+            {
+                int changes = 0;
+                view.OnCircularProfileCurveChanged += (s, e) => changes++;
+                view.CircularProfileCurve = new CircularProfileCurve();
+                view.Ellipticity = 1.5;
+                Assert.Equal(1.0, view.Ellipticity);
+                view.Ellipticity = 0.3;
+                view.HangoverX = 0.4;
+                view.HangoverX = 0.4;
+                Assert.Equal(4, changes);
+                using (Bitmap bmp = Shot(view, "circularprofile"))
+                {
+                    Assert.True(CountPixels(bmp, Color.Black) > 100);
+                    // Isotropic: the curve is 120 px wide at most in a 200 px control.
+                    Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(20, 60).ToArgb());
+                }
+                view.AnisotropicCurveScaling = true;
+                using (Bitmap bmp = Shot(view, "circularprofile-aniso"))
+                {
+                    // Stretched to the full width: the left edge of the curve is near x = 1.
+                    bool leftEdge = false;
+                    for (int y = 0; y < bmp.Height; y++)
+                        leftEdge |= bmp.GetPixel(2, y).ToArgb() != Color.White.ToArgb();
+                    Assert.True(leftEdge);
+                }
+            }
+        }
+
+        [Fact]
+        public void CircularProfileCurveRoundSquareAndFlat()
+        {
+            var curve = new CircularProfileCurve();
+            PointF diag = curve.GetPoint(Math.PI / 4);
+            Assert.Equal(1.0, Math.Sqrt(diag.X * diag.X + diag.Y * diag.Y), 5);
+            curve.Circularity = 0;
+            diag = curve.GetPoint(Math.PI / 4);
+            Assert.True(diag.X > 0.9);
+            curve.Circularity = 1;
+            curve.Ellipticity = 1;
+            Assert.Equal(0f, curve.GetPoint(Math.PI / 2).Y, 5);
+            curve.Ellipticity = 0;
+            curve.ExcentricX = 0.5;
+            // The +y half hangs over: wider at the top than at the bottom.
+            Assert.True(curve.GetPoint(Math.PI / 4).X > curve.GetPoint(-Math.PI / 4).X + 0.3);
+        }
+    }
+}
