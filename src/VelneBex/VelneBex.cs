@@ -339,6 +339,114 @@ namespace VelneBex
         { WeightFunction r = default; if (pWfncFloat != null) r.setByNativeWeightFunction((MelsaRen.WeightFunctionFloat*)pWfncFloat); return r; }
         public static unsafe WeightFunction CreateFromNativeWeightFunctionDoublePointer(void* pWfncDouble)
         { WeightFunction r = default; if (pWfncDouble != null) r.setByNativeWeightFunction((MelsaRen.WeightFunctionDouble*)pWfncDouble); return r; }
+
+        /// <summary>
+        /// A smooth bell of the given radius and strength: the exponential part alone (no
+        /// polynomial falloff), lambda = ExponentionFalloffLower, ratio = ExponentionFalloffUpper.
+        /// </summary>
+        public static WeightFunction smoothDistribution(double RadiusOfInfluence, double Strength,
+            double ExponentionFalloffLower, double ExponentionFalloffUpper)
+            => Create(RadiusOfInfluence, Strength, 0, 0, 0, ExponentionFalloffLower, ExponentionFalloffUpper);
+
+        /// <summary>
+        /// The cubic falloff weighted by CubeFalloff, times the exponential part.
+        /// </summary>
+        public static WeightFunction cubicDistributionExp(double RadiusOfInfluence, double Strength,
+            double CubeFalloff, double ExponentionFalloffLower, double ExponentionFalloffUpper)
+            => Create(RadiusOfInfluence, Strength, 0, 0, CubeFalloff, ExponentionFalloffLower, ExponentionFalloffUpper);
+
+        /// <summary>
+        /// The weight at distance dist (its sign is ignored): with t = |dist| / RadiusOfInfluence,
+        /// Strength * P(t) * E(t) inside the radius and 0 from the radius on (and for a radius of
+        /// 0 or less). P(t) = 1 - (lin t + squared t^2 + cubic t^3) / (lin + squared + cubic), or 1
+        /// when the three falloffs add up to 0. E(t) = (exp(-lambda t^ratio) - exp(-lambda)) /
+        /// (1 - exp(-lambda)) with lambda = ExponentionFalloffLower and ratio =
+        /// ExponentionFalloffUpper, and its limit 1 - t^ratio for lambda 0. Both parts are 1 at
+        /// the centre and 0 at the radius.
+        /// </summary>
+        public double Evaluate(double dist)
+        {
+            double t = relativeDistance(dist);
+            return t >= 1.0 ? 0.0 : strength * polynomialPart(t) * exponentialPart(t);
+        }
+
+        /// <summary>
+        /// The derivative of Evaluate with respect to dist: negative inside the radius for a
+        /// positive dist (mirrored for a negative one), 0 outside.
+        /// </summary>
+        public double EvaluateDeviation(double dist)
+        {
+            double t = relativeDistance(dist);
+            if (t >= 1.0)
+            {
+                return 0.0;
+            }
+            double sum = linFalloff + squaredFalloff + cubicFalloff;
+            double dP = (sum == 0.0) ? 0.0 : -(linFalloff + 2.0 * squaredFalloff * t + 3.0 * cubicFalloff * t * t) / sum;
+            double dTr = exponentionFalloffRatio * Math.Pow(t, exponentionFalloffRatio - 1.0);
+            double dE = (exponentionFalloffLambda == 0.0)
+                ? -dTr
+                : -exponentionFalloffLambda * dTr * Math.Exp(-exponentionFalloffLambda * Math.Pow(t, exponentionFalloffRatio)) / (1.0 - Math.Exp(-exponentionFalloffLambda));
+            double dWdt = strength * (dP * exponentialPart(t) + polynomialPart(t) * dE);
+            return Math.Sign(dist) * dWdt / radiusOfInfluence;
+        }
+
+        private double relativeDistance(double dist)
+            => radiusOfInfluence > 0.0 ? Math.Abs(dist) / radiusOfInfluence : 1.0;
+
+        private double polynomialPart(double t)
+        {
+            double sum = linFalloff + squaredFalloff + cubicFalloff;
+            return (sum == 0.0) ? 1.0 : 1.0 - (linFalloff * t + squaredFalloff * t * t + cubicFalloff * t * t * t) / sum;
+        }
+
+        private double exponentialPart(double t)
+        {
+            double tr = Math.Pow(t, exponentionFalloffRatio);
+            if (exponentionFalloffLambda == 0.0)
+            {
+                return 1.0 - tr;
+            }
+            double border = Math.Exp(-exponentionFalloffLambda);
+            return (Math.Exp(-exponentionFalloffLambda * tr) - border) / (1.0 - border);
+        }
+
+        /// <summary>
+        /// The seven parameters in the order of Create: radius, strength, linear, squared and
+        /// cubic falloff, lower and upper exponential falloff.
+        /// </summary>
+        public List<double> AbstractParameters
+            => new List<double> { radiusOfInfluence, strength, linFalloff, squaredFalloff, cubicFalloff, exponentionFalloffLambda, exponentionFalloffRatio };
+
+        /// <summary>
+        /// The inverse of AbstractParameters; throws ArgumentException unless there are seven.
+        /// </summary>
+        public static WeightFunction CreateFromAbstractParameters(List<double> parameters)
+        {
+            if (parameters == null || parameters.Count != 7)
+            {
+                throw new ArgumentException("A weight function has 7 abstract parameters");
+            }
+            return Create(parameters[0], parameters[1], parameters[2], parameters[3], parameters[4], parameters[5], parameters[6]);
+        }
+
+        /// <summary>
+        /// Equal when all seven parameters are equal.
+        /// </summary>
+        public static bool operator ==(WeightFunction a, WeightFunction b)
+            => a.radiusOfInfluence == b.radiusOfInfluence && a.strength == b.strength
+            && a.linFalloff == b.linFalloff && a.squaredFalloff == b.squaredFalloff && a.cubicFalloff == b.cubicFalloff
+            && a.exponentionFalloffLambda == b.exponentionFalloffLambda && a.exponentionFalloffRatio == b.exponentionFalloffRatio;
+
+        public static bool operator !=(WeightFunction a, WeightFunction b) => !(a == b);
+
+        /// <summary>
+        /// The seven parameters by name, as WeightFunctionShapeView2D shows them.
+        /// </summary>
+        public override string ToString()
+            => "RadiusOfInfluence=" + radiusOfInfluence + " Strength=" + strength + " LinFalloff=" + linFalloff
+             + " SquaredFalloff=" + squaredFalloff + " CubicFalloff=" + cubicFalloff
+             + " ExponentionFalloffLower=" + exponentionFalloffLambda + " ExponentionFalloffUpper=" + exponentionFalloffRatio;
     }
 
     // ================================================================

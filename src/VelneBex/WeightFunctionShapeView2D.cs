@@ -346,6 +346,61 @@ namespace VelneBex
         private void WeightFunctionShapeView2D_Load(object sender, EventArgs e)
         {
         }
+
+        /// <summary>
+        /// Draws the weight over the distance from the centre (left edge) to the radius: the
+        /// shape takes RadiusOfInfluence / RadiusMax of the width and Strength / StrengthMax of
+        /// the height (the same scales the mouse uses), clamped to the Min/Max shape percentages,
+        /// so a tiny or huge function stays visible. The area under the curve is filled with a
+        /// gradient from strong (orange) to weak (blue) when Colorize is set, otherwise with a
+        /// light ForeColor; the curve itself is drawn in ForeColor.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (e == null)
+            {
+                return;
+            }
+            Graphics g = e.Graphics;
+            g.Clear(GetBackColorDependingOnCheckState());
+            int width = ClientSize.Width;
+            int height = ClientSize.Height;
+            double radius = m_WeightFunction.RadiusOfInfluence;
+            double strength = m_WeightFunction.Strength;
+            if (width > 1 && height > 1 && radius > 0.0 && strength != 0.0)
+            {
+                double radiusMax = (RadiusMax == 0.0) ? 1.0 : RadiusMax;
+                double strengthMax = (StrengthMax == 0.0) ? 1.0 : StrengthMax;
+                double shapeWidth = Math.Min(m_MaxShapeWidthPercentage, Math.Max(m_MinShapeWidthPercentage, radius / radiusMax)) * (width - 1);
+                double shapeHeight = Math.Min(m_MaxShapeHeightPercentage, Math.Max(m_MinShapeHeightPercentage, Math.Abs(strength) / strengthMax)) * (height - 1);
+                int samples = Math.Max(2, (int)shapeWidth + 1);
+                var curve = new PointF[samples];
+                for (int i = 0; i < samples; i++)
+                {
+                    double t = (double)i / (samples - 1);
+                    // At t = 1 Evaluate is already 0, so the curve ends on the base line.
+                    double w = m_WeightFunction.Evaluate(t * radius) / strength;
+                    curve[i] = new PointF((float)(t * shapeWidth), (float)((height - 1) - w * shapeHeight));
+                }
+                var area = new PointF[samples + 2];
+                curve.CopyTo(area, 0);
+                area[samples] = new PointF((float)shapeWidth, height - 1);
+                area[samples + 1] = new PointF(0f, height - 1);
+                g.SmoothingMode = SmoothingMode.AntiAlias;
+                Brush fill = m_Colorize
+                    ? (Brush)new LinearGradientBrush(new PointF(-1f, 0f), new PointF((float)shapeWidth + 1f, 0f), Color.Orange, Color.RoyalBlue)
+                    : new SolidBrush(Color.FromArgb(64, ForeColor));
+                using (fill)
+                {
+                    g.FillPolygon(fill, area);
+                }
+                using (var pen = new Pen(ForeColor, 2f))
+                {
+                    g.DrawLines(pen, curve);
+                }
+            }
+            base.OnPaint(e);
+        }
         private void WeightFunctionShapeView2D_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             if (e != null)
