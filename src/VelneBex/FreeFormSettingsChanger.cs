@@ -542,6 +542,67 @@ namespace VelneBex
 		}
 
 		/// <summary>
+		/// A left button press on a registered object starts freeforming it: the object becomes
+		/// the active one, its handler hears FFStarting, the settings for the held modifier keys
+		/// go to the viewer, then FFStarted. Presses on other objects, other buttons, events
+		/// already claimed, and a disabled changer do nothing.
+		/// </summary>
+		private void OnMouseDownObject(ViewerMouseEventArgs args)
+		{
+			if (!_enabled || args == null || args.IgnoreFurtherEvents || args.MouseEventArgs == null || args.MouseEventArgs.Button != System.Windows.Forms.MouseButtons.Left)
+			{
+				return;
+			}
+			ViewerObject vobj = args.ObjectPartInfo.ViewerObject;
+			PerObjectFreeFormSettings ffs = null;
+			if (vobj == null || !_partsToMove.TryGetValue(vobj, out ffs))
+			{
+				return;
+			}
+			activeFreeformingObject = vobj;
+			freeFormingActive = true;
+			ffs.freeFormHandler.FFStarting(vobj);
+			InvokeBeforeSettingsChanged(ffs, vobj);
+			ffs.freeFormHandler.FFStarted();
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The combination of Ctrl and Shift held now.
+		/// </summary>
+		private static SelectedSettings SelectedByModifierKeys(System.Windows.Forms.Keys modifiers)
+		{
+			bool ctrl = (modifiers & System.Windows.Forms.Keys.Control) != 0;
+			bool shift = (modifiers & System.Windows.Forms.Keys.Shift) != 0;
+			if (ctrl)
+			{
+				return shift ? SelectedSettings.CTRL_SHIFT : SelectedSettings.CTRL;
+			}
+			return shift ? SelectedSettings.SHIFT : SelectedSettings.NO_MODIFIER;
+		}
+
+		/// <summary>
+		/// Chooses the settings by the modifier keys held now and sets them on the viewer, after
+		/// BeforeSettingsChange has been told (listeners may still change ffs). A combination in
+		/// IgnoredSettings leaves the viewer's settings as they are. With UseGlobalRestrictions the
+		/// global settings of the combination are used instead of the object's own. The selected
+		/// object is not highlighted while it is being freeformed.
+		/// </summary>
+		private void InvokeBeforeSettingsChanged(PerObjectFreeFormSettings ffs, ViewerObject vobj)
+		{
+			SelectedSettings selected = SelectedByModifierKeys(System.Windows.Forms.Control.ModifierKeys);
+			if (_ignoredSettings != null && _ignoredSettings.Contains(selected))
+			{
+				return;
+			}
+			raise_BeforeSettingsChange(vobj, ffs, selected);
+			PerObjectFreeFormSettings source = (_useGlobalRestrictions && _globalRestrictions != null) ? _globalRestrictions : ffs;
+			_viewer.VisualizeSelectedDisabled = true;
+			_viewer.FreeformSettings = source.Get(selected);
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
 		/// Order matters. FFEnding runs while the active object is still known.
 		/// BeforeSettingsChange runs before the viewer is reset to None. OnFreeformingEnd runs
 		/// last, after the state has been cleared.
