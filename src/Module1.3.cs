@@ -402,26 +402,6 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool TryParseDouble(string str, ref double d)
-	{
-		try
-		{
-			d = Convert.ToDouble(str);
-			return true;
-		}
-		catch (FormatException)
-		{
-			MessageBox.Show("String is no number.", "Failure", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-			return false;
-		}
-		catch (OverflowException)
-		{
-			MessageBox.Show("Number too large (overflow).", "Failure", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
-			return false;
-		}
-	}
-
-	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool TryParseInt(string str, ref int i)
 	{
 		try
