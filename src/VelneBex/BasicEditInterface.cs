@@ -183,6 +183,164 @@ namespace VelneBex
         bool? force_ray_hits; // When non-null, used to calculate the return value of virtual function HandleMouseDown, instead of ray hit
 
         /// <summary>
+        /// True from a mouse press that began an edit until the button is released (or the viewer
+        /// loses focus, or Escape is released).
+        /// </summary>
+        bool m_Dragging;
+
+        /// <summary>
+        /// Takes pObject (the native edit object) as this object's native object, adds the object
+        /// to the viewer and listens to the viewer's mouse, key and camera events.
+        /// </summary>
+        protected unsafe BasicEditInterface(Viewer viewer, MelsaRen.Object3D* pObject)
+            : base(viewer, pObject, true)
+        {
+            focused_tag1 = -1;
+            focused_tag2 = -1;
+            attach_viewer_events();
+        }
+
+        private void attach_viewer_events()
+        {
+            Viewer.MouseMove += new MouseEventHandler(handle_mouse_move_event);
+            Viewer.MouseUp += new MouseEventHandler(handle_mouse_button_up_event);
+            Viewer.MouseDoubleClick += new MouseEventHandler(handle_mouse_double_click_event);
+            Viewer.LostFocus += new EventHandler(handle_lost_focus_event);
+
+            Viewer.OnMouseDownObject += new OnMouseDownObjectEvent(handle_mouse_button_down_event);
+            Viewer.OnMouseEnterObject += new OnMouseEnterObjectEvent(handle_mouse_enter_event);
+            Viewer.OnMouseLeaveObject += new OnMouseLeaveObjectEvent(handle_mouse_leave_event);
+            Viewer.OnMouseMoveOverObject += new OnMouseMoveOverObjectEvent(handle_mouse_move_over_event);
+            Viewer.OnViewerKeyDown += new KeyEventHandler(handle_key_down_event);
+            Viewer.OnViewerKeyUp += new KeyEventHandler(handle_key_up_event);
+            Viewer.OnViewerCameraChangedByUserInput += new OnViewerCameraChangedByUserInputEvent(handle_camera_changed_event);
+            GC.KeepAlive(this);
+        }
+
+        private bool GetDragging()
+        {
+            return m_Dragging;
+        }
+
+        /// <summary>
+        /// Whether a press starts an edit: by default a left press that hits this object.
+        /// rayHits is the hit test, or force_ray_hits when that is set.
+        /// </summary>
+        protected virtual bool HandleMouseDown(ViewerMouseEventArgs args, bool rayHits)
+        {
+            return rayHits && args.MouseEventArgs != null && args.MouseEventArgs.Button == MouseButtons.Left;
+        }
+
+        /// <summary>
+        /// The tags of the element of this object drawn on top under the mouse: the hit vertex and
+        /// the part's tag (-1 when it has none); (-1, -1) when the mouse leaves or is over another
+        /// object.
+        /// </summary>
+        private (int, int) handle_zdraw_top(ViewerMouseEventArgs args, bool leaving)
+        {
+            ObjectPartInfo info = args.ObjectPartInfo;
+            if (leaving || info == null || !ReferenceEquals(info.ViewerObject, this))
+            {
+                return (-1, -1);
+            }
+            return (info.VertexID, (info.Tag is int tag) ? tag : -1);
+        }
+
+        /// <summary>
+        /// Keeps the focused element's tags; a change raises FocusedTagChanged.
+        /// </summary>
+        private void update_focused_element((int, int) tags)
+        {
+            if (tags.Item1 != focused_tag1 || tags.Item2 != focused_tag2)
+            {
+                focused_tag1 = tags.Item1;
+                focused_tag2 = tags.Item2;
+                raise_FocusedTagChanged(this);
+            }
+        }
+
+        private void handle_mouse_button_down_event(ViewerMouseEventArgs args)
+        {
+            if (args == null || args.IgnoreFurtherEvents)
+            {
+                return;
+            }
+            bool rayHits = force_ray_hits ?? (args.ObjectPartInfo != null && ReferenceEquals(args.ObjectPartInfo.ViewerObject, this));
+            if (HandleMouseDown(args, rayHits))
+            {
+                opi_last_click = args.ObjectPartInfo;
+                m_Dragging = true;
+                // The press belongs to this edit; objects behind it do not react.
+                args.IgnoreFurtherEvents = true;
+                raise_EditActionStartEvent(this);
+            }
+        }
+
+        /// <summary>
+        /// Each move during a drag is one edit step. e is null when a camera change replays the
+        /// move.
+        /// </summary>
+        private void handle_mouse_move_event(object sender, MouseEventArgs e)
+        {
+            if (m_Dragging)
+            {
+                raise_EditActionStepEvent(this);
+            }
+        }
+
+        private void end_dragging()
+        {
+            if (m_Dragging)
+            {
+                m_Dragging = false;
+                raise_EditActionFinishedEvent(this);
+            }
+        }
+
+        private void handle_mouse_button_up_event(object sender, MouseEventArgs e)
+        {
+            end_dragging();
+        }
+
+        private void handle_lost_focus_event(object sender, EventArgs e)
+        {
+            end_dragging();
+        }
+
+        /// <summary>
+        /// A double click on a focused element of this object asks for its deletion.
+        /// </summary>
+        private void handle_mouse_double_click_event(object sender, MouseEventArgs e)
+        {
+            if (focused_tag1 >= 0)
+            {
+                raise_DeleteActionEvent(this);
+            }
+        }
+
+        /// <summary>
+        /// Delete on a focused element asks for its deletion.
+        /// </summary>
+        private void handle_key_down_event(object sender, KeyEventArgs e)
+        {
+            if (e != null && e.KeyCode == Keys.Delete && focused_tag1 >= 0)
+            {
+                raise_DeleteActionEvent(this);
+            }
+        }
+
+        /// <summary>
+        /// Releasing Escape ends a running drag.
+        /// </summary>
+        private void handle_key_up_event(object sender, KeyEventArgs e)
+        {
+            if (e != null && e.KeyCode == Keys.Escape)
+            {
+                end_dragging();
+            }
+        }
+
+        /// <summary>
         /// Only managed cleanup here is unsubscribing from the viewer.
         /// </summary>
         private void release_managed_resources()

@@ -19,6 +19,32 @@ namespace VelneBex
 		}
 
         /// <summary>
+        /// An arrow of arrowLength from origin along direction, added to the viewer.
+        /// </summary>
+        public unsafe DirectionEditInterface(Viewer viewer, Vec3 origin, Vec3 direction, float arrowLength)
+            : base(viewer, (MelsaRen.Object3D*)MelsaRen.DirectionEditObject.Create(origin, direction, arrowLength))
+        {
+        }
+
+        /// <summary>
+        /// The arrow's direction, as the user turned it.
+        /// </summary>
+        public unsafe Vec3 Direction
+        {
+            get
+            {
+                Vec3 direction = Module1.Direction((MelsaRen.DirectionEditObject*)this.___GetObject3DPointer());
+                GC.KeepAlive(this);
+                return direction;
+            }
+            set
+            {
+                Module1.Direction((MelsaRen.DirectionEditObject*)this.___GetObject3DPointer(), value);
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
         /// Write-only; each value goes straight to the native direction edit object.
         /// </summary>
         public unsafe float ConeAperture
