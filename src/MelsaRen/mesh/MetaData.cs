@@ -28,9 +28,9 @@ namespace MelsaRen
             ABox3,
             OBox3,
             Cylinder,
-            AABox3_INT,
             AABox3_DOUBLE,
-            AABox3_VEC4
+            AABox3_VEC4,
+            AABox3_INT = Int // the name MetaDataViewer uses for Int
         }
 
         public MetaDataType Type { get; }
