@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using MelsaRen;
 
@@ -2233,6 +2234,1163 @@ namespace VelneBex
                 GC.KeepAlive(this);
             }
         }
+
+        /// <summary>
+        /// Empty until ViewerObject is set. Point radius 0.2 and arrow length 10 until the text
+        /// boxes change them.
+        /// </summary>
+        public MetaDataViewer()
+        {
+            m_MetaNames = new List<string>();
+            m_VisualizationViewerObjects = new List<ViewerObject>();
+            m_CurrentMetaIndex = -1;
+            m_PointArrayHighlightedPoint = -1;
+            m_PointArraySelectedPoint = -1;
+            m_PointRadius = 0.2f;
+            m_DirectionLength = 10f;
+            unitCubeMin = new Vec3(-0.5, -0.5, -0.5);
+            unitCubeMax = new Vec3(0.5, 0.5, 0.5);
+            rotationAxis = new Vec3(0, 0, 1);
+            m_CurrentVisualization = VisualizationType.Type_None;
+            InitializeComponent();
+            FillFeatureLabelComboBox();
+            cbMatrix4Visualization.SelectedIndex = 0;
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The object whose mesh metadata is listed and edited; it needs no viewer (without one,
+        /// the entries that are edited in 3D, points, directions, cylinders and boxes, are listed
+        /// but not shown). Setting it lists the entries and shows none.
+        /// </summary>
+        public ViewerObject ViewerObject
+        {
+            get => m_ViewerObject;
+            set
+            {
+                if (ReferenceEquals(m_ViewerObject, value))
+                {
+                    return;
+                }
+                CleanUpVisualization();
+                if (m_ViewerObject != null)
+                {
+                    m_ViewerObject.OnMeshChanged -= new OnMeshChangedEvent(OnOnMeshChanged);
+                }
+                m_ViewerObject = value;
+                if (m_ViewerObject != null)
+                {
+                    m_ViewerObject.OnMeshChanged += new OnMeshChangedEvent(OnOnMeshChanged);
+                }
+                m_CurrentMetaIndex = -1;
+                UpdateMetaNameList();
+            }
+        }
+
+        /// <summary>
+        /// A new mesh may carry other metadata: the list is rebuilt when the names or types
+        /// changed (not on every colour or position change).
+        /// </summary>
+        private unsafe void OnOnMeshChanged(ViewerObject objThatChanged, bool MeshCoordinateSystemTransformationChanged, bool VertexPositionDataChanged, bool TriangleIndexDataChanged, int MeshChangeIdentifier, ref bool sendLaterAgainPlease)
+        {
+            List<string> items = new List<string>(GetMetaNameItems().Keys);
+            List<string> shown = new List<string>();
+            foreach (object item in lbMetaNames.Items)
+            {
+                shown.Add((string)item);
+            }
+            items.Sort(StringComparer.Ordinal);
+            shown.Sort(StringComparer.Ordinal);
+            if (!items.SequenceEqual(shown))
+            {
+                UpdateMetaNameList();
+            }
+        }
+
+        /// <summary>
+        /// The list box item ("name (Type)") of each entry, to its name.
+        /// </summary>
+        private unsafe Dictionary<string, string> GetMetaNameItems()
+        {
+            var items = new Dictionary<string, string>();
+            IMesh* mesh = (m_ViewerObject != null) ? m_ViewerObject.GetMesh() : null;
+            if (mesh != null)
+            {
+                foreach (string name in mesh->GetMetaDataNames())
+                {
+                    items[name + " (" + GetMetadataTypeAsString(mesh->GetMetaData(name).Type) + ")"] = name;
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Lists the entries again and shows the one selected before, or m_AuxiliaryMetaDataName
+        /// when that is set (a new or renamed entry).
+        /// </summary>
+        private void UpdateMetaNameList()
+        {
+            string selectedName = m_AuxiliaryMetaDataName ?? GetCurrentMetaName();
+            m_AuxiliaryMetaDataName = null;
+            CleanUpVisualization();
+            Dictionary<string, string> items = GetMetaNameItems();
+            m_IgnoreListBoxChanges = true;
+            lbMetaNames.Items.Clear();
+            m_MetaNames.Clear();
+            foreach (string item in items.Keys)
+            {
+                lbMetaNames.Items.Add(item);
+            }
+            // The list box sorts its items, so the names are taken in its order.
+            foreach (object item in lbMetaNames.Items)
+            {
+                m_MetaNames.Add(items[(string)item]);
+            }
+            m_CurrentMetaIndex = (selectedName != null) ? m_MetaNames.IndexOf(selectedName) : -1;
+            lbMetaNames.SelectedIndex = m_CurrentMetaIndex;
+            m_IgnoreListBoxChanges = false;
+            ShowCurrentMetaData();
+        }
+
+        private string GetCurrentMetaName()
+        {
+            return (m_CurrentMetaIndex >= 0 && m_CurrentMetaIndex < m_MetaNames.Count) ? m_MetaNames[m_CurrentMetaIndex] : null;
+        }
+
+        /// <summary>
+        /// The selected entry (a copy of its value), or null.
+        /// </summary>
+        private unsafe MetaData GetCurrentMetaData()
+        {
+            string name = GetCurrentMetaName();
+            IMesh* mesh = (m_ViewerObject != null) ? m_ViewerObject.GetMesh() : null;
+            return (name != null && mesh != null) ? mesh->GetMetaData(name) : null;
+        }
+
+        private unsafe void SetCurrentMetaData(MetaData.MetaDataType type, object value)
+        {
+            string name = GetCurrentMetaName();
+            IMesh* mesh = (m_ViewerObject != null) ? m_ViewerObject.GetMesh() : null;
+            if (name != null && mesh != null)
+            {
+                mesh->SetMetaData(name, type, value);
+            }
+        }
+
+        private void lbMetaNames_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (m_IgnoreListBoxChanges)
+            {
+                return;
+            }
+            CleanUpVisualization();
+            m_CurrentMetaIndex = lbMetaNames.SelectedIndex;
+            ShowCurrentMetaData();
+        }
+
+        /// <summary>
+        /// Shows the selected entry in the group box of its type. The controls are filled before
+        /// m_CurrentVisualization is set, so their change handlers write nothing back.
+        /// </summary>
+        private unsafe void ShowCurrentMetaData()
+        {
+            CleanUpVisualization();
+            MetaData data = GetCurrentMetaData();
+            if (data == null)
+            {
+                return;
+            }
+            Viewer viewer = m_ViewerObject.Viewer;
+            switch (data.Type)
+            {
+                case MetaData.MetaDataType.String:
+                    tbString.Text = (string)data.Value;
+                    gbString.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_String;
+                    break;
+                case MetaData.MetaDataType.AABox3_INT:
+                    nudInt.Minimum = int.MinValue;
+                    nudInt.Maximum = int.MaxValue;
+                    nudInt.Value = (int)data.Value;
+                    gbInt.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_Int;
+                    break;
+                case MetaData.MetaDataType.Int64:
+                    nudInt.Minimum = long.MinValue;
+                    nudInt.Maximum = long.MaxValue;
+                    nudInt.Value = (long)data.Value;
+                    gbInt.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_Int64;
+                    break;
+                case MetaData.MetaDataType.Double:
+                    tbDouble.Text = ((double)data.Value).ToString();
+                    gbDouble.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_Double;
+                    break;
+                case MetaData.MetaDataType.IntArray:
+                    FillArrayListView(lvIntArray, (int[])data.Value);
+                    m_UsedVertexColoring = m_ViewerObject.UseVertexColoring;
+                    gbIntArray.Visible = true;
+                    gbCompression.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_IntArray;
+                    break;
+                case MetaData.MetaDataType.DoubleArray:
+                    FillArrayListView(lvDoubleArray, (double[])data.Value);
+                    gbDoubleArray.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_DoubleArray;
+                    break;
+                case MetaData.MetaDataType.Matrix4:
+                    matrix4_read((float[])data.Value);
+                    // Without a viewer only the Values button is offered: the rotation and
+                    // translation panels edit 3D objects.
+                    cbMatrix4Visualization.Visible = viewer != null;
+                    gbMatrix4.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_Matrix4;
+                    if (viewer != null)
+                    {
+                        matrix4_init_visualization();
+                    }
+                    break;
+                default:
+                    if (viewer != null)
+                    {
+                        ShowMetaDataIn3D(viewer, data);
+                    }
+                    break;
+            }
+            GC.KeepAlive(this);
+        }
+
+        private void FillArrayListView<T>(ListView listView, T[] values)
+        {
+            listView.Items.Clear();
+            foreach (T value in values)
+            {
+                listView.Items.Add(value.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The entries edited in the viewer: points and directions as edit objects in the
+        /// object's coordinates (they follow its MatrixToWorld), cylinders and boxes as markers.
+        /// </summary>
+        private unsafe void ShowMetaDataIn3D(Viewer viewer, MetaData data)
+        {
+            Matrix4 toWorld = m_ViewerObject.MatrixToWorld;
+            switch (data.Type)
+            {
+                case MetaData.MetaDataType.Point:
+                    m_VisualizationViewerObject = CreatePointEditObject(viewer, new[] { (Vec3)data.Value }, cbDragOnMesh.Checked);
+                    tbRadius.Text = m_PointRadius.ToString();
+                    viewer.OnViewerDrawingViewChanged += handle_changed_view;
+                    gbPoint.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_Point;
+                    break;
+                case MetaData.MetaDataType.PointArray:
+                    m_VisualizationViewerObject = CreatePointEditObject(viewer, (Vec3[])data.Value, cbDragArrayOnMesh.Checked);
+                    tbArrayRadius.Text = m_PointRadius.ToString();
+                    HookPointArrayEvents(viewer);
+                    gbPointArray.Visible = true;
+                    m_CurrentVisualization = VisualizationType.Type_PointArray;
+                    break;
+                case MetaData.MetaDataType.Direction:
+                case MetaData.MetaDataType.DirectionNormalized:
+                    {
+                        var arrow = new DirectionEditInterface(viewer, m_ViewerObject.BoundingBox.Center, (Vec3)data.Value, m_DirectionLength);
+                        arrow.MatrixToWorld = toWorld;
+                        arrow.ArrowThickness = m_DirectionLength * 0.02f;
+                        arrow.EditActionStepEvent += handle_changed_point_data;
+                        m_VisualizationViewerObject = arrow;
+                        bool normalized = data.Type == MetaData.MetaDataType.DirectionNormalized;
+                        tbDirectionLength.Text = m_DirectionLength.ToString();
+                        (normalized ? gbDirectionNormalized : gbDirection).Visible = true;
+                        m_CurrentVisualization = normalized ? VisualizationType.Type_DirectionNormalized : VisualizationType.Type_Direction;
+                        break;
+                    }
+                case MetaData.MetaDataType.DirectionArray:
+                case MetaData.MetaDataType.DirectionArrayNormalized:
+                    {
+                        // Stored as pairs: a point, then its direction.
+                        Vec3[] pairs = (Vec3[])data.Value;
+                        Vec3[] points = new Vec3[pairs.Length / 2];
+                        for (int i = 0; i < points.Length; i++)
+                        {
+                            points[i] = pairs[2 * i];
+                            var arrow = new DirectionEditInterface(viewer, pairs[2 * i], pairs[2 * i + 1], m_DirectionLength);
+                            arrow.MatrixToWorld = toWorld;
+                            arrow.ArrowThickness = m_DirectionLength * 0.02f;
+                            arrow.EditActionStepEvent += handle_changed_point_data;
+                            m_VisualizationViewerObjects.Add(arrow);
+                        }
+                        m_VisualizationViewerObject = CreatePointEditObject(viewer, points, cbDirectionPointArrayDragOnMesh.Checked);
+                        tbDirectionPointArrayRadius.Text = m_PointRadius.ToString();
+                        tbDirectionPointArrayArrowLength.Text = m_DirectionLength.ToString();
+                        HookPointArrayEvents(viewer);
+                        gbDirectionPointArray.Visible = true;
+                        m_CurrentVisualization = VisualizationType.Type_DirectionPointArray;
+                        break;
+                    }
+                case MetaData.MetaDataType.Cylinder:
+                    {
+                        double[] c = (double[])data.Value;
+                        tbCylinderRadius.Text = c[6].ToString();
+                        tbCylinderHeight.Text = c[7].ToString();
+                        m_VisualizationViewerObject = CreateCylinderMarker(viewer, c);
+                        gbCylinder.Visible = true;
+                        m_CurrentVisualization = VisualizationType.Type_Cylinder;
+                        break;
+                    }
+                case MetaData.MetaDataType.ABox3:
+                    {
+                        double[] b = (double[])data.Value;
+                        m_VisualizationViewerObject = viewer.AddBoxMarker((OBox3)new ABox3(new Vec3(b[0], b[1], b[2]), new Vec3(b[3], b[4], b[5])), Color.Yellow);
+                        m_VisualizationViewerObject.MatrixToWorld = toWorld;
+                        m_CurrentVisualization = VisualizationType.Type_ABox3;
+                        break;
+                    }
+                case MetaData.MetaDataType.OBox3:
+                    {
+                        // The centre, then the three half axes.
+                        double[] b = (double[])data.Value;
+                        var box = new OBox3(new Vec3(b[0], b[1], b[2]), new Vec3(b[3], b[4], b[5]), new Vec3(b[6], b[7], b[8]), new Vec3(b[9], b[10], b[11]));
+                        m_VisualizationViewerObject = viewer.AddBoxMarker(box, Color.Yellow);
+                        m_VisualizationViewerObject.MatrixToWorld = toWorld;
+                        m_CurrentVisualization = VisualizationType.Type_OBox3;
+                        break;
+                    }
+            }
+        }
+
+        private unsafe PointEditInterface CreatePointEditObject(Viewer viewer, Vec3[] points, bool dragOnMeshOnly)
+        {
+            var pointEdit = new PointEditInterface(viewer, points, m_PointRadius);
+            pointEdit.MatrixToWorld = m_ViewerObject.MatrixToWorld;
+            Module1.SetDragOnMeshOnly((PointEditObject*)pointEdit.___GetObject3DPointer(), dragOnMeshOnly);
+            pointEdit.EditActionStepEvent += handle_changed_point_data;
+            return pointEdit;
+        }
+
+        private void HookPointArrayEvents(Viewer viewer)
+        {
+            m_PointArrayHighlightedPoint = -1;
+            m_PointArraySelectedPoint = -1;
+            m_PointArrayDragging = false;
+            viewer.OnViewerDrawingViewChanged += handle_changed_view;
+            viewer.OnMouseMoveOverObject += handle_mouse_move_over_point_array_event;
+            viewer.OnMouseEnterObject += handle_mouse_enter_point_array_event;
+            viewer.OnMouseLeaveObject += handle_mouse_leave_point_array_event;
+            viewer.MouseClick += handle_mouse_click_point_array_event;
+        }
+
+        /// <summary>
+        /// Cylinder numbers: position (3), axis (3), radius, height; an infinite height is drawn
+        /// as long as the object's bounding box diagonal, centred on the position.
+        /// </summary>
+        private CylinderObject CreateCylinderMarker(Viewer viewer, double[] c)
+        {
+            Vec3 position = new Vec3(c[0], c[1], c[2]);
+            Vec3 axis = new Vec3(c[3], c[4], c[5]);
+            double height = c[7];
+            if (double.IsInfinity(height))
+            {
+                height = m_ViewerObject.BoundingBox.DiagonalLength;
+                position = position - axis.GetNormalized() * (height * 0.5);
+            }
+            CylinderObject cylinder = viewer.AddCylinderMarker(position, c[6], axis, height, Color.LightBlue, false);
+            cylinder.MatrixToWorld = m_ViewerObject.MatrixToWorld;
+            return cylinder;
+        }
+
+        /// <summary>
+        /// A camera change moves the points under a still mouse: no point stays highlighted.
+        /// </summary>
+        private unsafe void handle_changed_view(Viewer viewer)
+        {
+            if (m_VisualizationViewerObject != null && m_PointArrayHighlightedPoint >= 0)
+            {
+                Module1.SetPointRadius((CanvasObject*)m_VisualizationViewerObject.___GetObject3DPointer(), m_PointRadius, m_PointArrayHighlightedPoint, -1);
+            }
+            m_PointArrayHighlightedPoint = -1;
+        }
+
+        /// <summary>
+        /// Writes what the user dragged back into the entry: the point(s), the direction, or the
+        /// point and direction pairs.
+        /// </summary>
+        private void UpdatePointMetaData()
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data == null)
+            {
+                return;
+            }
+            switch (m_CurrentVisualization)
+            {
+                case VisualizationType.Type_Point:
+                    SetCurrentMetaData(data.Type, ((PointEditInterface)m_VisualizationViewerObject).Points[0]);
+                    break;
+                case VisualizationType.Type_PointArray:
+                    SetCurrentMetaData(data.Type, ((PointEditInterface)m_VisualizationViewerObject).Points);
+                    break;
+                case VisualizationType.Type_Direction:
+                case VisualizationType.Type_DirectionNormalized:
+                    SetCurrentMetaData(data.Type, ((DirectionEditInterface)m_VisualizationViewerObject).Direction);
+                    break;
+                case VisualizationType.Type_DirectionPointArray:
+                    {
+                        Vec3[] points = ((PointEditInterface)m_VisualizationViewerObject).Points;
+                        Vec3[] pairs = new Vec3[2 * points.Length];
+                        for (int i = 0; i < points.Length; i++)
+                        {
+                            pairs[2 * i] = points[i];
+                            pairs[2 * i + 1] = ((DirectionEditInterface)m_VisualizationViewerObjects[i]).Direction;
+                        }
+                        SetCurrentMetaData(data.Type, pairs);
+                        break;
+                    }
+            }
+        }
+
+        /// <summary>
+        /// On the point arrays a click ends a drag or picks a point: with Shift a new point (and
+        /// direction) goes in after the selected one, halfway to the next and onto the mesh; with
+        /// Ctrl the highlighted point (and its direction) is deleted; a plain click selects the
+        /// highlighted point for "Project current".
+        /// </summary>
+        private void handle_mouse_click_point_array_event(object sender, MouseEventArgs e)
+        {
+            if (m_PointArrayDragging)
+            {
+                m_PointArrayDragging = false;
+                return;
+            }
+            MetaData data = GetCurrentMetaData();
+            if (data == null || e.Button != MouseButtons.Left)
+            {
+                return;
+            }
+            bool pairs = m_CurrentVisualization == VisualizationType.Type_DirectionPointArray;
+            int stride = pairs ? 2 : 1;
+            List<Vec3> values = new List<Vec3>((Vec3[])data.Value);
+            int count = values.Count / stride;
+            if ((ModifierKeys & Keys.Shift) != 0)
+            {
+                int after = (m_PointArraySelectedPoint >= 0 && m_PointArraySelectedPoint < count) ? m_PointArraySelectedPoint : count - 1;
+                Vec3 point;
+                if (after < 0)
+                {
+                    point = m_ViewerObject.BoundingBox.Center;
+                }
+                else if (after + 1 < count)
+                {
+                    point = (values[after * stride] + values[(after + 1) * stride]) * 0.5;
+                }
+                else
+                {
+                    point = values[after * stride];
+                }
+                List<Vec3> inserted = new List<Vec3> { ProjectOnMesh(point) };
+                if (pairs)
+                {
+                    inserted.Add((after >= 0) ? values[after * stride + 1] : new Vec3(0, 0, 1));
+                }
+                values.InsertRange((after + 1) * stride, inserted);
+                m_PointArraySelectedPoint = after + 1;
+            }
+            else if ((ModifierKeys & Keys.Control) != 0)
+            {
+                if (m_PointArrayHighlightedPoint < 0 || m_PointArrayHighlightedPoint >= count)
+                {
+                    return;
+                }
+                values.RemoveRange(m_PointArrayHighlightedPoint * stride, stride);
+                m_PointArraySelectedPoint = -1;
+            }
+            else
+            {
+                m_PointArraySelectedPoint = m_PointArrayHighlightedPoint;
+                return;
+            }
+            int selected = m_PointArraySelectedPoint;
+            SetCurrentMetaData(data.Type, values.ToArray());
+            ShowCurrentMetaData();
+            m_PointArraySelectedPoint = selected;
+        }
+
+        /// <summary>
+        /// The point of the object's mesh surface closest to p (both in mesh coordinates); p
+        /// itself when the mesh has no triangles.
+        /// </summary>
+        private unsafe Vec3 ProjectOnMesh(Vec3 p)
+        {
+            IMesh* mesh = m_ViewerObject.GetMesh();
+            Vec3 best = p;
+            double bestDistSqr = double.MaxValue;
+            int triangleCount = (mesh != null) ? mesh->GetTriangleCount() : 0;
+            for (int i = 0; i < triangleCount; i++)
+            {
+                CTriangle* t = mesh->GetTriangle(i);
+                Vec3 q = ClosestPointOnTriangle(p, t->GetVertex(0)->GetPosition(), t->GetVertex(1)->GetPosition(), t->GetVertex(2)->GetPosition());
+                double distSqr = (q - p).GetLengthSqr();
+                if (distSqr < bestDistSqr)
+                {
+                    bestDistSqr = distSqr;
+                    best = q;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// The closest point of triangle abc to p, by the Voronoi regions of its corners and edges.
+        /// </summary>
+        private static Vec3 ClosestPointOnTriangle(Vec3 p, Vec3 a, Vec3 b, Vec3 c)
+        {
+            Vec3 ab = b - a, ac = c - a, ap = p - a;
+            double d1 = ab.Dot(ap), d2 = ac.Dot(ap);
+            if (d1 <= 0 && d2 <= 0) return a;
+            Vec3 bp = p - b;
+            double d3 = ab.Dot(bp), d4 = ac.Dot(bp);
+            if (d3 >= 0 && d4 <= d3) return b;
+            double vc = d1 * d4 - d3 * d2;
+            if (vc <= 0 && d1 >= 0 && d3 <= 0) return a + ab * (d1 / (d1 - d3));
+            Vec3 cp = p - c;
+            double d5 = ab.Dot(cp), d6 = ac.Dot(cp);
+            if (d6 >= 0 && d5 <= d6) return c;
+            double vb = d5 * d2 - d1 * d6;
+            if (vb <= 0 && d2 >= 0 && d6 <= 0) return a + ac * (d2 / (d2 - d6));
+            double va = d3 * d6 - d5 * d4;
+            if (va <= 0 && (d4 - d3) >= 0 && (d5 - d6) >= 0) return b + (c - b) * ((d4 - d3) / ((d4 - d3) + (d5 - d6)));
+            double denom = 1.0 / (va + vb + vc);
+            return a + ab * (vb * denom) + ac * (vc * denom);
+        }
+
+        /// <summary>
+        /// Asks for a name, then for a type (a MetaData.MetaDataType name, "Int" by default), and
+        /// adds the entry with a starting value of that type. An empty or taken name, an unknown
+        /// type or Cancel adds nothing.
+        /// </summary>
+        private unsafe void btnNew_Click(object sender, EventArgs e)
+        {
+            IMesh* mesh = (m_ViewerObject != null) ? m_ViewerObject.GetMesh() : null;
+            if (mesh == null)
+            {
+                return;
+            }
+            string name;
+            using (InputForm nameForm = new InputForm("Name of the new meta data", ""))
+            {
+                if (nameForm.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                name = nameForm.GetTextInput();
+            }
+            if (string.IsNullOrEmpty(name) || mesh->HasMetaData(name))
+            {
+                MessageBox.Show("The name is empty or already in use.", "New meta data", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            MetaData.MetaDataType type;
+            using (InputForm typeForm = new InputForm("Type of '" + name + "'", "Int"))
+            {
+                if (typeForm.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                object startValue;
+                if (!Enum.TryParse(typeForm.GetTextInput(), true, out type) || (startValue = GetStartValue(type)) == null)
+                {
+                    MessageBox.Show("Unknown or unsupported type: " + typeForm.GetTextInput(), "New meta data", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                mesh->SetMetaData(name, type, startValue);
+            }
+            m_AuxiliaryMetaDataName = name;
+            UpdateMetaNameList();
+        }
+
+        /// <summary>
+        /// The value a new entry starts with: zero, empty, the object's centre for a point, +z for
+        /// a direction, the identity matrix, a cylinder of radius 1 and height 1 along +z at the
+        /// centre; null for the box kinds, which are only shown.
+        /// </summary>
+        private object GetStartValue(MetaData.MetaDataType type)
+        {
+            Vec3 center = m_ViewerObject.BoundingBox.Center;
+            switch (type)
+            {
+                case MetaData.MetaDataType.AABox3_INT: return 0;
+                case MetaData.MetaDataType.Int64: return 0L;
+                case MetaData.MetaDataType.Double: return 0.0;
+                case MetaData.MetaDataType.String: return "";
+                case MetaData.MetaDataType.Point: return center;
+                case MetaData.MetaDataType.Direction:
+                case MetaData.MetaDataType.DirectionNormalized: return new Vec3(0, 0, 1);
+                case MetaData.MetaDataType.Matrix4: return new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
+                case MetaData.MetaDataType.PointArray:
+                case MetaData.MetaDataType.DirectionArray:
+                case MetaData.MetaDataType.DirectionArrayNormalized: return new Vec3[0];
+                case MetaData.MetaDataType.IntArray: return new int[0];
+                case MetaData.MetaDataType.DoubleArray: return new double[0];
+                case MetaData.MetaDataType.Cylinder: return new double[] { center.x, center.y, center.z, 0, 0, 1, 1, 1 };
+                default: return null;
+            }
+        }
+
+        private unsafe void btnDelete_Click(object sender, EventArgs e)
+        {
+            string name = GetCurrentMetaName();
+            IMesh* mesh = (m_ViewerObject != null) ? m_ViewerObject.GetMesh() : null;
+            if (name == null || mesh == null)
+            {
+                return;
+            }
+            CleanUpVisualization();
+            mesh->RemoveMetaData(name);
+            m_CurrentMetaIndex = -1;
+            UpdateMetaNameList();
+        }
+
+        /// <summary>
+        /// Asks for the new name of the selected entry; a taken or empty name is refused.
+        /// </summary>
+        private unsafe void btnRename_Click(object sender, EventArgs e)
+        {
+            string name = GetCurrentMetaName();
+            IMesh* mesh = (m_ViewerObject != null) ? m_ViewerObject.GetMesh() : null;
+            if (name == null || mesh == null)
+            {
+                return;
+            }
+            using (InputForm form = new InputForm("New name of '" + name + "'", name))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                string newName = form.GetTextInput();
+                if (!mesh->RenameMetaData(name, newName))
+                {
+                    MessageBox.Show("The name is empty or already in use.", "Rename meta data", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                m_AuxiliaryMetaDataName = newName;
+            }
+            UpdateMetaNameList();
+        }
+
+        private void tbString_TextChanged(object sender, EventArgs e)
+        {
+            if (m_CurrentVisualization == VisualizationType.Type_String)
+            {
+                SetCurrentMetaData(MetaData.MetaDataType.String, tbString.Text);
+            }
+        }
+
+        private void nudInt_ValueChanged(object sender, EventArgs e)
+        {
+            if (m_CurrentVisualization == VisualizationType.Type_Int)
+            {
+                SetCurrentMetaData(MetaData.MetaDataType.AABox3_INT, (int)nudInt.Value);
+            }
+            else if (m_CurrentVisualization == VisualizationType.Type_Int64)
+            {
+                SetCurrentMetaData(MetaData.MetaDataType.Int64, (long)nudInt.Value);
+            }
+        }
+
+        /// <summary>
+        /// Wired to Leave: the text is stored when it is a number, otherwise it goes back to the
+        /// stored value.
+        /// </summary>
+        private void tbDouble_TextChanged(object sender, EventArgs e)
+        {
+            if (m_CurrentVisualization == VisualizationType.Type_Double)
+            {
+                double value = (double)GetCurrentMetaData().Value;
+                if (Module1.TryParseDouble(tbDouble.Text, ref value))
+                {
+                    SetCurrentMetaData(MetaData.MetaDataType.Double, value);
+                }
+                tbDouble.Text = value.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Asks for a value and where to put it (ArrayValueInputForm) and inserts it.
+        /// </summary>
+        private void btnIntArrayNew_Click(object sender, EventArgs e)
+        {
+            InsertArrayValue<int>(lvIntArray, s => int.Parse(s));
+        }
+
+        private void btnDoubleArrayNew_Click(object sender, EventArgs e)
+        {
+            InsertArrayValue<double>(lvDoubleArray, s => double.Parse(s));
+        }
+
+        private void InsertArrayValue<T>(ListView listView, Func<string, T> parse)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data == null)
+            {
+                return;
+            }
+            using (ArrayValueInputForm form = new ArrayValueInputForm(listView))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK || form.GetNewIndex() < 0)
+                {
+                    return;
+                }
+                T value;
+                try
+                {
+                    value = parse(form.GetNewValueAsString());
+                }
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                {
+                    MessageBox.Show("String is no number of the array's type.", "Failure", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                List<T> values = new List<T>((T[])data.Value);
+                values.Insert(Math.Min(form.GetNewIndex(), values.Count), value);
+                SetCurrentMetaData(data.Type, values.ToArray());
+                FillArrayListView(listView, values.ToArray());
+            }
+        }
+
+        private void btnIntArrayDelete_Click(object sender, EventArgs e)
+        {
+            DeleteSelectedArrayValues<int>(lvIntArray);
+        }
+
+        private void btnDoubleArrayDelete_Click(object sender, EventArgs e)
+        {
+            DeleteSelectedArrayValues<double>(lvDoubleArray);
+        }
+
+        private void DeleteSelectedArrayValues<T>(ListView listView)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data == null || listView.SelectedIndices.Count == 0)
+            {
+                return;
+            }
+            List<T> values = new List<T>((T[])data.Value);
+            List<int> selected = new List<int>();
+            foreach (int index in listView.SelectedIndices)
+            {
+                selected.Add(index);
+            }
+            // From the back, so the indices still to remove stay valid.
+            selected.Sort();
+            for (int i = selected.Count - 1; i >= 0; i--)
+            {
+                values.RemoveAt(selected[i]);
+            }
+            SetCurrentMetaData(data.Type, values.ToArray());
+            FillArrayListView(listView, values.ToArray());
+        }
+
+        private void lvIntArray_AfterLabelEdit(object sender, LabelEditEventArgs e)
+        {
+            EditArrayValue<int>(lvIntArray, e, s => int.Parse(s));
+        }
+
+        private void lvDoubleArray_AfterLabelEdit(object sender, LabelEditEventArgs e)
+        {
+            EditArrayValue<double>(lvDoubleArray, e, s => double.Parse(s));
+        }
+
+        /// <summary>
+        /// An edited label that is a number of the array's type replaces the value; anything else
+        /// (or a cancelled edit) keeps the old label.
+        /// </summary>
+        private void EditArrayValue<T>(ListView listView, LabelEditEventArgs e, Func<string, T> parse)
+        {
+            m_ArrayListViewEditing = false;
+            MetaData data = GetCurrentMetaData();
+            if (data == null || e.Label == null)
+            {
+                return;
+            }
+            T[] values = (T[])data.Value;
+            try
+            {
+                values[e.Item] = parse(e.Label);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                e.CancelEdit = true;
+                return;
+            }
+            SetCurrentMetaData(data.Type, values);
+        }
+
+        /// <summary>
+        /// Stores the indices of the vertices that carry the chosen feature label into the int
+        /// array (the label "compressed" into the metadata).
+        /// </summary>
+        private unsafe void btnCompressFeatureLabel_Click(object sender, EventArgs e)
+        {
+            MetaData data = GetCurrentMetaData();
+            IMesh* mesh = m_ViewerObject.GetMesh();
+            if (data == null || mesh == null || cbCompressionFeatureLabel.SelectedItem == null)
+            {
+                return;
+            }
+            int fl = (int)(FeatureLabel)Enum.Parse(typeof(FeatureLabel), cbCompressionFeatureLabel.SelectedItem.ToString());
+            List<int> indices = new List<int>();
+            for (int i = 0; i < mesh->GetVertexCount(); i++)
+            {
+                if (mesh->GetVertex(i)->GetFeatureLabel() == fl)
+                {
+                    indices.Add(i);
+                }
+            }
+            SetCurrentMetaData(data.Type, indices.ToArray());
+            FillArrayListView(lvIntArray, indices.ToArray());
+        }
+
+        /// <summary>
+        /// Gives the vertices listed in the int array the chosen feature label (indices outside
+        /// the mesh are skipped) and shows the label's colouring again.
+        /// </summary>
+        private unsafe void btnDecompressFeatureLabel_Click(object sender, EventArgs e)
+        {
+            MetaData data = GetCurrentMetaData();
+            IMesh* mesh = m_ViewerObject.GetMesh();
+            if (data == null || mesh == null || cbCompressionFeatureLabel.SelectedItem == null)
+            {
+                return;
+            }
+            int fl = (int)(FeatureLabel)Enum.Parse(typeof(FeatureLabel), cbCompressionFeatureLabel.SelectedItem.ToString());
+            foreach (int index in (int[])data.Value)
+            {
+                if (index >= 0 && index < mesh->GetVertexCount())
+                {
+                    mesh->GetVertex(index)->SetFeatureLabel(fl);
+                }
+            }
+            cbCompressionFeatureLabel_SelectedIndexChanged(cbCompressionFeatureLabel, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Shows the matrix's numbers in a MatrixViewForm.
+        /// </summary>
+        private void btnOutput_Click(object sender, EventArgs e)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data == null || data.Type != MetaData.MetaDataType.Matrix4)
+            {
+                return;
+            }
+            float[] m = (float[])data.Value;
+            Matrix4 matrix = Matrix4.Identity;
+            for (int i = 0; i < 16; i++)
+            {
+                matrix[i] = m[i];
+            }
+            using (MatrixViewForm form = new MatrixViewForm(matrix))
+            {
+                form.ShowDialog(this);
+            }
+        }
+
+        private void btnProject_Click(object sender, EventArgs e)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data != null && data.Type == MetaData.MetaDataType.Point)
+            {
+                SetCurrentMetaData(data.Type, ProjectOnMesh((Vec3)data.Value));
+                ShowCurrentMetaData();
+            }
+        }
+
+        /// <summary>
+        /// Projects the point selected by a click onto the mesh.
+        /// </summary>
+        private void btnProjectCur_Click(object sender, EventArgs e)
+        {
+            ProjectPointArray(m_PointArraySelectedPoint);
+        }
+
+        private void btnProjectAll_Click(object sender, EventArgs e)
+        {
+            ProjectPointArray(-1);
+        }
+
+        /// <summary>
+        /// Projects point index of the point array (every point for -1) onto the mesh; an index
+        /// outside the array does nothing.
+        /// </summary>
+        private void ProjectPointArray(int index)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data == null || data.Type != MetaData.MetaDataType.PointArray)
+            {
+                return;
+            }
+            Vec3[] points = (Vec3[])data.Value;
+            if (index >= points.Length)
+            {
+                return;
+            }
+            for (int i = 0; i < points.Length; i++)
+            {
+                if (index < 0 || i == index)
+                {
+                    points[i] = ProjectOnMesh(points[i]);
+                }
+            }
+            int selected = m_PointArraySelectedPoint;
+            SetCurrentMetaData(data.Type, points);
+            ShowCurrentMetaData();
+            m_PointArraySelectedPoint = selected;
+        }
+
+        private void tbArrayRadius_TextChanged(object sender, EventArgs e)
+        {
+            SetAllPointRadii((TextBox)sender);
+        }
+
+        private void tbDirectionPointArrayRadius_Leave(object sender, EventArgs e)
+        {
+            SetAllPointRadii((TextBox)sender);
+        }
+
+        /// <summary>
+        /// A radius typed for a point array applies to all its points; bad text goes back to the
+        /// current radius.
+        /// </summary>
+        private unsafe void SetAllPointRadii(TextBox textBox)
+        {
+            if (m_CurrentVisualization != VisualizationType.Type_None)
+            {
+                Module1.TryParseFloat(textBox.Text, ref m_PointRadius);
+                textBox.Text = m_PointRadius.ToString();
+                Module1.SetPointRadius((CanvasObject*)m_VisualizationViewerObject.___GetObject3DPointer(), m_PointRadius, -1, -1);
+                m_PointArrayHighlightedPoint = -1;
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// The arrow length; while "scale" is checked the arrow keeps the bounding box size.
+        /// </summary>
+        private void tbDirectionLength_TextChanged(object sender, EventArgs e)
+        {
+            if (m_CurrentVisualization != VisualizationType.Type_None)
+            {
+                Module1.TryParseFloat(tbDirectionLength.Text, ref m_DirectionLength);
+                tbDirectionLength.Text = m_DirectionLength.ToString();
+                if (!cbDirectionScale.Checked)
+                {
+                    ((DirectionEditInterface)m_VisualizationViewerObject).ArrowLength = m_DirectionLength;
+                    ((DirectionEditInterface)m_VisualizationViewerObject).ArrowThickness = m_DirectionLength * 0.02f;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Turns the direction (normalized or not) around.
+        /// </summary>
+        private void btnDirectionInvert_Click(object sender, EventArgs e)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data != null && m_VisualizationViewerObject is DirectionEditInterface arrow)
+            {
+                Vec3 inverted = -(Vec3)data.Value;
+                SetCurrentMetaData(data.Type, inverted);
+                arrow.Direction = inverted;
+            }
+        }
+
+        /// <summary>
+        /// The normalized direction becomes the viewer's current view axis.
+        /// </summary>
+        private void btnDirectionNormalizedCurrentViewAxis_Click(object sender, EventArgs e)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (data != null && m_VisualizationViewerObject is DirectionEditInterface arrow)
+            {
+                Vec3 axis = m_ViewerObject.Viewer.ViewAxisZ.GetNormalized();
+                SetCurrentMetaData(data.Type, axis);
+                arrow.Direction = axis;
+            }
+        }
+
+        private void tbCylinderRadius_Leave(object sender, EventArgs e)
+        {
+            SetCylinderNumber(6, tbCylinderRadius);
+        }
+
+        private void tbCylinderHeight_Leave(object sender, EventArgs e)
+        {
+            SetCylinderNumber(7, tbCylinderHeight);
+        }
+
+        private void btnCylinderHeightInfinity_Click(object sender, EventArgs e)
+        {
+            tbCylinderHeight.Text = double.PositiveInfinity.ToString();
+            SetCylinderNumber(7, tbCylinderHeight);
+        }
+
+        /// <summary>
+        /// Stores number index (6 radius, 7 height) of the cylinder from the text box and draws
+        /// the cylinder again; bad text goes back to the stored number.
+        /// </summary>
+        private void SetCylinderNumber(int index, TextBox textBox)
+        {
+            MetaData data = GetCurrentMetaData();
+            if (m_CurrentVisualization != VisualizationType.Type_Cylinder || data == null)
+            {
+                return;
+            }
+            double[] c = (double[])data.Value;
+            Module1.TryParseDouble(textBox.Text, ref c[index]);
+            textBox.Text = c[index].ToString();
+            SetCurrentMetaData(data.Type, c);
+            m_VisualizationViewerObject?.Dispose();
+            m_VisualizationViewerObject = CreateCylinderMarker(m_ViewerObject.Viewer, c);
+        }
+
+        /// <summary>
+        /// Splits the stored matrix into rotation axis and angle (radians) and translation, and
+        /// shows them. The matrix is row by row with the translation in the last row, so its
+        /// rotation part is the transpose of the column form.
+        /// </summary>
+        private void matrix4_read(float[] m)
+        {
+            matrixTranslation = new Vec3(m[12], m[13], m[14]);
+            double cos = Math.Max(-1.0, Math.Min(1.0, (m[0] + m[5] + m[10] - 1.0) * 0.5));
+            rotationAngle = (float)Math.Acos(cos);
+            Vec3 axis = new Vec3(m[6] - m[9], m[8] - m[2], m[1] - m[4]);
+            // At 0 and pi the axis is not defined by these terms: the last axis stays.
+            if (axis.GetLength() > 1e-9)
+            {
+                rotationAxis = axis.GetNormalized();
+            }
+            objectCenter = m_ViewerObject.BoundingBox.Center;
+            tbMatrix4Angle.Text = rbMatrix4AngleRad.Checked ? rotationAngle.ToString() : ((float)(rotationAngle * 180.0 / Math.PI)).ToString();
+            tbMatrix4TransX.Text = matrixTranslation.x.ToString();
+            tbMatrix4TransY.Text = matrixTranslation.y.ToString();
+            tbMatrix4TransZ.Text = matrixTranslation.z.ToString();
+        }
+
+        /// <summary>
+        /// The matrix of rotationAngle around rotationAxis, then matrixTranslation.
+        /// </summary>
+        private Matrix4 matrix4_compose()
+        {
+            Vec3 k = rotationAxis.GetNormalized();
+            double c = Math.Cos(rotationAngle), s = Math.Sin(rotationAngle), t = 1.0 - c;
+            // Row r, column c holds the column form's [c][r]: p * M turns p by the angle.
+            double[] m =
+            {
+                c + t * k.x * k.x,       t * k.x * k.y + s * k.z, t * k.x * k.z - s * k.y, 0,
+                t * k.x * k.y - s * k.z, c + t * k.y * k.y,       t * k.y * k.z + s * k.x, 0,
+                t * k.x * k.z + s * k.y, t * k.y * k.z - s * k.x, c + t * k.z * k.z,       0,
+                matrixTranslation.x,     matrixTranslation.y,     matrixTranslation.z,     1
+            };
+            Matrix4 matrix = Matrix4.Identity;
+            for (int i = 0; i < 16; i++)
+            {
+                matrix[i] = m[i];
+            }
+            return matrix;
+        }
+
+        /// <summary>
+        /// Stores the matrix made of the current angle, axis and translation, and moves the
+        /// transformed cube (rotation panel) or the translation point along.
+        /// </summary>
+        private void matrix4_update_rotation()
+        {
+            Matrix4 matrix = matrix4_compose();
+            float[] m = new float[16];
+            for (int i = 0; i < 16; i++)
+            {
+                m[i] = (float)matrix[i];
+            }
+            SetCurrentMetaData(MetaData.MetaDataType.Matrix4, m);
+            if (m_VisualizationViewerObject != null)
+            {
+                m_VisualizationViewerObject.MatrixToWorld = (matrix4VisualizationType == 0)
+                    ? Matrix4.Translation(objectCenter) * matrix * m_ViewerObject.MatrixToWorld
+                    : Matrix4.Translation(matrixTranslation) * m_ViewerObject.MatrixToWorld;
+            }
+            GC.KeepAlive(this);
+        }
+
+        private void handle_changed_translation_component(TextBox textBox, int component)
+        {
+            if (m_CurrentVisualization == VisualizationType.Type_None)
+            {
+                return;
+            }
+            double value = matrixTranslation[component];
+            Module1.TryParseDouble(textBox.Text, ref value);
+            textBox.Text = value.ToString();
+            matrixTranslation = new Vec3(component == 0 ? value : matrixTranslation.x,
+                                         component == 1 ? value : matrixTranslation.y,
+                                         component == 2 ? value : matrixTranslation.z);
+            matrix4_update_rotation();
+        }
+
+        /// <summary>
+        /// Rotation: an arrow for the axis [0], the angle editor [1], a cube at the object's
+        /// centre [2] and the same cube turned by the matrix (m_VisualizationViewerObject).
+        /// Translation: a point at the translation. Needs the object's viewer.
+        /// </summary>
+        private unsafe void matrix4_init_visualization()
+        {
+            Viewer viewer = m_ViewerObject.Viewer;
+            Matrix4 toWorld = m_ViewerObject.MatrixToWorld;
+            switch (matrix4VisualizationType)
+            {
+                case 0:
+                    {
+                        var axisArrow = new DirectionEditInterface(viewer, objectCenter, rotationAxis, m_DirectionLength);
+                        axisArrow.MatrixToWorld = toWorld;
+                        axisArrow.EditActionStepEvent += handle_changed_rotation_axis;
+                        var angle = new AngleEditInterface(viewer, objectCenter, rotationAxis, rotationAngle);
+                        angle.MatrixToWorld = toWorld;
+                        angle.EditActionStepEvent += handle_changed_rotation_angle;
+                        m_VisualizationViewerObjects.Add(axisArrow);
+                        m_VisualizationViewerObjects.Add(angle);
+                        m_VisualizationViewerObjects.Add(CreateCube(viewer, Matrix4.Translation(objectCenter) * toWorld, cbMatrix4DrawCube1.Checked));
+                        m_VisualizationViewerObject = CreateCube(viewer, Matrix4.Translation(objectCenter) * matrix4_compose() * toWorld, cbMatrix4DrawCube2.Checked);
+                        flpMatrix4Rotation.Visible = true;
+                        break;
+                    }
+                case 1:
+                    m_VisualizationViewerObject = CreatePointEditObject(viewer, new[] { Vec3.Zero }, false);
+                    m_VisualizationViewerObject.MatrixToWorld = Matrix4.Translation(matrixTranslation) * toWorld;
+                    tbMatrix4TranslationPointRadius.Text = m_PointRadius.ToString();
+                    viewer.OnViewerDrawingViewChanged += handle_changed_view;
+                    flpMatrix4Translation.Visible = true;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// A cube from unitCubeMin to unitCubeMax scaled to half the object's bounding box
+        /// diagonal, placed by toWorld.
+        /// </summary>
+        private unsafe ViewerObject CreateCube(Viewer viewer, Matrix4 toWorld, bool visible)
+        {
+            double size = Math.Max(m_ViewerObject.BoundingBox.DiagonalLength * 0.5, 1e-3);
+            Vec3 extends = (unitCubeMax - unitCubeMin) * size;
+            IMesh* mesh = Module1.CreateMesh();
+            Module1.Mesh_InitCuboid(mesh, (float)extends.x, (float)extends.y, (float)extends.z, 1, 1, 1);
+            var cube = new ViewerObject(viewer, Object3D.Create(mesh), true);
+            cube.MatrixToWorld = toWorld;
+            cube.Visible = visible;
+            return cube;
+        }
+
 
         protected override void Dispose(bool disposing)
         {

@@ -1,0 +1,50 @@
+using System;
+using MelsaRen;
+
+namespace VelneBex
+{
+    /// <summary>
+    /// Points shown as spheres that the user drags: the vertices of the object's own mesh, held by
+    /// a native point edit object (each point with its own radius, optionally dragged on meshes
+    /// only).
+    /// </summary>
+    [Serializable]
+    public class PointEditInterface : BasicEditInterface
+    {
+        /// <summary>
+        /// The points, each with pointRadius; added to the viewer.
+        /// </summary>
+        public unsafe PointEditInterface(Viewer viewer, Vec3[] points, float pointRadius)
+            : base(viewer, (Object3D*)PointEditObject.Create(create_point_mesh(points), pointRadius))
+        {
+        }
+
+        private static unsafe IMesh* create_point_mesh(Vec3[] points)
+        {
+            IMesh* mesh = Module1.CreateMesh();
+            foreach (Vec3 p in points)
+            {
+                mesh->AddVertex(p);
+            }
+            return mesh;
+        }
+
+        /// <summary>
+        /// The points where they are now, in their order.
+        /// </summary>
+        public unsafe Vec3[] Points
+        {
+            get
+            {
+                IMesh* mesh = GetMesh();
+                Vec3[] points = new Vec3[(mesh != null) ? mesh->GetVertexCount() : 0];
+                for (int i = 0; i < points.Length; i++)
+                {
+                    points[i] = mesh->GetVertex(i)->GetPosition();
+                }
+                GC.KeepAlive(this);
+                return points;
+            }
+        }
+    }
+}
