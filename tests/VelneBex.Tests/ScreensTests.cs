@@ -13,7 +13,16 @@ namespace VelneBex.Tests
         internal static Bitmap Shot(Control c, string name)
         {
             var bmp = new Bitmap(c.Width, c.Height);
-            c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
+            if (c is Form)
+            {
+                // Mono draws a top-level form's children only on screen: the screen is copied.
+                c.Refresh();
+                Application.DoEvents();
+                using (Graphics g = Graphics.FromImage(bmp))
+                    g.CopyFromScreen(c.PointToScreen(Point.Empty), Point.Empty, c.ClientSize);
+            }
+            else
+                c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
             bmp.Save("/tmp/screens-" + name + ".png", ImageFormat.Png);
             return bmp;
         }
@@ -76,6 +85,26 @@ namespace VelneBex.Tests
             curve.ExcentricX = 0.5;
             // The +y half hangs over: wider at the top than at the bottom.
             Assert.True(curve.GetPoint(Math.PI / 4).X > curve.GetPoint(-Math.PI / 4).X + 0.3);
+        }
+
+        [Fact]
+        public void MatrixInputAndArrayDialogsDrawTheirContent()
+        {
+            Matrix4 m = Matrix4.Translation(new Vec3(1.5, -2, 3));
+            using (var matrix = new MatrixViewForm(m))
+            using (var input = new InputForm("Name of the new meta data", "width"))
+            using (var array = new ArrayValueInputForm(new ListView()))
+            {
+                // One at a time: all three open at the centre of the screen.
+                foreach (var (form, name) in new[] { ((Form)matrix, "matrixview"), (input, "inputform"), (array, "arrayvalueinput") })
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    Shot(form, name).Dispose();
+                    form.Hide();
+                }
+                Assert.Contains("1.5\t-2\t3\t1", matrix.Controls[0].Text);
+            }
         }
     }
 }
