@@ -1,0 +1,203 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using VelneBex;
+using Xunit;
+
+namespace VelneBex.Tests
+{
+    /// <summary>
+    /// The screens that need the core (ViewerObject, VelneBex.cs): MetaDataViewer on an object with
+    /// no viewer, and WeightFunctionShapeView2D.
+    /// </summary>
+    public class MetaDataViewerTests
+    {
+        static T First<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T t)
+                    return t;
+                T inner = First<T>(c);
+                if (inner != null)
+                    return inner;
+            }
+            return null;
+        }
+
+        static T Get<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        /// <summary>Once a visible form of type T whose title starts with title is open, act drives it.</summary>
+        static void WhenShown<T>(string title, Action<T> act) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Text.StartsWith(title));
+                if (form != null)
+                {
+                    Application.Idle -= idle;
+                    act(form);
+                }
+            };
+            Application.Idle += idle;
+        }
+
+        static void Answer(string title, string text) => WhenShown<InputForm>(title, f =>
+        {
+            First<TextBox>(f).Text = text;
+            ((Button)f.AcceptButton).PerformClick();
+        });
+
+        static unsafe (MetaDataViewer, ViewerObject) Open()
+        {
+            var vo = new ViewerObject(null, null);
+            var viewer = new MetaDataViewer { Size = new Size(900, 300) };
+            viewer.ViewerObject = vo;
+            return (viewer, vo);
+        }
+
+        static void AddEntry(MetaDataViewer viewer, string name, string type)
+        {
+            Answer("Name of the new", name);
+            Answer("Type of", type);
+            Get<Button>(viewer, "btnNew").PerformClick();
+        }
+
+        [Fact]
+        public void AddsChangesAndDeletesAnIntEntryWithoutAViewer()
+        {
+            var (viewer, vo) = Open();
+            using (viewer)
+            using (vo)
+            {
+                AddEntry(viewer, "count", "Int");
+                Assert.Equal(0, vo.GetMeshData_Int("count"));
+                var list = Get<ListBox>(viewer, "lbMetaNames");
+                Assert.Equal("count (Int)", list.SelectedItem);
+                Assert.True(Get<GroupBox>(viewer, "gbInt").Visible);
+                Get<NumericUpDown>(viewer, "nudInt").Value = -42;
+                Assert.Equal(-42, vo.GetMeshData_Int("count"));
+                using (Bitmap bmp = ScreensTests.Shot(viewer, "metadataviewer")) { }
+                Get<Button>(viewer, "btnDelete").PerformClick();
+                Assert.Null(vo.GetMeshData_Int("count"));
+                Assert.Empty(list.Items);
+                Assert.False(Get<GroupBox>(viewer, "gbInt").Visible);
+            }
+        }
+
+        [Fact]
+        public unsafe void EditsStringsDoublesArraysAndRenames()
+        {
+            var (viewer, vo) = Open();
+            using (viewer)
+            using (vo)
+            {
+                AddEntry(viewer, "b", "Double");
+                AddEntry(viewer, "a", "String");
+                var list = Get<ListBox>(viewer, "lbMetaNames");
+                Assert.Equal(new object[] { "a (String)", "b (Double)" }, list.Items.Cast<object>().ToArray());
+                Get<TextBox>(viewer, "tbString").Text = "hello";
+                Assert.Equal("hello", vo.GetMeshData_String("a"));
+                list.SelectedIndex = 1;
+                Assert.False(Get<GroupBox>(viewer, "gbString").Visible);
+                var tbDouble = Get<TextBox>(viewer, "tbDouble");
+                tbDouble.Text = (2.5).ToString();
+                // The value is taken when the box is left.
+                typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(tbDouble, new object[] { EventArgs.Empty });
+                Assert.Equal(2.5, vo.GetMeshData_Double("b"));
+
+                // The renamed entry stays selected.
+                Answer("New name of", "c");
+                Get<Button>(viewer, "btnRename").PerformClick();
+                Assert.Null(vo.GetMeshData_Double("b"));
+                Assert.Equal(2.5, vo.GetMeshData_Double("c"));
+                Assert.Equal("c (Double)", list.SelectedItem);
+
+                AddEntry(viewer, "ids", "IntArray");
+                foreach (string v in new[] { "7", "9" })
+                {
+                    WhenShown<ArrayValueInputForm>("", f =>
+                    {
+                        First<TextBox>(f).Text = v;
+                        ((Button)f.AcceptButton).PerformClick();
+                    });
+                    Get<Button>(viewer, "btnIntArrayNew").PerformClick();
+                }
+                Assert.Equal(new[] { 7, 9 }, (int[])vo.GetMesh()->GetMetaData("ids").Value);
+                var lv = Get<ListView>(viewer, "lvIntArray");
+                lv.Items[0].Selected = true;
+                Get<Button>(viewer, "btnIntArrayDelete").PerformClick();
+                Assert.Equal(new[] { 9 }, (int[])vo.GetMesh()->GetMetaData("ids").Value);
+                Assert.Equal("9", lv.Items[0].Text);
+            }
+        }
+
+        [Fact]
+        public void AMatrixEntryShowsItsValuesWithoutTheViewerPanels()
+        {
+            var (viewer, vo) = Open();
+            using (viewer)
+            using (vo)
+            {
+                AddEntry(viewer, "m", "Matrix4");
+                Assert.True(Get<GroupBox>(viewer, "gbMatrix4").Visible);
+                Assert.False(Get<ComboBox>(viewer, "cbMatrix4Visualization").Visible);
+                string shown = null;
+                WhenShown<MatrixViewForm>("", f => { shown = f.Controls[0].Text; f.Close(); });
+                Get<Button>(viewer, "btnMatrix4Output").PerformClick();
+                Assert.StartsWith("1\t0\t0\t0", shown);
+            }
+        }
+
+        class DragView : WeightFunctionShapeView2D
+        {
+            public void Drag(int x, int y, MouseButtons button) => OnMouseMove(new MouseEventArgs(button, 0, x, y, 0));
+            public void Release() => OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        }
+
+        [Fact]
+        public void AMouseDragChangesTheWeightFunction()
+        {
+            using (var view = new DragView { Size = new Size(200, 100), BackColor = Color.White, ForeColor = Color.Black })
+            {
+                int changes = 0;
+                view.OnWeightFunctionChanged += (s, e) => changes++;
+                view.Drag(100, 25, MouseButtons.Left);
+                Assert.Equal(1.0, view.RadiusOfInfluence);
+                view.EnableControlByMouse = WeightFunctionShapeView2D.ControlByMouseStyle.Radius | WeightFunctionShapeView2D.ControlByMouseStyle.Strength;
+                view.Drag(100, 25, MouseButtons.Left);
+                Assert.Equal(0.5, view.RadiusOfInfluence, 5);
+                Assert.Equal(0.75, view.Strength, 5);
+                int during = changes;
+                view.Release();
+                Assert.Equal(during + 1, changes);
+                using (Bitmap bmp = ScreensTests.Shot(view, "weightfunction"))
+                {
+                    // The shape ends at RadiusOfInfluence / RadiusMax of the width, on the base line.
+                    Assert.NotEqual(Color.White.ToArgb(), bmp.GetPixel(10, 98).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(150, 98).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(5, 5).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
+        public void WeightFunctionFallsFromStrengthToZeroAtTheRadius()
+        {
+            WeightFunction f = WeightFunction.smoothDistribution(2, 3, 2, 3);
+            Assert.Equal(3.0, f.Evaluate(0));
+            Assert.Equal(0.0, f.Evaluate(2));
+            Assert.Equal(0.0, f.Evaluate(5));
+            Assert.Equal(f.Evaluate(0.7), f.Evaluate(-0.7));
+            Assert.True(f.Evaluate(0.5) > f.Evaluate(1.5));
+            foreach (WeightFunction g in new[] { f, WeightFunction.cubicDistributionExp(2, 1, 1, 0, 1), WeightFunction.Create(2, 1, 1, 2, 0, 0.5, 2) })
+                foreach (double d in new[] { 0.3, 1.1, 1.9 })
+                    Assert.Equal((g.Evaluate(d + 1e-6) - g.Evaluate(d - 1e-6)) / 2e-6, g.EvaluateDeviation(d), 4);
+            Assert.True(WeightFunction.CreateFromAbstractParameters(f.AbstractParameters) == f);
+            Assert.True(f.CreateManipulatedStrength(1) != f);
+            Assert.Throws<ArgumentException>(() => WeightFunction.CreateFromAbstractParameters(new System.Collections.Generic.List<double> { 1 }));
+        }
+    }
+}
