@@ -196,6 +196,148 @@ namespace VelneBex.Tests
             }
         }
 
+        // A flat plate in z = 0 facing +z from -1 to 1: 4 x 4 cells of 0.5, each split along
+        // the diagonal (x0, y0)-(x1, y1): 32 triangles.
+        static Object3D* Plate(bool flipped)
+        {
+            IMesh* m = Module1.CreateMesh();
+            CVertex*[,] v = new CVertex*[5, 5];
+            for (int i = 0; i < 5; i++)
+                for (int j = 0; j < 5; j++)
+                    v[i, j] = m->AddVertex(new Vec3(-1 + 0.5 * i, -1 + 0.5 * j, 0));
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                {
+                    if (flipped)
+                    {
+                        m->AddTriangle(v[i, j], v[i + 1, j + 1], v[i + 1, j]);
+                        m->AddTriangle(v[i, j], v[i, j + 1], v[i + 1, j + 1]);
+                    }
+                    else
+                    {
+                        m->AddTriangle(v[i, j], v[i + 1, j], v[i + 1, j + 1]);
+                        m->AddTriangle(v[i, j], v[i + 1, j + 1], v[i, j + 1]);
+                    }
+                }
+            return Object3D.Create(m);
+        }
+
+        static double Area(IMesh* m)
+        {
+            double a = 0;
+            for (int t = 0; t < m->GetTriangleCount(); t++)
+                a += m->GetTriangle(t)->GetArea();
+            return a;
+        }
+
+        // The window points of world points (x, y, 0) through the camera, as x0, y0, x1, y1, ...
+        static double[] Window(CameraObject* cam, params double[] worldXY)
+        {
+            double[] xy = new double[worldXY.Length];
+            for (int i = 0; i < worldXY.Length; i += 2)
+            {
+                Vec3 w = Module1.CameraObject_ProjectToWindow(cam, new Vec3(worldXY[i], worldXY[i + 1], 0));
+                xy[i] = w.x;
+                xy[i + 1] = w.y;
+            }
+            return xy;
+        }
+
+        [Fact]
+        public void HalfPlaneModeFromClickedPoints()
+        {
+            Assert.Null(Module1.PolygonSelection_IsHalfPlaneMode(null));
+            Assert.Null(Module1.PolygonSelection_IsHalfPlaneMode(new double[] { 5, 5 }));
+            Assert.Null(Module1.PolygonSelection_IsHalfPlaneMode(new double[] { 5, 5, 5, 5 }));
+            Assert.True(Module1.PolygonSelection_IsHalfPlaneMode(new double[] { 0, 0, 100, 0 }));
+            // A wobble of 2 pixels over 100 is still a line; 30 pixels make a polygon.
+            Assert.True(Module1.PolygonSelection_IsHalfPlaneMode(new double[] { 0, 0, 50, 2, 100, 0 }));
+            Assert.False(Module1.PolygonSelection_IsHalfPlaneMode(new double[] { 0, 0, 50, 30, 100, 0 }));
+        }
+
+        [Fact]
+        public void PolygonCutSplitsPlateIntoInsideAndOutside()
+        {
+            CameraObject* cam = Module1.CameraObject_Create(200, 200);
+            Object3D* plate = Plate(false);
+            IMesh* inside = Module1.CreateMesh();
+            IMesh* outside = Module1.CreateMesh();
+            try
+            {
+                Matrix4 screen = Module1.Matrix4FromFloats(Module1.CameraObject_GetScreenMatrix(cam));
+                // Half plane along x = -0.25, drawn upwards: the right side (x > -0.25) is inside.
+                // Each of the 4 crossed cells gives 3 triangles to either side.
+                Assert.True(Module1.Object3D_PolygonSelectionCut(plate, screen, Window(cam, -0.25, -1, -0.25, 1), true, false, inside, outside));
+                Assert.Equal(16 + 12, inside->GetTriangleCount());
+                Assert.Equal(8 + 12, outside->GetTriangleCount());
+                Assert.Equal(2 * 1.25, Area(inside), 5);
+                Assert.Equal(2 * 0.75, Area(outside), 5);
+                for (int i = 0; i < inside->GetVertexCount(); i++)
+                    Assert.True(inside->GetVertex(i)->GetPosition().x >= -0.25 - 1e-6);
+                Assert.True(Module1.MeshFactory_test_manifold_topology(inside, null));
+
+                // A square polygon around [-0.75, 0.25]^2 cuts out an area of 1.
+                inside->Clear();
+                outside->Clear();
+                double[] square = Window(cam, -0.75, -0.75, 0.25, -0.75, 0.25, 0.25, -0.75, 0.25);
+                Assert.True(Module1.Object3D_PolygonSelectionCut(plate, screen, square, false, false, inside, outside));
+                Assert.Equal(1.0, Area(inside), 5);
+                Assert.Equal(3.0, Area(outside), 5);
+                // Whole cells inside: [-0.5, 0]^2 gives 2 triangles; the rest are cut pieces.
+                Assert.True(inside->GetTriangleCount() > 2 && outside->GetTriangleCount() > 32 - 2);
+                Assert.True(Module1.MeshFactory_test_manifold_topology(inside, null));
+
+                // A concave L (the square less its upper right quarter), corners off the grid.
+                inside->Clear();
+                outside->Clear();
+                double[] ell = Window(cam, -0.7, -0.7, 0.3, -0.7, 0.3, -0.2, -0.2, -0.2, -0.2, 0.3, -0.7, 0.3);
+                Assert.True(Module1.Object3D_PolygonSelectionCut(plate, screen, ell, false, false, inside, outside));
+                Assert.Equal(0.75, Area(inside), 5);
+                Assert.Equal(3.25, Area(outside), 5);
+
+                // A polygon beside the plate leaves it outside; too few points give no cut.
+                inside->Clear();
+                outside->Clear();
+                Assert.True(Module1.Object3D_PolygonSelectionCut(plate, screen, Window(cam, 2, 2, 3, 2, 3, 3), false, false, inside, outside));
+                Assert.Equal(0, inside->GetTriangleCount());
+                Assert.Equal(32, outside->GetTriangleCount());
+                Assert.False(Module1.Object3D_PolygonSelectionCut(plate, screen, Window(cam, 0, 0, 1, 1), false, false, inside, outside));
+            }
+            finally
+            {
+                IMesh.Delete(inside);
+                IMesh.Delete(outside);
+                Object3D.Delete(plate);
+                Module1.CameraObject_Destroy(cam);
+            }
+        }
+
+        [Fact]
+        public void PolygonCutFrontFacingOnlyKeepsBackFacesOutside()
+        {
+            CameraObject* cam = Module1.CameraObject_Create(200, 200);
+            Object3D* front = Plate(false);
+            Object3D* back = Plate(true);
+            IMesh* inside = Module1.CreateMesh();
+            try
+            {
+                Matrix4 screen = Module1.Matrix4FromFloats(Module1.CameraObject_GetScreenMatrix(cam));
+                double[] all = Window(cam, -2, -2, 2, -2, 2, 2, -2, 2);
+                Assert.True(Module1.Object3D_PolygonSelectionCut(front, screen, all, false, true, inside, null));
+                Assert.Equal(32, inside->GetTriangleCount());
+                inside->Clear();
+                Assert.True(Module1.Object3D_PolygonSelectionCut(back, screen, all, false, true, inside, null));
+                Assert.Equal(0, inside->GetTriangleCount());
+            }
+            finally
+            {
+                IMesh.Delete(inside);
+                Object3D.Delete(front);
+                Object3D.Delete(back);
+                Module1.CameraObject_Destroy(cam);
+            }
+        }
+
         [Fact]
         public void UnprojectedWindowPointProjectsBack()
         {
