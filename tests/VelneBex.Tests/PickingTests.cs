@@ -339,6 +339,75 @@ namespace VelneBex.Tests
         }
 
         [Fact]
+        public void DistancesFromPlateToDisplacedCopyAreColoured()
+        {
+            Object3D* plate = Plate(false);
+            Object3D* copy = Plate(false);
+            try
+            {
+                Translate(copy, 0, 0, 0.3);
+                double[] d = Module1.Object3D_ComputeVertexDistances(plate, new[] { copy }, 1.0, false, Module1.DistanceToNearestSurfacePoint);
+                Assert.Equal(25, d.Length);
+                Assert.All(d, x => Assert.Equal(0.3, x, 5));
+                // The copy faces +z and the plate lies behind it; along the normal it is ahead.
+                Assert.All(Module1.Object3D_ComputeVertexDistances(plate, new[] { copy }, 1.0, true, Module1.DistanceToNearestSurfacePoint), x => Assert.Equal(-0.3, x, 5));
+                Assert.All(Module1.Object3D_ComputeVertexDistances(plate, new[] { copy }, 1.0, true, Module1.DistanceAlongVertexNormal), x => Assert.Equal(0.3, x, 5));
+                Assert.All(Module1.Object3D_ComputeVertexDistances(plate, new[] { copy }, 1.0, false, Module1.DistanceToNearestVertex), x => Assert.Equal(0.3, x, 5));
+                Assert.All(Module1.Object3D_ComputeVertexDistances(plate, new[] { copy }, 0.2, false, 0), x => Assert.True(double.IsNaN(x)));
+
+                float[] u = new float[25];
+                Assert.Equal(0.3, Module1.Object3D_DistancesToTextureCoordinates(plate, new[] { copy }, 1.0, false, 0, 0, double.NaN, double.NaN, u), 5);
+                Assert.All(u, x => Assert.Equal(0.3, x, 5));
+                Module1.Object3D_DistancesToTextureCoordinates(plate, new[] { copy }, 1.0, true, 0, 0, double.NaN, double.NaN, u);
+                Assert.All(u, x => Assert.Equal(0.7, x, 5));
+                // Signed on the scale -1..1; nothing within 0.2 gives the far end and NaN.
+                Module1.Object3D_DistancesToTextureCoordinates(plate, new[] { copy }, 1.0, false, 1, -1.0, double.NaN, double.NaN, u);
+                Assert.All(u, x => Assert.Equal(0.35, x, 5));
+                Assert.True(double.IsNaN(Module1.Object3D_DistancesToTextureCoordinates(plate, new[] { copy }, 0.2, false, 0, 0, double.NaN, double.NaN, u)));
+                Assert.All(u, x => Assert.Equal(1.0, x, 5));
+
+                List<double> perVertex = new List<double>(), weights = new List<double>();
+                double signedMean, max, min;
+                double mean = Module1.Object3D_AverageDistances(plate, copy, 0, true, out signedMean, out max, out min, perVertex, weights);
+                Assert.Equal(0.3, mean, 5);
+                Assert.Equal(-0.3, signedMean, 5);
+                Assert.Equal(-0.3, max, 5);
+                Assert.Equal(25, perVertex.Count);
+                // A vertex weighs a third of its triangles' area: (-1, -1) has two, 0.25 in all.
+                Assert.Equal(0.25 / 3.0, weights[0], 6);
+
+                Module1.Mesh_WriteFalseColors(plate->GetMesh(), perVertex.ToArray(), -0.3, 0.0, false);
+                Assert.Equal(0xFF00FF00u, plate->GetMesh()->GetVertex(12)->GetColor());
+                Module1.Mesh_WriteFalseColors(plate->GetMesh(), perVertex.ToArray(), 0.0, 0.6, false);
+                Assert.Equal(0xFF00FFFFu, plate->GetMesh()->GetVertex(12)->GetColor());
+            }
+            finally
+            {
+                Object3D.Delete(plate);
+                Object3D.Delete(copy);
+            }
+        }
+
+        [Fact]
+        public void FalseColorRampAndTexture()
+        {
+            Assert.Equal(0xFF0000FFu, Module1.FalseColor(0));
+            Assert.Equal(0xFF00FF00u, Module1.FalseColor(0.5));
+            Assert.Equal(0xFFFF0000u, Module1.FalseColor(1));
+            Assert.Equal(0xFFFF0000u, Module1.FalseColor(double.NaN));
+            uint[] tex = Module1.FalseColorTexture1D(10, 0, 1, 0.5, 0.1, false, false);
+            Assert.Equal(Module1.FalseColor(0.05), tex[0]);
+            Assert.Equal(0xFF00FF00u, tex[4]);
+            Assert.Equal(0xFF00FF00u, tex[5]);
+            Assert.Equal(Module1.FalseColor(0.95), tex[9]);
+            Assert.Equal(0x0000FF00u, Module1.FalseColorTexture1D(10, 0, 1, 0.5, 0.1, false, true)[5]);
+            // Inverted coordinates (1 - u) meet an inverted texture: the value 0.15 sits at texel 8.
+            Assert.Equal(0xFF00FF00u, Module1.FalseColorTexture1D(10, 0, 1, 0.15, 0.01, false, false)[1]);
+            Assert.Equal(0xFF00FF00u, Module1.FalseColorTexture1D(10, 0, 1, 0.15, 0.01, true, false)[8]);
+            Assert.Equal(Module1.FalseColor(0.15), Module1.FalseColorTexture1D(10, 0, 1, 0.15, 0.01, true, false)[1]);
+        }
+
+        [Fact]
         public void UnprojectedWindowPointProjectsBack()
         {
             CameraObject* cam = Module1.CameraObject_Create(200, 100);
