@@ -408,6 +408,45 @@ namespace VelneBex.Tests
         }
 
         [Fact]
+        public void MouseDragPansAndTurnsTheView()
+        {
+            MelsaRen.Viewer* v = Module1.Viewer_Create(IntPtr.Zero, 200, 100);
+            try
+            {
+                CameraObject* cam = Module1.Viewer_GetCamera(v);
+                foreach (CameraObject.ViewMode mode in new[] { CameraObject.ViewMode.Orthographic, CameraObject.ViewMode.Perspective })
+                {
+                    Module1.CameraObject_SetViewMode(cam, mode, false);
+                    // A point of the focal plane follows the drag.
+                    Vec3 point = new Vec3(0.3, 0.2, 0);
+                    Vec3 before = Module1.CameraObject_ProjectToWindow(cam, point);
+                    Module1.Viewer_MousePan(v, 20, 10);
+                    Vec3 after = Module1.CameraObject_ProjectToWindow(cam, point);
+                    Assert.Equal(before.x + 20, after.x, 2);
+                    Assert.Equal(before.y + 10, after.y, 2);
+                    Module1.Viewer_MousePan(v, -20, -10);
+                }
+                // Half the viewport height sideways is a quarter turn: the front turns right.
+                Module1.Viewer_MouseRotate(v, 50, 0);
+                float* eye = stackalloc float[3];
+                Module1.CameraObject_GetEye(cam, eye);
+                Assert.True(eye[0] < 0);
+                Assert.Equal(0.0, eye[2], 3);
+                Assert.True(Module1.CameraObject_ProjectToWindow(cam, new Vec3(0, 0, 1)).x > 100);
+                Ray ray = Module1.Viewer_MouseRay(v, 100, 50);
+                Near(new Vec3(1, 0, 0), ray.Direction);
+                Module1.Viewer_DisableUserInput(v);
+                Module1.Viewer_MouseRotate(v, 50, 0);
+                Module1.Viewer_MousePan(v, 5, 5);
+                Near(new Vec3(1, 0, 0), Module1.Viewer_MouseRay(v, 100, 50).Direction);
+            }
+            finally
+            {
+                Module1.Viewer_Destroy(v);
+            }
+        }
+
+        [Fact]
         public void UnprojectedWindowPointProjectsBack()
         {
             CameraObject* cam = Module1.CameraObject_Create(200, 100);
