@@ -193,6 +193,8 @@ public class AsyncOperationWatchDog : IDisposable
 
 	private EventHandler _onStepChanged;
 
+	private System.Threading.CancellationTokenSource myCancellationTokenSource;
+
 	private unsafe Supervisor* m_pNative;
 
 	private string _MainStepLabel = "";
@@ -222,6 +224,30 @@ public class AsyncOperationWatchDog : IDisposable
 		{
 			_onStepChanged = (EventHandler)Delegate.Remove(_onStepChanged, value);
 			GC.KeepAlive(this);
+		}
+	}
+
+	/// <summary>
+	/// Links this watchdog to the token. If registration throws, the half-built instance is
+	/// disposed so the native block is not leaked.
+	/// </summary>
+	public AsyncOperationWatchDog(System.Threading.CancellationToken cancelToken)
+		: this()
+	{
+		bool flag = false;
+		try
+		{
+			System.Threading.CancellationToken cancellationToken = cancelToken;
+			cancellationToken.Register(new Action(this.CancelAsync));
+			GC.KeepAlive((object)this);
+			flag = true;
+		}
+		finally
+		{
+			if (!flag)
+			{
+				((IDisposable)this).Dispose();
+			}
 		}
 	}
 
@@ -271,6 +297,14 @@ public class AsyncOperationWatchDog : IDisposable
 			Module1.DestroySupervisor(ptr);
 			Module1.delete(ptr, 712uL);
 		}
+		// Also disposes the source created by GetOrCreateCancellationTokenSource. A later call
+		// creates a fresh one.
+		System.Threading.CancellationTokenSource tokenSource = myCancellationTokenSource;
+		if (tokenSource != null)
+		{
+			tokenSource.Dispose();
+		}
+		myCancellationTokenSource = null;
 		GC.KeepAlive(this);
 	}
 
@@ -524,6 +558,54 @@ public class AsyncOperationWatchDog : IDisposable
 	public unsafe Supervisor* getNative()
 	{
 		return m_pNative;
+	}
+
+	/// <summary>
+	/// The registration is not stored. If the token is already cancelled, Register runs
+	/// CancelAsync at once on the calling thread.
+	/// </summary>
+	public void RegisterWithCancellationToken(System.Threading.CancellationToken token)
+	{
+		token.Register(new Action(this.CancelAsync));
+		GC.KeepAlive((object)this);
+	}
+
+	public void RegisterWithCancellationTokenSource(System.Threading.CancellationTokenSource tokenSource)
+	{
+		if (tokenSource == null)
+		{
+			throw new ArgumentNullException(nameof(tokenSource));
+		}
+		System.Threading.CancellationTokenSource tokenSource1 = this.myCancellationTokenSource;
+		// The source this watchdog created itself is not linked back to it.
+		if (tokenSource1 != null && object.ReferenceEquals((object)tokenSource, (object)tokenSource1))
+		{
+			GC.KeepAlive((object)this);
+		}
+		else
+		{
+			System.Threading.CancellationToken token = tokenSource.Token;
+			token.Register(new Action(this.CancelAsync));
+			GC.KeepAlive((object)this);
+		}
+	}
+
+	/// <summary>
+	/// Created lazily. If cancellation is already pending, the new source is cancelled at once
+	/// so its token matches the watchdog's state.
+	/// </summary>
+	public System.Threading.CancellationTokenSource GetOrCreateCancellationTokenSource()
+	{
+		if (this.myCancellationTokenSource == null)
+		{
+			this.myCancellationTokenSource = new System.Threading.CancellationTokenSource();
+			if (this.CancellationPending)
+			{
+				this.myCancellationTokenSource.Cancel();
+			}
+		}
+		GC.KeepAlive((object)this);
+		return this.myCancellationTokenSource;
 	}
 
 	/// <summary>

@@ -67,27 +67,6 @@ namespace VelneBex
         private int _changedLabelCountMain;
         private int _changedLabelCountSub;
 
-        /// <summary>
-        /// Links this watchdog to the token. If registration throws, the half-built instance is
-        /// disposed so the native block is not leaked.
-        /// </summary>
-        public AsyncOperationWatchDog(CancellationToken cancelToken) : this()
-        {
-            bool flag = false;
-            try
-            {
-                CancellationToken cancellationToken = cancelToken;
-                cancellationToken.Register(new Action(this.CancelAsync));
-                GC.KeepAlive((object) this);
-                flag = true;
-            }
-            finally
-            {
-                if (!flag)
-                    ((IDisposable) this).Dispose();
-            }
-        }
-
         public AsyncOperationWatchDog()
         {
             this._MainStepLabel = "";
@@ -428,52 +407,6 @@ namespace VelneBex
         /// Raw pointer, null after Dispose. The caller must keep this object alive while using it.
         /// </summary>
         public solveren.threading.Supervisor* getNative() => this.m_pNative;
-
-        /// <summary>
-        /// The registration is not stored. If the token is already cancelled, Register runs
-        /// CancelAsync at once on the calling thread.
-        /// </summary>
-        public void RegisterWithCancellationToken(CancellationToken token)
-        {
-            token.Register(new Action(this.CancelAsync));
-            GC.KeepAlive((object) this);
-        }
-
-        public void RegisterWithCancellationTokenSource(
-          CancellationTokenSource tokenSource)
-        {
-            if (tokenSource == null)
-                throw new ArgumentNullException(nameof (tokenSource));
-            CancellationTokenSource tokenSource1 = this.myCancellationTokenSource;
-            // The source this watchdog created itself is not linked back to it.
-            if (tokenSource1 != null && object.ReferenceEquals((object) tokenSource, (object) tokenSource1))
-            {
-                GC.KeepAlive((object) this);
-            }
-            else
-            {
-                CancellationToken token = tokenSource.Token;
-                token.Register(new Action(this.CancelAsync));
-                GC.KeepAlive((object) this);
-                GC.KeepAlive((object) this);
-            }
-        }
-
-        /// <summary>
-        /// Created lazily. If cancellation is already pending, the new source is cancelled at once
-        /// so its token matches the watchdog's state.
-        /// </summary>
-        public CancellationTokenSource GetOrCreateCancellationTokenSource()
-        {
-            if (this.myCancellationTokenSource == null)
-            {
-                this.myCancellationTokenSource = new CancellationTokenSource();
-                if (this.CancellationPending)
-                    this.myCancellationTokenSource.Cancel();
-            }
-            GC.KeepAlive((object) this);
-            return this.myCancellationTokenSource;
-        }
 
         public void Dispose()
         {
