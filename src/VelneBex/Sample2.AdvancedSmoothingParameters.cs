@@ -86,6 +86,22 @@ namespace VelneBex
 
 
         // -----------------------------------------------
+        // property algorithm
+
+        public unsafe Alg algorithm
+        {
+            get
+            {
+                return (Alg)mAdvancedSmoothingParameters->m_Algorithm;
+            }
+            set
+            {
+                mAdvancedSmoothingParameters->m_Algorithm = (int)value;
+            }
+        }
+
+
+        // -----------------------------------------------
         // getter for mAdvancedSmoothingParameters (private)
 
 
