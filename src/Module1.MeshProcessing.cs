@@ -66,7 +66,7 @@ internal partial class Module1
             }
             CVertex* v = mesh->GetVertex(i);
             Vec3 p = v->GetPosition();
-            (long, long, long) key = GridCell(p, cell);
+            (long, long, long) key = WeldGridCell(p, cell);
             int partner = -1;
             double best = double.MaxValue;
             for (long dx = -1; dx <= 1; dx++)
@@ -82,7 +82,7 @@ internal partial class Module1
                 {
                     CVertex* w = mesh->GetVertex(j);
                     double d = (w->GetPosition() - p).GetLength();
-                    if (d <= maxWeldDistance && d < best && !AreNeighbors(v, w))
+                    if (d <= maxWeldDistance && d < best && !AreEdgeNeighbors(v, w))
                     {
                         best = d;
                         partner = j;
@@ -110,7 +110,7 @@ internal partial class Module1
             {
                 MergeVertexInto(mesh, keep, v);
                 weldedOut[partner] = true;
-                grid[GridCell(keep->GetPosition(), cell)].Remove(partner);
+                grid[WeldGridCell(keep->GetPosition(), cell)].Remove(partner);
                 own.Add(i);
             }
             else
@@ -128,7 +128,7 @@ internal partial class Module1
         return welded;
     }
 
-    private static (long, long, long) GridCell(Vec3 p, double cell)
+    private static (long, long, long) WeldGridCell(Vec3 p, double cell)
     {
         return ((long)Math.Floor(p.x / cell), (long)Math.Floor(p.y / cell), (long)Math.Floor(p.z / cell));
     }
@@ -145,7 +145,7 @@ internal partial class Module1
         return (label & doNotRemoveTheseFeatureLabels) == 0 && (onlyRemoveTheseFeatureLabels == 0 || (label & onlyRemoveTheseFeatureLabels) != 0);
     }
 
-    private static unsafe bool AreNeighbors(CVertex* v, CVertex* w)
+    private static unsafe bool AreEdgeNeighbors(CVertex* v, CVertex* w)
     {
         for (int t = 0; t < (int)v->GetTriangleCount(); t++)
         {
@@ -171,7 +171,7 @@ internal partial class Module1
                 mesh->DetachTriangle(tri);
                 continue;
             }
-            tri->SetVertex(CornerOf(tri, gone), keep);
+            tri->SetVertex(CornerIndexOf(tri, gone), keep);
         }
     }
 
@@ -197,7 +197,7 @@ internal partial class Module1
         return false;
     }
 
-    private static unsafe int CornerOf(CTriangle* tri, CVertex* v)
+    private static unsafe int CornerIndexOf(CTriangle* tri, CVertex* v)
     {
         return tri->GetVertex(0) == v ? 0 : tri->GetVertex(1) == v ? 1 : 2;
     }
@@ -230,7 +230,7 @@ internal partial class Module1
             edges.Sort((e, f) => f.Item3.CompareTo(e.Item3));
             foreach ((IntPtr a, IntPtr b, double length) in edges)
             {
-                if (AreNeighbors((CVertex*)a, (CVertex*)b))
+                if (AreEdgeNeighbors((CVertex*)a, (CVertex*)b))
                 {
                     SplitEdge(mesh, (CVertex*)a, (CVertex*)b);
                     added++;
@@ -244,12 +244,12 @@ internal partial class Module1
         return added;
     }
 
-    private unsafe delegate bool EdgeFilter(CVertex* a, CVertex* b, double length);
+    private unsafe delegate bool MeshEdgeFilter(CVertex* a, CVertex* b, double length);
 
     /// <summary>
     /// Each edge of the mesh once (ends in index order) with its length, if the filter takes it.
     /// </summary>
-    private static unsafe List<(IntPtr, IntPtr, double)> CollectEdges(IMesh* mesh, EdgeFilter filter)
+    private static unsafe List<(IntPtr, IntPtr, double)> CollectEdges(IMesh* mesh, MeshEdgeFilter filter)
     {
         List<(IntPtr, IntPtr, double)> edges = new List<(IntPtr, IntPtr, double)>();
         HashSet<long> seen = new HashSet<long>();
@@ -359,7 +359,7 @@ internal partial class Module1
             {
                 CVertex* a = (CVertex*)pa;
                 CVertex* b = (CVertex*)pb;
-                if (removed[a->GetIndex()] || removed[b->GetIndex()] || !AreNeighbors(a, b)
+                if (removed[a->GetIndex()] || removed[b->GetIndex()] || !AreEdgeNeighbors(a, b)
                     || (b->GetPosition() - a->GetPosition()).GetLength() >= minEdgeLength)
                 {
                     continue;
@@ -412,7 +412,7 @@ internal partial class Module1
         for (int k = 0; k < keep->GetNeighborCount(); k++)
         {
             CVertex* w = keep->GetNeighbor(k);
-            if (w != gone && AreNeighbors(w, gone) && !opposite.Contains(new IntPtr(w)))
+            if (w != gone && AreEdgeNeighbors(w, gone) && !opposite.Contains(new IntPtr(w)))
             {
                 return false;
             }
@@ -437,7 +437,7 @@ internal partial class Module1
         while (gone->GetTriangleCount() > 0)
         {
             CTriangle* tri = gone->GetTriangle(0);
-            tri->SetVertex(CornerOf(tri, gone), keep);
+            tri->SetVertex(CornerIndexOf(tri, gone), keep);
         }
         keep->SetPosition(target);
         return true;
@@ -457,7 +457,7 @@ internal partial class Module1
             {
                 continue;
             }
-            int k = CornerOf(tri, v);
+            int k = CornerIndexOf(tri, v);
             Vec3 p1 = tri->GetVertex((k + 1) % 3)->GetPosition();
             Vec3 p2 = tri->GetVertex((k + 2) % 3)->GetPosition();
             Vec3 before = (p1 - v->GetPosition()).Cross(p2 - v->GetPosition());
@@ -524,8 +524,8 @@ internal partial class Module1
                 {
                     continue;
                 }
-                CVertex* d = other->GetVertex((CornerOf(other, a) + 1) % 3);
-                if (d == c || AreNeighbors(c, d))
+                CVertex* d = other->GetVertex((CornerIndexOf(other, a) + 1) % 3);
+                if (d == c || AreEdgeNeighbors(c, d))
                 {
                     continue;
                 }
@@ -548,7 +548,7 @@ internal partial class Module1
                 }
                 // a b c and b a d become d b c and c a d.
                 tri->SetVertex(k, d);
-                other->SetVertex(CornerOf(other, b), c);
+                other->SetVertex(CornerIndexOf(other, b), c);
                 flips++;
             }
         }
@@ -571,7 +571,7 @@ internal partial class Module1
                 continue;
             }
             Vec3 p = v->GetPosition();
-            Vec3 normal = VertexNormal(v);
+            Vec3 normal = SumOfTriangleNormals(v);
             if (normal.GetLength() == 0.0)
             {
                 continue;
@@ -600,7 +600,7 @@ internal partial class Module1
     /// <summary>
     /// The sum of the (area-weighted) normals of the vertex's triangles; zero when they cancel.
     /// </summary>
-    private static unsafe Vec3 VertexNormal(CVertex* v)
+    private static unsafe Vec3 SumOfTriangleNormals(CVertex* v)
     {
         Vec3 normal = Vec3.Zero;
         for (int t = 0; t < (int)v->GetTriangleCount(); t++)
@@ -641,7 +641,7 @@ internal partial class Module1
             {
                 CVertex* a = (CVertex*)pa;
                 CVertex* b = (CVertex*)pb;
-                if (removed[a->GetIndex()] || removed[b->GetIndex()] || !AreNeighbors(a, b))
+                if (removed[a->GetIndex()] || removed[b->GetIndex()] || !AreEdgeNeighbors(a, b))
                 {
                     continue;
                 }

@@ -48,7 +48,7 @@ internal partial class Module1
         }
         for (int t = 0; t < mesh->GetTriangleCount() && (onlyCheckForTheseFlags & ERRFLAG_DEGENERATE_TRIANGLES) != 0; t++)
         {
-            if (IsDegenerate(mesh->GetTriangle(t)))
+            if (IsDegenerateTriangle(mesh->GetTriangle(t)))
             {
                 flags |= ERRFLAG_DEGENERATE_TRIANGLES;
                 break;
@@ -85,7 +85,7 @@ internal partial class Module1
         {
             flags |= ERRFLAG_BAD_SIGNED_DISTANCES;
         }
-        if (!open && !flipped && (onlyCheckForTheseFlags & ERRFLAG_INSIDE_OUT) != 0 && SignedVolume(mesh) < 0.0)
+        if (!open && !flipped && (onlyCheckForTheseFlags & ERRFLAG_INSIDE_OUT) != 0 && EnclosedSignedVolume(mesh) < 0.0)
         {
             flags |= ERRFLAG_INSIDE_OUT;
         }
@@ -96,14 +96,14 @@ internal partial class Module1
         return flags;
     }
 
-    private static unsafe bool IsDegenerate(CTriangle* tri)
+    private static unsafe bool IsDegenerateTriangle(CTriangle* tri)
     {
         Vec3 a = tri->GetVertex(0)->GetPosition(), b = tri->GetVertex(1)->GetPosition(), c = tri->GetVertex(2)->GetPosition();
         double longest = Math.Max((b - a).GetLengthSqr(), Math.Max((c - b).GetLengthSqr(), (a - c).GetLengthSqr()));
         return longest == 0.0 || (b - a).Cross(c - a).GetLength() <= 1e-7 * longest;
     }
 
-    private static unsafe double SignedVolume(IMesh* mesh)
+    private static unsafe double EnclosedSignedVolume(IMesh* mesh)
     {
         double volume = 0.0;
         for (int t = 0; t < mesh->GetTriangleCount(); t++)
@@ -158,7 +158,7 @@ internal partial class Module1
             {
                 common++;
                 cornerOfS = k;
-                cornerOfT = CornerOf(t, s->GetVertex(k));
+                cornerOfT = CornerIndexOf(t, s->GetVertex(k));
             }
         }
         if (common >= 2)

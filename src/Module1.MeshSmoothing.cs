@@ -75,7 +75,7 @@ internal partial class Module1
         {
             CVertex* v = mesh->GetVertex(i);
             original[i] = v->GetPosition();
-            neighbourhood[i] = Neighbourhood(v, parameters->m_SmoothRadius);
+            neighbourhood[i] = SmoothingNeighbourhood(v, parameters->m_SmoothRadius);
             bool moves = neighbourhood[i].Length > 0
                 && PassesFeatureLabels(v, parameters->m_IgnoreTheseFeatureLabels, parameters->m_RestrictToTheseFeatureLabels)
                 && !(parameters->m_KeepBoundariesFixed != 0 && v->IsBoundaryPoint());
@@ -163,7 +163,7 @@ internal partial class Module1
     /// The indices of the vertices within radius of v along the mesh's edges (v left out), or of
     /// its direct neighbours when radius is 0 or less or reaches none of them.
     /// </summary>
-    private static unsafe int[] Neighbourhood(CVertex* v, float radius)
+    private static unsafe int[] SmoothingNeighbourhood(CVertex* v, float radius)
     {
         List<int> result = new List<int>();
         if (radius > 0.0f)
@@ -186,7 +186,7 @@ internal partial class Module1
         return result.ToArray();
     }
 
-    private static Vec3 Centre(Vec3[] p, int[] neighbours)
+    private static Vec3 NeighbourhoodCentre(Vec3[] p, int[] neighbours)
     {
         Vec3 sum = Vec3.Zero;
         foreach (int j in neighbours)
@@ -205,7 +205,7 @@ internal partial class Module1
         Vec3[] u = new Vec3[p.Length];
         for (int i = 0; i < p.Length; i++)
         {
-            u[i] = neighbourhood[i].Length == 0 ? Vec3.Zero : Centre(p, neighbourhood[i]) - p[i];
+            u[i] = neighbourhood[i].Length == 0 ? Vec3.Zero : NeighbourhoodCentre(p, neighbourhood[i]) - p[i];
         }
         return u;
     }
@@ -248,7 +248,7 @@ internal partial class Module1
         Vec3[] result = new Vec3[p.Length];
         for (int i = 0; i < p.Length; i++)
         {
-            Vec3 correction = neighbourhood[i].Length == 0 ? Vec3.Zero : b[i] * beta + Centre(b, neighbourhood[i]) * (1.0 - beta);
+            Vec3 correction = neighbourhood[i].Length == 0 ? Vec3.Zero : b[i] * beta + NeighbourhoodCentre(b, neighbourhood[i]) * (1.0 - beta);
             result[i] = p[i] - correction * weight[i];
         }
         return result;
@@ -257,7 +257,7 @@ internal partial class Module1
     /// <summary>
     /// The vertex normals (area-weighted, unit length; zero where the triangles cancel).
     /// </summary>
-    private static Vec3[] Normals(Vec3[] p, int[] corners)
+    private static Vec3[] VertexNormals(Vec3[] p, int[] corners)
     {
         Vec3[] normals = new Vec3[p.Length];
         for (int t = 0; t < corners.Length; t += 3)
@@ -298,7 +298,7 @@ internal partial class Module1
     /// </summary>
     private static double MeanHeightVariance(Vec3[] p, int[][] neighbourhood, double[] weight, int[] corners)
     {
-        Vec3[] normals = Normals(p, corners);
+        Vec3[] normals = VertexNormals(p, corners);
         double sum = 0.0;
         int count = 0;
         for (int i = 0; i < p.Length; i++)
@@ -320,7 +320,7 @@ internal partial class Module1
     /// </summary>
     private static Vec3[] AdaptiveMMSEStep(Vec3[] p, int[][] neighbourhood, double[] weight, int[] corners, double noiseVariance)
     {
-        Vec3[] normals = Normals(p, corners);
+        Vec3[] normals = VertexNormals(p, corners);
         Vec3[] result = (Vec3[])p.Clone();
         for (int i = 0; i < p.Length; i++)
         {
