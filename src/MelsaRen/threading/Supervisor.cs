@@ -108,6 +108,7 @@ namespace solveren.threading
         internal void SetTimeout(uint milliSeconds)
         {
             long deadline = Stopwatch.GetTimestamp() + (long)(milliSeconds * (double)Stopwatch.Frequency / 1000.0);
+            // 0 would mean no deadline.
             Volatile.Write(ref m_pState->m_Deadline, deadline == 0 ? 1 : deadline);
         }
     }
