@@ -447,6 +447,39 @@ namespace VelneBex.Tests
         }
 
         [Fact]
+        public void AcceleratedQueriesAgreeWithPlainOnesUnderSkewedMatrix()
+        {
+            Object3D* obj = Sphere(1.0, 3);
+            try
+            {
+                // Turned about z, stretched along x, moved.
+                float* m = stackalloc float[16];
+                m[0] = 0f; m[1] = 2f; m[4] = -0.5f; m[5] = 0f; m[10] = 1f; m[12] = 1f; m[13] = -2f; m[14] = 3f; m[15] = 1f;
+                obj->SetMatrixToWorld(m);
+                Random random = new Random(7);
+                for (int i = 0; i < 20; i++)
+                {
+                    Vec3 p = new Vec3(random.NextDouble() * 8 - 3, random.NextDouble() * 8 - 6, random.NextDouble() * 8 - 1);
+                    Ray ray = new Ray(p, new Vec3(1, -2, 3) - p);
+                    MeshHit plain = default, fast = default, plainRay = default, fastRay = default;
+                    Module1.Object3D_InitMeshAccelerators(obj, false, false);
+                    bool found = Module1.Object3D_FindNearestPoint(obj, p, double.MaxValue, 0, 0, Vec3.Zero, null, &plain);
+                    bool hitPlain = Module1.Object3D_FindRayIntersection(obj, ray, 0, double.MaxValue, 0, 0, &plainRay);
+                    Module1.Object3D_InitMeshAccelerators(obj, true, true);
+                    Assert.True(found && Module1.Object3D_FindNearestPoint(obj, p, double.MaxValue, 0, 0, Vec3.Zero, null, &fast));
+                    Assert.Equal(plain.Distance, fast.Distance, 9);
+                    // Rays towards the centre always hit.
+                    Assert.True(hitPlain && Module1.Object3D_FindRayIntersection(obj, ray, 0, double.MaxValue, 0, 0, &fastRay));
+                    Assert.Equal(plainRay.Distance, fastRay.Distance, 9);
+                }
+            }
+            finally
+            {
+                Object3D.Delete(obj);
+            }
+        }
+
+        [Fact]
         public void UnprojectedWindowPointProjectsBack()
         {
             CameraObject* cam = Module1.CameraObject_Create(200, 100);
