@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using MelsaRen;
 using VelneBex;
 
@@ -48,10 +49,12 @@ internal partial class Module1
     /// The hit of the world ray on the object's mesh nearest to the ray origin, at a world
     /// distance from minDist to maxDist (both sides of a triangle count). False, with hit
     /// untouched, for no hit, an invalid ray, no mesh or a transformation without inverse.
+    /// Without an accelerator for rays, numberOfThreads above 1 shares the triangles out among
+    /// that many threads.
     /// </summary>
-    internal static unsafe bool Object3D_FindRayIntersection(Object3D* obj, Ray ray, double minDist, double maxDist, int ignoreFL, int restrictFL, MeshHit* hit)
+    internal static unsafe bool Object3D_FindRayIntersection(Object3D* obj, Ray ray, double minDist, double maxDist, int ignoreFL, int restrictFL, MeshHit* hit, int numberOfThreads = 0)
     {
-        List<MeshHit> hits = RayHits(obj, ray, minDist, maxDist, ignoreFL, restrictFL, true);
+        List<MeshHit> hits = RayHits(obj, ray, minDist, maxDist, ignoreFL, restrictFL, true, numberOfThreads);
         if (hits.Count == 0)
         {
             return false;
@@ -67,7 +70,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe MeshHit[] Object3D_FindRayIntersections(Object3D* obj, Ray ray, double minDist, double maxDist, int ignoreFL, int restrictFL)
     {
-        List<MeshHit> hits = RayHits(obj, ray, minDist, maxDist, ignoreFL, restrictFL, false);
+        List<MeshHit> hits = RayHits(obj, ray, minDist, maxDist, ignoreFL, restrictFL, false, 0);
         hits.Sort((a, b) => a.Distance.CompareTo(b.Distance));
         List<MeshHit> distinct = new List<MeshHit>(hits.Count);
         foreach (MeshHit h in hits)
@@ -85,7 +88,7 @@ internal partial class Module1
         return distinct.ToArray();
     }
 
-    static unsafe List<MeshHit> RayHits(Object3D* obj, Ray ray, double minDist, double maxDist, int ignoreFL, int restrictFL, bool nearestOnly)
+    static unsafe List<MeshHit> RayHits(Object3D* obj, Ray ray, double minDist, double maxDist, int ignoreFL, int restrictFL, bool nearestOnly, int numberOfThreads)
     {
         List<MeshHit> hits = new List<MeshHit>();
         IMesh* mesh = obj == null ? null : obj->GetMesh();
@@ -105,7 +108,34 @@ internal partial class Module1
         double tMin = Math.Max(0.0, minDist) / length;
         double tMax = maxDist / length;
         MeshAccelerator* acc = mesh->HasAcceleratorForRays() ? mesh->GetAccelerator() : null;
-        if (acc == null)
+        if (acc == null && nearestOnly && numberOfThreads > 1)
+        {
+            // Each thread takes every numberOfThreads-th triangle; the nearest of their hits wins.
+            IntPtr meshPtr = (IntPtr)mesh;
+            int n = mesh->GetTriangleCount();
+            List<MeshHit>[] partial = new List<MeshHit>[numberOfThreads];
+            double tEnd = tMax;
+            Parallel.For(0, numberOfThreads, k =>
+            {
+                IMesh* m = (IMesh*)meshPtr;
+                List<MeshHit> own = new List<MeshHit>();
+                double ownMax = tEnd;
+                for (int i = k; i < n; i += numberOfThreads)
+                {
+                    RayTriangle(m->GetTriangle(i), o, d, tMin, ref ownMax, ignoreFL, restrictFL, true, own);
+                }
+                partial[k] = own;
+            });
+            foreach (List<MeshHit> own in partial)
+            {
+                if (own.Count > 0 && (hits.Count == 0 || own[0].Distance < hits[0].Distance))
+                {
+                    hits.Clear();
+                    hits.Add(own[0]);
+                }
+            }
+        }
+        else if (acc == null)
         {
             int n = mesh->GetTriangleCount();
             for (int i = 0; i < n; i++)

@@ -471,6 +471,9 @@ namespace VelneBex.Tests
                     // Rays towards the centre always hit.
                     Assert.True(hitPlain && Module1.Object3D_FindRayIntersection(obj, ray, 0, double.MaxValue, 0, 0, &fastRay));
                     Assert.Equal(plainRay.Distance, fastRay.Distance, 9);
+                    Module1.Object3D_InitMeshAccelerators(obj, false, false);
+                    Assert.True(Module1.Object3D_FindRayIntersection(obj, ray, 0, double.MaxValue, 0, 0, &fastRay, 3));
+                    Assert.True(fastRay.Triangle == plainRay.Triangle);
                 }
             }
             finally
