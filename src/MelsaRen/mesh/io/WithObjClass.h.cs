@@ -33,5 +33,18 @@ public struct SaveOptions
 public enum MeshFileFormat
 {
 	DeduceFromFile = 0,
+	STL_BINARY = 1,
+	STL_ASCII = 2,
+	OFF_BINARY = 3,
+	OFF_ASCII = 4,
+	PointList = 6,
+	OBJ_ASCII = 8,
+	WRL_ASCII = 10,
+	XYZ_ASCII = 12,
+	PLY_BINARY = 13,
+	ASC_ASCII = 18,
+	CURVE_ASCII = 20,
+	XYZ_WITH_NORMALS_ASCII = 26,
+	PLY_ASCII = 28,
 }
 }
