@@ -1,5 +1,6 @@
 using MelsaRen;
-using MelsaRen.mesh.io;
+using MeshFileFormat = MelsaRen.mesh.io.MeshFileFormat;
+using MeshFileWriter = MelsaRen.mesh.io.MeshFileWriter;
 using VelneBex;
 
 /// <summary>
