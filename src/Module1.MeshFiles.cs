@@ -63,4 +63,36 @@ internal partial class Module1
         }
         return (int)RetVal.Success;
     }
+
+    /// <summary>
+    /// Where __SaveToDebugFile writes: the folder "MelsaRen/debug" in the temporary directory.
+    /// </summary>
+    internal static string DebugFileDirectory
+    {
+        get { return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "MelsaRen", "debug"); }
+    }
+
+    /// <summary>
+    /// Saves mesh for debugging to relativePathToFile below DebugFileDirectory (a rooted path is
+    /// taken as it is), creating the folders on the way, in the format of the file's extension;
+    /// otherwise as Mesh_SaveToFile, whose RetVal code it returns.
+    /// </summary>
+    internal static unsafe int Mesh_SaveToDebugFile(IMesh* mesh, string relativePathToFile, float* matrixToWorld)
+    {
+        if (string.IsNullOrEmpty(relativePathToFile))
+        {
+            return (int)RetVal.NullPointerError;
+        }
+        string fileName;
+        try
+        {
+            fileName = System.IO.Path.Combine(DebugFileDirectory, relativePathToFile);
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName));
+        }
+        catch (System.Exception e) when (e is System.IO.IOException || e is System.UnauthorizedAccessException || e is System.ArgumentException || e is System.NotSupportedException)
+        {
+            return (int)RetVal.FileOpenFailed;
+        }
+        return Mesh_SaveToFile(mesh, MeshFileFormat.DeduceFromFile, fileName, matrixToWorld);
+    }
 }

@@ -117,6 +117,20 @@ namespace VelneBex.Tests
         }
 
         [Fact]
+        public void DebugFileGoesBelowTheDebugFolder()
+        {
+            string rel = Path.Combine("t" + Guid.NewGuid().ToString("N"), "cube.obj");
+            string file = Path.Combine(Module1.DebugFileDirectory, rel);
+            try
+            {
+                Assert.Equal(0, Module1.Mesh_SaveToDebugFile(m, rel, null));
+                Assert.Equal(8, File.ReadAllLines(file).Count(l => l.StartsWith("v ")));
+            }
+            finally { Directory.Delete(Path.GetDirectoryName(file), true); }
+            Assert.Equal((int)RetVal.FileFormatUnknown, Module1.Mesh_SaveToDebugFile(m, "x.unknown", null));
+        }
+
+        [Fact]
         public void CryptoOnlyMeshIsNotSaved()
         {
             NativeModule.EnforceSaveMeshToFileAllowCryptoOnly(m);
