@@ -7,7 +7,8 @@ using MelsaRen;
 /// The engine's texture functions: the texture slots of meshes (amlk, anno, aoje under the names
 /// ViewerObject's texture configuration calls; the TextureSlot_* functions), textures made from
 /// bitmaps and image files and given back as bitmaps, and the 1D colour-scale textures. Colours
-/// are ARGB (alpha in the top byte), as System.Drawing.Color.ToArgb gives them.
+/// are ARGB (alpha in the top byte), as System.Drawing.Color.ToArgb gives them. A texture made
+/// here is held by its caller, who gives it back with Texture_Release.
 /// </summary>
 internal partial class Module1
 {
@@ -265,12 +266,13 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Frees a texture that no slot holds (true); one that a slot holds stays (false).
+    /// Gives back the caller's hold on the texture (every Texture_Create* and Texture_LoadFromFile
+    /// gives its caller one); the texture lives on while a mesh texture slot holds it. Null does
+    /// nothing.
     /// </summary>
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool Texture_DeleteIfUnused(Texture* texture)
+    internal static unsafe void Texture_Release(Texture* texture)
     {
-        return Texture.DeleteIfUnused(texture);
+        Texture.Release(texture);
     }
 
     /// <summary>

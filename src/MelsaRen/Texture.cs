@@ -8,9 +8,9 @@ namespace MelsaRen
     /// in the top byte) row by row from row 0, which is the row of texture coordinate 0; a 1D
     /// texture is one row. A texture without alpha channel keeps every pixel opaque. It may carry
     /// the bytes and extension of the image file it was loaded from, and the value range a 1D
-    /// colour scale spans (NaN when the range is given where it is used). Texture slots of meshes
-    /// count their holds (AddRef / Release): the last release frees it; a texture no slot holds
-    /// is freed by DeleteIfUnused.
+    /// colour scale spans (NaN when the range is given where it is used). Its holders are counted:
+    /// the creator holds a new texture, each mesh texture slot that takes it adds a hold
+    /// (AddRef), and every holder gives its hold back with Release; the last one frees it.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct Texture
@@ -38,7 +38,7 @@ namespace MelsaRen
         /// <summary>
         /// A texture of width by height pixels (each at least 1), all 0 (transparent black, or
         /// opaque black without alpha), dimension 1 for a single row (a 1D texture) and 2
-        /// otherwise; no range, no original file. No slot holds it yet.
+        /// otherwise; no range, no original file. The caller holds it (one Release due).
         /// </summary>
         public static Texture* Create(int width, int height, bool hasAlpha)
         {
@@ -47,6 +47,7 @@ namespace MelsaRen
             t->m_Width = Math.Max(1, width);
             t->m_Height = Math.Max(1, height);
             t->m_Dimension = t->m_Height == 1 ? 1 : 2;
+            t->m_RefCount = 1;
             t->m_HasAlpha = hasAlpha ? (byte)1 : (byte)0;
             t->m_RangeMin = double.NaN;
             t->m_RangeMax = double.NaN;
@@ -186,20 +187,6 @@ namespace MelsaRen
             {
                 Free(t);
             }
-        }
-
-        /// <summary>
-        /// Frees a texture that no slot holds and returns true; false (and nothing freed) for one
-        /// that is held, or for null.
-        /// </summary>
-        public static bool DeleteIfUnused(Texture* t)
-        {
-            if (t == null || t->m_RefCount > 0)
-            {
-                return false;
-            }
-            Free(t);
-            return true;
         }
 
         private static void Free(Texture* t)

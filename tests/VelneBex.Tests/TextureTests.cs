@@ -34,12 +34,12 @@ namespace VelneBex.Tests
                             Assert.Equal(bmp.GetPixel(x, y).ToArgb(), back.GetPixel(x, y).ToArgb());
                 }
                 Assert.Empty(Module1.Texture_GetOriginalDataBlob(t));
-                Assert.True(Module1.Texture_DeleteIfUnused(t));
+                Module1.Texture_Release(t);
 
                 // Without alpha channel every pixel comes back opaque.
                 t = Module1.Texture_CreateFromBitmap(bmp, false, false);
                 Assert.Equal(Color.FromArgb(255, 200, 0, 0).ToArgb(), (int)t->GetPixel(2, 0));
-                Module1.Texture_DeleteIfUnused(t);
+                Module1.Texture_Release(t);
             }
             Assert.True(Module1.Texture_CreateFromBitmap(null, true, false) == null);
         }
@@ -57,7 +57,7 @@ namespace VelneBex.Tests
                 Assert.Equal(".png", Module1.Texture_GetOriginalFileExtension(t));
                 Assert.True(Module1.Texture_IsFlippedVerticallyOnImport(t));
                 Assert.Equal(Color.FromArgb(255, 10, 20, 30).ToArgb(), (int)t->GetPixel(0, 1));
-                Module1.Texture_DeleteIfUnused(t);
+                Module1.Texture_Release(t);
                 File.WriteAllText(file, "not an image");
                 Assert.True(Module1.Texture_LoadFromFile(file, true) == null);
                 Assert.True(Module1.Texture_LoadFromFile(file + ".missing", true) == null);
@@ -76,27 +76,27 @@ namespace VelneBex.Tests
             Assert.Equal(0xFFFF0000u, t->GetPixel(254, 0));
             Assert.Equal(0xFF808080u, t->GetPixel(255, 0));
             Assert.Equal(-1.0, t->m_RangeMin);
-            Module1.Texture_DeleteIfUnused(t);
+            Module1.Texture_Release(t);
             t = Module1.Texture_CreateFalseColor1D(true, 0u, 0u, true, false, double.NaN, double.NaN);
             Assert.Equal(0xFFFF0000u, t->GetPixel(1, 0));
             for (int x = 0; x < t->GetWidth(); x++)
                 Assert.False(t->GetPixel(x, 0) == 0xFF00FF00u);
-            Module1.Texture_DeleteIfUnused(t);
+            Module1.Texture_Release(t);
 
             t = Module1.Texture_CreateFalseColor1DTwoSided(0xFF0000FFu, 0xFFFFFFFFu, 0xFFFF0000u, 0u, 0xFF000000u, true);
             Assert.Equal(0xFF0000FFu, t->GetPixel(0, 0));
             Assert.Equal(0xFF000000u, t->GetPixel(255, 0));
             Assert.Equal(0xFFFEFEFFu, t->GetPixel(127, 0)); // white lies between texels 127 and 128
             Assert.Equal(0xFFFFFEFEu, t->GetPixel(128, 0));
-            Module1.Texture_DeleteIfUnused(t);
+            Module1.Texture_Release(t);
 
             t = Module1.Texture_CreateTwoColor1D(0x80FF0000u, 0xFF00FF00u, false);
             Assert.Equal(2, t->GetWidth());
             Assert.Equal(0xFFFF0000u, t->GetPixel(0, 0)); // no alpha channel: opaque
-            Module1.Texture_DeleteIfUnused(t);
+            Module1.Texture_Release(t);
             t = Module1.Texture_CreateDiscreteColor1D(new[] { 1u, 0x80000002u, 3u }, true);
             Assert.Equal(0x80000002u, t->GetPixel(1, 0));
-            Module1.Texture_DeleteIfUnused(t);
+            Module1.Texture_Release(t);
             Assert.True(Module1.Texture_CreateDiscreteColor1D(new uint[0], true) == null);
         }
 
@@ -111,7 +111,8 @@ namespace VelneBex.Tests
             Assert.True(Module1.TextureSlot_SetTexture(slot, t, true));
             Assert.True(Module1.TextureSlot_GetTexture(slot) == t && Module1.TextureSlot_IsEnabled(slot));
             Assert.True(Module1.anno(slot, 0) && !Module1.anno(slot, 3) && !Module1.anno(null, 0));
-            Assert.False(Module1.Texture_DeleteIfUnused(t)); // held by the slot
+            Module1.Texture_Release(t); // the slot still holds it
+            Assert.Equal(1, t->m_RefCount);
 
             TextureDescriptor* other = Module1.amlk(m, 2);
             Module1.TextureSlot_SetMaterialMode(other, 2, 0xFF112233u);
@@ -121,8 +122,11 @@ namespace VelneBex.Tests
             Module1.aoje((Renderer*)0x1000, slot);
             Assert.True(Module1.TextureSlot_GetRenderer(slot) == (Renderer*)0x1000);
 
+            Texture* image;
             using (Bitmap bmp = Sample())
-                Assert.True(Module1.TextureSlot_SetTexture(slot, Module1.Texture_CreateFromBitmap(bmp, true, false), false)); // t released
+                image = Module1.Texture_CreateFromBitmap(bmp, true, false);
+            Assert.True(Module1.TextureSlot_SetTexture(slot, image, false)); // t freed
+            Module1.Texture_Release(image);
             Assert.Equal(3, Module1.TextureSlot_GetTexture(slot)->GetWidth());
             Assert.False(Module1.anno(slot, 0));
             m->DeleteTextureSlots();
