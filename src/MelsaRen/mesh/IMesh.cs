@@ -56,7 +56,7 @@ namespace MelsaRen
         }
 
         /// <summary>
-        /// Frees the mesh with its vertices, triangles and metadata; a shared mesh (AddOwner) only
+        /// Frees the mesh with its vertices, triangles, metadata, accelerator and texture slots; a shared mesh (AddOwner) only
         /// loses one holder. Null does nothing.
         /// </summary>
         public static void Delete(IMesh* mesh)
@@ -71,6 +71,8 @@ namespace MelsaRen
                 return;
             }
             mesh->Clear();
+            mesh->FreeAccelerators();
+            mesh->DeleteTextureSlots();
             Module1.acyc(mesh->m_VertexChunks);
             Module1.ytt(mesh->m_TriangleChunks);
             GCHandle.FromIntPtr(mesh->m_MetaData).Free();
