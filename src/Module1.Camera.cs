@@ -389,6 +389,41 @@ internal partial class Module1
 
     internal static unsafe bool CameraObject_IsViewModeChangeByUserLocked(CameraObject* cam) => cam->m_ViewModeChangeByUserLocks > 0;
 
+    /// <summary>
+    /// Sets the perspective field of view (degrees, kept within 1..179). With
+    /// tryKeepingObjectSizesOnScreenFixed the eye moves so that the frustum at the centre keeps
+    /// its height. Listeners of the perspective state hear of it while perspective is on.
+    /// </summary>
+    internal static unsafe void CameraObject_SetPerspectiveViewFOV(CameraObject* cam, float fovDegrees, bool tryKeepingObjectSizesOnScreenFixed)
+    {
+        if (float.IsNaN(fovDegrees))
+        {
+            return;
+        }
+        float fov = Math.Max(1f, Math.Min(179f, fovDegrees));
+        double height = PerspectiveHeightAt(cam, CameraObject_GetImagePlaneDistanceToFocalPoint(cam));
+        cam->m_View.FieldOfViewDegrees = fov;
+        if (tryKeepingObjectSizesOnScreenFixed)
+        {
+            MoveEyeToFocalDistance(cam, DistanceForPerspectiveHeight(cam, height));
+        }
+        CameraObjectCallbacks* cb = cam->m_pCallbacks;
+        if (cb != null && CameraObject_GetPerspectiveViewMode(cam))
+        {
+            (cb->m_OnPerspectiveChanged.Target as Action<bool, float>)?.Invoke(true, fov);
+        }
+    }
+
+    /// <summary>The shift of the view frustum off the view axis (x, y; z unused).</summary>
+    internal static unsafe void CameraObject_GetViewFrustumOffset(CameraObject* cam, float* xyz) { Copy3(cam->m_FrustumOffset, xyz); }
+
+    internal static unsafe void CameraObject_SetViewFrustumOffset(CameraObject* cam, float* xyz) { Copy3(xyz, cam->m_FrustumOffset); }
+
+    /// <summary>
+    /// A native 16-float matrix (the camera's blocks) as a Matrix4; the block stays the camera's.
+    /// </summary>
+    internal static unsafe VelneBex.Matrix4 yje(float* matrix16) => new VelneBex.Matrix4((IntPtr)matrix16, false);
+
     // ---------------------------------------------------------------- matrices
 
     /// <summary>

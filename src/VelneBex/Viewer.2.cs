@@ -75,10 +75,10 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             // This static property reads and writes a process-wide native setting, not one tied to
             // a single viewer.
-            return (GpuDriverWorkaroundFlags)Module1.aobo();
+            return (GpuDriverWorkaroundFlags)Module1.Renderer_GetRendererBugWorkaroundFlags();
         }
         set {
-            Module1.aobp((DentalRenderer.GpuDriverWorkaroundFlags)value);
+            Module1.Renderer_SetRendererBugWorkaroundFlags((DentalRenderer.GpuDriverWorkaroundFlags)value);
         }
     }
 
@@ -712,7 +712,7 @@ public partial class Viewer : UserControl, ISerializable {
         get {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
-                int pResult = Module1.RenderWindow_TouchScreenFingersOnScreenCountRightNow(pThis, (long)0, (long)0, (long)0, (long)0, (long)0);
+                int pResult = Module1.RenderWindow_TouchScreenFingersOnScreenCountRightNow(pThis);
                 GC.KeepAlive(this);
                 return pResult;
             }

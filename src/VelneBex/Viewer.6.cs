@@ -330,7 +330,7 @@ namespace VelneBex
         public unsafe void RemoveViewClipPlane(int planeID)
 
         {
-            Module1.RemoveViewClipPlane(m_pViewer, planeID);
+            Module1.Viewer_RemoveViewClipPlane(m_pViewer, planeID);
             GC.KeepAlive(this);
         }
 
@@ -409,7 +409,7 @@ namespace VelneBex
                 {
                     result = null;
                 }
-                else if (Module1.IsDrawingOffscreen(ptr))
+                else if (Module1.Viewer_IsDrawingOffscreen(ptr))
                 {
                     GC.KeepAlive(this);
                     result = true;
@@ -435,7 +435,7 @@ namespace VelneBex
             {
                 return false;
             }
-            bool result = Module1.GetViewClipPlanesEnabled(ptr, index);
+            bool result = Module1.Viewer_GetViewClipPlaneEnabled(ptr, index);
             // Keeps this control reachable until the native call has returned, because only a raw
             // pointer taken from it is in use during the call.
             GC.KeepAlive(this);
@@ -449,7 +449,7 @@ namespace VelneBex
                 MelsaRen.Viewer* ptr = m_pViewer;
                 if (ptr != null)
                 {
-                    Module1.SetViewClipPlanesEnabled(ptr, index, onOff);
+                    Module1.Viewer_SetViewClipPlaneEnabled(ptr, index, onOff);
                     GC.KeepAlive(this);
                 }
             }
@@ -463,7 +463,7 @@ namespace VelneBex
             {
                 return false;
             }
-            bool result = Module1.GetViewClipPlaneDrawIntersectionLine(ptr, planeID);
+            bool result = Module1.Viewer_GetViewClipPlaneDrawIntersectionLine(ptr, planeID);
             GC.KeepAlive(this);
             return result;
         }
@@ -474,7 +474,7 @@ namespace VelneBex
                 MelsaRen.Viewer* ptr = m_pViewer;
                 if (ptr != null)
                 {
-                    Module1.SetViewClipPlaneDrawIntersectionLine(ptr, planeID, drawIntersectionLine);
+                    Module1.Viewer_SetViewClipPlaneDrawIntersectionLine(ptr, planeID, drawIntersectionLine);
                     GC.KeepAlive(this);
                 }
             }
@@ -494,7 +494,7 @@ namespace VelneBex
                 {
                     return 1f;
                 }
-                float result = Module1.GetViewClipPlaneIntersectionLineWidth(ptr, planeID);
+                float result = Module1.Viewer_GetViewClipPlaneIntersectionLineWidth(ptr, planeID);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -504,7 +504,7 @@ namespace VelneBex
                     MelsaRen.Viewer* ptr = m_pViewer;
                     if (ptr != null)
                     {
-                        Module1.SetViewClipPlaneIntersectionLineWidth(ptr, planeID, value);
+                        Module1.Viewer_SetViewClipPlaneIntersectionLineWidth(ptr, planeID, value);
                         GC.KeepAlive(this);
                     }
                 }
@@ -581,7 +581,7 @@ namespace VelneBex
                 {
                     return 0.0;
                 }
-                double result = Module1.GetViewWidth(ptr);
+                double result = Module1.Viewer_GetViewWidth(ptr);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -599,7 +599,7 @@ namespace VelneBex
                 if (ptr2 != null)
                 {
                     // The native side takes a float, so precision beyond float is lost.
-                    Module1.SetViewWidth(ptr2, (float)ptr);
+                    Module1.Viewer_SetViewWidth(ptr2, (float)ptr);
                 }
                 GC.KeepAlive(this);
             }
@@ -615,7 +615,7 @@ namespace VelneBex
                 {
                     return 0.0;
                 }
-                double result = Module1.GetViewHeight(ptr);
+                double result = Module1.Viewer_GetViewHeight(ptr);
                 GC.KeepAlive(this);
                 return result;
             }
@@ -631,7 +631,7 @@ namespace VelneBex
                 MelsaRen.Viewer* ptr = m_pViewer;
                 if (ptr != null)
                 {
-                    Module1.SetViewHeight(ptr, (float)ptr_1);
+                    Module1.Viewer_SetViewHeight(ptr, (float)ptr_1);
                 }
                 GC.KeepAlive(this);
             }

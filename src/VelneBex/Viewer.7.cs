@@ -394,7 +394,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				if (viewer == null) {
 					return false;
 				}
-				var ret = Module1.annb(Module1.Viewer_GetRenderer(viewer));
+				var ret = Module1.Renderer_GetUseAmbientOcclusion(Module1.Viewer_GetRenderer(viewer));
 				GC.KeepAlive(this);
 				return ret;
 			}
@@ -403,7 +403,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			unchecked {
 				var viewer = getViewerNative();
 				if (viewer != null) {
-					Module1.annc(viewer, value);
+					Module1.Viewer_SetUseAmbientOcclusion(viewer, value);
 					GC.KeepAlive(this);
 				}
 			}
@@ -412,14 +412,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionDistance {
 		get {
 			unchecked {
-				var ret = Module1.anmz();
+				var ret = Module1.Renderer_GetAmbientOcclusionDistance();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anna(value);
+				Module1.Renderer_SetAmbientOcclusionDistance(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -427,14 +427,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionPower {
 		get {
 			unchecked {
-				var ret = Module1.anmy();
+				var ret = Module1.Renderer_GetAmbientOcclusionPower();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmx(value);
+				Module1.Renderer_SetAmbientOcclusionPower(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -442,14 +442,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public int AmbientOcclusionKernelsize {
 		get {
 			unchecked {
-				var ret = Module1.anmw();
+				var ret = Module1.Renderer_GetAmbientOcclusionKernelsize();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmv(value);
+				Module1.Renderer_SetAmbientOcclusionKernelsize(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -457,14 +457,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionSpatialVariance {
 		get {
 			unchecked {
-				var ret = Module1.anmu();
+				var ret = Module1.Renderer_GetAmbientOcclusionSpatialVariance();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmt(value);
+				Module1.Renderer_SetAmbientOcclusionSpatialVariance(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -472,14 +472,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionIntensityVariance {
 		get {
 			unchecked {
-				var ret = Module1.anms();
+				var ret = Module1.Renderer_GetAmbientOcclusionIntensityVariance();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmr(value);
+				Module1.Renderer_SetAmbientOcclusionIntensityVariance(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -487,14 +487,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public int AmbientOcclusionDownsamplingFactor {
 		get {
 			unchecked {
-				var ret = Module1.anmq();
+				var ret = Module1.Renderer_GetAmbientOcclusionDownsamplingFactor();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmp(value);
+				Module1.Renderer_SetAmbientOcclusionDownsamplingFactor(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -502,14 +502,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionOutputMinClamp {
 		get {
 			unchecked {
-				var ret = Module1.anmo();
+				var ret = Module1.Renderer_GetAmbientOcclusionOutputMinClamp();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmn(value);
+				Module1.Renderer_SetAmbientOcclusionOutputMinClamp(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -517,14 +517,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionOutputMaxClamp {
 		get {
 			unchecked {
-				var ret = Module1.anmm();
+				var ret = Module1.Renderer_GetAmbientOcclusionOutputMaxClamp();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anml(value);
+				Module1.Renderer_SetAmbientOcclusionOutputMaxClamp(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -532,14 +532,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionInputMinClamp {
 		get {
 			unchecked {
-				var ret = Module1.anmk();
+				var ret = Module1.Renderer_GetAmbientOcclusionInputMinClamp();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmj(value);
+				Module1.Renderer_SetAmbientOcclusionInputMinClamp(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -547,14 +547,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public float AmbientOcclusionInputMaxClamp {
 		get {
 			unchecked {
-				var ret = Module1.anmi();
+				var ret = Module1.Renderer_GetAmbientOcclusionInputMaxClamp();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmh(value);
+				Module1.Renderer_SetAmbientOcclusionInputMaxClamp(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -562,14 +562,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public bool AmbientOcclusionMultiBounceApprox {
 		get {
 			unchecked {
-				var ret = Module1.anmg();
+				var ret = Module1.Renderer_GetAmbientOcclusionMultiBounceApprox();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmf(value);
+				Module1.Renderer_SetAmbientOcclusionMultiBounceApprox(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -577,14 +577,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public bool AmbientOcclusionUseCS {
 		get {
 			unchecked {
-				var ret = Module1.anme();
+				var ret = Module1.Renderer_GetAmbientOcclusionUseCS();
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.anmd(value);
+				Module1.Renderer_SetAmbientOcclusionUseCS(value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -592,14 +592,14 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe bool LimitUserZoom {
 		get {
 			unchecked {
-				var ret = Module1.GetLimitUserZoom(m_pViewer);
+				var ret = Module1.Viewer_GetLimitUserZoom(m_pViewer);
 				GC.KeepAlive(this);
 				return ret;
 			}
 		}
 		set {
 			unchecked {
-				Module1.SetLimitUserZoom(m_pViewer, value);
+				Module1.Viewer_SetLimitUserZoom(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -607,7 +607,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MinimumUserZoomWidth {
 		set {
 			unchecked {
-				Module1.SetMinimumUserZoomWidth(m_pViewer, value);
+				Module1.Viewer_SetMinimumUserZoomWidth(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -615,7 +615,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MaximumUserZoomWidth {
 		set {
 			unchecked {
-				Module1.SetMaximumUserZoomWidth(m_pViewer, value);
+				Module1.Viewer_SetMaximumUserZoomWidth(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -623,7 +623,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MinimumUserZoomHeight {
 		set {
 			unchecked {
-				Module1.SetMinimumUserZoomHeight(m_pViewer, value);
+				Module1.Viewer_SetMinimumUserZoomHeight(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -631,7 +631,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe float MaximumUserZoomHeight {
 		set {
 			unchecked {
-				Module1.SetMaximumUserZoomHeight(m_pViewer, value);
+				Module1.Viewer_SetMaximumUserZoomHeight(m_pViewer, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -660,13 +660,13 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public unsafe void ViewerDotNet_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
 		unchecked {
 			this.IdleMode = false;
-			Module1.anlp(m_pViewer, (int)e.KeyCode);
+			Module1.Viewer_KeyDown(m_pViewer, (int)e.KeyCode);
 			TriggerRedrawViewerOnGuiEventIfNecessary();
 		}
 	}
 	public unsafe void ViewerDotNet_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e) {
 		unchecked {
-			Module1.anlo(m_pViewer, (int)e.KeyCode);
+			Module1.Viewer_KeyUp(m_pViewer, (int)e.KeyCode);
 			this.IdleMode = false;
 			TriggerRedrawViewerOnGuiEventIfNecessary();
 		}
@@ -692,8 +692,8 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// One wheel notch maps to 1.0. With the usual scroll delta of 120, a delta of -240
 				// is passed as -2.0. A zero delta, or wheel input with Shift or Ctrl held, is not
 				// forwarded.
-				Module1.MouseWheel(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
-				if (this.IdleMode && Module1.GetIsAnimationRunning(m_pViewer) != 0) {
+				Module1.Viewer_MouseWheel(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
+				if (this.IdleMode && Module1.Viewer_GetIsAnimationRunning(m_pViewer) != 0) {
 					this.IdleMode = false;
 				}
 			}
@@ -707,7 +707,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			if (this.IdleMode) {
 				// In idle mode, a redraw only happens, and idle mode only ends, when the native
 				// GetIsIdleViewerDrawn check returns true.
-				if (!Module1.GetIsIdleViewerDrawn(m_pViewer)) {
+				if (!Module1.Viewer_GetIsIdleViewerDrawn(m_pViewer)) {
 					return;
 				}
 				this.IdleMode = false;
@@ -741,7 +741,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	protected override unsafe void OnGotFocus(System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.anlf(m_pViewer);
+				Module1.Viewer_QueryCallback_Got_KeyboardHotkey_DocumentActivation(m_pViewer);
 				if (!this.ViewerInputFocus) {
 					this.ViewerInputFocus = true;
 				}
@@ -764,7 +764,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	protected override unsafe void OnLostFocus(System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				if (this.TouchScreenAutoResetToggleButtonsOnLostFocus || !Module1.anfq()) {
+				if (this.TouchScreenAutoResetToggleButtonsOnLostFocus || !Module1.Viewer_TouchScreenUseTwoCoordTouchDown()) {
 					this.TouchScreenResetTouchDownFingerDataNow();
 					this.SetTouchScreenButtonStateAllOff();
 				}
@@ -781,7 +781,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_Enter(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
+				Module1.Viewer_InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			this.IdleMode = false;
 			this.EnforceDrawNow();
@@ -790,7 +790,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_MouseEnter(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
+				Module1.Viewer_InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			this.IdleMode = false;
 		}
@@ -798,7 +798,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ViewerDotNet_MouseLeave(object sender, System.EventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
+				Module1.Viewer_InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			GC.KeepAlive(this);
 		}
@@ -821,7 +821,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	private unsafe void ContextMenu_OnClosed(object sender, System.Windows.Forms.ToolStripDropDownClosedEventArgs e) {
 		unchecked {
 			if (m_pViewer != null) {
-				Module1.InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
+				Module1.Viewer_InvalidateLastRenderResult(m_pViewer, true, -1, -1, -1);
 			}
 			GC.KeepAlive(this);
 		}

@@ -208,7 +208,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
           // Without a native viewer, input is not disabled and the reference is dropped. Release
           // then does not call Viewer_EnableUserInput without a matching disable.
           if (ptr != null)
-            Viewer_DisableUserInput(ptr);
+            Module1.Viewer_DisableUserInput(ptr);
           else
             m_viewerRef = null;
           viewer.updatedContextMenusDisabled();
@@ -235,7 +235,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
           {
             MelsaRen.Viewer* ptr = viewer.getViewerNative();
             if (ptr != null)
-              Viewer_EnableUserInput(ptr);
+              Module1.Viewer_EnableUserInput(ptr);
             viewer.updatedContextMenusDisabled();
           }
           GC.KeepAlive((object)this);
@@ -273,7 +273,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
           GC.KeepAlive((object)this);
         else
         {
-          Viewer_DisableUserZoom(ptr);
+          Module1.Viewer_DisableUserZoom(ptr);
           GC.KeepAlive((object)this);
         }
       }
@@ -288,7 +288,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
           GC.KeepAlive((object)this);
         else
         {
-          Viewer_EnableUserZoom(ptr);
+          Module1.Viewer_EnableUserZoom(ptr);
           GC.KeepAlive((object)this);
         }
       }
@@ -438,7 +438,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     // The native mode is reset to None only while a click list exists, so finishing twice does not
     // touch the native viewer again.
     if (m_PolygonSelectionClicks != null)
-      Viewer_SetPolygonSelectionMode(m_pViewer, MelsaRen.PolygonSelectionModeBase.None);
+      Module1.Viewer_SetPolygonSelectionMode(m_pViewer, MelsaRen.PolygonSelectionModeBase.None);
     List<PolygonSelectionClick> selectionClicks = m_PolygonSelectionClicks;
     // The list is detached before any event is raised, so handlers that read
     // PolygonSelectionClicks see null. The detached list goes to OnPolygonSelectionModeDone as the
@@ -596,7 +596,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       // Without a native viewer the getter reports 1.0 and the setter does nothing.
       if (pViewer == null)
         return 1.0;
-      double viewerRotCenterVisRadius = Viewer_GetViewerRotCenterVisRadius(pViewer);
+      double viewerRotCenterVisRadius = Module1.Viewer_GetViewerRotCenterVisRadius(pViewer);
       // Keeps this object reachable until the native call has returned.
       GC.KeepAlive((object) this);
       return viewerRotCenterVisRadius;
@@ -607,7 +607,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       if (pViewer != null)
       {
         // The native side stores a float, so precision beyond float is lost on a round trip.
-        Viewer_SetViewerRotCenterVisRadius(pViewer, (float) value);
+        Module1.Viewer_SetViewerRotCenterVisRadius(pViewer, (float) value);
         GC.KeepAlive((object) this);
       }
     }
@@ -620,7 +620,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       MelsaRen.Viewer* pViewer = m_pViewer;
       if (pViewer == null)
         return false;
-      bool rotCenterDuringRot = Viewer_GetViewerRotCenterDuringRot(pViewer);
+      bool rotCenterDuringRot = Module1.Viewer_GetViewerRotCenterDuringRot(pViewer);
       GC.KeepAlive((object) this);
       return rotCenterDuringRot;
     }
@@ -629,7 +629,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       MelsaRen.Viewer* pViewer = m_pViewer;
       if (pViewer != null)
       {
-        Viewer_SetViewerRotCenterVisibleDuringRot(pViewer, value);
+        Module1.Viewer_SetViewerRotCenterVisibleDuringRot(pViewer, value);
         GC.KeepAlive((object) this);
       }
     }
@@ -679,13 +679,13 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       // the current renderer.
       if (pViewer == null)
         return 0.0;
-      MelsaRen.Renderer* rendererCurrent = Viewer_GetRendererCurrent(pViewer);
+      MelsaRen.Renderer* rendererCurrent = Module1.Viewer_GetRenderer(pViewer);
       if (rendererCurrent == null)
       {
         GC.KeepAlive((object) this);
         return 0.0;
       }
-      double textOutlineDeviation = Renderer_GetTextOutlineDeviation(rendererCurrent);
+      double textOutlineDeviation = Module1.Renderer_GetTextOutlineDeviation(rendererCurrent);
       GC.KeepAlive((object) this);
       return textOutlineDeviation;
     }
@@ -694,7 +694,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       MelsaRen.Viewer* pViewer = m_pViewer;
       if (pViewer != null)
       {
-        MelsaRen.Renderer* rendererCurrent = Viewer_GetRendererCurrent(pViewer);
+        MelsaRen.Renderer* rendererCurrent = Module1.Viewer_GetRenderer(pViewer);
         if (rendererCurrent == null)
         {
           GC.KeepAlive((object) this);
@@ -702,7 +702,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         else
         {
           // Narrowed to float, and silently ignored when no renderer exists.
-          Renderer_SetTextOutlineDeviation(rendererCurrent, (float) value);
+          Module1.Renderer_SetTextOutlineDeviation(rendererCurrent, (float) value);
           GC.KeepAlive((object) this);
         }
       }
@@ -717,14 +717,14 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       MelsaRen.Viewer* pViewer = m_pViewer;
       if (pViewer != null)
       {
-        MelsaRen.Renderer* rendererCurrent = Viewer_GetRendererCurrent(pViewer);
+        MelsaRen.Renderer* rendererCurrent = Module1.Viewer_GetRenderer(pViewer);
         if (rendererCurrent == null)
         {
           GC.KeepAlive((object) this);
         }
         else
         {
-          Renderer_SetAmdFlickringMitigation(rendererCurrent, value);
+          Module1.Renderer_SetAmdFlickringMitigation(rendererCurrent, value);
           GC.KeepAlive((object) this);
         }
       }
@@ -785,7 +785,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
   private unsafe void m_thread_timer_for_redraw_callback(object o)
   {
     MelsaRen.Viewer* pViewer = m_pViewer;
-    if (pViewer == null || !Viewer_Draw(pViewer, 0L))
+    if (pViewer == null || !Module1.Viewer_Draw(pViewer, 0L))
       GC.KeepAlive((object) this);
   }
 

@@ -90,7 +90,7 @@ namespace VelneBex
         {
             // The fallback is handed to the native conversion unchanged, and the result is cast
             // back without further range checks.
-            return (ViewerCamera.ViewMode)Module1.akrw(i, (MelsaRen.CameraObject.ViewMode)fallback);
+            return (ViewerCamera.ViewMode)Module1.CameraObject_ViewModeFromInt(i, (MelsaRen.CameraObject.ViewMode)fallback);
         }
 
         public virtual VelneBex.Vec3 Location
@@ -113,7 +113,7 @@ namespace VelneBex
             MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
             if (cameraObject != null)
             {
-                Module1.akrf(cameraObject);
+                Module1.CameraObject_LookAtFrustumCenter(cameraObject);
                 System.GC.KeepAlive(this);
             }
         }
@@ -123,7 +123,7 @@ namespace VelneBex
             MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
             if (cameraObject != null)
             {
-                Module1.akre(cameraObject);
+                Module1.CameraObject_ExitImageViewerModeToNextBestPerspectiveView(cameraObject);
                 System.GC.KeepAlive(this);
             }
         }
@@ -142,7 +142,7 @@ namespace VelneBex
                 return 1;
             }
             
-            double result = Module1.akqx(cameraObject);
+            double result = Module1.CameraObject_GetOrthographicZoomFactor(cameraObject);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -159,7 +159,7 @@ namespace VelneBex
                 // The value is narrowed to float, keeping about 7 significant digits; anything
                 // beyond float range, such as 1e39, becomes infinity. The width and height setters
                 // narrow the same way.
-                Module1.akqw(cameraObject, (float)zf);
+                Module1.CameraObject_SetOrthographicZoomFactor(cameraObject, (float)zf);
                 System.GC.KeepAlive(this);
             }
         }
@@ -172,7 +172,7 @@ namespace VelneBex
                 return 1;
             }
             
-            double result = Module1.akqv(cameraObject);
+            double result = Module1.CameraObject_GetOrthographicZoomFactorRelativeToPixelSize(cameraObject);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -182,7 +182,7 @@ namespace VelneBex
             MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
             if (cameraObject != null)
             {
-                Module1.akqr(cameraObject, (float)w);
+                Module1.CameraObject_SetOrthographicViewWidth(cameraObject, (float)w);
                 System.GC.KeepAlive(this);
             }
         }
@@ -195,7 +195,7 @@ namespace VelneBex
                 return 1;
             }
             
-            double result = Module1.akqq(cameraObject);
+            double result = Module1.CameraObject_GetOrthographicViewWidth(cameraObject);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -205,7 +205,7 @@ namespace VelneBex
             MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
             if (cameraObject != null)
             {
-                Module1.akqp(cameraObject, (float)h);
+                Module1.CameraObject_SetOrthographicViewHeight(cameraObject, (float)h);
                 System.GC.KeepAlive(this);
             }
         }
@@ -218,7 +218,7 @@ namespace VelneBex
                 return 1;
             }
             
-            double result = Module1.akqo(cameraObject);
+            double result = Module1.CameraObject_GetOrthographicViewHeight(cameraObject);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -239,7 +239,7 @@ namespace VelneBex
                 return result;
             }
             
-            Matrix4 result2 = Module1.yje(Module1.akqm(cameraObject));
+            Matrix4 result2 = Module1.yje(Module1.CameraObject_GetScreenMatrix(cameraObject));
             System.GC.KeepAlive(this);
             return result2;
         }
@@ -258,7 +258,7 @@ namespace VelneBex
                 return result;
             }
             
-            Matrix4 result2 = Module1.yje(Module1.akql(cameraObject));
+            Matrix4 result2 = Module1.yje(Module1.CameraObject_GetRenderMatrix(cameraObject));
             System.GC.KeepAlive(this);
             return result2;
         }
@@ -277,7 +277,7 @@ namespace VelneBex
                 return result;
             }
             
-            Matrix4 result2 = Module1.yje(Module1.akqk(cameraObject));
+            Matrix4 result2 = Module1.yje(Module1.CameraObject_GetProjectionMatrix(cameraObject));
             System.GC.KeepAlive(this);
             return result2;
         }
@@ -294,7 +294,7 @@ namespace VelneBex
                 return false;
             }
             
-            bool result = Module1.akqj(cameraObject);
+            bool result = Module1.CameraObject_GetPerspectiveViewMode(cameraObject);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -306,7 +306,7 @@ namespace VelneBex
                 return ViewerCamera.ViewMode.Orthographic;
             }
             
-            MelsaRen.CameraObject.ViewMode result = (MelsaRen.CameraObject.ViewMode) Module1.akqi(cameraObject);
+            MelsaRen.CameraObject.ViewMode result = (MelsaRen.CameraObject.ViewMode) Module1.CameraObject_GetViewMode(cameraObject);
             System.GC.KeepAlive(this);
             return (ViewerCamera.ViewMode) result;
         }
@@ -331,7 +331,7 @@ namespace VelneBex
                 }
 
                 // tryKeepingObjectSizesOnScreenFixedByMovingTheCamera is passed through unchanged.
-                Module1.akqh(this.m_pNativeCamera, (MelsaRen.CameraObject.ViewMode)mode, tryKeepingObjectSizesOnScreenFixedByMovingTheCamera);
+                Module1.CameraObject_SetViewMode(this.m_pNativeCamera, (MelsaRen.CameraObject.ViewMode)mode, tryKeepingObjectSizesOnScreenFixedByMovingTheCamera);
                 System.GC.KeepAlive(this);
                 return;
             }
@@ -364,7 +364,7 @@ namespace VelneBex
                 }
             }
 
-            bool result = Module1.akqg(this.m_pNativeCamera, (MelsaRen.CameraObject.ViewMode) mode);
+            bool result = Module1.CameraObject_SetViewModeByUser(this.m_pNativeCamera, (MelsaRen.CameraObject.ViewMode) mode);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -378,7 +378,7 @@ namespace VelneBex
                 return 90;
             }
 
-            double result = Module1.akqe(cameraObject);
+            double result = Module1.CameraObject_GetPerspectiveViewFOV(cameraObject);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -391,7 +391,7 @@ namespace VelneBex
                 return 1;
             }
 
-            double result = Module1.akpn(cameraObject);
+            double result = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(cameraObject);
             System.GC.KeepAlive(this);
             return result;
         }
@@ -535,7 +535,7 @@ namespace VelneBex
                 }
 
                 // Reports false when there is no native camera.
-                bool result = Module1.akpm(cameraObject);
+                bool result = Module1.CameraObject_IsViewModeChangeByUserLocked(cameraObject);
                 System.GC.KeepAlive(this);
                 return result;
             }
@@ -548,6 +548,127 @@ namespace VelneBex
         public unsafe MelsaRen.CameraObject* GetNative()
         {
             return this.m_pNativeCamera;
+        }
+
+        /// <summary>
+        /// Binds to the viewer's native camera and routes its notifications to the events above. A
+        /// viewer without a native viewer leaves the camera unbound (all pointers null).
+        /// </summary>
+        protected unsafe void Initialize(Viewer viewer)
+        {
+            this.m_viewer = viewer;
+            if (viewer is null)
+            {
+                return;
+            }
+            MelsaRen.Viewer* nativeViewer = viewer.getViewerNative();
+            if (nativeViewer == null)
+            {
+                return;
+            }
+            this.m_pNativeViewer = nativeViewer;
+            this.m_pNativeCamera = Module1.Viewer_GetCamera(nativeViewer);
+            if (this.m_pNativeCamera == null)
+            {
+                return;
+            }
+            this.m_pCameraCallbacks = Module1.CameraObjectCallbacks_Create(
+                mode => this.InvokeOnViewModeChanged((ViewerCamera.ViewMode)mode),
+                (perspective, fov) => this.InvokeOnViewerPerspectiveChanged(perspective, fov),
+                locked => this.InvokOnViewModeChangeByUserLockChangede(locked));
+            Module1.CameraObject_SetCallbacks(this.m_pNativeCamera, this.m_pCameraCallbacks);
+            System.GC.KeepAlive(viewer);
+        }
+
+        /// <summary>
+        /// Detaches the notifications (only from a native viewer that still lives) and forgets the
+        /// native pointers; calling it twice does nothing more.
+        /// </summary>
+        protected unsafe void Deinitialize()
+        {
+            if (this.m_pNativeCamera != null && Module1.Viewer_IsAlive(this.m_pNativeViewer))
+            {
+                Module1.CameraObject_SetCallbacks(this.m_pNativeCamera, null);
+            }
+            Module1.CameraObjectCallbacks_Destroy(this.m_pCameraCallbacks);
+            this.m_pCameraCallbacks = null;
+            this.m_pNativeCamera = null;
+            this.m_pNativeViewer = null;
+            this.m_viewer = null;
+        }
+
+        /// <summary>
+        /// The eye position; Vec3.NaN without a native camera.
+        /// </summary>
+        public unsafe Vec3 GetViewPosition()
+        {
+            MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
+            if (cameraObject == null)
+            {
+                return Vec3.NaN;
+            }
+            float* eye = stackalloc float[3];
+            Module1.CameraObject_GetEye(cameraObject, eye);
+            System.GC.KeepAlive(this);
+            return new Vec3(eye[0], eye[1], eye[2]);
+        }
+
+        /// <summary>
+        /// Moves the eye and keeps the point looked at and the up vector; refused (unchanged) when
+        /// the eye would land on that point.
+        /// </summary>
+        public unsafe void SetViewPosition(Vec3 position)
+        {
+            MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
+            if (cameraObject == null || position.isNaN_Or_Infinity)
+            {
+                return;
+            }
+            float* eye = stackalloc float[3] { (float)position.x, (float)position.y, (float)position.z };
+            float* center = stackalloc float[3];
+            float* up = stackalloc float[3];
+            Module1.CameraObject_GetCenter(cameraObject, center);
+            Module1.CameraObject_GetUp(cameraObject, up);
+            Module1.CameraObject_SetLookAt(cameraObject, eye, center, up);
+            System.GC.KeepAlive(this);
+        }
+
+        public unsafe Vec3 GetViewFrustumOffset()
+        {
+            MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
+            if (cameraObject == null)
+            {
+                return Vec3.Zero;
+            }
+            float* offset = stackalloc float[3];
+            Module1.CameraObject_GetViewFrustumOffset(cameraObject, offset);
+            System.GC.KeepAlive(this);
+            return new Vec3(offset[0], offset[1], offset[2]);
+        }
+
+        public unsafe void SetViewFrustumOffset(Vec3 offset)
+        {
+            MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
+            if (cameraObject != null)
+            {
+                float* xyz = stackalloc float[3] { (float)offset.x, (float)offset.y, (float)offset.z };
+                Module1.CameraObject_SetViewFrustumOffset(cameraObject, xyz);
+                System.GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>
+        /// Sets the perspective field of view in degrees. A null or false
+        /// tryKeepingObjectSizesOnScreenFixedByMovingTheCamera leaves the eye where it is.
+        /// </summary>
+        public unsafe void SetPerspectiveViewFOV(double fov, System.Nullable<bool> tryKeepingObjectSizesOnScreenFixedByMovingTheCamera)
+        {
+            MelsaRen.CameraObject* cameraObject = this.m_pNativeCamera;
+            if (cameraObject != null)
+            {
+                Module1.CameraObject_SetPerspectiveViewFOV(cameraObject, (float)fov, tryKeepingObjectSizesOnScreenFixedByMovingTheCamera == true);
+                System.GC.KeepAlive(this);
+            }
         }
 
         protected unsafe ViewerCamera(Viewer viewer)
@@ -625,7 +746,7 @@ namespace VelneBex.CameraUtils
                         // temp is cleared only after Module1.akpl returns. If it throws, the
                         // finally block frees the raw block, and no constructed object is left
                         // behind.
-                        MelsaRen.CameraUtils.ViewModeChangeByUserLock* temp2 = Module1.akpl(temp, cameraObject);
+                        MelsaRen.CameraUtils.ViewModeChangeByUserLock* temp2 = Module1.CameraUtils_ViewModeChangeByUserLock_Init(temp, cameraObject);
                         temp = null;
                         this.m_lock = temp2;
                     }
@@ -656,7 +777,7 @@ namespace VelneBex.CameraUtils
             {
                 // Module1.akpk runs on the object before its memory is freed. Nulling m_lock
                 // afterwards makes a repeated Dispose a no-op.
-                Module1.akpk(@lock);
+                Module1.CameraUtils_ViewModeChangeByUserLock_Deinit(@lock);
                 Module1.delete((void*)@lock, 8UL);
             }
             this.m_lock = null;
@@ -716,7 +837,7 @@ namespace VelneBex.CameraUtils
                 temp = (MelsaRen.CameraUtils.TemporaryViewSetupGuard*)Module1.@new(104UL);
                 if (temp != null)
                 {
-                    MelsaRen.CameraUtils.TemporaryViewSetupGuard* temp2 = Module1.akpj(temp, cameraObject);
+                    MelsaRen.CameraUtils.TemporaryViewSetupGuard* temp2 = Module1.CameraUtils_TemporaryViewSetupGuard_Init(temp, cameraObject);
                     temp = null;
                     this.m_guard = temp2;
                 }
@@ -744,7 +865,7 @@ namespace VelneBex.CameraUtils
             MelsaRen.CameraUtils.TemporaryViewSetupGuard* guard = this.m_guard;
             if (guard != null)
             {
-                Module1.akpi(guard);
+                Module1.CameraUtils_TemporaryViewSetupGuard_Deinit(guard);
                 Module1.delete((void*)guard, 104UL);
             }
             // Nulling m_guard makes a repeated Dispose a no-op.

@@ -53,6 +53,7 @@ namespace MelsaRen
         internal fixed float m_ScreenMatrix[16];
         internal fixed float m_RenderMatrix[16];
         internal fixed float m_ProjectionMatrix[16];
+        internal fixed float m_FrustumOffset[3];
         internal VelneBex.CameraUtils.CameraObjectCallbacks* m_pCallbacks;
     }
 }
