@@ -76,4 +76,13 @@ internal partial class Module1
         }
         return result;
     }
+
+    /// <summary>
+    /// The name of a result code, e.g. "FileOpenFailed"; a number outside the enum gives the
+    /// number.
+    /// </summary>
+    internal static string RetValToString(VelneBex.RetVal rv)
+    {
+        return rv.ToString();
+    }
 }

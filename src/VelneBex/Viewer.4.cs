@@ -39,7 +39,7 @@ public partial class Viewer
                 saveMeshFilter = saveMeshFilter + "|" + DotNetString.Gettext("Image") + "|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
                 // Encrypted output gets no catch-all entry, so only the listed types can be
                 // chosen.
-                if (this.CustomerOutputEncrypted)
+                if (CustomerOutputEncrypted)
                     return saveMeshFilter;
                 saveMeshFilter = saveMeshFilter + "|" + DotNetString.Gettext("Any") + "|*.*";
             }
@@ -75,9 +75,9 @@ public partial class Viewer
             string withNormalsExtension = MelsaRenNatives.CryptoPointCloudWithNormalsExtension;
             // With encrypted output and no point-cloud extension, the mesh extension is used
             // instead. This keeps the result from collapsing to a bare "*".
-            if (this.CustomerOutputEncrypted && Strings.Len((object) withNormalsExtension) == 0)
+            if (CustomerOutputEncrypted && Strings.Len((object) withNormalsExtension) == 0)
                 withNormalsExtension = MelsaRenNatives.CryptoMeshSaveExtension;
-            if (this.CustomerOutputEncrypted)
+            if (CustomerOutputEncrypted)
                 return "*" + withNormalsExtension;
             string str = "*.xyzn;*.xyznb;*.xyz;*.asc;*.curve";
             // Appended only when non-empty. An empty extension would add ";*", which matches every
@@ -220,7 +220,7 @@ public partial class Viewer
             }
             // The KeepAlive calls stop the finalizer from running while the native viewer pointer
             // is still in use.
-            bool flag = NativeMethods.GetSuppressUserInput(viewerNative);
+            bool flag = Module1.Viewer_GetSuppressUserInput(viewerNative);
             GC.KeepAlive((object) this);
             return flag;
         }
@@ -239,13 +239,13 @@ public partial class Viewer
             MelsaRen.Viewer* viewerNative = this.getViewerNative();
             if (viewerNative == null)
                 return false;
-            bool flag = NativeMethods.GetSuppressUserZoom(viewerNative);
+            bool flag = Module1.Viewer_GetSuppressUserZoom(viewerNative);
             GC.KeepAlive((object) this);
             return flag;
         }
     }
 
-    public static string RetValToString(RetVal rv) => NativeMethods.RetValToString(rv);
+    public static string RetValToString(RetVal rv) => Module1.RetValToString(rv);
 
     /// <summary>
     /// Lays out one item and, up to maxDepth levels, its drop-down items. At depth 0 only the item

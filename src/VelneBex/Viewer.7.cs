@@ -900,7 +900,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
       {
         if (pViewer != null)
         {
-          pViewer->SetOverlayOrUnderlayImage(setOverlay, (MelsaRen.ColorRGBA*) (void*)IntPtr.Zero, 0, 0, 0, 0, 0, targetX, targetY);
+          Module1.Viewer_SetOverlayOrUnderlayImage(pViewer, setOverlay, (MelsaRen.ColorRGBA*) (void*)IntPtr.Zero, 0, 0, 0, 0, 0, targetX, targetY);
 				}
 				// The KeepAlive calls keep this control, and with it the native viewer it owns,
 				// from being finalized while a raw native pointer taken from it is still in use.
@@ -941,11 +941,11 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// The whole bitmap is passed from offset 0,0. The pointer is only valid until
 				// UnlockBits in the finally block, so the native call must copy the pixels or
 				// finish using them before it returns.
-				pViewer->SetOverlayOrUnderlayImage(setOverlay, (MelsaRen.ColorRGBA*)Scan0AddressArgForNative, iXOffset, iYOffset, col, row, stridedummy, targetX, targetY);
+				Module1.Viewer_SetOverlayOrUnderlayImage(pViewer, setOverlay, (MelsaRen.ColorRGBA*)Scan0AddressArgForNative, iXOffset, iYOffset, col, row, stridedummy, targetX, targetY);
 			}
 			catch (Exception ex)
 			{
-				LogPrintf("SetOverlayOrUnderlayImage " + ex);
+				MelsaRenNatives.LogPrintf("SetOverlayOrUnderlayImage " + ex);
 			}
 			finally
 			{

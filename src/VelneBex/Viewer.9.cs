@@ -103,12 +103,12 @@ namespace VelneBex
         /// <summary>
         /// Takes a raw native pointer, so callers need unsafe code. Pairs with GetObject3DRef.
         /// </summary>
-        void SetObject3DRef(ViewerObject vobj, MelsaRen.ng* objRef);
+        void SetObject3DRef(ViewerObject vobj, global::MelsaRen.Object3D* objRef);
 
         /// <summary>
         /// Takes a native pointer as well as the viewer object and returns a native pointer.
         /// </summary>
-        MelsaRen.ng* GetObject3DRef(MelsaRen.ng* p0, ViewerObject vobj);
+        global::MelsaRen.Object3D* GetObject3DRef(global::MelsaRen.Object3D* p0, ViewerObject vobj);
 
     };
 

@@ -1,0 +1,1173 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Windows.Forms;
+using VelneBex.Animation;
+
+namespace VelneBex
+{
+    /// <summary>
+    /// The viewer's start, draw loop, scene list and view: what no decompiled file held. The
+    /// control creates its native viewer (the stand-in of src/MelsaRen/Viewer) when its window
+    /// handle is created and releases it when the handle is destroyed or the control is disposed.
+    /// </summary>
+    public partial class Viewer
+    {
+        private const string PickingWorkIssue = "Picking, objects under the cursor, polygon selection cut, distance colouring";
+        private const string MeshWorkIssue = "Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers";
+
+        [NonSerialized]
+        private BackgroundGradient m_BackgroundGradient;
+        [NonSerialized]
+        private ScaleSettings m_ScaleSettings = new ScaleSettings();
+        [NonSerialized]
+        private bool m_IdleMode;
+        [NonSerialized]
+        private Action<string, int> m_NativePrintfCallback;
+        [NonSerialized]
+        private readonly Stopwatch m_AnimationClock = Stopwatch.StartNew();
+
+        public Viewer()
+        {
+            m_pInfo = new ViewerDotNetSerializableInfo();
+            m_Map_ID_TO_ViewerObject = new SortedDictionary<int, WeakReferenceT<ViewerObject>>();
+            m_ViewerObjectsAddedToViewer = new Dictionary<ViewerObject, bool>();
+            m_ObjectsUnderCursor = new List<ObjectPartInfo>();
+            m_ObjectsUnderCursorConsideringRenderDepthOffset = new List<ObjectPartInfo>();
+            m_OverlayRenderControls = new SortedList<Control, OverlayRenderControlInfo>(new ControlOrder());
+            m_ViewerRendererSettingsForThisViewer = m_ViewerRendererSettingsForNewViewers;
+            m_TouchScreenEnabled = m_TouchScreenEnabledForNewViewers;
+            m_StylusPenSupportEnabled = m_StylusPenSupportEnabledForNewViewers;
+            m_RefreshTimeInMillisecondsIdleModeOff = 15;
+            m_RefreshTimeInMillisecondsIdleModeOn = 250;
+            m_RendererInitializationState = RetVal.NotInitialized;
+
+            components = new System.ComponentModel.Container();
+            timerCallNativeDraw = new System.Windows.Forms.Timer(components);
+            timerCallNativeDraw.Interval = m_RefreshTimeInMillisecondsIdleModeOff;
+            timerCallNativeDraw.Tick += timerCallNativeDraw_Tick;
+
+            SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.Selectable, true);
+            KeyDown += ViewerDotNet_KeyDown;
+            KeyUp += ViewerDotNet_KeyUp;
+            KeyPress += ViewerDotNet_KeyPress;
+            MouseMove += ViewerDotNet_MouseMove;
+            MouseDown += ViewerDotNet_MouseDown;
+            MouseUp += ViewerDotNet_MouseUp;
+            MouseWheel += ViewerDotNet_MouseWheel;
+            Layout += ViewerDotNet_Layout;
+            Enter += ViewerDotNet_Enter;
+            MouseEnter += ViewerDotNet_MouseEnter;
+            MouseLeave += ViewerDotNet_MouseLeave;
+            Click += ViewerDotNet_Click;
+            SerializationLastLoadConstructorFinished = true;
+        }
+
+        /// <summary>Orders the overlay controls by creation: their names, then their hash codes.</summary>
+        private sealed class ControlOrder : IComparer<Control>
+        {
+            public int Compare(Control a, Control b)
+            {
+                if (ReferenceEquals(a, b))
+                {
+                    return 0;
+                }
+                int byName = string.CompareOrdinal(a?.Name, b?.Name);
+                return byName != 0 ? byName : (a?.GetHashCode() ?? 0).CompareTo(b?.GetHashCode() ?? 0);
+            }
+        }
+
+        #region start and end of the native viewer
+
+        /// <summary>
+        /// The managed viewer of a native one; null when none is registered or it was collected.
+        /// </summary>
+        private static unsafe Viewer _findViewerFromNative(MelsaRen.Viewer* nativeViewer)
+        {
+            lock (g_NativeViewersToDotNetViewers)
+            {
+                if (g_NativeViewersToDotNetViewers.TryGetValue((IntPtr)nativeViewer, out WeakReferenceT<Viewer> viewerRef) && viewerRef != null)
+                {
+                    return viewerRef.Target;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// True between Initialize and Uninitialize while the native viewer exists.
+        /// </summary>
+        public unsafe bool IsInitialized
+        {
+            get
+            {
+                bool ret = m_pViewer != null && m_InitializeUninitializeCalled.Value == 1;
+                GC.KeepAlive(this);
+                return ret;
+            }
+        }
+
+        /// <summary>
+        /// RetVal.Success once the renderer is up, NotInitialized before, and the failure code when
+        /// starting it failed.
+        /// </summary>
+        public RetVal RendererInitializationState
+        {
+            get
+            {
+                return m_RendererInitializationState;
+            }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            Initialize();
+        }
+
+        /// <summary>
+        /// Creates the native viewer for the window, registers it, starts its renderer and camera
+        /// and the draw timer. Raises InitializingStarted and then InitializingFinished, or
+        /// InitializingFailed when the renderer does not start. A second call does nothing.
+        /// </summary>
+        public unsafe RetVal Initialize()
+        {
+            if (m_IsDisposed || m_pViewer != null || m_InitializeUninitializeCalled.Value == 1)
+            {
+                return RetVal.Ignored;
+            }
+            InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.InitializingStarted);
+            MelsaRen.Viewer* nativeViewer = Module1.Viewer_Create(IsHandleCreated ? Handle : IntPtr.Zero, Math.Max(1, ClientSize.Width), Math.Max(1, ClientSize.Height));
+            ViewerRendererSettings settings = m_ViewerRendererSettingsForThisViewer;
+            MelsaRen.Renderer* renderer = Module1.Viewer_InitializeRenderer(nativeViewer, settings.GenerateInternalInitString(), (int)settings.RendererAPI, settings.AAMode);
+            if (renderer == null)
+            {
+                Module1.Viewer_Destroy(nativeViewer);
+                m_RendererInitializationState = RetVal.Failed;
+                InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.InitializingFailed);
+                return RetVal.Failed;
+            }
+            setViewerNative(nativeViewer);
+            m_NativePrintfCallback = ProcessPrintfFromMelsaRenInternal;
+            Module1.Viewer_SetPrintfCallback(nativeViewer, m_NativePrintfCallback);
+            Module1.Viewer_SetBackgroundColor(nativeViewer, BackColor);
+            if (m_Input3DMouseEnabledForNewViewers != 0)
+            {
+                Module1.Viewer_EnableInput3DMouse(nativeViewer);
+            }
+            else
+            {
+                Module1.Viewer_DisableInput3DMouse(nativeViewer);
+            }
+            if (m_camera == null)
+            {
+                m_camera = ViewerCamera.InternalCreateCameraObject(this);
+            }
+            else
+            {
+                m_camera.InternalSetViewer(this);
+            }
+            m_RendererInitializationState = RetVal.Success;
+            m_InitializeUninitializeCalled.Value = 1;
+            EventHandlerForm_Update();
+            IdleMode = false;
+            timerCallNativeDraw.Start();
+            InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.InitializingFinished);
+            GC.KeepAlive(this);
+            return RetVal.Success;
+        }
+
+        /// <summary>
+        /// Stops the draw timer and any animation, detaches the camera and releases the native
+        /// viewer. The scene's objects stay. Raises UninitializingStarted and
+        /// UninitializingFinished; does nothing when not initialized.
+        /// </summary>
+        public unsafe void Uninitialize()
+        {
+            if (m_InitializeUninitializeCalled.Value != 1)
+            {
+                return;
+            }
+            InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.UninitializingStarted);
+            m_InitializeUninitializeCalled.Value = 2;
+            timerCallNativeDraw.Stop();
+            AnimateToCancelAnimateFrom(true, false);
+            if (m_sphereAnimationPlayer != null)
+            {
+                m_sphereAnimationPlayer.Clear(true);
+            }
+            EventHandlerForm_Destroy();
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            if (m_camera != null)
+            {
+                m_camera.InternalSetViewer(null);
+            }
+            setViewerNative(null);
+            if (nativeViewer != null)
+            {
+                Module1.Viewer_Destroy(nativeViewer);
+            }
+            m_NativePrintfCallback = null;
+            m_RendererInitializationState = RetVal.NotInitialized;
+            if (ReferenceEquals(m_ViewerWithLastMouseEvents, this))
+            {
+                m_ViewerWithLastMouseEvents = null;
+            }
+            InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.UninitializingFinished);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Sets the native viewer of this control and keeps the registry of native viewers in step:
+        /// the old pointer leaves it, the new one enters it and gets the next call number.
+        /// </summary>
+        private unsafe void setViewerNative(MelsaRen.Viewer* nativeViewer)
+        {
+            lock (g_NativeViewersToDotNetViewers)
+            {
+                if (m_pViewer != null)
+                {
+                    g_NativeViewersToDotNetViewers.Remove((IntPtr)m_pViewer);
+                }
+                m_pViewer = nativeViewer;
+                if (nativeViewer != null)
+                {
+                    g_NativeViewersToDotNetViewers[(IntPtr)nativeViewer] = new WeakReferenceT<Viewer>(this, false);
+                    m_setViewerNativeGlobalCallNumber = Interlocked.Increment(ref g_setViewerNativeGlobalCallNumber);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Dispose(true): releases the native viewer, the scene's objects and the players; runs
+        /// once and raises DisposingFinished.
+        /// </summary>
+        private void Dispose_internalCS()
+        {
+            if (m_IsDisposed)
+            {
+                return;
+            }
+            m_IsDisposed = true;
+            Uninitialize();
+            ClearScene();
+            m_viewAnimationPlayer?.Dispose();
+            m_viewAnimationPlayer = null;
+            m_sphereAnimationPlayer?.Dispose();
+            m_sphereAnimationPlayer = null;
+            m_camera?.Dispose();
+            m_camera = null;
+            components?.Dispose();
+            m_IsDisposedFinished = true;
+            InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.DisposingFinished);
+        }
+
+        /// <summary>
+        /// Finalizer path: only the native viewer is released; managed objects may be gone.
+        /// </summary>
+        private unsafe void finalize_internalCS()
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            if (nativeViewer != null)
+            {
+                setViewerNative(null);
+                Module1.Viewer_Destroy(nativeViewer);
+            }
+            m_IsDisposed = true;
+        }
+
+        #endregion
+
+        #region draw loop
+
+        /// <summary>
+        /// In idle mode the draw timer runs at the slow idle rate; any input ends idle mode.
+        /// </summary>
+        public bool IdleMode
+        {
+            get
+            {
+                return m_IdleMode;
+            }
+            set
+            {
+                if (m_IdleMode == value)
+                {
+                    return;
+                }
+                m_IdleMode = value;
+                ulong now = (ulong)m_AnimationClock.ElapsedMilliseconds;
+                if (value)
+                {
+                    m_LastIdleModeSwitchedOn = now;
+                }
+                else
+                {
+                    m_LastIdleModeSwitchedOff = now;
+                }
+                timerCallNativeDraw.Interval = Math.Max(1, value ? m_RefreshTimeInMillisecondsIdleModeOn : m_RefreshTimeInMillisecondsIdleModeOff);
+            }
+        }
+
+        /// <summary>
+        /// Draws at once (unless drawing is suppressed) and leaves idle mode.
+        /// </summary>
+        public void EnforceDrawNow()
+        {
+            if (!IsInitialized || m_DuringEnforceDrawNow.Value > 0)
+            {
+                return;
+            }
+            m_DuringEnforceDrawNow.Increment();
+            try
+            {
+                IdleMode = false;
+                do_native_draw(true, m_DoEventsDuringForcedDraws);
+                m_LastEnforceDrawDone.Value = Environment.TickCount;
+            }
+            finally
+            {
+                m_DuringEnforceDrawNow.Decrement();
+            }
+        }
+
+        /// <summary>
+        /// Asks for a draw on the next timer tick.
+        /// </summary>
+        public unsafe void EnforceDrawSoon()
+        {
+            if (!IsInitialized)
+            {
+                return;
+            }
+            m_EnforceUpdateNow.Value = 1;
+            IdleMode = false;
+        }
+
+        /// <summary>
+        /// Marks the last frame as outdated; it is redrawn when the timer next draws.
+        /// </summary>
+        public unsafe void EnforceDrawLater()
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            if (nativeViewer != null)
+            {
+                Module1.Viewer_InvalidateLastRenderResult(nativeViewer, true, -1, -1, -1);
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The draw timer: plays the view and marker animations, then draws when something changed
+        /// (or always while forced), and drops to idle mode when nothing did.
+        /// </summary>
+        private void timerCallNativeDraw_Tick(object sender, EventArgs e)
+        {
+            if (!IsInitialized || m_IsDisposed)
+            {
+                return;
+            }
+            ulong now = (ulong)m_AnimationClock.ElapsedMilliseconds;
+            m_timerCallNativeDraw_Tick = now;
+            bool animating = PlayViewAnimation(now);
+            animating |= PlaySphereAnimation(now);
+            bool forced = m_EnforceUpdateNow.Value != 0 || m_AlwaysForceRedraw.Value > 0 || m_AlwaysRedrawForBenchmarks;
+            m_EnforceUpdateNow.Value = 0;
+            bool drawn = do_native_draw(forced || animating, false);
+            if (!drawn && !animating && !forced)
+            {
+                IdleMode = true;
+            }
+        }
+
+        /// <summary>
+        /// Advances the view animation and applies its frame; at the end the final frame is applied
+        /// and OnViewerAnimateFinished raised. True while an animation runs.
+        /// </summary>
+        private bool PlayViewAnimation(ulong now)
+        {
+            Player player = m_viewAnimationPlayer;
+            if (player == null)
+            {
+                return false;
+            }
+            lock (player)
+            {
+                if (!player.IsPlaying() || m_AnimateFromActive)
+                {
+                    return false;
+                }
+                FrameSet endFrames = player.FramesAtEnd();
+                m_AnimateInsideFinishingNowOrAnimate++;
+                try
+                {
+                    player.RenderFrames(now);
+                    Frame frame = player.IsPlaying() ? player.FramesAt(now)?.Get(this, VelneBex.Animation.ValueType.MATRIX) : endFrames?.Get(this, VelneBex.Animation.ValueType.MATRIX);
+                    if (frame is ViewerFrame viewerFrame)
+                    {
+                        viewerFrame.ApplyViewToViewer(this);
+                        raise_OnAnimationPlayerFrame(now);
+                    }
+                    if (!player.IsPlaying())
+                    {
+                        InvokeOnViewerAnimateFinished(false);
+                    }
+                }
+                finally
+                {
+                    m_AnimateInsideFinishingNowOrAnimate--;
+                }
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Advances the marker animation of AnimateSphere: the marker keeps its place and is scaled
+        /// so that its radius is m_sphereAnimationStartRadius times the frame's zoom.
+        /// </summary>
+        private bool PlaySphereAnimation(ulong now)
+        {
+            Player player = m_sphereAnimationPlayer;
+            SphereObject marker = m_sphereMarkerForAnimation;
+            if (player == null || !player.IsPlaying())
+            {
+                return false;
+            }
+            FrameSet endFrames = player.FramesAtEnd();
+            player.RenderFrames(now);
+            Frame frame = player.IsPlaying() ? player.FramesAt(now)?.Get(this, VelneBex.Animation.ValueType.MATRIX) : endFrames?.Get(this, VelneBex.Animation.ValueType.MATRIX);
+            if (frame is ViewerFrame viewerFrame && marker != null && !marker.IsDisposedViewerObject)
+            {
+                // The frame's matrix is the marker's MatrixFromWorld at the start; its mesh has
+                // the start radius, so scaling by the zoom gives start radius x zoom.
+                Matrix4 scale = Matrix4.Identity;
+                scale[0] = viewerFrame.Zoom;
+                scale[5] = viewerFrame.Zoom;
+                scale[10] = viewerFrame.Zoom;
+                marker.MatrixToWorld = scale * viewerFrame.ViewMatrix.Inverse();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// One native draw: skipped while drawing is suppressed, hibernating or already drawing.
+        /// forceRedraw marks the last frame outdated first; doEvents lets queued window messages
+        /// run afterwards. True when a frame was drawn; raises OnBeginFrame and OnFinishedFrame
+        /// around it.
+        /// </summary>
+        private unsafe bool do_native_draw(bool forceRedraw, bool doEvents)
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            if (nativeViewer == null || SuppressDraw || m_ViewerIsDrawingRightNow || !Visible)
+            {
+                return false;
+            }
+            if (forceRedraw)
+            {
+                Module1.Viewer_InvalidateLastRenderResult(nativeViewer, true, -1, -1, -1);
+            }
+            bool drawn;
+            m_ViewerIsDrawingRightNow = true;
+            try
+            {
+                raise_OnBeginFrame(this);
+                drawn = Module1.Viewer_Draw(nativeViewer, 0L);
+                if (drawn)
+                {
+                    raise_OnFinishedFrame(this);
+                }
+            }
+            finally
+            {
+                m_ViewerIsDrawingRightNow = false;
+            }
+            if (drawn && m_ViewerSharingChildrenAutoEnforceDrawMode > 0)
+            {
+                ViewerSharingChildrenEnforceDraw(m_ViewerSharingChildrenAutoEnforceDrawMode);
+            }
+            if (doEvents)
+            {
+                Application.DoEvents();
+            }
+            GC.KeepAlive(this);
+            return drawn;
+        }
+
+        private void ViewerDotNet_Paint(object sender, PaintEventArgs e)
+        {
+            if (IsInitialized)
+            {
+                do_native_draw(true, false);
+            }
+            else
+            {
+                e.Graphics.Clear(BackColor);
+            }
+        }
+
+        /// <summary>
+        /// The native viewport follows the client size; a zero size (minimized) is not passed on.
+        /// </summary>
+        private unsafe void ViewerDotNet_Resize(object sender, EventArgs e)
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            Size size = ClientSize;
+            if (nativeViewer == null || size.Width <= 0 || size.Height <= 0)
+            {
+                m_ViewerDotNetResizeUpdatePending = nativeViewer == null ? (bool?)null : true;
+                return;
+            }
+            Module1.Viewer_SetViewportSize(nativeViewer, size.Width, size.Height);
+            m_ViewerDotNetResizeUpdatePending = false;
+            IdleMode = false;
+            EnforceDrawSoon();
+            GC.KeepAlive(this);
+        }
+
+        protected override unsafe void OnBackColorChanged(EventArgs e)
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            if (nativeViewer != null)
+            {
+                Module1.Viewer_SetBackgroundColor(nativeViewer, BackColor);
+                EnforceDrawSoon();
+            }
+            base.OnBackColorChanged(e);
+        }
+
+        /// <summary>
+        /// A mouse message over an overlay control belongs to the overlay; everything else is
+        /// Ignored and goes on to the viewer.
+        /// </summary>
+        private RetVal OnNotifyMessageToOverlays(Message msg)
+        {
+            const int WM_MOUSEFIRST = 0x0200, WM_MOUSELAST = 0x020E;
+            if (m_OverlayRenderControls == null || m_OverlayRenderControls.Count == 0 || msg.Msg < WM_MOUSEFIRST || msg.Msg > WM_MOUSELAST)
+            {
+                return RetVal.Ignored;
+            }
+            long lParam = msg.LParam.ToInt64();
+            Point point = new Point((short)(lParam & 0xFFFF), (short)((lParam >> 16) & 0xFFFF));
+            return GetOverlayControlAtPoint(point, false) != null ? RetVal.Success : RetVal.Ignored;
+        }
+
+        #endregion
+
+        #region DrawToImage
+
+        private unsafe Image DrawToImage_Internal(int imageWidthInPixels, int imageHeightInPixels, bool saveAlphaChannel)
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            if (nativeViewer == null)
+            {
+                return null;
+            }
+            Bitmap bmp = Module1.Viewer_DrawToImage(nativeViewer, imageWidthInPixels, imageHeightInPixels, saveAlphaChannel, drawToImageEnforceClearColorAlphaToZero);
+            GC.KeepAlive(this);
+            return bmp;
+        }
+
+        /// <summary>The image in the size of the control.</summary>
+        private Image DrawToImage_Internal(bool saveAlphaChannel)
+        {
+            return DrawToImage_Internal(ClientSize.Width, ClientSize.Height, saveAlphaChannel);
+        }
+
+        /// <summary>
+        /// The scene seen orthographically across the rectangle bottomLeft, bottomLeft + right,
+        /// bottomLeft + up, looking along right x up reversed: horizontalResolution pixels wide and
+        /// as high as the rectangle's aspect gives, at most maximumVerticalResolution (0: no
+        /// limit). The camera is put back afterwards when restoreProjectionSettingsAndMatrices is
+        /// set.
+        /// </summary>
+        private Image DrawToImage_Internal(Vec3 bottomLeft, Vec3 right, Vec3 up, int horizontalResolution, bool restoreProjectionSettingsAndMatrices, int maximumVerticalResolution, bool saveAlphaChannel)
+        {
+            double width = right.Length;
+            double height = up.Length;
+            if (!(width > 0) || !(height > 0) || horizontalResolution <= 0 || m_camera == null)
+            {
+                return null;
+            }
+            int verticalResolution = Math.Max(1, (int)Math.Round(horizontalResolution * height / width));
+            if (maximumVerticalResolution > 0 && verticalResolution > maximumVerticalResolution)
+            {
+                verticalResolution = maximumVerticalResolution;
+            }
+            ViewDefinition saved = restoreProjectionSettingsAndMatrices ? ViewDefinition : null;
+            CameraUtils.TemporaryViewSetupGuard guard = restoreProjectionSettingsAndMatrices ? new CameraUtils.TemporaryViewSetupGuard(Camera) : null;
+            try
+            {
+                Vec3 center = bottomLeft + right * 0.5 + up * 0.5;
+                Vec3 xAxis = right / width;
+                Vec3 yAxis = up / height;
+                Vec3 zAxis = xAxis.Cross(yAxis);
+                Camera.SetViewMode(ViewerCamera.ViewMode.Orthographic, false);
+                double distance = Math.Max(width, height);
+                SetViewMatrixUnchecked(Matrix4.TransformationToCoordinateSystem(xAxis, yAxis, zAxis, center + zAxis * distance).Inverse());
+                SetViewCenter(center);
+                ViewHeight = height;
+                return DrawToImage_Internal(horizontalResolution, verticalResolution, saveAlphaChannel);
+            }
+            finally
+            {
+                guard?.Dispose();
+                if (saved != null)
+                {
+                    ViewDefinition = saved;
+                }
+            }
+        }
+
+        #endregion
+
+        #region scene
+
+        /// <summary>
+        /// Puts an object of this viewer into the scene: it is shown and its add events are
+        /// raised (the viewer's OnAddObject, then the object's own). An object of another viewer or
+        /// a disposed one is refused.
+        /// </summary>
+        public RetVal AddObject(ViewerObject obj)
+        {
+            if (obj == null)
+            {
+                return RetVal.NullPointerError;
+            }
+            if (obj.IsDisposedViewerObject || !ReferenceEquals(obj.Viewer, this))
+            {
+                return RetVal.Failed;
+            }
+            lock (m_ViewerObjectsAddedToViewer)
+            {
+                if (m_ViewerObjectsAddedToViewer.ContainsKey(obj))
+                {
+                    return RetVal.Ignored;
+                }
+                m_ViewerObjectsAddedToViewer.Add(obj, true);
+            }
+            raise_OnAddObject(obj);
+            obj.InvokeOnAddObjectToViewerEvent();
+            EnforceDrawSoon();
+            GC.KeepAlive(this);
+            return RetVal.Success;
+        }
+
+        /// <summary>
+        /// Takes an object out of the scene and raises the remove events; with disposeObject the
+        /// object is disposed afterwards. An object not in the scene is Ignored (and still
+        /// disposed when asked).
+        /// </summary>
+        public RetVal RemoveObject(ViewerObject obj, bool disposeObject)
+        {
+            if (obj == null)
+            {
+                return RetVal.NullPointerError;
+            }
+            bool removed;
+            lock (m_ViewerObjectsAddedToViewer)
+            {
+                removed = m_ViewerObjectsAddedToViewer.Remove(obj);
+            }
+            if (removed)
+            {
+                m_pInfo.m_PickableObjects.Remove(obj);
+                m_ObjectsUnderCursor?.RemoveAll(info => ReferenceEquals(info.ViewerObject, obj));
+                m_ObjectsUnderCursorConsideringRenderDepthOffset?.RemoveAll(info => ReferenceEquals(info.ViewerObject, obj));
+                raise_OnRemoveObject(obj);
+                obj.InvokeOnRemoveObjectFromViewerEvent();
+                EnforceDrawSoon();
+            }
+            if (disposeObject)
+            {
+                obj.Dispose();
+            }
+            GC.KeepAlive(this);
+            return removed ? RetVal.Success : RetVal.Ignored;
+        }
+
+        public bool IsAddedObject(ViewerObject obj)
+        {
+            if (obj == null || m_ViewerObjectsAddedToViewer == null)
+            {
+                return false;
+            }
+            lock (m_ViewerObjectsAddedToViewer)
+            {
+                return m_ViewerObjectsAddedToViewer.ContainsKey(obj);
+            }
+        }
+
+        /// <summary>Scale bar settings of the scene; ClearScene starts a fresh one.</summary>
+        public ScaleSettings ScaleSettings
+        {
+            get
+            {
+                return m_ScaleSettings;
+            }
+            set
+            {
+                m_ScaleSettings = value;
+            }
+        }
+
+        /// <summary>
+        /// The gradient behind the scene. Kept as set: the renderer stand-in draws the plain
+        /// background colour.
+        /// </summary>
+        public BackgroundGradient BackgroundGradient
+        {
+            get
+            {
+                return m_BackgroundGradient;
+            }
+            set
+            {
+                m_BackgroundGradient = value;
+                EnforceDrawSoon();
+            }
+        }
+
+        #endregion
+
+        #region camera and view
+
+        /// <summary>The camera of this viewer; null before the first Initialize.</summary>
+        public ViewerCamera Camera
+        {
+            get
+            {
+                return m_camera;
+            }
+        }
+
+        /// <summary>
+        /// World to camera: the camera sits at the origin looking down -Z with +Y up (row vectors,
+        /// translation in row 3). Identity without a camera. Setting finishes a running animation
+        /// first (unless AnimateFrom is recording); the focal distance is kept.
+        /// </summary>
+        public Matrix4 ViewMatrix
+        {
+            get
+            {
+                return m_camera != null ? m_camera.GetRenderMatrix() : Matrix4.Identity;
+            }
+            set
+            {
+                if (!m_AnimateFromActive && m_AnimateInsideFinishingNowOrAnimate == 0)
+                {
+                    AnimateFinishNow();
+                }
+                SetViewMatrixUnchecked(value);
+            }
+        }
+
+        /// <summary>
+        /// Sets the view matrix without touching animations: the eye goes to the matrix's origin,
+        /// the view direction and up vector to its -Z and +Y axes, and the centre stays at the
+        /// current focal distance in front of the eye.
+        /// </summary>
+        private unsafe void SetViewMatrixUnchecked(Matrix4 viewMatrix)
+        {
+            MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
+            if (camera == null)
+            {
+                return;
+            }
+            Matrix4 cameraToWorld = viewMatrix.Inverse();
+            Vec3 eye = cameraToWorld.Mult(Vec3.Zero);
+            Vec3 direction = cameraToWorld.MultDirMatrix(new Vec3(0.0, 0.0, -1.0)).GetNormalized();
+            Vec3 up = cameraToWorld.MultDirMatrix(new Vec3(0.0, 1.0, 0.0));
+            if (eye.isNaN_Or_Infinity || direction.isNaN_Or_Infinity || up.isNaN_Or_Infinity)
+            {
+                return;
+            }
+            double distance = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(camera);
+            SetLookAt(camera, eye, eye + direction * distance, up);
+            GC.KeepAlive(this);
+        }
+
+        private static unsafe bool SetLookAt(MelsaRen.CameraObject* camera, Vec3 eye, Vec3 center, Vec3 up)
+        {
+            float* e = stackalloc float[3] { (float)eye.x, (float)eye.y, (float)eye.z };
+            float* c = stackalloc float[3] { (float)center.x, (float)center.y, (float)center.z };
+            float* u = stackalloc float[3] { (float)up.x, (float)up.y, (float)up.z };
+            return Module1.CameraObject_SetLookAt(camera, e, c, u);
+        }
+
+        private static unsafe Vec3 GetCameraVector(MelsaRen.CameraObject* camera, int which)
+        {
+            float* v = stackalloc float[3];
+            if (which == 0)
+            {
+                Module1.CameraObject_GetEye(camera, v);
+            }
+            else if (which == 1)
+            {
+                Module1.CameraObject_GetCenter(camera, v);
+            }
+            else if (which == 2)
+            {
+                Module1.CameraObject_GetUp(camera, v);
+            }
+            else
+            {
+                Module1.CameraObject_GetViewDirection(camera, v);
+            }
+            return new Vec3(v[0], v[1], v[2]);
+        }
+
+        /// <summary>The point the camera looks at and rotates around; NaN without a camera.</summary>
+        public unsafe Vec3 ViewCenter
+        {
+            get
+            {
+                MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
+                Vec3 ret = camera != null ? GetCameraVector(camera, 1) : Vec3.NaN;
+                GC.KeepAlive(this);
+                return ret;
+            }
+        }
+
+        /// <summary>Moves the view (eye and centre together) so that it looks at center.</summary>
+        public unsafe void SetViewCenter(Vec3 center)
+        {
+            MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
+            if (camera == null || center.isNaN_Or_Infinity)
+            {
+                return;
+            }
+            Vec3 shift = center - GetCameraVector(camera, 1);
+            SetLookAt(camera, GetCameraVector(camera, 0) + shift, center, GetCameraVector(camera, 2));
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The unit direction the camera looks in. Setting turns the camera around the centre; the
+        /// up vector is kept as far as it is not along the new direction.
+        /// </summary>
+        public unsafe Vec3 ViewDirection
+        {
+            get
+            {
+                MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
+                Vec3 ret = camera != null ? GetCameraVector(camera, 3) : Vec3.NaN;
+                GC.KeepAlive(this);
+                return ret;
+            }
+            set
+            {
+                MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
+                Vec3 direction = value.GetNormalized();
+                if (camera == null || direction.isNaN_Or_Infinity || direction.Length == 0.0)
+                {
+                    return;
+                }
+                Vec3 center = GetCameraVector(camera, 1);
+                Vec3 up = GetCameraVector(camera, 2);
+                if (up.Cross(direction).Length < 1e-6)
+                {
+                    up = Math.Abs(direction.z) < 0.9 ? new Vec3(0.0, 0.0, 1.0) : new Vec3(0.0, 1.0, 0.0);
+                }
+                double distance = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(camera);
+                SetLookAt(camera, center - direction * distance, center, up);
+                GC.KeepAlive(this);
+            }
+        }
+
+        /// <summary>The eye position; NaN without a camera.</summary>
+        public Vec3 ViewPosition
+        {
+            get
+            {
+                return m_camera != null ? m_camera.GetViewPosition() : Vec3.NaN;
+            }
+        }
+
+        /// <summary>
+        /// The orthographic zoom (1: the view width the camera started with); NaN without a camera.
+        /// </summary>
+        public double ZoomFactor
+        {
+            get
+            {
+                return m_camera != null ? m_camera.GetOrthographicZoomFactor() : double.NaN;
+            }
+            set
+            {
+                if (m_camera != null && value > 0.0)
+                {
+                    m_camera.SetOrthographicZoomFactor(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fits the view to the world box of the visible objects of the scene; nothing happens for
+        /// an empty scene.
+        /// </summary>
+        public unsafe void ZoomToFullScene()
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            ABox3 box = GetVisibleSceneBox();
+            if (nativeViewer == null || box.IsEmpty)
+            {
+                return;
+            }
+            float* min = stackalloc float[3] { (float)box.Min.x, (float)box.Min.y, (float)box.Min.z };
+            float* max = stackalloc float[3] { (float)box.Max.x, (float)box.Max.y, (float)box.Max.z };
+            Module1.Viewer_ZoomToBox(nativeViewer, min, max);
+            EnforceDrawSoon();
+            GC.KeepAlive(this);
+        }
+
+        private ABox3 GetVisibleSceneBox()
+        {
+            ABox3 box = ABox3.EmptyBox;
+            foreach (ViewerObject viewerObject in ViewerObjects)
+            {
+                if (!viewerObject.Visible)
+                {
+                    continue;
+                }
+                ABox3 objectBox = viewerObject.BoundingBox;
+                if (!objectBox.IsEmpty)
+                {
+                    box.ExtendBy(objectBox.Min);
+                    box.ExtendBy(objectBox.Max);
+                }
+            }
+            return box;
+        }
+
+        /// <summary>
+        /// The extent of the visible scene along direction, measured from point: the smallest and
+        /// largest distance along the unit direction of the corners of the objects' world boxes.
+        /// (0, 0) for an empty scene or a zero direction.
+        /// </summary>
+        public MinMaxDouble GetSceneSizeFromPointInDirection(Vec3 point, Vec3 direction)
+        {
+            Vec3 unit = direction.GetNormalized();
+            double min = double.PositiveInfinity;
+            double max = double.NegativeInfinity;
+            if (!unit.isNaN_Or_Infinity && unit.Length > 0.0)
+            {
+                foreach (ViewerObject viewerObject in ViewerObjects)
+                {
+                    if (!viewerObject.Visible)
+                    {
+                        continue;
+                    }
+                    ABox3 box = viewerObject.BoundingBox;
+                    if (box.IsEmpty)
+                    {
+                        continue;
+                    }
+                    for (int corner = 0; corner < 8; corner++)
+                    {
+                        Vec3 p = new Vec3((corner & 1) != 0 ? box.Max.x : box.Min.x, (corner & 2) != 0 ? box.Max.y : box.Min.y, (corner & 4) != 0 ? box.Max.z : box.Min.z);
+                        double d = (p - point).Dot(unit);
+                        min = Math.Min(min, d);
+                        max = Math.Max(max, d);
+                    }
+                }
+            }
+            return min <= max ? new MinMaxDouble(min, max) : new MinMaxDouble(0.0, 0.0);
+        }
+
+        /// <summary>
+        /// The definition as this viewer allows it: without perspective it becomes orthographic,
+        /// without the image viewer mode plain perspective, without frustum offsets the offset is
+        /// zero. The given definition is not changed.
+        /// </summary>
+        private ViewDefinition RestrictViewDefinitionToSettings(ViewDefinition value)
+        {
+            ViewDefinition.PerspectiveProjectionSettings perspective = value.PerspectiveSettings;
+            if (perspective == null)
+            {
+                return value;
+            }
+            ViewDefinition restricted = new ViewDefinition
+            {
+                ViewMatrix = value.ViewMatrix,
+                ViewCenter = value.ViewCenter,
+                ZoomFactor = value.ZoomFactor,
+                ViewWidth = value.ViewWidth,
+                ViewHeight = value.ViewHeight,
+            };
+            if (!m_viewDefinitionAllowPerspectiveMode)
+            {
+                return restricted;
+            }
+            restricted.PerspectiveSettings = new ViewDefinition.PerspectiveProjectionSettings
+            {
+                ViewMode = perspective.ViewMode == ViewerCamera.ViewMode.PerspectiveImageViewer && !m_viewDefinitionAllowPerspectiveImageViewerMode ? ViewerCamera.ViewMode.Perspective : perspective.ViewMode,
+                HorizontalFov = perspective.HorizontalFov,
+                ViewFrustumOffset = m_viewDefinitionAllowFrustumOffset ? perspective.ViewFrustumOffset : Vec3.Zero,
+            };
+            return restricted;
+        }
+
+        /// <summary>
+        /// The current view turned to the given axes: the camera looks along viewDirection at
+        /// viewCenter from the current focal distance, with axisRight and axisUp across the screen.
+        /// Zoom and extents are the current ones.
+        /// </summary>
+        public ViewDefinition ViewDefinitionCreateForCustomViewAxes(Vec3 axisRight, Vec3 axisUp, Vec3 viewDirection, Vec3 viewCenter)
+        {
+            ViewDefinition definition = ViewDefinition;
+            Vec3 direction = viewDirection.GetNormalized();
+            double distance = m_camera != null ? m_camera.GetImagePlaneDistanceToFocalPoint() : 0.0;
+            Vec3 eye = viewCenter - direction * distance;
+            definition.ViewMatrix = Matrix4.TransformationToCoordinateSystem(axisRight.GetNormalized(), axisUp.GetNormalized(), -direction, eye).Inverse();
+            definition.ViewCenter = viewCenter;
+            return definition;
+        }
+
+        /// <summary>The start of an AnimateFrom/AnimateTo pair: the current view.</summary>
+        private void SetAnimateFromStateFromCurrentView()
+        {
+            m_AnimateFromViewMatrix = ViewMatrix;
+            m_AnimateFromZoomFactor = ZoomFactor;
+            if (m_camera != null)
+            {
+                m_AnimateFromViewMode = m_camera.GetViewMode();
+                m_AnimateFromFOV = m_camera.GetPerspectiveViewFOV();
+                m_AnimateFromFrustumOffset = m_camera.GetViewFrustumOffset();
+            }
+        }
+
+        /// <summary>
+        /// The screen resolution (dots per inch) of the window, or of the screen for IntPtr.Zero.
+        /// </summary>
+        public static void GetDPISettings(out double dpiX, out double dpiY, IntPtr windowHandle)
+        {
+            using (Graphics graphics = Graphics.FromHwnd(windowHandle))
+            {
+                dpiX = graphics.DpiX;
+                dpiY = graphics.DpiY;
+            }
+        }
+
+        #endregion
+
+        #region clip planes
+
+        /// <summary>The IDs of the view clip planes, enabled or not.</summary>
+        public unsafe List<int> ViewClipPlaneIDs
+        {
+            get
+            {
+                List<int> result = new List<int>();
+                MelsaRen.Viewer* nativeViewer = m_pViewer;
+                if (nativeViewer == null)
+                {
+                    return result;
+                }
+                int* ids = stackalloc int[Module1.MaxViewClipPlanes];
+                int count = Math.Min(Module1.Viewer_GetViewClipPlaneIDs(nativeViewer, ids, Module1.MaxViewClipPlanes), Module1.MaxViewClipPlanes);
+                for (int i = 0; i < count; i++)
+                {
+                    result.Add(ids[i]);
+                }
+                GC.KeepAlive(this);
+                return result;
+            }
+        }
+
+        /// <summary>The plane of an ID; a plane with NaN normal when there is none.</summary>
+        public unsafe CPlane get_ViewClipPlanes(int planeID)
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            float* plane = stackalloc float[4];
+            if (nativeViewer == null || !Module1.Viewer_GetViewClipPlane(nativeViewer, planeID, plane))
+            {
+                return new CPlane(Vec3.NaN, double.NaN);
+            }
+            GC.KeepAlive(this);
+            return new CPlane(new Vec3(plane[0], plane[1], plane[2]), plane[3]);
+        }
+
+        /// <summary>Sets (or adds, enabled) the plane of an ID; a zero normal is refused.</summary>
+        public unsafe void set_ViewClipPlanes(int planeID, CPlane plane)
+        {
+            MelsaRen.Viewer* nativeViewer = m_pViewer;
+            if (nativeViewer != null)
+            {
+                Module1.Viewer_SetViewClipPlane(nativeViewer, planeID, (float)plane.Normal.x, (float)plane.Normal.y, (float)plane.Normal.z, (float)plane.Distance);
+                EnforceDrawSoon();
+            }
+            GC.KeepAlive(this);
+        }
+
+        #endregion
+
+        #region events without a declaration elsewhere
+
+        public event OnUpdatedContextMenusDisabledDelegate OnUpdatedContextMenusDisabled
+        {
+            add
+            {
+                m_OnUpdatedContextMenusDisabledHandler = (OnUpdatedContextMenusDisabledDelegate)Delegate.Combine(m_OnUpdatedContextMenusDisabledHandler, value);
+            }
+            remove
+            {
+                m_OnUpdatedContextMenusDisabledHandler = (OnUpdatedContextMenusDisabledDelegate)Delegate.Remove(m_OnUpdatedContextMenusDisabledHandler, value);
+            }
+        }
+
+        protected void raise_OnUpdatedContextMenusDisabled(bool disabled, bool closeExistingContextMenu)
+        {
+            m_OnUpdatedContextMenusDisabledHandler?.Invoke(disabled, closeExistingContextMenu);
+        }
+
+        #endregion
+
+        #region later work (picking, mesh primitives)
+
+        private List<ObjectPartInfo> castRayRespectingMouseColliderStatesVisibilityAndTransparency(Ray mouseRay, bool consideringRenderDepthOffsetForOrder)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        public Ray MouseRayAtMousePositionInViewer(int clientX, int clientY)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        private bool isPickableType(ViewerObjectType type)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        private PolygonSelectionClick? PolygonSelectionCalculateNext(Ray ray)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        private PolygonSelectionClick? PolygonSelectionCalculateNext(MouseEventArgs argsOrNull)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        private bool? PolygonSelectionIsHalfPlaneMode(List<PolygonSelectionClick> clicks, PolygonSelectionClick? nextClick)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        public Dictionary<ViewerObject, List<ViewerObject>> PolygonSelectionCutOutPieces(List<ViewerObject> affectedObjects, List<PolygonSelectionClick> currentClicks, bool keepBackupOfAllObjectsSynchronized, int textureCoord, bool cropInsteadOfCut, bool CutMeshAtPrism, bool cutMeshAtPrism_surfaceOnly_elseThrough, bool checkForHalfPlaneCutModeWhereUserMightWantedToDrawAStraightLine, Vec3 viewDir, Vec3 orthogonalVector)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        public WeightFunctionShapeObject AddWeightFunctionShapeObject(Vec3 position, Vec3 direction)
+        {
+            throw new NotImplementedException(MeshWorkIssue);
+        }
+
+        #endregion
+    }
+}
