@@ -473,12 +473,6 @@ internal partial class Module1 {
 	internal static unsafe MelsaRen.TbBlock* CastToTb(std.su* a) {
 		return ((MelsaRen.TbBlock*)a);
 	}
-	[System.Security.SecuritySafeCritical]
-	internal static unsafe System.WeakReference GetWeakTarget(NativeHandle* a) {
-		System.IntPtr handlePtr = new System.IntPtr(*(long*)a);
-		System.Runtime.InteropServices.GCHandle handle = ((System.Runtime.InteropServices.GCHandle)handlePtr);
-		return ((System.WeakReference)handle.Target);
-	}
 	[System.Security.SecurityCritical]
 	[System.Diagnostics.DebuggerStepThrough]
 	internal static unsafe void FreeWeakHandle(NativeHandle* a) {

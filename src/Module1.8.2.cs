@@ -806,15 +806,6 @@ internal partial class Module1
 		viewerObject.IsAddedToViewer = true;
 	}
 
-	/// <summary>
-	/// Null viewers sort as identifier 0. Subtraction can overflow for identifiers far apart in
-	/// sign, for example int.MaxValue minus -1.
-	/// </summary>
-	internal static int CompareViewersByIdentifier(Viewer a, Viewer b)
-	{
-		return (a?.ViewerIdentifierBySetViewerNativeCallNumber ?? 0) - (b?.ViewerIdentifierBySetViewerNativeCallNumber ?? 0);
-	}
-
 	internal static unsafe exo.error.Handler* GetErrorHandler(cdh* a)
 	{
 		return (exo.error.Handler*)(*(long*)a);

@@ -85,4 +85,16 @@ internal partial class Module1
     {
         return rv.ToString();
     }
+
+    /// <summary>
+    /// The WeakReference held by the GCHandle stored in the slot a (an Object3D's ViewerObject
+    /// reference); the slot must not be 0.
+    /// </summary>
+    [System.Security.SecuritySafeCritical]
+    internal static unsafe System.WeakReference GetWeakTarget(long* a)
+    {
+        System.IntPtr handlePtr = new System.IntPtr(*a);
+        System.Runtime.InteropServices.GCHandle handle = ((System.Runtime.InteropServices.GCHandle)handlePtr);
+        return ((System.WeakReference)handle.Target);
+    }
 }

@@ -775,6 +775,15 @@ internal partial class Module1
     }
 
     /// <summary>
+    /// Whether the renderer has its draw calls turned off for the moment (a device being reset);
+    /// the window side is not rebuilt and the stand-in never turns them off.
+    /// </summary>
+    internal static bool IsOpenGLDrawCallDisabled()
+    {
+        return false;
+    }
+
+    /// <summary>
     /// True when a native debugger is attached to the process: on Windows IsDebuggerPresent, on
     /// Linux a non-zero TracerPid in /proc/self/status.
     /// </summary>

@@ -261,6 +261,21 @@ internal partial class Module1
 
     internal static int Viewer_GetInput3DMouseViewModeFlagsForAllViewers() => s_Input3DMouseViewModeFlagsForAllViewers;
 
+    /// <summary>
+    /// Speed factors of the 3D mouse for rotation and translation, shared by all viewers; 1 is the
+    /// device's own speed.
+    /// </summary>
+    private static float s_Input3DMouseRotationFactor = 1f;
+    private static float s_Input3DMouseTranslationFactor = 1f;
+
+    internal static float Viewer_GetInput3DMouseRotationFactorForAllViewers() => s_Input3DMouseRotationFactor;
+
+    internal static void Viewer_SetInput3DMouseRotationFactorForAllViewers(float factor) { s_Input3DMouseRotationFactor = factor; }
+
+    internal static float Viewer_GetInput3DMouseTranslationFactorForAllViewers() => s_Input3DMouseTranslationFactor;
+
+    internal static void Viewer_SetInput3DMouseTranslationFactorForAllViewers(float factor) { s_Input3DMouseTranslationFactor = factor; }
+
     internal static unsafe void Viewer_SetInput3DMouseViewModeFlagsForAllViewers(int flags)
     {
         lock (s_ViewerRegistryLock)

@@ -1,6 +1,3 @@
-using VelneBex.VueObjArray;
-using VelneBex.Properties;
-using VelneBex.Toothware;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -157,7 +154,7 @@ namespace VelneBex
         // The Windows Forms filter format is description|pattern pairs, with several patterns for
         // one entry separated by ';'. An odd number of '|' segments makes FileDialog.Filter throw.
         string filter = "All Supported|*.stl;*.off;*.wrl;*.obj;*.eoff;*.eoffmeta;*.nest;*.gdm;*.curve;*.xyz;*.xyzn;*.xyznb;*.xyzc;*.ply";
-        if (SupportsLCSDFA)
+        if (LCSDFASupported)
         {
           filter += ";*.lcsdfa";
         }
@@ -334,11 +331,11 @@ namespace VelneBex
     {
       get
       {
-        return VueObjArrayCSharp_READ_VueObjArray_Mouse3DRotationFactor();
+        return Module1.Viewer_GetInput3DMouseRotationFactorForAllViewers();
       }
       set
       {
-        VueObjArrayCSharp_WRITE_VueObjArray_Mouse3DRotationFactor((float)value);
+        Module1.Viewer_SetInput3DMouseRotationFactorForAllViewers((float)value);
       }
     }
 
@@ -346,11 +343,11 @@ namespace VelneBex
     {
       get
       {
-        return VueObjArrayCSharp_READ_VueObjArray_Mouse3DTranslationFactor();
+        return Module1.Viewer_GetInput3DMouseTranslationFactorForAllViewers();
       }
       set
       {
-        VueObjArrayCSharp_WRITE_VueObjArray_Mouse3DTranslationFactor((float)value);
+        Module1.Viewer_SetInput3DMouseTranslationFactorForAllViewers((float)value);
       }
     }
 

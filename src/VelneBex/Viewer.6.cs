@@ -880,7 +880,7 @@ namespace VelneBex
                         if (!m_viewAnimationPlayer.IsEmpty())
                         {
                             ViewerFrame value;
-                            value = m_viewAnimationPlayer.FramesAtEnd().Get(this, VelneBex.Animation.ValueType.MATRIX);
+                            value = (ViewerFrame)m_viewAnimationPlayer.FramesAtEnd().Get(this, VelneBex.Animation.ValueType.MATRIX);
 
                             value.ApplyViewToViewer(this);
                             m_viewAnimationPlayer.Clear(true);

@@ -45,8 +45,8 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// reference or collected target yields null.
 				if (allowViewerObjectByAnyOtherViewer) {
 					if (viewerObj == null || vobjObj != pObj) {
-						msclr.yp* dlyp = Module1.GetObject3DViewerObjectReference(pObj);
-						if (dlyp != null) {
+						long* dlyp = pObj->GetViewerObjectReference();
+						if (*dlyp != 0) {
 							WeakReference weakref = Module1.GetWeakTarget(dlyp);
 							if (weakref == null) {
 								GC.KeepAlive(this);
@@ -722,12 +722,12 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	}
 	protected override unsafe void OnPaintBackground(System.Windows.Forms.PaintEventArgs e) {
 		unchecked {
-			if (m_pViewer != null && RendererInitializationState == Diagnostics.RendererInitializationState.Initialized) {
+			if (m_pViewer != null && RendererInitializationState == RetVal.Success) {
 				// Once the renderer is initialized, the background is only cleared under these
 				// conditions: drawing is suppressed or the init flag is not 1, no draw is in
 				// progress, and the native check returns false. Otherwise the frame is left
 				// untouched.
-				if ((m_InitializeUninitializeCalled.Value != 1 || SuppressDraw) && !m_ViewerIsDrawingRightNow && !Module1.anhi(Module1.aniw()->__unnamed_3.d3d11_dc_native)) {
+				if ((m_InitializeUninitializeCalled.Value != 1 || SuppressDraw) && !m_ViewerIsDrawingRightNow && !Module1.IsOpenGLDrawCallDisabled()) {
 					e.Graphics.Clear(this.BackColor);
 				}
 			}

@@ -1105,6 +1105,68 @@ namespace VelneBex
 
         #endregion
 
+        public partial class SuppressDrawLock
+        {
+            /// <summary>
+            /// Suppresses drawing of the viewer until disposed. A non-negative timeout waits up to
+            /// that many milliseconds for a draw in progress to end; onDisposeBehaviour says how the
+            /// viewer draws again when the last lock goes.
+            /// </summary>
+            public SuppressDrawLock(Viewer viewer, int waitForAllDrawingToBeFinishedTimeout, OnDisposeBehaviour onDisposeBehaviour)
+            {
+                DisposeBehaviour = onDisposeBehaviour;
+                if (viewer == null)
+                {
+                    return;
+                }
+                m_viewerRef = new WeakReference(viewer);
+                viewer.m_SuppressDraw.Increment();
+                if (waitForAllDrawingToBeFinishedTimeout >= 0)
+                {
+                    Stopwatch waited = Stopwatch.StartNew();
+                    while (viewer.m_ViewerIsDrawingRightNow && waited.ElapsedMilliseconds < waitForAllDrawingToBeFinishedTimeout)
+                    {
+                        Thread.Sleep(1);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Gives the lock back once (later calls do nothing); when no other lock is left the
+            /// viewer draws as DisposeBehaviour says.
+            /// </summary>
+            private void ReleaseDrawLockState()
+            {
+                WeakReference viewerRef = m_viewerRef;
+                m_viewerRef = null;
+                Viewer viewer = viewerRef?.Target as Viewer;
+                if (viewer == null)
+                {
+                    return;
+                }
+                if (viewer.m_SuppressDraw.Decrement() < 0)
+                {
+                    viewer.m_SuppressDraw.Value = 0;
+                }
+                if (viewer.m_SuppressDraw.Value > 0 || viewer.IsDisposed)
+                {
+                    return;
+                }
+                switch (DisposeBehaviour)
+                {
+                    case OnDisposeBehaviour.EnforceDrawNow:
+                        viewer.EnforceDrawNow();
+                        break;
+                    case OnDisposeBehaviour.EnforceDrawSoon:
+                        viewer.EnforceDrawSoon();
+                        break;
+                    case OnDisposeBehaviour.EnforceDrawLater:
+                        viewer.EnforceDrawLater();
+                        break;
+                }
+            }
+        }
+
         #region events without a declaration elsewhere
 
         public event OnUpdatedContextMenusDisabledDelegate OnUpdatedContextMenusDisabled

@@ -182,6 +182,16 @@ namespace VelneBex
                 }
                 return _findViewerFromNative(nativeViewer);
             }
+            private set
+            {
+                // The native side holds the focus: a viewer takes it, null takes it from the
+                // current holder.
+                MelsaRen.Viewer* nativeViewer = value != null ? value.getViewerNative() : NativeViewerApi.GetViewerWithInputFocus();
+                if (nativeViewer != null)
+                {
+                    NativeViewerApi.SetInputFocus(nativeViewer, value != null);
+                }
+            }
         }
         public static Viewer ViewerWithLastMouseEvents
         {
@@ -236,7 +246,7 @@ namespace VelneBex
                     }
                     if (dotNetViewers.Count > 1)
                     {
-                        dotNetViewers.Sort(CompareViewers);
+                        dotNetViewers.Sort(Module1.CompareViewersByIdentifier);
                     }
                 }
                 finally
@@ -892,7 +902,6 @@ namespace VelneBex
         private List<ObjectPartInfo> m_ObjectsUnderCursorConsideringRenderDepthOffset;
         [NonSerialized]
         private RetVal m_RendererInitializationState;
-        private unsafe MelsaRen.vz* m_Map_ID_TO_NativeObject;
         private SortedDictionary<int, WeakReferenceT<ViewerObject>> m_Map_ID_TO_ViewerObject;
         private PointF m_MouseRotationSpeed;
         private PointF m_MouseTranslationSpeed;
