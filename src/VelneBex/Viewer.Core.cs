@@ -911,8 +911,16 @@ namespace VelneBex
         /// </summary>
         public unsafe void ZoomToFullScene()
         {
+            ZoomToBox(GetVisibleSceneBox());
+        }
+
+        /// <summary>
+        /// Fits the view to a world box (the centre moves to the box centre); an empty box changes
+        /// nothing.
+        /// </summary>
+        private unsafe void ZoomToBox(ABox3 box)
+        {
             MelsaRen.Viewer* nativeViewer = m_pViewer;
-            ABox3 box = GetVisibleSceneBox();
             if (nativeViewer == null || box.IsEmpty)
             {
                 return;
@@ -922,6 +930,96 @@ namespace VelneBex
             Module1.Viewer_ZoomToBox(nativeViewer, min, max);
             EnforceDrawSoon();
             GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Fits the view to an object, seen along viewDirection (a zero vector keeps the current
+        /// direction). With makeSoSmallThatAnyRotationIsInView the box fitted is the cube around
+        /// the object's bounding sphere, so turning the view never takes the object out of it.
+        /// </summary>
+        public void ZoomToObject(ViewerObject obj, bool makeSoSmallThatAnyRotationIsInView, Vec3 viewDirection)
+        {
+            if (obj == null)
+            {
+                return;
+            }
+            if (!viewDirection.isNaN_Or_Infinity && viewDirection.Length > 0.0)
+            {
+                ViewDirection = viewDirection;
+            }
+            ABox3 box = obj.BoundingBox;
+            if (box.IsEmpty)
+            {
+                return;
+            }
+            if (makeSoSmallThatAnyRotationIsInView)
+            {
+                Vec3 center = box.Center;
+                double radius = (box.Max - box.Min).Length * 0.5;
+                Vec3 r = new Vec3(radius, radius, radius);
+                box = new ABox3(center - r, center + r);
+            }
+            ZoomToBox(box);
+        }
+
+        /// <summary>
+        /// Widens the view (around its centre) until every corner of box is inside it; a view
+        /// that already shows the box stays. False for an empty box, without a camera, or when a
+        /// corner lies behind the eye of a perspective view.
+        /// </summary>
+        public unsafe bool ZoomOutUntilFullyVisible(OBox3 box)
+        {
+            MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
+            Matrix4 fromStandardBox = box.MatrixFromStandardBox;
+            if (camera == null || fromStandardBox[15] == 0.0)
+            {
+                return false;
+            }
+            bool perspective = Module1.CameraObject_GetPerspectiveViewMode(camera);
+            double focalDistance = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(camera);
+            Matrix4 viewMatrix = ViewMatrix;
+            double neededHalfWidth = 0.0;
+            double neededHalfHeight = 0.0;
+            for (int corner = 0; corner < 8; corner++)
+            {
+                Vec3 p = viewMatrix.Mult(fromStandardBox.Mult(new Vec3((corner & 1) != 0 ? 1.0 : -1.0, (corner & 2) != 0 ? 1.0 : -1.0, (corner & 4) != 0 ? 1.0 : -1.0)));
+                double scale = 1.0;
+                if (perspective)
+                {
+                    if (p.z >= 0.0)
+                    {
+                        return false;
+                    }
+                    // Projected onto the plane of the centre.
+                    scale = focalDistance / -p.z;
+                }
+                neededHalfWidth = Math.Max(neededHalfWidth, Math.Abs(p.x) * scale);
+                neededHalfHeight = Math.Max(neededHalfHeight, Math.Abs(p.y) * scale);
+            }
+            double aspect = Module1.CameraObject_GetAspectRatio(camera);
+            double neededWidth = 2.0 * Math.Max(neededHalfWidth, neededHalfHeight * aspect);
+            if (neededWidth > ViewWidth)
+            {
+                ViewWidth = neededWidth;
+            }
+            GC.KeepAlive(this);
+            return true;
+        }
+
+        /// <summary>
+        /// Whether the renderer can draw the outline effect: it needs shader support, which the
+        /// renderer reports once it knows it.
+        /// </summary>
+        public unsafe bool OutlineSupported
+        {
+            get
+            {
+                MelsaRen.Viewer* nativeViewer = m_pViewer;
+                MelsaRen.Renderer* renderer = nativeViewer != null ? Module1.Viewer_GetRenderer(nativeViewer) : null;
+                bool ret = renderer != null && Module1.Renderer_HasShaderSupport(renderer) == true;
+                GC.KeepAlive(this);
+                return ret;
+            }
         }
 
         private ABox3 GetVisibleSceneBox()
@@ -1196,6 +1294,11 @@ namespace VelneBex
         }
 
         public Ray MouseRayAtMousePositionInViewer(int clientX, int clientY)
+        {
+            throw new NotImplementedException(PickingWorkIssue);
+        }
+
+        public void ShowContextMenu(ObjectPartInfo objPart)
         {
             throw new NotImplementedException(PickingWorkIssue);
         }
