@@ -462,62 +462,6 @@ internal static partial class Module1
         return _Where;
     }
 
-    /// <summary>
-    /// Returns the first visible ContextMenuStrip or MenuStrip among the handles from win32Helper,
-    /// in enumeration order. Returns null when none is visible.
-    /// </summary>
-    internal static Control FindVisibleMenuWindow()
-    {
-        bool visible;
-        IEnumerator enumerator;
-        IntPtr ptr;
-        IDisposable disposable;
-        Control fromChildHandle;
-        visible = true;
-        enumerator = win32Helper.GetWindowsIntPtr().GetEnumerator();
-        try
-        {
-            while (enumerator.MoveNext())
-            {
-                ptr = (IntPtr)enumerator.Current;
-                // Zero and -1 are skipped because neither can map to a control. This avoids
-                // calling FromChildHandle on them.
-                if ((ptr.ToInt64() == 0) || (ptr.ToInt64() == -1))
-                {
-                    continue;
-                }
-                // FromChildHandle walks up the parent chain, so a handle of a child window inside
-                // a menu still finds that menu.
-                fromChildHandle = Control.FromChildHandle(ptr);
-                if (!(fromChildHandle is null))
-                {
-                    if (fromChildHandle is ContextMenuStrip)
-                    {
-                        if (((ToolStripDropDown)(fromChildHandle as ContextMenuStrip)).Visible == visible)
-                        {
-                            return fromChildHandle;
-                        }
-                    }
-                    if (fromChildHandle is MenuStrip)
-                    {
-                        if ((fromChildHandle as MenuStrip).Visible == visible)
-                        {
-                            return fromChildHandle;
-                        }
-                    }
-                }
-            }
-        }
-        finally
-        {
-            disposable = (enumerator as IDisposable);
-            if (!(disposable is null))
-            {
-                disposable.Dispose();
-            }
-        }
-        return null;
-    }
     
     internal unsafe static void ReleaseViewHandle(ViewHandle* a, [MarshalAs(UnmanagedType.U1)] bool freeAllMemoryNow)
     {

@@ -40,7 +40,7 @@ namespace VelneBex
                             }
                             // The target can already be collected, so null is expected here and
                             // the entry is skipped.
-                            viewerObject = weakReference.WeakRefTarget;
+                            viewerObject = weakReference.Target;
                             if (viewerObject != null && !viewerObject.IsDisposedViewerObject)
                             {
                                 list.Add(viewerObject);
