@@ -176,6 +176,7 @@ namespace VelneBex
             EventHandlerForm_Update();
             IdleMode = false;
             timerCallNativeDraw.Start();
+            ApplyDeserializedView();
             InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.InitializingFinished);
             GC.KeepAlive(this);
             return RetVal.Success;
@@ -1264,6 +1265,148 @@ namespace VelneBex
                 }
             }
         }
+
+        #region serialization of the viewer's own state
+
+        /// <summary>
+        /// The version of the viewer state GetObjectData writes (1: name, description, product
+        /// info, background colour and view).
+        /// </summary>
+        private const float SerializationFileFormatVersionCurrent = 1.0f;
+
+        [NonSerialized]
+        private ViewDefinition m_DeserializedViewDefinition;
+
+        private static float SerializationFileFormatVersionMaxSupportedImpl()
+        {
+            return SerializationFileFormatVersionCurrent;
+        }
+
+        /// <summary>
+        /// Writes the viewer's own state: its name, description, product info, background colour
+        /// and view (matrix, centre, zoom, projection). The scene's objects are not part of it.
+        /// </summary>
+        public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            _IsSerializingRightNow++;
+            try
+            {
+                info.AddValue("FileFormatVersion", SerializationFileFormatVersionCurrent);
+                info.AddValue("Name", Name);
+                info.AddValue("Description", m_pInfo.m_Description);
+                info.AddValue("ProductInfo", SerializationProductInfo);
+                info.AddValue("BackColor", BackColor.ToArgb());
+                ViewDefinition view = ViewDefinition;
+                double[] viewMatrix = new double[16];
+                for (int i = 0; i < 16; i++)
+                {
+                    viewMatrix[i] = view.ViewMatrix[i];
+                }
+                info.AddValue("ViewMatrix", viewMatrix);
+                info.AddValue("ViewCenter", new double[] { view.ViewCenter.x, view.ViewCenter.y, view.ViewCenter.z });
+                info.AddValue("ZoomFactor", view.ZoomFactor);
+                info.AddValue("ViewWidth", view.ViewWidth);
+                info.AddValue("ViewHeight", view.ViewHeight);
+                ViewDefinition.PerspectiveProjectionSettings perspective = view.PerspectiveSettings;
+                info.AddValue("ViewMode", perspective != null ? (int)perspective.ViewMode : (int)ViewerCamera.ViewMode.Orthographic);
+                info.AddValue("HorizontalFov", perspective != null ? perspective.HorizontalFov : double.NaN);
+                SerializationLastSaveFileFormatVersion = SerializationFileFormatVersionCurrent;
+            }
+            finally
+            {
+                _IsSerializingRightNow--;
+            }
+        }
+
+        /// <summary>
+        /// Reads what GetObjectData wrote; the view is applied in OnDeserialization, or when the
+        /// viewer starts if it is not running yet.
+        /// </summary>
+        protected Viewer(SerializationInfo info, StreamingContext context) : this()
+        {
+            _IsSerializingRightNow++;
+            try
+            {
+                SerializationLastLoadFileFormatVersion = info.GetSingle("FileFormatVersion");
+                m_DeserializedControlName = info.GetString("Name");
+                m_pInfo.m_Description = info.GetString("Description");
+                SerializationProductInfo = info.GetString("ProductInfo");
+                BackColor = Color.FromArgb(info.GetInt32("BackColor"));
+                double[] viewMatrix = (double[])info.GetValue("ViewMatrix", typeof(double[]));
+                double[] viewCenter = (double[])info.GetValue("ViewCenter", typeof(double[]));
+                ViewDefinition view = new ViewDefinition
+                {
+                    ViewCenter = new Vec3(viewCenter[0], viewCenter[1], viewCenter[2]),
+                    ZoomFactor = info.GetDouble("ZoomFactor"),
+                    ViewWidth = info.GetDouble("ViewWidth"),
+                    ViewHeight = info.GetDouble("ViewHeight"),
+                };
+                Matrix4 matrix = Matrix4.Identity;
+                for (int i = 0; i < 16; i++)
+                {
+                    matrix[i] = viewMatrix[i];
+                }
+                view.ViewMatrix = matrix;
+                ViewerCamera.ViewMode viewMode = (ViewerCamera.ViewMode)info.GetInt32("ViewMode");
+                if (viewMode != ViewerCamera.ViewMode.Orthographic)
+                {
+                    view.PerspectiveSettings = new ViewDefinition.PerspectiveProjectionSettings { ViewMode = viewMode, HorizontalFov = info.GetDouble("HorizontalFov") };
+                }
+                m_DeserializedViewDefinition = view;
+            }
+            catch (Exception ex)
+            {
+                SerializationLastLoadException = ex;
+                throw;
+            }
+            finally
+            {
+                _IsSerializingRightNow--;
+            }
+        }
+
+        /// <summary>
+        /// Applies the view read by the deserialization constructor once (to a running viewer;
+        /// otherwise it waits for Initialize).
+        /// </summary>
+        public virtual void OnDeserialization(object sender)
+        {
+            if (_OnDeserializationDidAlreadyRun)
+            {
+                return;
+            }
+            _OnDeserializationDidAlreadyRun = true;
+            ApplyDeserializedView();
+        }
+
+        private void ApplyDeserializedView()
+        {
+            ViewDefinition view = m_DeserializedViewDefinition;
+            if (view != null && IsInitialized)
+            {
+                m_DeserializedViewDefinition = null;
+                ViewDefinition = view;
+            }
+        }
+
+        /// <summary>
+        /// Finds the types of a stream written by another build of this library: names of this
+        /// assembly resolve in the running one, whatever version they carry.
+        /// </summary>
+        private sealed class ViewerDotNetSerializationBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                System.Reflection.Assembly library = typeof(Viewer).Assembly;
+                if (new System.Reflection.AssemblyName(assemblyName).Name == library.GetName().Name)
+                {
+                    return library.GetType(typeName, true);
+                }
+                return Type.GetType(typeName + ", " + assemblyName, true);
+            }
+        }
+
+        #endregion
 
         #region events without a declaration elsewhere
 
