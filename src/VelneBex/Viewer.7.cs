@@ -678,13 +678,13 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 		}
 	}
 	public void ViewerDotNet_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
-
+		throw new NotImplementedException(PickingWorkIssue);
 	}
 	public void ViewerDotNet_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
-
+		throw new NotImplementedException(PickingWorkIssue);
 	}
 	public void ViewerDotNet_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
-
+		throw new NotImplementedException(PickingWorkIssue);
 	}
 	public virtual unsafe void ViewerDotNet_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e) {
 		unchecked {
@@ -827,7 +827,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 		}
 	}
 	private void ViewerDotNet_Click(object sender, System.EventArgs e) {
-
+		throw new NotImplementedException(PickingWorkIssue);
 	}
 
 	public bool intern_IsViewKeyboardHotkeyAllowed(int key, int shift, int control) {

@@ -55,15 +55,13 @@ namespace VelneBex
             KeyDown += ViewerDotNet_KeyDown;
             KeyUp += ViewerDotNet_KeyUp;
             KeyPress += ViewerDotNet_KeyPress;
-            MouseMove += ViewerDotNet_MouseMove;
-            MouseDown += ViewerDotNet_MouseDown;
-            MouseUp += ViewerDotNet_MouseUp;
+            // The mouse move, button and click handlers come with the picking work; the wheel
+            // zooms through the native viewer.
             MouseWheel += ViewerDotNet_MouseWheel;
             Layout += ViewerDotNet_Layout;
             Enter += ViewerDotNet_Enter;
             MouseEnter += ViewerDotNet_MouseEnter;
             MouseLeave += ViewerDotNet_MouseLeave;
-            Click += ViewerDotNet_Click;
             SerializationLastLoadConstructorFinished = true;
         }
 
@@ -196,6 +194,7 @@ namespace VelneBex
             InvokeOnViewerInitializationStateChanged(OnViewerInitializationState.UninitializingStarted);
             m_InitializeUninitializeCalled.Value = 2;
             timerCallNativeDraw.Stop();
+            IdleMode = false;
             AnimateToCancelAnimateFrom(true, false);
             if (m_sphereAnimationPlayer != null)
             {
