@@ -350,5 +350,53 @@ namespace VelneBex.Tests
             // The tests run without a native debugger attached.
             Assert.False(Module1.IsDebuggerNativePresent());
         }
+
+        [Fact]
+        public void CameraFovFrustumOffsetAndMatrixCopy()
+        {
+            CameraObject* cam = Module1.CameraObject_Create(200, 100);
+            try
+            {
+                float fovSeen = float.NaN;
+                VelneBex.CameraUtils.CameraObjectCallbacks* cb = Module1.CameraObjectCallbacks_Create(null, (on, fov) => fovSeen = fov, null);
+                Module1.CameraObject_SetCallbacks(cam, cb);
+
+                // Orthographic: the FOV is kept but nobody hears of it; the range is 1..179.
+                Module1.CameraObject_SetPerspectiveViewFOV(cam, 500f, false);
+                Assert.Equal(179.0, Module1.CameraObject_GetPerspectiveViewFOV(cam), 4);
+                Assert.True(float.IsNaN(fovSeen));
+
+                // Perspective, keeping sizes: the frustum at the centre keeps its height.
+                Module1.CameraObject_SetViewMode(cam, CameraObject.ViewMode.Perspective, true);
+                double distance = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(cam);
+                double height = 2 * distance * Math.Tan(179.0 * Math.PI / 360.0);
+                Module1.CameraObject_SetPerspectiveViewFOV(cam, 60f, true);
+                Assert.Equal(60f, fovSeen);
+                double distance60 = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(cam);
+                Assert.Equal(height, 2 * distance60 * Math.Tan(Math.PI / 6), 2);
+
+                float* offset = stackalloc float[] { 0.25f, -0.5f, 0f };
+                Module1.CameraObject_SetViewFrustumOffset(cam, offset);
+                float* back = stackalloc float[3];
+                Module1.CameraObject_GetViewFrustumOffset(cam, back);
+                Assert.Equal(new[] { 0.25f, -0.5f, 0f }, new[] { back[0], back[1], back[2] });
+
+                // The copy reads the camera's block as it is and leaves it to the camera.
+                float* render = Module1.CameraObject_GetRenderMatrix(cam);
+                Matrix4 m = Module1.yje(render);
+                for (int i = 0; i < 16; i++)
+                {
+                    Assert.Equal(render[i], m[i], 6);
+                }
+                Assert.True(Module1.CameraObject_GetRenderMatrix(cam) == render);
+
+                Module1.CameraObject_SetCallbacks(cam, null);
+                Module1.CameraObjectCallbacks_Destroy(cb);
+            }
+            finally
+            {
+                Module1.CameraObject_Destroy(cam);
+            }
+        }
     }
 }
