@@ -38,7 +38,6 @@ namespace VelneBex
             m_ViewerObjectsAddedToViewer = new Dictionary<ViewerObject, bool>();
             m_ObjectsUnderCursor = new List<ObjectPartInfo>();
             m_ObjectsUnderCursorConsideringRenderDepthOffset = new List<ObjectPartInfo>();
-            m_OverlayRenderControls = new SortedList<Control, OverlayRenderControlInfo>(new ControlOrder());
             m_ViewerRendererSettingsForThisViewer = m_ViewerRendererSettingsForNewViewers;
             m_TouchScreenEnabled = m_TouchScreenEnabledForNewViewers;
             m_StylusPenSupportEnabled = m_StylusPenSupportEnabledForNewViewers;
@@ -63,20 +62,6 @@ namespace VelneBex
             MouseEnter += ViewerDotNet_MouseEnter;
             MouseLeave += ViewerDotNet_MouseLeave;
             SerializationLastLoadConstructorFinished = true;
-        }
-
-        /// <summary>Orders the overlay controls by creation: their names, then their hash codes.</summary>
-        private sealed class ControlOrder : IComparer<Control>
-        {
-            public int Compare(Control a, Control b)
-            {
-                if (ReferenceEquals(a, b))
-                {
-                    return 0;
-                }
-                int byName = string.CompareOrdinal(a?.Name, b?.Name);
-                return byName != 0 ? byName : (a?.GetHashCode() ?? 0).CompareTo(b?.GetHashCode() ?? 0);
-            }
         }
 
         #region start and end of the native viewer
@@ -377,6 +362,10 @@ namespace VelneBex
             animating |= PlaySphereAnimation(now);
             bool forced = m_EnforceUpdateNow.Value != 0 || m_AlwaysForceRedraw.Value > 0 || m_AlwaysRedrawForBenchmarks;
             m_EnforceUpdateNow.Value = 0;
+            if (animating)
+            {
+                IdleMode = false;
+            }
             bool drawn = do_native_draw(forced || animating, false);
             if (!drawn && !animating && !forced)
             {
@@ -787,6 +776,7 @@ namespace VelneBex
             }
             double distance = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(camera);
             SetLookAt(camera, eye, eye + direction * distance, up);
+            EnforceDrawSoon();
             GC.KeepAlive(this);
         }
 
@@ -842,6 +832,7 @@ namespace VelneBex
             }
             Vec3 shift = center - GetCameraVector(camera, 1);
             SetLookAt(camera, GetCameraVector(camera, 0) + shift, center, GetCameraVector(camera, 2));
+            EnforceDrawSoon();
             GC.KeepAlive(this);
         }
 
@@ -874,6 +865,7 @@ namespace VelneBex
                 }
                 double distance = Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(camera);
                 SetLookAt(camera, center - direction * distance, center, up);
+                EnforceDrawSoon();
                 GC.KeepAlive(this);
             }
         }
@@ -901,6 +893,7 @@ namespace VelneBex
                 if (m_camera != null && value > 0.0)
                 {
                     m_camera.SetOrthographicZoomFactor(value);
+                    EnforceDrawSoon();
                 }
             }
         }
