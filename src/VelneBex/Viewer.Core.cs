@@ -61,7 +61,6 @@ namespace VelneBex
             Enter += ViewerDotNet_Enter;
             MouseEnter += ViewerDotNet_MouseEnter;
             MouseLeave += ViewerDotNet_MouseLeave;
-            SerializationLastLoadConstructorFinished = true;
         }
 
         #region start and end of the native viewer
@@ -1316,6 +1315,7 @@ namespace VelneBex
         /// </summary>
         protected Viewer(SerializationInfo info, StreamingContext context) : this()
         {
+            SerializationLastLoadConstructorFinished = false;
             _IsSerializingRightNow++;
             try
             {
@@ -1345,6 +1345,7 @@ namespace VelneBex
                     view.PerspectiveSettings = new ViewDefinition.PerspectiveProjectionSettings { ViewMode = viewMode, HorizontalFov = info.GetDouble("HorizontalFov") };
                 }
                 m_DeserializedViewDefinition = view;
+                SerializationLastLoadConstructorFinished = true;
             }
             catch (Exception ex)
             {
