@@ -585,7 +585,6 @@ namespace VelneBex
             {
                 verticalResolution = maximumVerticalResolution;
             }
-            ViewDefinition saved = restoreProjectionSettingsAndMatrices ? ViewDefinition : null;
             CameraUtils.TemporaryViewSetupGuard guard = restoreProjectionSettingsAndMatrices ? new CameraUtils.TemporaryViewSetupGuard(Camera) : null;
             try
             {
@@ -603,10 +602,6 @@ namespace VelneBex
             finally
             {
                 guard?.Dispose();
-                if (saved != null)
-                {
-                    ViewDefinition = saved;
-                }
             }
         }
 
