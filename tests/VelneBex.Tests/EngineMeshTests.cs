@@ -172,7 +172,7 @@ namespace VelneBex.Tests
             Assert.Equal(0f, v[0]->GetColorAFloat());
             Assert.Equal(0x00FFFFFFu, v[0]->GetColor());
             Assert.Equal(3, v[3]->GetNumber());
-            Assert.Equal(SurfaceType.UNDEFINED, v[3]->GetSurfaceType());
+            Assert.Equal(MelsaRen.SurfaceType.UNDEFINED, v[3]->GetSurfaceType());
             Assert.Equal(1f, v[3]->GetDeformationWeight());
             v[2]->SetFeatureLabel((int)FeatureLabel.GINGIVA);
             Assert.True(Module1.MeshFactory_IsFeatureLabelExists(m, (int)(FeatureLabel.GINGIVA | FeatureLabel.CUSP_1)));
@@ -324,12 +324,12 @@ namespace VelneBex.Tests
             CVertex*[] v = new CVertex*[12];
             for (int i = 0; i < 6; i++) { v[2 * i] = m->AddVertex(new Vec3(i, 0, 0)); v[2 * i + 1] = m->AddVertex(new Vec3(i, 1, 0)); }
             for (int i = 0; i < 5; i++) { m->AddTriangle(v[2 * i], v[2 * i + 2], v[2 * i + 3]); m->AddTriangle(v[2 * i], v[2 * i + 3], v[2 * i + 1]); }
-            Assert.Equal(5, v[0]->GetNeighborhood(2.0, 0, 0, SurfaceType.UNDEFINED).Length);   // x <= 2 at y = 0, x <= 1 at y = 1
-            Assert.True((CVertex*)v[0]->GetNeighborhood(2.0, 0, 0, SurfaceType.UNDEFINED)[0] == v[0]);
+            Assert.Equal(5, v[0]->GetNeighborhood(2.0, 0, 0, MelsaRen.SurfaceType.UNDEFINED).Length);   // x <= 2 at y = 0, x <= 1 at y = 1
+            Assert.True((CVertex*)v[0]->GetNeighborhood(2.0, 0, 0, MelsaRen.SurfaceType.UNDEFINED)[0] == v[0]);
             v[2]->SetFeatureLabel(1); v[3]->SetFeatureLabel(1);                              // a wall at x = 1
-            Assert.Equal(2, v[0]->GetNeighborhood(10.0, 1, 0, SurfaceType.UNDEFINED).Length);
-            Assert.Single(v[0]->GetNeighborhood(10.0, 0, 2, SurfaceType.UNDEFINED));
-            Assert.Single(v[0]->GetNeighborhood(10.0, 0, 0, (SurfaceType)3));
+            Assert.Equal(2, v[0]->GetNeighborhood(10.0, 1, 0, MelsaRen.SurfaceType.UNDEFINED).Length);
+            Assert.Single(v[0]->GetNeighborhood(10.0, 0, 2, MelsaRen.SurfaceType.UNDEFINED));
+            Assert.Single(v[0]->GetNeighborhood(10.0, 0, 0, (MelsaRen.SurfaceType)3));
             IMesh.Delete(m);
         }
 

@@ -2,12 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using MelsaRen;
-using MeshFileFormat = MelsaRen.mesh.io.MeshFileFormat;
 using VelneBex;
 using Xunit;
 
 namespace VelneBex.Tests
 {
+    using MeshFileFormat = MelsaRen.mesh.io.MeshFileFormat;
+
     public unsafe class MeshFilesTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "meshfiles-" + Guid.NewGuid().ToString("N"));
