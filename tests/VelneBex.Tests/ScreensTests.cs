@@ -106,5 +106,54 @@ namespace VelneBex.Tests
                 Assert.Contains("1.5\t-2\t3\t1", matrix.Controls[0].Text);
             }
         }
+
+        class DragView : WeightFunctionShapeView2D
+        {
+            public void Drag(int x, int y, MouseButtons button) => OnMouseMove(new MouseEventArgs(button, 0, x, y, 0));
+            public void Release() => OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        }
+
+        [Fact]
+        public void AMouseDragChangesTheWeightFunction()
+        {
+            using (var view = new DragView { Size = new Size(200, 100), BackColor = Color.White, ForeColor = Color.Black })
+            {
+                int changes = 0;
+                view.OnWeightFunctionChanged += (s, e) => changes++;
+                view.Drag(100, 25, MouseButtons.Left);
+                Assert.Equal(1.0, view.RadiusOfInfluence);
+                view.EnableControlByMouse = WeightFunctionShapeView2D.ControlByMouseStyle.Radius | WeightFunctionShapeView2D.ControlByMouseStyle.Strength;
+                view.Drag(100, 25, MouseButtons.Left);
+                Assert.Equal(0.5, view.RadiusOfInfluence, 5);
+                Assert.Equal(0.75, view.Strength, 5);
+                int during = changes;
+                view.Release();
+                Assert.Equal(during + 1, changes);
+                using (Bitmap bmp = Shot(view, "weightfunction"))
+                {
+                    // The shape ends at RadiusOfInfluence / RadiusMax of the width, on the base line.
+                    Assert.NotEqual(Color.White.ToArgb(), bmp.GetPixel(10, 98).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(150, 98).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), bmp.GetPixel(5, 5).ToArgb());
+                }
+            }
+        }
+
+        [Fact]
+        public void WeightFunctionFallsFromStrengthToZeroAtTheRadius()
+        {
+            WeightFunction f = WeightFunction.smoothDistribution(2, 3, 2, 3);
+            Assert.Equal(3.0, f.Evaluate(0));
+            Assert.Equal(0.0, f.Evaluate(2));
+            Assert.Equal(0.0, f.Evaluate(5));
+            Assert.Equal(f.Evaluate(0.7), f.Evaluate(-0.7));
+            Assert.True(f.Evaluate(0.5) > f.Evaluate(1.5));
+            foreach (WeightFunction g in new[] { f, WeightFunction.cubicDistributionExp(2, 1, 1, 0, 1), WeightFunction.Create(2, 1, 1, 2, 0, 0.5, 2) })
+                foreach (double d in new[] { 0.3, 1.1, 1.9 })
+                    Assert.Equal((g.Evaluate(d + 1e-6) - g.Evaluate(d - 1e-6)) / 2e-6, g.EvaluateDeviation(d), 4);
+            Assert.True(WeightFunction.CreateFromAbstractParameters(f.AbstractParameters) == f);
+            Assert.True(f.CreateManipulatedStrength(1) != f);
+            Assert.Throws<ArgumentException>(() => WeightFunction.CreateFromAbstractParameters(new System.Collections.Generic.List<double> { 1 }));
+        }
     }
 }
