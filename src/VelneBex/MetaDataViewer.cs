@@ -2253,6 +2253,11 @@ namespace VelneBex
             rotationAxis = new Vec3(0, 0, 1);
             m_CurrentVisualization = VisualizationType.Type_None;
             InitializeComponent();
+            // The designer's canvas holds the group boxes beside the split view; at run time the
+            // split view fills the control and the group box of the shown entry goes into the
+            // right cell of tlpMain (ShowInPanel). The int array box is the one left visible.
+            splitMain.Dock = DockStyle.Fill;
+            gbIntArray.Visible = false;
             FillFeatureLabelComboBox();
             cbMatrix4Visualization.SelectedIndex = 0;
             GC.KeepAlive(this);
@@ -2405,38 +2410,38 @@ namespace VelneBex
             {
                 case MetaData.MetaDataType.String:
                     tbString.Text = (string)data.Value;
-                    gbString.Visible = true;
+                    ShowInPanel(gbString);
                     m_CurrentVisualization = VisualizationType.Type_String;
                     break;
                 case MetaData.MetaDataType.AABox3_INT:
                     nudInt.Minimum = int.MinValue;
                     nudInt.Maximum = int.MaxValue;
                     nudInt.Value = (int)data.Value;
-                    gbInt.Visible = true;
+                    ShowInPanel(gbInt);
                     m_CurrentVisualization = VisualizationType.Type_Int;
                     break;
                 case MetaData.MetaDataType.Int64:
                     nudInt.Minimum = long.MinValue;
                     nudInt.Maximum = long.MaxValue;
                     nudInt.Value = (long)data.Value;
-                    gbInt.Visible = true;
+                    ShowInPanel(gbInt);
                     m_CurrentVisualization = VisualizationType.Type_Int64;
                     break;
                 case MetaData.MetaDataType.Double:
                     tbDouble.Text = ((double)data.Value).ToString();
-                    gbDouble.Visible = true;
+                    ShowInPanel(gbDouble);
                     m_CurrentVisualization = VisualizationType.Type_Double;
                     break;
                 case MetaData.MetaDataType.IntArray:
                     FillArrayListView(lvIntArray, (int[])data.Value);
                     m_UsedVertexColoring = m_ViewerObject.UseVertexColoring;
-                    gbIntArray.Visible = true;
+                    ShowInPanel(gbIntArray);
                     gbCompression.Visible = true;
                     m_CurrentVisualization = VisualizationType.Type_IntArray;
                     break;
                 case MetaData.MetaDataType.DoubleArray:
                     FillArrayListView(lvDoubleArray, (double[])data.Value);
-                    gbDoubleArray.Visible = true;
+                    ShowInPanel(gbDoubleArray);
                     m_CurrentVisualization = VisualizationType.Type_DoubleArray;
                     break;
                 case MetaData.MetaDataType.Matrix4:
@@ -2444,7 +2449,7 @@ namespace VelneBex
                     // Without a viewer only the Values button is offered: the rotation and
                     // translation panels edit 3D objects.
                     cbMatrix4Visualization.Visible = viewer != null;
-                    gbMatrix4.Visible = true;
+                    ShowInPanel(gbMatrix4);
                     m_CurrentVisualization = VisualizationType.Type_Matrix4;
                     if (viewer != null)
                     {
@@ -2459,6 +2464,28 @@ namespace VelneBex
                     break;
             }
             GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Puts groupBox into the right cell of tlpMain, in place of the box shown there before
+        /// (which goes back, hidden, to this control), and shows it.
+        /// </summary>
+        private void ShowInPanel(GroupBox groupBox)
+        {
+            foreach (Control c in tlpMain.Controls)
+            {
+                if (c is GroupBox shown && shown != groupBox && tlpMain.GetColumn(shown) == 1)
+                {
+                    shown.Visible = false;
+                    Controls.Add(shown);
+                    break;
+                }
+            }
+            if (groupBox.Parent != tlpMain)
+            {
+                tlpMain.Controls.Add(groupBox, 1, 0);
+            }
+            groupBox.Visible = true;
         }
 
         private void FillArrayListView<T>(ListView listView, T[] values)
@@ -2483,14 +2510,14 @@ namespace VelneBex
                     m_VisualizationViewerObject = CreatePointEditObject(viewer, new[] { (Vec3)data.Value }, cbDragOnMesh.Checked);
                     tbRadius.Text = m_PointRadius.ToString();
                     viewer.OnViewerDrawingViewChanged += handle_changed_view;
-                    gbPoint.Visible = true;
+                    ShowInPanel(gbPoint);
                     m_CurrentVisualization = VisualizationType.Type_Point;
                     break;
                 case MetaData.MetaDataType.PointArray:
                     m_VisualizationViewerObject = CreatePointEditObject(viewer, (Vec3[])data.Value, cbDragArrayOnMesh.Checked);
                     tbArrayRadius.Text = m_PointRadius.ToString();
                     HookPointArrayEvents(viewer);
-                    gbPointArray.Visible = true;
+                    ShowInPanel(gbPointArray);
                     m_CurrentVisualization = VisualizationType.Type_PointArray;
                     break;
                 case MetaData.MetaDataType.Direction:
@@ -2503,7 +2530,7 @@ namespace VelneBex
                         m_VisualizationViewerObject = arrow;
                         bool normalized = data.Type == MetaData.MetaDataType.DirectionNormalized;
                         tbDirectionLength.Text = m_DirectionLength.ToString();
-                        (normalized ? gbDirectionNormalized : gbDirection).Visible = true;
+                        ShowInPanel(normalized ? gbDirectionNormalized : gbDirection);
                         m_CurrentVisualization = normalized ? VisualizationType.Type_DirectionNormalized : VisualizationType.Type_Direction;
                         break;
                     }
@@ -2526,7 +2553,7 @@ namespace VelneBex
                         tbDirectionPointArrayRadius.Text = m_PointRadius.ToString();
                         tbDirectionPointArrayArrowLength.Text = m_DirectionLength.ToString();
                         HookPointArrayEvents(viewer);
-                        gbDirectionPointArray.Visible = true;
+                        ShowInPanel(gbDirectionPointArray);
                         m_CurrentVisualization = VisualizationType.Type_DirectionPointArray;
                         break;
                     }
@@ -2536,7 +2563,7 @@ namespace VelneBex
                         tbCylinderRadius.Text = c[6].ToString();
                         tbCylinderHeight.Text = c[7].ToString();
                         m_VisualizationViewerObject = CreateCylinderMarker(viewer, c);
-                        gbCylinder.Visible = true;
+                        ShowInPanel(gbCylinder);
                         m_CurrentVisualization = VisualizationType.Type_Cylinder;
                         break;
                     }

@@ -51,7 +51,7 @@ namespace VelneBex.Tests
 
         static unsafe (MetaDataViewer, ViewerObject) Open()
         {
-            var vo = new ViewerObject(null, null);
+            var vo = new ViewerObject(null, null, false);
             var viewer = new MetaDataViewer { Size = new Size(900, 300) };
             viewer.ViewerObject = vo;
             return (viewer, vo);
@@ -78,7 +78,13 @@ namespace VelneBex.Tests
                 Assert.True(Get<GroupBox>(viewer, "gbInt").Visible);
                 Get<NumericUpDown>(viewer, "nudInt").Value = -42;
                 Assert.Equal(-42, vo.GetMeshData_Int("count"));
-                using (Bitmap bmp = ScreensTests.Shot(viewer, "metadataviewer")) { }
+                using (var form = new Form { ClientSize = viewer.Size })
+                {
+                    form.Controls.Add(viewer);
+                    form.Show();
+                    ScreensTests.Shot(form, "metadataviewer").Dispose();
+                    form.Controls.Remove(viewer);
+                }
                 Get<Button>(viewer, "btnDelete").PerformClick();
                 Assert.Null(vo.GetMeshData_Int("count"));
                 Assert.Empty(list.Items);
