@@ -3056,8 +3056,8 @@ namespace VelneBex
         }
 
         /// <summary>
-        /// Stores the indices of the vertices that carry the chosen feature label into the int
-        /// array (the label "compressed" into the metadata).
+        /// Stores the indices of the vertices that carry the chosen feature label (its bit) into
+        /// the int array: the label "compressed" into the metadata.
         /// </summary>
         private unsafe void btnCompressFeatureLabel_Click(object sender, EventArgs e)
         {
@@ -3071,7 +3071,7 @@ namespace VelneBex
             List<int> indices = new List<int>();
             for (int i = 0; i < mesh->GetVertexCount(); i++)
             {
-                if (mesh->GetVertex(i)->GetFeatureLabel() == fl)
+                if ((mesh->GetVertex(i)->GetFeatureLabel() & fl) != 0)
                 {
                     indices.Add(i);
                 }
@@ -3081,8 +3081,9 @@ namespace VelneBex
         }
 
         /// <summary>
-        /// Gives the vertices listed in the int array the chosen feature label (indices outside
-        /// the mesh are skipped) and shows the label's colouring again.
+        /// Adds the chosen feature label (its bit; the vertices keep their other labels) to the
+        /// vertices listed in the int array, skipping indices outside the mesh, and shows the
+        /// label's colouring again.
         /// </summary>
         private unsafe void btnDecompressFeatureLabel_Click(object sender, EventArgs e)
         {
@@ -3097,7 +3098,8 @@ namespace VelneBex
             {
                 if (index >= 0 && index < mesh->GetVertexCount())
                 {
-                    mesh->GetVertex(index)->SetFeatureLabel(fl);
+                    CVertex* v = mesh->GetVertex(index);
+                    v->SetFeatureLabel(v->GetFeatureLabel() | fl);
                 }
             }
             cbCompressionFeatureLabel_SelectedIndexChanged(cbCompressionFeatureLabel, EventArgs.Empty);

@@ -30,6 +30,19 @@ namespace VelneBex
         }
 
         /// <summary>
+        /// The native object goes with the base object; its point radii are freed here first.
+        /// </summary>
+        protected override unsafe void Dispose(bool disposing)
+        {
+            CanvasObject* canvas = (CanvasObject*)___GetObject3DPointer();
+            if (canvas != null)
+            {
+                canvas->FreeRadii();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// The points where they are now, in their order.
         /// </summary>
         public unsafe Vec3[] Points

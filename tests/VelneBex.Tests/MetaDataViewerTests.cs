@@ -155,5 +155,34 @@ namespace VelneBex.Tests
                 Assert.StartsWith("1\t0\t0\t0", shown);
             }
         }
+
+        [Fact]
+        public unsafe void CompressesAFeatureLabelIntoAnIntArrayAndBack()
+        {
+            var (viewer, vo) = Open();
+            using (viewer)
+            using (vo)
+            {
+                MelsaRen.IMesh* mesh = vo.GetMesh();
+                Module1.Mesh_InitCuboid(mesh, 1, 1, 1, 1, 1, 1);
+                var combo = Get<ComboBox>(viewer, "cbCompressionFeatureLabel");
+                int fl = (int)(FeatureLabel)Enum.Parse(typeof(FeatureLabel), (string)combo.SelectedItem);
+                mesh->GetVertex(1)->SetFeatureLabel(fl);
+                mesh->GetVertex(3)->SetFeatureLabel(fl | (int)FeatureLabel.GINGIVA);
+                mesh->GetVertex(4)->SetFeatureLabel((int)FeatureLabel.GINGIVA);
+                AddEntry(viewer, "labels", "IntArray");
+                Assert.True(Get<GroupBox>(viewer, "gbCompression").Visible);
+                Get<Button>(viewer, "btnCompressFeatureLabel").PerformClick();
+                Assert.Equal(new[] { 1, 3 }, (int[])mesh->GetMetaData("labels").Value);
+
+                // Decompressing adds the label's bit back; the other labels stay.
+                mesh->GetVertex(1)->SetFeatureLabel(0);
+                mesh->GetVertex(3)->SetFeatureLabel((int)FeatureLabel.GINGIVA);
+                Get<Button>(viewer, "btnDecompressFeatureLabel").PerformClick();
+                Assert.Equal(fl, mesh->GetVertex(1)->GetFeatureLabel());
+                Assert.Equal(fl | (int)FeatureLabel.GINGIVA, mesh->GetVertex(3)->GetFeatureLabel());
+                Assert.Equal((int)FeatureLabel.GINGIVA, mesh->GetVertex(4)->GetFeatureLabel());
+            }
+        }
     }
 }
