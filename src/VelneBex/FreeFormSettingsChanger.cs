@@ -553,7 +553,7 @@ namespace VelneBex
 			{
 				return;
 			}
-			ViewerObject vobj = args.ObjectPartInfo.ViewerObject;
+			ViewerObject vobj = args.ObjectPartInfo?.ViewerObject;
 			PerObjectFreeFormSettings ffs = null;
 			if (vobj == null || !_partsToMove.TryGetValue(vobj, out ffs))
 			{
