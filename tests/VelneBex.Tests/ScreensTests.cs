@@ -155,5 +155,23 @@ namespace VelneBex.Tests
             Assert.True(f.CreateManipulatedStrength(1) != f);
             Assert.Throws<ArgumentException>(() => WeightFunction.CreateFromAbstractParameters(new System.Collections.Generic.List<double> { 1 }));
         }
+
+        [Fact]
+        public void RightDragsEditTheFalloffsAndCheckableViewsNeedControl()
+        {
+            using (var view = new DragView { Size = new Size(200, 100) })
+            {
+                view.EnableControlByMouse = WeightFunctionShapeView2D.ControlByMouseStyle.All;
+                view.Drag(100, 80, MouseButtons.Right);
+                Assert.Equal(6.0, view.ExponentionFalloffLower, 5);
+                Assert.Equal(3.0, view.ExponentionFalloffUpper);
+                view.Drag(50, 20, MouseButtons.Right);
+                Assert.Equal(3.5, view.ExponentionFalloffUpper, 5);
+                Assert.Equal(6.0, view.ExponentionFalloffLower, 5);
+                view.CheckableByClick = true;
+                view.Drag(10, 10, MouseButtons.Left);
+                Assert.Equal(1.0, view.RadiusOfInfluence);
+            }
+        }
     }
 }
