@@ -16,6 +16,20 @@ namespace VelneBex
 		public ArrowObject(Viewer viewer, LineSegment lineSegment) : base(viewer)
 		{
 			m_LineSegment = lineSegment;
+			UpdateArrowMesh();
+		}
+
+		/// <summary>
+		/// Rebuilds the mesh from LineSegment and the ratios (in world coordinates).
+		/// </summary>
+		private unsafe void UpdateArrowMesh()
+		{
+			MelsaRen.IMesh* mesh = GetMesh();
+			if (mesh != null)
+			{
+				Module1.Mesh_InitArrow(mesh, m_LineSegment.Start, m_LineSegment.End, m_BodyRadiusToLengthRatio, m_HeadRadiusToBodyRadiusRatio, m_BodyHeadLengthRatio);
+				NotifyMeshChanged(false, true, true);
+			}
 		}
 
 		/// <summary>
@@ -30,6 +44,7 @@ namespace VelneBex
 			set
 			{
 				m_LineSegment = value;
+				UpdateArrowMesh();
 			}
 		}
 
@@ -45,6 +60,7 @@ namespace VelneBex
 			set
 			{
 				m_BodyRadiusToLengthRatio = value;
+				UpdateArrowMesh();
 			}
 		}
 
@@ -60,6 +76,7 @@ namespace VelneBex
 			set
 			{
 				m_HeadRadiusToBodyRadiusRatio = value;
+				UpdateArrowMesh();
 			}
 		}
 
@@ -75,6 +92,7 @@ namespace VelneBex
 			set
 			{
 				m_BodyHeadLengthRatio = value;
+				UpdateArrowMesh();
 			}
 		}
 

@@ -41,8 +41,8 @@ namespace VelneBex
     }
 
     /// <summary>
-    /// A cylinder marker (Viewer.AddCylinderMarker): Height along Axis from Position, with Radius.
-    /// Its mesh comes with the markers' geometry.
+    /// A cylinder marker (Viewer.AddCylinderMarker): a closed cylinder of Radius standing on
+    /// Position and reaching Height along Axis, in world coordinates.
     /// </summary>
     [Serializable]
     public class CylinderObject : ViewerObject
@@ -53,13 +53,18 @@ namespace VelneBex
         private double m_Height;
         private bool m_SizeRelativeToView;
 
-        public CylinderObject(Viewer viewer, Vec3 position, double radius, Vec3 axis, double height, bool sizeRelativeToView) : base(viewer)
+        public unsafe CylinderObject(Viewer viewer, Vec3 position, double radius, Vec3 axis, double height, bool sizeRelativeToView) : base(viewer)
         {
             m_Position = position;
             m_Radius = radius;
             m_Axis = axis;
             m_Height = height;
             m_SizeRelativeToView = sizeRelativeToView;
+            MelsaRen.IMesh* mesh = GetMesh();
+            if (mesh != null)
+            {
+                Module1.Mesh_InitCylinder(mesh, position, axis, radius, height, 32);
+            }
         }
 
         public Vec3 Position { get { return m_Position; } }
@@ -70,21 +75,31 @@ namespace VelneBex
     }
 
     /// <summary>
-    /// A box marker (Viewer.AddBoxMarker) showing Box. Its mesh comes with the markers' geometry.
+    /// A box marker (Viewer.AddBoxMarker) showing Box: the standard box (-1..1 on each axis) as its
+    /// mesh, placed by Box.MatrixFromStandardBox as its MatrixToWorld.
     /// </summary>
     [Serializable]
     public class BoxObject : ViewerObject
     {
         private OBox3 m_Box = OBox3.EmptyBox;
 
-        public BoxObject(Viewer viewer) : base(viewer)
+        public unsafe BoxObject(Viewer viewer) : base(viewer)
         {
+            MelsaRen.IMesh* mesh = GetMesh();
+            if (mesh != null)
+            {
+                Module1.Mesh_InitCuboid(mesh, 2, 2, 2, 1, 1, 1);
+            }
         }
 
         public OBox3 Box
         {
             get { return m_Box; }
-            set { m_Box = value; }
+            set
+            {
+                m_Box = value;
+                MatrixToWorld = value.MatrixFromStandardBox;
+            }
         }
     }
 

@@ -813,42 +813,136 @@ public partial class ITexture : IDisposable
 		this.ReleaseNative();
 	}
 
-	const string TexturesIssue = "Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers";
+	/// <summary>
+	/// Whether this wrapper holds the native texture (one hold, given back in ReleaseNative): so
+	/// for the textures the Create* and LoadFromFile functions make, not for wrapped pointers.
+	/// </summary>
+	private bool m_OwnsNative;
+
+	internal unsafe ITexture(void *pNative, bool ownsNative)
+	{
+		this.pNative = pNative;
+		this.m_OwnsNative = ownsNative;
+	}
 
 	/// <summary>
-	/// Makes this wrapper refer to the same native texture as t (none for null t).
+	/// Makes this wrapper refer to the same native texture as t (none for null t), without
+	/// holding it.
 	/// </summary>
 	public unsafe void op_Assign(ITexture t)
 	{
+		this.ReleaseNative();
 		this.pNative = (t != null) ? t.pNative : null;
 	}
 
 	/// <summary>
-	/// Drops the native texture pointer. Every texture wrapped so far belongs to the mesh or viewer
-	/// that holds it, so nothing else is freed here.
+	/// Drops the native texture pointer, giving back this wrapper's hold when it has one; the
+	/// texture lives on while a mesh texture slot holds it.
 	/// </summary>
 	public unsafe void ReleaseNative()
 	{
+		if (this.m_OwnsNative)
+		{
+			Module1.Texture_Release((MelsaRen.Texture*)this.pNative);
+			this.m_OwnsNative = false;
+		}
 		this.pNative = null;
 	}
 
-	public static unsafe ITexture GetFromMesh(MelsaRen.IMesh* pMesh, int textureId) { throw new NotImplementedException(TexturesIssue); }
-	public static Bitmap SaveToBitmap(ITexture texture, [MarshalAs(UnmanagedType.U1)] bool flipY) { throw new NotImplementedException(TexturesIssue); }
-	public Byte[] OriginalDataBlob { get { throw new NotImplementedException(TexturesIssue); } }
-	public string OriginalFileExtension { get { throw new NotImplementedException(TexturesIssue); } }
-	public bool FlippedVerticallyOnImport { get { throw new NotImplementedException(TexturesIssue); } }
-	public static ITexture CreateFromBitmap(Viewer viewer, Bitmap bitmap, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel, [MarshalAs(UnmanagedType.U1)] bool flipY) { throw new NotImplementedException(TexturesIssue); }
-	public static ITexture LoadFromFile(Viewer viewer, string fileName, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel) { throw new NotImplementedException(TexturesIssue); }
-	public static ITexture CreateFalseColorTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool invertedColors
+	/// <summary>
+	/// The texture in slot textureId of the mesh, wrapped without holding it; null when the slot
+	/// is empty, the id is not 0..3 or there is no mesh.
+	/// </summary>
+	public static unsafe ITexture GetFromMesh(MelsaRen.IMesh* pMesh, int textureId)
+	{
+		MelsaRen.Texture* texture = Module1.TextureSlot_GetTexture(Module1.amlk(pMesh, textureId));
+		return (texture != null) ? new ITexture(texture) : null;
+	}
+
+	/// <summary>
+	/// The texture's pixels as a bitmap; null for a null or empty texture.
+	/// </summary>
+	public static unsafe Bitmap SaveToBitmap(ITexture texture, [MarshalAs(UnmanagedType.U1)] bool flipY)
+	{
+		if (texture == null)
+			return null;
+		Bitmap bitmap = Module1.Texture_SaveToBitmap((MelsaRen.Texture*)texture.pNative, flipY);
+		GC.KeepAlive(texture);
+		return bitmap;
+	}
+
+	public unsafe Byte[] OriginalDataBlob
+	{
+		get { Byte[] r = Module1.Texture_GetOriginalDataBlob((MelsaRen.Texture*)this.pNative); GC.KeepAlive(this); return r; }
+	}
+
+	public unsafe string OriginalFileExtension
+	{
+		get { string r = Module1.Texture_GetOriginalFileExtension((MelsaRen.Texture*)this.pNative); GC.KeepAlive(this); return r; }
+	}
+
+	public unsafe bool FlippedVerticallyOnImport
+	{
+		get { bool r = Module1.Texture_IsFlippedVerticallyOnImport((MelsaRen.Texture*)this.pNative); GC.KeepAlive(this); return r; }
+	}
+
+	/// <summary>
+	/// A wrapper holding the new native texture; null when none was made.
+	/// </summary>
+	private static unsafe ITexture Owning(MelsaRen.Texture* texture)
+	{
+		return (texture != null) ? new ITexture(texture, true) : null;
+	}
+
+	public static unsafe ITexture CreateFromBitmap(Viewer viewer, Bitmap bitmap, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel, [MarshalAs(UnmanagedType.U1)] bool flipY)
+	{
+		return Owning(Module1.Texture_CreateFromBitmap(bitmap, useAlphaChannel, flipY));
+	}
+
+	/// <summary>
+	/// Null when the file cannot be read as an image.
+	/// </summary>
+	public static unsafe ITexture LoadFromFile(Viewer viewer, string fileName, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel)
+	{
+		return Owning(Module1.Texture_LoadFromFile(fileName, useAlphaChannel));
+	}
+
+	public static unsafe ITexture CreateFalseColorTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool invertedColors
 		, Color colorMin_set_transparent_for_default_color, Color colorMax_set_transparent_for_default_color, int mixInFlag
-		, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, double rangeMin, double rangeMax) { throw new NotImplementedException(TexturesIssue); }
-	public static ITexture CreateFalseColorWithoutGreenTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool invertedColors
+		, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, double rangeMin, double rangeMax)
+	{
+		return Owning(Module1.Texture_CreateFalseColor1D(invertedColors, (uint)colorMin_set_transparent_for_default_color.ToArgb(), (uint)colorMax_set_transparent_for_default_color.ToArgb()
+			, false, textureWithAlphaChannel, rangeMin, rangeMax));
+	}
+
+	public static unsafe ITexture CreateFalseColorWithoutGreenTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool invertedColors
 		, Color colorMin_set_transparent_for_default_color, Color colorMax_set_transparent_for_default_color, int mixInFlag
-		, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, double rangeMin, double rangeMax) { throw new NotImplementedException(TexturesIssue); }
-	public static ITexture CreateTwoColorTexture1D(Viewer viewer, Color color1, Color color2, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel) { throw new NotImplementedException(TexturesIssue); }
-	public static ITexture CreateFalseColorTexture1DTwoSided(Viewer viewer, Color colorBelow, Color colorZero, Color colorAbove
-		, Color colorMin_set_transparent_for_default_color, Color colorMax_set_transparent_for_default_color, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel) { throw new NotImplementedException(TexturesIssue); }
-	public static ITexture CreateDiscreteColorTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, params Color[] arr) { throw new NotImplementedException(TexturesIssue); }
+		, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, double rangeMin, double rangeMax)
+	{
+		return Owning(Module1.Texture_CreateFalseColor1D(invertedColors, (uint)colorMin_set_transparent_for_default_color.ToArgb(), (uint)colorMax_set_transparent_for_default_color.ToArgb()
+			, true, textureWithAlphaChannel, rangeMin, rangeMax));
+	}
+
+	public static unsafe ITexture CreateTwoColorTexture1D(Viewer viewer, Color color1, Color color2, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel)
+	{
+		return Owning(Module1.Texture_CreateTwoColor1D((uint)color1.ToArgb(), (uint)color2.ToArgb(), textureWithAlphaChannel));
+	}
+
+	public static unsafe ITexture CreateFalseColorTexture1DTwoSided(Viewer viewer, Color colorBelow, Color colorZero, Color colorAbove
+		, Color colorMin_set_transparent_for_default_color, Color colorMax_set_transparent_for_default_color, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel)
+	{
+		return Owning(Module1.Texture_CreateFalseColor1DTwoSided((uint)colorBelow.ToArgb(), (uint)colorZero.ToArgb(), (uint)colorAbove.ToArgb()
+			, (uint)colorMin_set_transparent_for_default_color.ToArgb(), (uint)colorMax_set_transparent_for_default_color.ToArgb(), textureWithAlphaChannel));
+	}
+
+	/// <summary>
+	/// Null for no colours.
+	/// </summary>
+	public static unsafe ITexture CreateDiscreteColorTexture1D(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool textureWithAlphaChannel, params Color[] arr)
+	{
+		uint[] colors = (arr != null) ? Array.ConvertAll(arr, c => (uint)c.ToArgb()) : null;
+		return Owning(Module1.Texture_CreateDiscreteColor1D(colors, textureWithAlphaChannel));
+	}
 
 
 	/// <summary>

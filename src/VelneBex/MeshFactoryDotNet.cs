@@ -72,6 +72,38 @@ namespace VelneBex
       }
 
 
+      /// <summary>
+      /// A flat nx by ny grid (see Mesh_InitPlanePatch) as the content of obj_to_recycle_or_nullptr,
+      /// or of a new object.
+      /// </summary>
+      public static unsafe ViewerObject CreatePlanePatch(Viewer viewer, int nx, int ny, [MarshalAs(UnmanagedType.U1)] bool center_is_0, ViewerObject obj_to_recycle_or_nullptr)
+      {
+          MelsaRen.IMesh* mesh = Module1.CreateMesh();
+          Module1.Mesh_InitPlanePatch(mesh, nx, ny, center_is_0);
+          if (obj_to_recycle_or_nullptr == null)
+              return new ViewerObject(viewer, mesh, true);
+          // The recycled object takes the content over (and announces the change); the
+          // emptied carrier is freed.
+          obj_to_recycle_or_nullptr.SetMeshContent(mesh, false);
+          MelsaRen.IMesh.Delete(mesh);
+          return obj_to_recycle_or_nullptr;
+      }
+
+      /// <summary>
+      /// Gives vobj_to_receive_mesh__create_if_null (a new object of meshobj's viewer when null)
+      /// meshobj's mesh itself, one more holder on it; its former mesh is deleted with
+      /// deleteOldMesh. A null meshobj returns null.
+      /// </summary>
+      public static unsafe ViewerObject CreateSharedMesh(ViewerObject meshobj, ViewerObject vobj_to_receive_mesh__create_if_null, [MarshalAs(UnmanagedType.U1)] bool deleteOldMesh)
+      {
+          if (meshobj == null) return null;
+          ViewerObject returnValue = vobj_to_receive_mesh__create_if_null;
+          if (returnValue == null)
+              return new ViewerObject(meshobj.Viewer, MelsaRen.IMesh.AddOwner(meshobj.GetMesh()), true);
+          returnValue.SetMesh(MelsaRen.IMesh.AddOwner(meshobj.GetMesh()), false, deleteOldMesh);
+          return returnValue;
+      }
+
       public static ViewerObject CreateSharedMesh(ViewerObject meshobj, ViewerObject vobj_to_receive_mesh__create_if_null)
       {
           return CreateSharedMesh(meshobj, vobj_to_receive_mesh__create_if_null, false);
@@ -115,6 +147,28 @@ namespace VelneBex
           // Measures in the mesh's own frame by using the identity transform.
           Matrix4 trafo  = Matrix4.Identity;
           return GetMeshExtent(meshobj, dir, trafo);
+      }
+
+      /// <summary>
+      /// The length of meshobj's mesh along dir with its vertices moved by trafo; 0 without a mesh.
+      /// </summary>
+      public static unsafe float GetMeshExtent(ViewerObject meshobj, Vec3 dir, Matrix4 trafo)
+      {
+          float* m = stackalloc float[16];
+          for (int i = 0; i < 16; i++)
+              m[i] = (float)trafo[i];
+          float returnValue = Module1.MeshFactory_GetMeshExtent(meshobj.GetMesh(), dir, m);
+          GC.KeepAlive(meshobj);
+          return returnValue;
+      }
+
+      /// <summary>
+      /// Colours the vertices carrying a bit of fl with fillColor, all others with baseColor.
+      /// </summary>
+      public static unsafe void ColorMeshByFeatureLabel(ViewerObject vo, FeatureLabel fl, System.Drawing.Color baseColor, System.Drawing.Color fillColor)
+      {
+          Module1.MeshFactory_ColorMeshByFeatureLabel(vo.GetMesh(), (int)fl, (uint)baseColor.ToArgb(), (uint)fillColor.ToArgb());
+          GC.KeepAlive(vo);
       }
 
       public static int CleanupVertexOverlaps(ViewerObject mobj)

@@ -46,6 +46,21 @@ namespace VelneBex
 		{
 			m_Text = text;
 			m_FontSize = fontSize;
+			UpdateTextPlate();
+		}
+
+		/// <summary>
+		/// Rebuilds the mesh as the plate the glyphs are drawn on, from Text, FontSize and the
+		/// alignments.
+		/// </summary>
+		private unsafe void UpdateTextPlate()
+		{
+			MelsaRen.IMesh* mesh = GetMesh();
+			if (mesh != null)
+			{
+				Module1.Mesh_InitTextPlate(mesh, (m_Text != null) ? m_Text.Length : 0, m_FontSize, m_HorizontalAlignment, m_VerticalAlignment);
+				NotifyMeshChanged(false, true, true);
+			}
 		}
 
 		/// <summary>
@@ -62,6 +77,7 @@ namespace VelneBex
 				if (m_Text != value)
 				{
 					m_Text = value;
+					UpdateTextPlate();
 					RaiseOnTextChangedEvent();
 				}
 			}
@@ -81,6 +97,7 @@ namespace VelneBex
 				if (m_FontSize != value)
 				{
 					m_FontSize = value;
+					UpdateTextPlate();
 					RaiseFontSizeChangedEvent();
 				}
 			}
@@ -113,6 +130,7 @@ namespace VelneBex
 			set
 			{
 				m_HorizontalAlignment = value;
+				UpdateTextPlate();
 			}
 		}
 
@@ -128,6 +146,7 @@ namespace VelneBex
 			set
 			{
 				m_VerticalAlignment = value;
+				UpdateTextPlate();
 			}
 		}
 

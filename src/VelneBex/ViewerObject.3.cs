@@ -441,6 +441,23 @@ namespace VelneBex
             }
         }
 
+        /// <summary>
+        /// Wraps pMesh in a new native object, which takes the mesh over (it is freed with this
+        /// object); added to the viewer with addToViewer when there is one.
+        /// </summary>
+        public unsafe ViewerObject(Viewer viewer, IMesh *pMesh, bool addToViewer)
+        {
+            m_SharedPropertyReferenceObject = null;
+            FlatShadingOnlyBackupParameter = FlatShadingParameter.FlatShading;
+            m_dontCreateContextMenuEntry = false;
+            m_OnMeshChangedEventHandlerInformation = new List<OnMeshChangedEventHandlerInformation>();
+            constructorInitializeViewerObject(viewer, Object3D.Create(pMesh));
+            if (addToViewer && viewer != null)
+            {
+                viewer.AddObject(this);
+            }
+        }
+
         public unsafe ViewerObject(Viewer viewer, Object3D *pObject)
         {
             m_SharedPropertyReferenceObject = null;

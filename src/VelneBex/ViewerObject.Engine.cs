@@ -307,16 +307,62 @@ namespace VelneBex
             NotifyMeshChanged(false, true, true);
         }
 
-        public void SetMeshByMerging(List<ViewerObject> viewerObjects, bool? deleteOldMesh_if_you_specifiy_false_here_memory_leaks_might_occur, bool keepVertexNumbers, bool mergeMetaData)
+        /// <summary>
+        /// Makes this object's mesh a new one holding the meshes of viewerObjects (this object
+        /// may be one of them), each placed where it stands in the world, in this object's
+        /// coordinates; the old mesh is deleted as with SetMesh. Null objects are skipped.
+        /// </summary>
+        public unsafe void SetMeshByMerging(List<ViewerObject> viewerObjects, bool? deleteOldMesh_if_you_specifiy_false_here_memory_leaks_might_occur, bool keepVertexNumbers, bool mergeMetaData)
         {
-            throw new NotImplementedException(MeshWorkIssue);
+            if (viewerObjects == null)
+            {
+                return;
+            }
+            int count = viewerObjects.Count;
+            IMesh*[] sources = new IMesh*[count];
+            float[] matrices = new float[Math.Max(1, count * 16)];
+            Matrix4 fromWorld = MatrixFromWorld;
+            for (int i = 0; i < count; i++)
+            {
+                ViewerObject vo = viewerObjects[i];
+                sources[i] = (vo != null) ? vo.GetMesh() : null;
+                Matrix4 m = (vo != null) ? vo.MatrixToWorld * fromWorld : Matrix4.Identity;
+                for (int k = 0; k < 16; k++)
+                {
+                    matrices[i * 16 + k] = (float)m[k];
+                }
+            }
+            IMesh* merged = ObjectManager.create_new_typed_mesh();
+            float** pm = stackalloc float*[Math.Max(1, count)];
+            fixed (IMesh** ps = sources)
+            fixed (float* pf = matrices)
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    pm[i] = pf + i * 16;
+                }
+                Module1.Mesh_Merge(merged, ps, pm, count, keepVertexNumbers, mergeMetaData);
+            }
+            SetMesh(merged, false, deleteOldMesh_if_you_specifiy_false_here_memory_leaks_might_occur);
+            GC.KeepAlive(viewerObjects);
+            GC.KeepAlive(this);
         }
 
-        public ViewerObject ExtractMeshPart(FeatureLabel ignoreTheseFeatureLabels, FeatureLabel restrictToTheseFeatureLabels, int numberOfSplits,
+        /// <summary>
+        /// A new object (same viewer, not added, same matrix) with the part of this mesh that the
+        /// feature label filters keep (Mesh_ExtractPart); the vertex label filter applies with
+        /// restrictByPointLabels. This mesh is unchanged.
+        /// </summary>
+        public unsafe ViewerObject ExtractMeshPart(FeatureLabel ignoreTheseFeatureLabels, FeatureLabel restrictToTheseFeatureLabels, int numberOfSplits,
             bool restrictByPointLabels, bool restrictByTriangleLabels, FeatureLabel triangleLabelFilterAND,
             FeatureLabel restrictToTheseVertexLabels, FeatureLabel restrictToTheseTriangleLabels)
         {
-            throw new NotImplementedException(MeshWorkIssue);
+            ViewerObject part = new ViewerObject(m_ViewerRef, ObjectManager.create_new_typed_mesh(), false);
+            part.MatrixToWorld = MatrixToWorld;
+            Module1.Mesh_ExtractPart(part.GetMesh(), GetMesh(), (int)ignoreTheseFeatureLabels, (int)restrictToTheseFeatureLabels,
+                restrictByPointLabels ? (int)restrictToTheseVertexLabels : 0, restrictByTriangleLabels, (int)triangleLabelFilterAND, (int)restrictToTheseTriangleLabels);
+            GC.KeepAlive(this);
+            return part;
         }
 
         public unsafe int VertexCount
@@ -693,9 +739,26 @@ namespace VelneBex
             set { m_Type = value; }
         }
 
-        public static bool IsConfidentialFileName(string fileName)
+        /// <summary>
+        /// Whether fileName has the extension of one of the engine's encrypted mesh formats (none
+        /// when the engine names no such extension).
+        /// </summary>
+        public static unsafe bool IsConfidentialFileName(string fileName)
         {
-            throw new NotImplementedException(MeshWorkIssue);
+            if (string.IsNullOrEmpty(fileName))
+            {
+                return false;
+            }
+            string extension = System.IO.Path.GetExtension(fileName).TrimStart('.');
+            foreach (string crypto in new[] { NativeModule.ToManagedString(NativeModule.CryptoMeshLoadExtension()), NativeModule.ToManagedString(NativeModule.CryptoMeshSaveExtension()),
+                NativeModule.ToManagedString(NativeModule.CryptoMeshExtensionNesting()), NativeModule.ToManagedString(NativeModule.CryptoPointCloudWithNormalsExtension()) })
+            {
+                if (!string.IsNullOrEmpty(crypto) && string.Equals(extension, crypto.TrimStart('.'), StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
         #endregion
 
@@ -1059,7 +1122,7 @@ namespace VelneBex
         /// <summary>
         /// The mesh-changed notice of this object's own changes (raise_OnMeshChanged with this object).
         /// </summary>
-        unsafe void NotifyMeshChanged(bool transformation, bool positionData, bool indexData)
+        private protected unsafe void NotifyMeshChanged(bool transformation, bool positionData, bool indexData)
         {
             bool sendLaterAgainPlease = false;
             raise_OnMeshChanged(this, transformation, positionData, indexData, CurrentMeshChangeIdentifier(), ref sendLaterAgainPlease);
@@ -1218,29 +1281,313 @@ namespace VelneBex
         }
         #endregion
 
-        #region work of later issues
-        public RetVal SaveToFile(MeshFileFormat fmt, string fileName, Matrix4 transformation) { throw new NotImplementedException(MeshWorkIssue); }
-        public virtual void __SaveToDebugFile(string relativePathToFile, Matrix4 transformation) { throw new NotImplementedException(MeshWorkIssue); }
-        public ITexture GetTexture(int textureID) { throw new NotImplementedException(MeshWorkIssue); }
-        public bool IsTextureEnabled(int textureID) { throw new NotImplementedException(MeshWorkIssue); }
-        public unsafe RetVal SetTexture(int textureID, bool enabled, ITexture tex, bool alwaysRefreshTextureCoordinates, TextureDescriptor* descriptor) { throw new NotImplementedException(MeshWorkIssue); }
-        public void SetTextureMaterialMode(int textureID, TextureMaterialMode mode, Color materialColor) { throw new NotImplementedException(MeshWorkIssue); }
-        public ITexture SetCubeMapTexture(int textureID, bool enabled, Bitmap[] bitmapsOfLength6) { throw new NotImplementedException(MeshWorkIssue); }
-        public bool? Show2DTexturing { get { throw new NotImplementedException(MeshWorkIssue); } }
+        #region saving, textures
+        /// <summary>
+        /// The transformation as the engine's 16 floats.
+        /// </summary>
+        static unsafe void ToNativeMatrix(Matrix4 transformation, float* m)
+        {
+            for (int i = 0; i < 16; i++)
+            {
+                m[i] = (float)transformation[i];
+            }
+        }
 
-        public virtual void InitMeshAccelerators(bool forPointSearch, bool forRays) { throw new NotImplementedException(PickingIssue); }
-        public bool HasMeshAcceleratorForRays() { throw new NotImplementedException(PickingIssue); }
-        public bool HasMeshAcceleratorForPointSearch() { throw new NotImplementedException(PickingIssue); }
-        public ObjectPartInfo findRayIntersection(Ray ray, double minDist, double maxDist, FeatureLabel ignoreVerticesWithTheseLabels, FeatureLabel restrictToTheseVertexLabels, int optionalNumberOfThreadsForParallelization) { throw new NotImplementedException(PickingIssue); }
-        public List<ObjectPartInfo> findRayIntersections(Ray ray, double minDist, double maxDist, FeatureLabel ignoreVerticesWithTheseLabels, FeatureLabel restrictToTheseVertexLabels) { throw new NotImplementedException(PickingIssue); }
-        public ObjectPartInfo findNearestPoint(Vec3 point, double maxDist, FeatureLabel ignoreVerticesWithTheseLabels, FeatureLabel restrictToTheseVertexLabels, Vec3 faceCullingDirection, List<CPlane> planesOutsidePointWillBeIgnored) { throw new NotImplementedException(PickingIssue); }
-        public ObjectPartInfo findNearestPoint(ViewerObject @object, List<CPlane> planesOutsidePointWillBeIgnored, double maxDistance) { throw new NotImplementedException(PickingIssue); }
-        public static double VisualizeDistancesWithFalseColorsInTexture(List<ViewerObject> visualizeOnTheseObjects, List<ViewerObject> distanceToTheseObjects,
+        /// <summary>
+        /// Writes the mesh, moved by transformation, to fileName in fmt (the engine's
+        /// Mesh_SaveToFile, which also refuses a mesh that may only be saved encrypted). A mesh that
+        /// may leave the engine only as forged output is not written (Unsupported): this engine has
+        /// no forged output.
+        /// </summary>
+        public unsafe RetVal SaveToFile(MeshFileFormat fmt, string fileName, Matrix4 transformation)
+        {
+            IMesh* mesh = GetMesh();
+            if (MelsaRenNatives.IsOutputAsForgedMeshOnly(mesh))
+            {
+                return RetVal.Unsupported;
+            }
+            float* m = stackalloc float[16];
+            ToNativeMatrix(transformation, m);
+            RetVal ret = (RetVal)Module1.Mesh_SaveToFile(mesh, (MelsaRen.mesh.io.MeshFileFormat)fmt, fileName, m);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// Writes the mesh, moved by transformation, below the engine's debug folder.
+        /// </summary>
+        public virtual unsafe void __SaveToDebugFile(string relativePathToFile, Matrix4 transformation)
+        {
+            float* m = stackalloc float[16];
+            ToNativeMatrix(transformation, m);
+            Module1.Mesh_SaveToDebugFile(GetMesh(), relativePathToFile, m);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The texture in slot textureID, wrapped without owning it; null without one.
+        /// </summary>
+        public unsafe ITexture GetTexture(int textureID)
+        {
+            ITexture texture = ITexture.GetFromMesh(GetMesh(), textureID);
+            GC.KeepAlive(this);
+            return texture;
+        }
+
+        public unsafe bool IsTextureEnabled(int textureID)
+        {
+            bool enabled = Module1.TextureSlot_IsEnabled(Module1.amlk(GetMesh(), textureID));
+            GC.KeepAlive(this);
+            return enabled;
+        }
+
+        /// <summary>
+        /// Puts tex (null or an empty wrapper for none) into slot textureID, enabled or not; with a
+        /// descriptor the slot takes its clamping and material. Raises
+        /// OnTextureChannelConfigurationChanged. NullPointerError without a mesh or for a slot id
+        /// out of 0..3. The engine keeps no texture coordinates, so alwaysRefreshTextureCoordinates
+        /// has nothing to refresh.
+        /// </summary>
+        public unsafe RetVal SetTexture(int textureID, bool enabled, ITexture tex, bool alwaysRefreshTextureCoordinates, TextureDescriptor* descriptor)
+        {
+            TextureDescriptor* slot = Module1.amlk(GetMesh(), textureID);
+            Texture* texture = (tex != null) ? (Texture*)tex.__native() : null;
+            if (!Module1.TextureSlot_SetTexture(slot, texture, enabled))
+            {
+                return RetVal.NullPointerError;
+            }
+            if (descriptor != null)
+            {
+                Module1.TextureSlot_CopyConfigurationFrom(slot, descriptor);
+            }
+            InvokeOnTextureChannelConfigurationChanged(textureID, (texture != null) ? texture->GetDimension() : 0, texture != null, enabled);
+            GC.KeepAlive(tex);
+            GC.KeepAlive(this);
+            return RetVal.Success;
+        }
+
+        public unsafe void SetTextureMaterialMode(int textureID, TextureMaterialMode mode, Color materialColor)
+        {
+            Module1.TextureSlot_SetMaterialMode(Module1.amlk(GetMesh(), textureID), (int)mode, (uint)materialColor.ToArgb());
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The engine has 1D and 2D textures only, no cube maps.
+        /// </summary>
+        public ITexture SetCubeMapTexture(int textureID, bool enabled, Bitmap[] bitmapsOfLength6) { throw new NotImplementedException("Cube map textures: the texture engine has 1D and 2D textures only"); }
+
+        /// <summary>
+        /// Whether a 2D texture (an image, as a scan's colours) is shown: null when no slot holds
+        /// one, otherwise whether the first slot holding one is enabled.
+        /// </summary>
+        public unsafe bool? Show2DTexturing
+        {
+            get
+            {
+                IMesh* mesh = GetMesh();
+                for (int i = 0; i < IMesh.TextureSlotCount; i++)
+                {
+                    TextureDescriptor* slot = Module1.amlk(mesh, i);
+                    Texture* texture = Module1.TextureSlot_GetTexture(slot);
+                    if (texture != null && texture->GetDimension() == 2)
+                    {
+                        GC.KeepAlive(this);
+                        return Module1.TextureSlot_IsEnabled(slot);
+                    }
+                }
+                GC.KeepAlive(this);
+                return null;
+            }
+        }
+        #endregion
+
+        #region picking, distances
+        public virtual unsafe void InitMeshAccelerators(bool forPointSearch, bool forRays)
+        {
+            Module1.Object3D_InitMeshAccelerators(m_pObject3D, forPointSearch, forRays);
+            GC.KeepAlive(this);
+        }
+
+        public unsafe bool HasMeshAcceleratorForRays()
+        {
+            bool has = Module1.Object3D_HasMeshAcceleratorForRays(m_pObject3D);
+            GC.KeepAlive(this);
+            return has;
+        }
+
+        public unsafe bool HasMeshAcceleratorForPointSearch()
+        {
+            bool has = Module1.Object3D_HasMeshAcceleratorForPointSearch(m_pObject3D);
+            GC.KeepAlive(this);
+            return has;
+        }
+
+        /// <summary>
+        /// The part of this object at an engine hit, the vertex nearest to it (-1 for none) and
+        /// its world location, found along ray.
+        /// </summary>
+        unsafe ObjectPartInfo PartInfoFromHit(MeshHit* hit, Ray ray)
+        {
+            ObjectPartInfo info = new ObjectPartInfo(this);
+            info.VertexID = (hit->Vertex != null) ? hit->Vertex->GetIndex() : -1;
+            info.LocationGlobal = hit->Location;
+            info.RayGlobal = ray;
+            return info;
+        }
+
+        /// <summary>
+        /// The nearest hit of ray between minDist and maxDist (vertex label filters as the engine
+        /// takes them); null on a miss.
+        /// </summary>
+        public unsafe ObjectPartInfo findRayIntersection(Ray ray, double minDist, double maxDist, FeatureLabel ignoreVerticesWithTheseLabels, FeatureLabel restrictToTheseVertexLabels, int optionalNumberOfThreadsForParallelization)
+        {
+            MeshHit hit;
+            ObjectPartInfo ret = null;
+            if (Module1.Object3D_FindRayIntersection(m_pObject3D, ray, minDist, maxDist, (int)ignoreVerticesWithTheseLabels, (int)restrictToTheseVertexLabels, &hit, optionalNumberOfThreadsForParallelization))
+            {
+                ret = PartInfoFromHit(&hit, ray);
+            }
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// Every hit of ray, in the engine's order; empty on a miss.
+        /// </summary>
+        public unsafe List<ObjectPartInfo> findRayIntersections(Ray ray, double minDist, double maxDist, FeatureLabel ignoreVerticesWithTheseLabels, FeatureLabel restrictToTheseVertexLabels)
+        {
+            List<ObjectPartInfo> ret = new List<ObjectPartInfo>();
+            MeshHit[] hits = Module1.Object3D_FindRayIntersections(m_pObject3D, ray, minDist, maxDist, (int)ignoreVerticesWithTheseLabels, (int)restrictToTheseVertexLabels);
+            if (hits != null)
+            {
+                for (int i = 0; i < hits.Length; i++)
+                {
+                    MeshHit hit = hits[i];
+                    ret.Add(PartInfoFromHit(&hit, ray));
+                }
+            }
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// The surface point nearest to point within maxDist; its ray runs from point to it. Null
+        /// when there is none.
+        /// </summary>
+        public unsafe ObjectPartInfo findNearestPoint(Vec3 point, double maxDist, FeatureLabel ignoreVerticesWithTheseLabels, FeatureLabel restrictToTheseVertexLabels, Vec3 faceCullingDirection, List<CPlane> planesOutsidePointWillBeIgnored)
+        {
+            MeshHit hit;
+            ObjectPartInfo ret = null;
+            if (Module1.Object3D_FindNearestPoint(m_pObject3D, point, maxDist, (int)ignoreVerticesWithTheseLabels, (int)restrictToTheseVertexLabels, faceCullingDirection, planesOutsidePointWillBeIgnored?.ToArray(), &hit))
+            {
+                ret = PartInfoFromHit(&hit, new Ray(point, hit.Location - point));
+            }
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// The point of this object nearest to @object within maxDistance; its ray runs from the
+        /// nearest point on @object to it. Null when there is none.
+        /// </summary>
+        public unsafe ObjectPartInfo findNearestPoint(ViewerObject @object, List<CPlane> planesOutsidePointWillBeIgnored, double maxDistance)
+        {
+            if (@object == null)
+            {
+                return null;
+            }
+            MeshHit hitOnSelf, hitOnOther;
+            ObjectPartInfo ret = null;
+            if (Module1.Object3D_FindNearestPointToObject(m_pObject3D, @object.GetObject3D(), planesOutsidePointWillBeIgnored?.ToArray(), maxDistance, &hitOnSelf, &hitOnOther))
+            {
+                ret = PartInfoFromHit(&hitOnSelf, new Ray(hitOnOther.Location, hitOnSelf.Location - hitOnOther.Location));
+            }
+            GC.KeepAlive(@object);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// Colours each object of visualizeOnTheseObjects by the distances of its vertices to
+        /// distanceToTheseObjects through a 1D false-colour texture in slot textureID (built here
+        /// for the scale unless promiseThat1DTextureWasAlreadyCreated, then the slot's texture is
+        /// only enabled). The scale runs from min_x to max_x, where NaN from 0 (signed:
+        /// signedDistanceMinimum) to maxDist. Returns the largest distance found, NaN for none.
+        /// The engine keeps no per-vertex texture coordinates, so the coordinates computed here
+        /// reach no mesh.
+        /// </summary>
+        public static unsafe double VisualizeDistancesWithFalseColorsInTexture(List<ViewerObject> visualizeOnTheseObjects, List<ViewerObject> distanceToTheseObjects,
             int textureID, double maxDist, double expectedDist, double acceptedDeviation, bool invertColors, int signedDistanceMode, double signedDistanceMinimum,
-            double min_x, double max_x, bool promiseThat1DTextureWasAlreadyCreated, bool textureWithAlphaChannel) { throw new NotImplementedException(PickingIssue); }
-        public static double VisualizeAverageDistancesWithFalseColorsInVertizes(ref double mesh_Distance, ref double mesh_SignedDistance, ref double mesh_Max, ref double mesh_Min,
+            double min_x, double max_x, bool promiseThat1DTextureWasAlreadyCreated, bool textureWithAlphaChannel)
+        {
+            double largest = double.NaN;
+            if (visualizeOnTheseObjects == null || distanceToTheseObjects == null)
+            {
+                return largest;
+            }
+            Object3D*[] targets = new Object3D*[distanceToTheseObjects.Count];
+            for (int i = 0; i < targets.Length; i++)
+            {
+                targets[i] = (distanceToTheseObjects[i] != null) ? distanceToTheseObjects[i].GetObject3D() : null;
+            }
+            double lo = !double.IsNaN(min_x) ? min_x : (signedDistanceMode != 0 ? signedDistanceMinimum : 0.0);
+            double hi = !double.IsNaN(max_x) ? max_x : maxDist;
+            foreach (ViewerObject on in visualizeOnTheseObjects)
+            {
+                if (on == null || on.GetMesh() == null)
+                {
+                    continue;
+                }
+                float[] u = new float[on.VertexCount];
+                double d = Module1.Object3D_DistancesToTextureCoordinates(on.GetObject3D(), targets, maxDist, invertColors, signedDistanceMode, signedDistanceMinimum, min_x, max_x, u);
+                if (!double.IsNaN(d) && (double.IsNaN(largest) || d > largest))
+                {
+                    largest = d;
+                }
+                if (promiseThat1DTextureWasAlreadyCreated)
+                {
+                    Module1.TextureSlot_SetEnabled(Module1.amlk(on.GetMesh(), textureID), true);
+                    continue;
+                }
+                uint[] texels = Module1.FalseColorTexture1D(Module1.FalseColorTextureWidth, lo, hi, expectedDist, acceptedDeviation, invertColors, textureWithAlphaChannel);
+                using (ITexture texture = new ITexture(Module1.Texture_CreateDiscreteColor1D(texels, textureWithAlphaChannel), true))
+                {
+                    on.SetTexture(textureID, true, texture, true, null);
+                }
+            }
+            GC.KeepAlive(distanceToTheseObjects);
+            return largest;
+        }
+
+        /// <summary>
+        /// The averages of the distances of visualizeOnTheseObjects' vertices to
+        /// distanceToTheseObjects: returns the weighted mean absolute distance and gives the signed
+        /// mean, largest and smallest; vertexDistances and vertexWeights are refilled. With
+        /// writeColors the vertices take false colours around expectedDist.
+        /// </summary>
+        public static unsafe double VisualizeAverageDistancesWithFalseColorsInVertizes(ref double mesh_Distance, ref double mesh_SignedDistance, ref double mesh_Max, ref double mesh_Min,
             ViewerObject visualizeOnTheseObjects, ViewerObject distanceToTheseObjects, List<double> vertexDistances, List<double> vertexWeights,
-            bool writeColors, bool useNormalDistributedWeights, int typeofDistanceCalculation, double visualizeAverageExtremeValuesRange, double expectedDist, bool invertColors) { throw new NotImplementedException(PickingIssue); }
+            bool writeColors, bool useNormalDistributedWeights, int typeofDistanceCalculation, double visualizeAverageExtremeValuesRange, double expectedDist, bool invertColors)
+        {
+            if (visualizeOnTheseObjects == null || distanceToTheseObjects == null)
+            {
+                return double.NaN;
+            }
+            List<double> distances = vertexDistances ?? (writeColors ? new List<double>() : null);
+            mesh_Distance = Module1.Object3D_AverageDistances(visualizeOnTheseObjects.GetObject3D(), distanceToTheseObjects.GetObject3D(), typeofDistanceCalculation, useNormalDistributedWeights,
+                out mesh_SignedDistance, out mesh_Max, out mesh_Min, distances, vertexWeights);
+            if (writeColors)
+            {
+                Module1.Mesh_WriteFalseColors(visualizeOnTheseObjects.GetMesh(), distances.ToArray(), expectedDist, visualizeAverageExtremeValuesRange, invertColors);
+            }
+            GC.KeepAlive(visualizeOnTheseObjects);
+            GC.KeepAlive(distanceToTheseObjects);
+            return mesh_Distance;
+        }
+        #endregion
+
+        #region context menu
         public void ContextMenu_OnMethod(ObjectPartInfo objPart, string buttonName) { throw new NotImplementedException(PickingIssue); }
         public void ContextMenu_OnBoolProperty(object sender, EventArgs e) { throw new NotImplementedException(PickingIssue); }
         public void CreateContextMenuStripContent(System.Windows.Forms.ToolStripItemCollection objectItem, ObjectPartInfo objPart) { throw new NotImplementedException(PickingIssue); }
@@ -1248,9 +1595,14 @@ namespace VelneBex
     }
 
     /// <summary>
-    /// How a texture slot mixes with the material; its values come with the textures work.
+    /// How a texture slot combines its texture with the material colour (the slot's material
+    /// mode number; a new slot has 0).
     /// </summary>
     public enum TextureMaterialMode
     {
+        /// <summary>The texture's colour times the material colour (white leaves it as it is).</summary>
+        Modulate = 0,
+        /// <summary>The texture's colour alone.</summary>
+        Replace = 1
     }
 }
