@@ -1378,26 +1378,34 @@ namespace VelneBex
         public ITexture SetCubeMapTexture(int textureID, bool enabled, Bitmap[] bitmapsOfLength6) { throw new NotImplementedException("Cube map textures: the texture engine has 1D and 2D textures only"); }
 
         /// <summary>
-        /// Whether a 2D texture (an image, as a scan's colours) is shown: null when no slot holds
-        /// one, otherwise whether the first slot holding one is enabled.
+        /// The first texture slot holding a 2D texture (an image, as a scan's colours); -1 for none.
+        /// </summary>
+        unsafe int First2DTextureSlot()
+        {
+            IMesh* mesh = GetMesh();
+            for (int i = 0; i < IMesh.TextureSlotCount; i++)
+            {
+                Texture* texture = Module1.TextureSlot_GetTexture(Module1.amlk(mesh, i));
+                if (texture != null && texture->GetDimension() == 2)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Whether a 2D texture is shown: null when no slot holds one, otherwise whether the first
+        /// slot holding one is enabled.
         /// </summary>
         public unsafe bool? Show2DTexturing
         {
             get
             {
-                IMesh* mesh = GetMesh();
-                for (int i = 0; i < IMesh.TextureSlotCount; i++)
-                {
-                    TextureDescriptor* slot = Module1.amlk(mesh, i);
-                    Texture* texture = Module1.TextureSlot_GetTexture(slot);
-                    if (texture != null && texture->GetDimension() == 2)
-                    {
-                        GC.KeepAlive(this);
-                        return Module1.TextureSlot_IsEnabled(slot);
-                    }
-                }
+                int slot = First2DTextureSlot();
+                bool? shown = (slot >= 0) ? Module1.TextureSlot_IsEnabled(Module1.amlk(GetMesh(), slot)) : (bool?)null;
                 GC.KeepAlive(this);
-                return null;
+                return shown;
             }
         }
         #endregion
@@ -1588,9 +1596,86 @@ namespace VelneBex
         #endregion
 
         #region context menu
-        public void ContextMenu_OnMethod(ObjectPartInfo objPart, string buttonName) { throw new NotImplementedException(PickingIssue); }
-        public void ContextMenu_OnBoolProperty(object sender, EventArgs e) { throw new NotImplementedException(PickingIssue); }
-        public void CreateContextMenuStripContent(System.Windows.Forms.ToolStripItemCollection objectItem, ObjectPartInfo objPart) { throw new NotImplementedException(PickingIssue); }
+        /// <summary>
+        /// The entry of the object's context menu named buttonName was used (ContextMenu_OnMethod
+        /// with the sender): "Opacity" takes the track bar's value (in the part's Tag) in percent.
+        /// </summary>
+        public void ContextMenu_OnMethod(ObjectPartInfo objPart, string buttonName)
+        {
+            m_ContextMenu_OnMethod_ButtonName = buttonName;
+            if (buttonName == "Opacity" && objPart != null && objPart.Tag is System.Windows.Forms.TrackBar trackBar)
+            {
+                Opacity = trackBar.Value / 100.0;
+            }
+        }
+
+        /// <summary>
+        /// A check entry of the context menu was clicked: "UseScanColors" switches the image
+        /// texture of its TextureToggleData on or off; a light influence entry stores its factor as
+        /// the mesh's "TextureLightInfluence".
+        /// </summary>
+        public unsafe void ContextMenu_OnBoolProperty(object sender, EventArgs e)
+        {
+            System.Windows.Forms.ToolStripMenuItem item = sender as System.Windows.Forms.ToolStripMenuItem;
+            if (item == null)
+            {
+                return;
+            }
+            if (item.Tag is q.TextureLightInfluenceData influence && influence.vobj != null && influence.vobj.GetMesh() != null)
+            {
+                influence.vobj.GetMesh()->SetMetaData("TextureLightInfluence", MetaData.MetaDataType.Double, influence.value);
+            }
+            else if (item.Name == "UseScanColors" && item.Tag is q.TextureToggleData toggle && toggle.partInfo != null && toggle.partInfo.obj != null)
+            {
+                ViewerObject vobj = toggle.partInfo.obj;
+                vobj.SetTexture(toggle.texId, item.Checked, vobj.GetTexture(toggle.texId), false, null);
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// This object's entries of a context menu (GetContextMenuStripContent), plain WinForms
+        /// items: an opacity track bar unless OpacityIsFixedForUsers, the scan colours switch with
+        /// its light influence entries when an image texture is there, and one entry per child
+        /// object that opens the child's menu. Nothing with m_dontCreateContextMenuEntry or for a
+        /// part of another object.
+        /// </summary>
+        public void CreateContextMenuStripContent(System.Windows.Forms.ToolStripItemCollection objectItem, ObjectPartInfo objPart)
+        {
+            if (objectItem == null || m_dontCreateContextMenuEntry || (objPart != null && objPart.obj != this))
+            {
+                return;
+            }
+            ObjectPartInfo part = objPart ?? new ObjectPartInfo(this);
+            if (!OpacityIsFixedForUsers)
+            {
+                q.TrackbarMenuItem opacity = new q.TrackbarMenuItem();
+                opacity.trackBar.Name = "Opacity";
+                opacity.trackBar.Minimum = 0;
+                opacity.trackBar.Maximum = 100;
+                opacity.trackBar.Value = (int)Math.Round(Math.Max(0.0, Math.Min(1.0, Opacity)) * 100);
+                opacity.trackBar.Tag = part;
+                opacity.trackBar.ValueChanged += ContextMenu_OnMethod;
+                objectItem.Add(opacity);
+            }
+            bool? show2DTexturing = Show2DTexturing;
+            if (show2DTexturing.HasValue)
+            {
+                int texId = First2DTextureSlot();
+                System.Windows.Forms.ToolStripMenuItem button = new System.Windows.Forms.ToolStripMenuItem("ActionButton.ColorScan", null, ContextMenu_OnBoolProperty, "UseScanColors");
+                button.Checked = show2DTexturing.Value;
+                button.CheckOnClick = true;
+                button.Tag = new q.TextureToggleData(part, texId);
+                objectItem.Add(button);
+                CreateTextureLightInfluenceContextMenu(button);
+            }
+            foreach (ViewerObject child in ChildObjects)
+            {
+                System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(child.Name ?? child.ToString(), null, ContextMenu_ShowContextMenuOfOtherObject);
+                item.Tag = child;
+                objectItem.Add(item);
+            }
+        }
         #endregion
     }
 
