@@ -1,10 +1,8 @@
 using System;
-using System.IO;
-using System.Runtime.InteropServices;
 
 /// <summary>
 /// Native functions of the core that are not about meshes or the viewer window: the blend helpers
-/// of the animation code and the native debugger probe.
+/// of the animation code.
 /// </summary>
 internal partial class Module1
 {
@@ -57,35 +55,5 @@ internal partial class Module1
         // At t = 0 only 2*P1 survives, so the result is P1. t is widened to double before any
         // power is taken.
         return (*P1 * 2.0 + linearTerm + quadraticTerm + cubicTerm) * 0.5;
-    }
-
-    [DllImport("kernel32", EntryPoint = "IsDebuggerPresent")]
-    private static extern int IsDebuggerPresentWin32();
-
-    /// <summary>
-    /// Whether a native debugger is attached to this process: kernel32's IsDebuggerPresent on
-    /// Windows; elsewhere the TracerPid line of /proc/self/status (a tracer other than 0 counts).
-    /// Where neither source exists, no debugger can be seen and the result is false.
-    /// </summary>
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool alhe()
-    {
-        if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-        {
-            return IsDebuggerPresentWin32() != 0;
-        }
-        const string statusFile = "/proc/self/status";
-        if (!File.Exists(statusFile))
-        {
-            return false;
-        }
-        foreach (string line in File.ReadAllLines(statusFile))
-        {
-            if (line.StartsWith("TracerPid:", StringComparison.Ordinal))
-            {
-                return line.Substring("TracerPid:".Length).Trim() != "0";
-            }
-        }
-        return false;
     }
 }

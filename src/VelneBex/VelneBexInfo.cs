@@ -160,7 +160,7 @@ namespace VelneBex
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                return Module1.alhe();
+                return Module1.IsDebuggerNativePresent();
             }
         }
     }
