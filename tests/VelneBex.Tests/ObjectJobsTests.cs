@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using VelneBex;
+using Xunit;
+
+namespace VelneBex.Tests
+{
+    /// <summary>
+    /// The jobs of MeshFactoryDotNet and ViewerObject as a host calls them, on objects without a
+    /// viewer (no Viewer passes the host check here).
+    /// </summary>
+    public unsafe class ObjectJobsTests
+    {
+        [Fact]
+        public void MovedObjectIsSavedWithItsMatrixAndRefusedWhenForgedOnly()
+        {
+            ViewerObject cube = MeshFactoryDotNet.CreateCuboid(null, 2, 2, 2, 1, 1, 1);
+            cube.Transform(Matrix4.Translation(new Vec3(100, 0, 0)));
+            string file = Path.Combine(Path.GetTempPath(), "velnebex-moved.obj");
+            Assert.Equal(RetVal.Success, cube.SaveToFile(MeshFileFormat.DeduceFromFile, file, cube.MatrixToWorld));
+            double[] xs = File.ReadAllLines(file).Where(l => l.StartsWith("v ")).Select(l => double.Parse(l.Split(' ')[1], System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.Equal(8, xs.Length);
+            Assert.True(xs.All(x => x >= 98.9 && x <= 101.1));
+            cube.OutputAsForgedMeshOnlyEnforceNow();
+            Assert.Equal(RetVal.Unsupported, cube.SaveToFile(MeshFileFormat.DeduceFromFile, file));
+        }
+
+        [Fact]
+        public void ExtractedPartHoldsOnlyTheChosenLabel()
+        {
+            ViewerObject plate = MeshFactoryDotNet.CreatePlanePatch(null, 3, 3, true, null);
+            MelsaRen.IMesh* mesh = plate.GetMesh();
+            for (int i = 0; i < mesh->GetVertexCount(); i++)
+                if (mesh->GetVertex(i)->GetPosition().x > 0.1)
+                    mesh->GetVertex(i)->SetFeatureLabel((int)FeatureLabel.GINGIVA);
+            ViewerObject part = plate.ExtractMeshPart(FeatureLabel.NONE, FeatureLabel.GINGIVA);
+            Assert.True(part.TriangleCount > 0 && part.TriangleCount < plate.TriangleCount);
+            MelsaRen.IMesh* pm = part.GetMesh();
+            for (int i = 0; i < pm->GetVertexCount(); i++)
+                Assert.Equal((int)FeatureLabel.GINGIVA, pm->GetVertex(i)->GetFeatureLabel());
+        }
+
+        [Fact]
+        public void TextureFromBitmapGivesThePixelsBack()
+        {
+            ViewerObject cube = MeshFactoryDotNet.CreateCuboid(null, 1, 1, 1, 1, 1, 1);
+            using (var bmp = new Bitmap(4, 3))
+            {
+                bmp.SetPixel(1, 2, Color.Red);
+                ITexture tex = ITexture.CreateFromBitmap(null, bmp, false, false);
+                int dimension = 0;
+                cube.OnTextureChannelConfigurationChanged += (o, id, dim, valid, on) => dimension = dim;
+                Assert.Equal(RetVal.Success, cube.SetTexture(1, true, tex));
+                tex.Dispose();
+                Assert.Equal(2, dimension);
+                Assert.True(cube.IsTextureEnabled(1));
+                Bitmap back = ITexture.SaveToBitmap(cube.GetTexture(1), false);
+                Assert.Equal(Color.Red.ToArgb(), back.GetPixel(1, 2).ToArgb());
+                // Without an alpha channel the untouched (transparent) pixel comes back opaque.
+                Assert.Equal(Color.Black.ToArgb(), back.GetPixel(0, 0).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void MarkersBuildTheirMeshes()
+        {
+            var arrow = new ArrowObject(null, new LineSegment(Vec3.Zero, new Vec3(0, 0, 10)));
+            Assert.Equal(10.0, arrow.BoundingBox.Extends.z, 3);
+            arrow.End = new Vec3(0, 0, 4);
+            Assert.Equal(4.0, arrow.BoundingBox.Extends.z, 3);
+            var cylinder = new CylinderObject(null, Vec3.Zero, 1, new Vec3(0, 0, 1), 3, false);
+            Assert.Equal(3.0, cylinder.BoundingBox.Extends.z, 3);
+            var text = new TextObject(null, "abc", 2);
+            double width = text.BoundingBox.Extends.x;
+            text.Text = "abcdef";
+            Assert.True(text.BoundingBox.Extends.x > width);
+        }
+
+        [Fact]
+        public void RaysAndNearestPointsRespectTheObjectMatrix()
+        {
+            ViewerObject sphere = MeshFactoryDotNet.CreateSphere(null, 1, 3);
+            sphere.Transform(Matrix4.Translation(new Vec3(0, 0, -10)));
+            ObjectPartInfo hit = sphere.findRayIntersection(new Ray(new Vec3(0, 0, 5), new Vec3(0, 0, -1)), 0, 100, FeatureLabel.NONE, FeatureLabel.NONE, 0);
+            Assert.Equal(-9.0, hit.LocationGlobal.z, 2);
+            Assert.Equal(2, sphere.findRayIntersections(new Ray(new Vec3(0, 0, 5), new Vec3(0, 0, -1)), 0, 100, FeatureLabel.NONE, FeatureLabel.NONE).Count);
+            Assert.Null(sphere.findRayIntersection(new Ray(new Vec3(2, 0, 5), new Vec3(0, 0, -1)), 0, 100, FeatureLabel.NONE, FeatureLabel.NONE, 0));
+
+            ViewerObject cube = MeshFactoryDotNet.CreateCuboid(null, 2, 2, 2, 1, 1, 1);
+            cube.InitMeshAccelerators(true, true);
+            Assert.True(cube.HasMeshAcceleratorForPointSearch());
+            ObjectPartInfo near = cube.findNearestPoint(new Vec3(0.5, 0.25, 4), 100, FeatureLabel.NONE, FeatureLabel.NONE, Vec3.Zero, null);
+            Assert.True((near.LocationGlobal - new Vec3(0.5, 0.25, 1)).Length < 1e-5);
+        }
+
+        [Fact]
+        public void DistancesFromAPlaneToADisplacedCopy()
+        {
+            ViewerObject plane = MeshFactoryDotNet.CreatePlanePatch(null, 4, 4, true, null);
+            ViewerObject copy = MeshFactoryDotNet.CreatePlanePatch(null, 4, 4, true, null);
+            copy.Transform(Matrix4.Translation(new Vec3(0, 0, 0.3)));
+            double distance = 0, signed = 0, max = 0, min = 0;
+            ViewerObject.VisualizeAverageDistancesWithFalseColorsInVertizes(ref distance, ref signed, ref max, ref min, copy, plane, null, null, true, false, 0, 0, 0, false);
+            Assert.Equal(0.3, distance, 4);
+            Assert.Equal(0.3, max, 4);
+            Assert.Equal(0.3, min, 4);
+            double largest = ViewerObject.VisualizeDistancesWithFalseColorsInTexture(new List<ViewerObject> { copy }, new List<ViewerObject> { plane }, 0, 100, 0, 0, false, 0, 0, double.NaN, double.NaN, false, false);
+            Assert.Equal(0.3, largest, 4);
+        }
+
+        [Fact]
+        public void WeldJoinsDuplicatedEdgeVertices()
+        {
+            var obj = new ViewerObject(null, (MelsaRen.Object3D*)null, false);
+            MelsaRen.IMesh* m = obj.GetMesh();
+            var a = m->AddVertex(new Vec3(0, 0, 0)); var b = m->AddVertex(new Vec3(1, 0, 0)); var c = m->AddVertex(new Vec3(0, 1, 0));
+            var b2 = m->AddVertex(new Vec3(1, 0, 0)); var c2 = m->AddVertex(new Vec3(0, 1, 0)); var d = m->AddVertex(new Vec3(1, 1, 0));
+            m->AddTriangle(a, b, c);
+            m->AddTriangle(b2, d, c2);
+            Assert.Equal(2, MeshFactoryDotNet.Weld(obj, 0.001f, 0, 0, 0, 0, true));
+            Assert.Equal(4, obj.VertexCount);
+            Assert.Equal(2, obj.TriangleCount);
+        }
+    }
+}
