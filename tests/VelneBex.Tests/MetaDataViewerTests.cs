@@ -51,7 +51,7 @@ namespace VelneBex.Tests
 
         static unsafe (MetaDataViewer, ViewerObject) Open()
         {
-            var vo = new ViewerObject(null, null, false);
+            var vo = new ViewerObject(null, (MelsaRen.Object3D*)null, false);
             var viewer = new MetaDataViewer { Size = new Size(900, 300) };
             viewer.ViewerObject = vo;
             return (viewer, vo);
