@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using VelneBex;
@@ -172,6 +173,28 @@ namespace VelneBex.Tests
                 view.Drag(10, 10, MouseButtons.Left);
                 Assert.Equal(1.0, view.RadiusOfInfluence);
             }
+        }
+
+        [Fact]
+        public unsafe void PointRadiiGoToOnePointARangeOrAllPoints()
+        {
+            MelsaRen.IMesh* mesh = Module1.CreateMesh();
+            for (int i = 0; i < 4; i++)
+                mesh->AddVertex(new Vec3(i, 0, 0));
+            MelsaRen.PointEditObject* points = MelsaRen.PointEditObject.Create(mesh, 0.2f);
+            var canvas = (MelsaRen.CanvasObject*)points;
+            Module1.SetPointRadius(canvas, 0.5f, 2, -1);
+            Assert.Equal(new[] { 0.2f, 0.2f, 0.5f, 0.2f }, Enumerable.Range(0, 4).Select(i => canvas->GetPointRadius(i)));
+            Module1.SetPointRadius(canvas, 0.7f, 1, 9);
+            Assert.Equal(new[] { 0.2f, 0.7f, 0.7f, 0.7f }, Enumerable.Range(0, 4).Select(i => canvas->GetPointRadius(i)));
+            Module1.SetPointRadius(canvas, 1f, -1, -1);
+            mesh->AddVertex(new Vec3(9, 0, 0));
+            Assert.Equal(new[] { 1f, 1f, 1f, 1f, 1f }, Enumerable.Range(0, 5).Select(i => canvas->GetPointRadius(i)));
+            Module1.SetDragOnMeshOnly(points, true);
+            Assert.True(points->GetDragOnMeshOnly());
+            Module1.SetPointRadius(null, 1f, -1, -1);
+            canvas->FreeRadii();
+            MelsaRen.Object3D.Delete((MelsaRen.Object3D*)points);
         }
     }
 }
