@@ -797,6 +797,37 @@ namespace VelneBex
             }
         }
 
+        bool m_UseVertexColoring;
+
+        /// <summary>
+        /// Whether the renderer colours the mesh by its vertex colours; a new value raises
+        /// OnUseVertexColoringChanged.
+        /// </summary>
+        public bool UseVertexColoring
+        {
+            get { return m_UseVertexColoring; }
+            set
+            {
+                if (m_UseVertexColoring != value)
+                {
+                    m_UseVertexColoring = value;
+                    InvokeOnUseVertexColoringChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Announces data of the mesh that was changed in place: position and index changes raise
+        /// the mesh-changed notice; colours and textures are read by the renderer at its next draw,
+        /// which is asked for in every case.
+        /// </summary>
+        public void Refresh(bool positionData, bool indexData, bool colorData, bool textureData)
+        {
+            if (positionData || indexData)
+                NotifyMeshChanged(false, positionData, indexData);
+            m_ViewerRef?.EnforceDrawLater();
+        }
+
         /// <summary>
         /// Setting a new value raises OnOpacityChanged.
         /// </summary>
