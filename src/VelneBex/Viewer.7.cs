@@ -677,14 +677,103 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			TriggerRedrawViewerOnGuiEventIfNecessary();
 		}
 	}
-	public void ViewerDotNet_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
-		throw new NotImplementedException(PickingWorkIssue);
+	public unsafe void ViewerDotNet_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e) {
+		unchecked {
+			MelsaRen.Viewer* v = m_pViewer;
+			if (v == null) {
+				return;
+			}
+			m_LastMouseMoveEventStartTime = (ulong)m_AnimationClock.ElapsedMilliseconds;
+			ViewerWithLastMouseEvents = this;
+			int dx = e.X - m_LastMouseMovePosition.X;
+			int dy = e.Y - m_LastMouseMovePosition.Y;
+			m_LastMouseMovePosition = e.Location;
+			m_LastMouseMovePositionOnScreenStaticVariable = System.Windows.Forms.Control.MousePosition;
+			Module1.Viewer_SetMousePosition(v, e.X, e.Y);
+			UpdateObjectsUnderCursor(e.X, e.Y);
+			bool takenByObject = RaiseMouseObjectEvents(raise_OnMouseMoveOverObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseMoveOverObjectEvent(args), raise_OnMouseMoveOverObject);
+			// A drag moves the camera unless a handler took the move: the left button turns the
+			// view (not while polygon points are clicked), the right or middle one pans it.
+			if (!takenByObject && (dx != 0 || dy != 0) && !Module1.Viewer_GetSuppressUserInput(v)) {
+				if (e.Button == System.Windows.Forms.MouseButtons.Left && m_PolygonSelectionMode == PolygonSelectionMode.None) {
+					Module1.Viewer_MouseRotate(v, dx, dy);
+					InvokeOnViewerCameraChangedByUserInput();
+				}
+				else if (e.Button == System.Windows.Forms.MouseButtons.Right || e.Button == System.Windows.Forms.MouseButtons.Middle) {
+					Module1.Viewer_MousePan(v, dx, dy);
+					InvokeOnViewerCameraChangedByUserInput();
+				}
+			}
+			this.IdleMode = false;
+			TriggerRedrawViewerOnGuiEventIfNecessary();
+		}
 	}
-	public void ViewerDotNet_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
-		throw new NotImplementedException(PickingWorkIssue);
+	public unsafe void ViewerDotNet_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+		unchecked {
+			if (m_pViewer == null) {
+				return;
+			}
+			ulong now = (ulong)m_AnimationClock.ElapsedMilliseconds;
+			if (e.Button == System.Windows.Forms.MouseButtons.Left) {
+				m_LastMouseDownTimeLeft = now;
+			}
+			else if (e.Button == System.Windows.Forms.MouseButtons.Right) {
+				m_LastMouseDownTimeRight = now;
+			}
+			else if (e.Button == System.Windows.Forms.MouseButtons.Middle) {
+				m_LastMouseDownTimeMiddle = now;
+			}
+			ViewerWithLastMouseEvents = this;
+			m_LastMouseMovePosition = e.Location;
+			m_MouseDownPosition = e.Location;
+			UpdateObjectsUnderCursor(e.X, e.Y);
+			if (e.Button == System.Windows.Forms.MouseButtons.Left && m_PolygonSelectionMode != PolygonSelectionMode.None) {
+				// A left click in polygon selection mode adds a point; the native viewer shows the
+				// selection from the first point on (PolygonSelectionModeFinishCurrent ends it).
+				PolygonSelectionModeAddClickPoint(e);
+				if (m_PolygonSelectionClicks != null) {
+					Module1.Viewer_SetPolygonSelectionMode(m_pViewer, (MelsaRen.PolygonSelectionModeBase)m_PolygonSelectionMode);
+				}
+			}
+			else {
+				RaiseMouseObjectEvents(raise_OnMouseDownObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseDownObjectEvent(args), raise_OnMouseDownObject);
+			}
+			this.IdleMode = false;
+			TriggerRedrawViewerOnGuiEventIfNecessary();
+		}
 	}
-	public void ViewerDotNet_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
-		throw new NotImplementedException(PickingWorkIssue);
+	public unsafe void ViewerDotNet_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) {
+		unchecked {
+			if (m_pViewer == null) {
+				return;
+			}
+			ulong now = (ulong)m_AnimationClock.ElapsedMilliseconds;
+			if (e.Button == System.Windows.Forms.MouseButtons.Left) {
+				m_LastMouseUpTimeLeft = now;
+			}
+			else if (e.Button == System.Windows.Forms.MouseButtons.Right) {
+				m_LastMouseUpTimeRight = now;
+			}
+			else if (e.Button == System.Windows.Forms.MouseButtons.Middle) {
+				m_LastMouseUpTimeMiddle = now;
+			}
+			ViewerWithLastMouseEvents = this;
+			bool takenByObject = RaiseMouseObjectEvents(raise_OnMouseUpObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseUpObjectEvent(args), raise_OnMouseUpObject);
+			if (e.Button == System.Windows.Forms.MouseButtons.Right) {
+				// A right click that did not drag opens the menu of the nearest object under the
+				// cursor, unless a handler took it or menus were disabled for this one mouse up.
+				System.Drawing.Size drag = System.Windows.Forms.SystemInformation.DragSize;
+				bool clicked = Math.Abs(e.X - m_MouseDownPosition.X) <= drag.Width / 2 && Math.Abs(e.Y - m_MouseDownPosition.Y) <= drag.Height / 2;
+				if (m_ContextMenusDisabledForNextMouseUpEvent) {
+					m_ContextMenusDisabledForNextMouseUpEvent = false;
+				}
+				else if (clicked && !takenByObject) {
+					ShowContextMenu(m_ObjectsUnderCursor.Count > 0 ? m_ObjectsUnderCursor[0] : null);
+				}
+			}
+			this.IdleMode = false;
+			TriggerRedrawViewerOnGuiEventIfNecessary();
+		}
 	}
 	public virtual unsafe void ViewerDotNet_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e) {
 		unchecked {
@@ -827,7 +916,10 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 		}
 	}
 	private void ViewerDotNet_Click(object sender, System.EventArgs e) {
-		throw new NotImplementedException(PickingWorkIssue);
+		unchecked {
+			// A click gives the viewer the input focus, so its keys reach the native viewer.
+			this.Focus();
+		}
 	}
 
 	public bool intern_IsViewKeyboardHotkeyAllowed(int key, int shift, int control) {

@@ -17,8 +17,6 @@ namespace VelneBex
     /// </summary>
     public partial class Viewer
     {
-        private const string PickingWorkIssue = "Picking, objects under the cursor, polygon selection cut, distance colouring";
-        private const string MeshWorkIssue = "Mesh primitives, saving meshes, mesh copy/merge/extract, textures, markers";
 
         [NonSerialized]
         private BackgroundGradient m_BackgroundGradient;
@@ -30,6 +28,9 @@ namespace VelneBex
         private Action<string, int> m_NativePrintfCallback;
         [NonSerialized]
         private readonly Stopwatch m_AnimationClock = Stopwatch.StartNew();
+        /// <summary>Where the last mouse button went down, to tell a click from a drag.</summary>
+        [NonSerialized]
+        private Point m_MouseDownPosition;
 
         public Viewer()
         {
@@ -54,8 +55,10 @@ namespace VelneBex
             KeyDown += ViewerDotNet_KeyDown;
             KeyUp += ViewerDotNet_KeyUp;
             KeyPress += ViewerDotNet_KeyPress;
-            // The mouse move, button and click handlers come with the picking work; the wheel
-            // zooms through the native viewer.
+            MouseMove += ViewerDotNet_MouseMove;
+            MouseDown += ViewerDotNet_MouseDown;
+            MouseUp += ViewerDotNet_MouseUp;
+            Click += ViewerDotNet_Click;
             MouseWheel += ViewerDotNet_MouseWheel;
             Layout += ViewerDotNet_Layout;
             Enter += ViewerDotNet_Enter;
@@ -1417,51 +1420,318 @@ namespace VelneBex
 
         #endregion
 
-        #region later work (picking, mesh primitives)
+        #region picking, objects under the cursor, polygon selection cut
 
+        /// <summary>
+        /// The nearest hit of the ray on each added object that can be hit there: a mouse collider
+        /// (IsMouseCollider not Never), visible (auto-hide and draw style considered) and not fully
+        /// transparent (Opacity above 0). Colliders set to IfNothingElseIsUnderMouse count only
+        /// when no other object is hit. Nearest first; with consideringRenderDepthOffsetForOrder an
+        /// object drawn in front by its render depth offset sorts before the others.
+        /// </summary>
         private List<ObjectPartInfo> castRayRespectingMouseColliderStatesVisibilityAndTransparency(Ray mouseRay, bool consideringRenderDepthOffsetForOrder)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            List<ObjectPartInfo> hits = new List<ObjectPartInfo>();
+            List<ObjectPartInfo> hitsIfNothingElse = new List<ObjectPartInfo>();
+            if (!mouseRay.isValid)
+            {
+                return hits;
+            }
+            foreach (ViewerObject obj in ViewerObjects)
+            {
+                MouseColliderState state = obj.IsMouseCollider;
+                if (state == MouseColliderState.Never || !obj.Visible_Consider_AutoHide_And_DrawStyle || !(obj.Opacity > 0.0))
+                {
+                    continue;
+                }
+                ObjectPartInfo hit = obj.findRayIntersection(mouseRay, 0.0, double.MaxValue);
+                if (hit != null)
+                {
+                    (state == MouseColliderState.IfNothingElseIsUnderMouse ? hitsIfNothingElse : hits).Add(hit);
+                }
+            }
+            if (hits.Count == 0)
+            {
+                hits = hitsIfNothingElse;
+            }
+            hits.Sort(consideringRenderDepthOffsetForOrder ? ObjectPartInfo.CompareObjectPartInfoByDistanceToRayOriginWithRenderOffsetWorldUnits : ObjectPartInfo.CompareObjectPartInfoByDistanceToRayOrigin);
+            GC.KeepAlive(this);
+            return hits;
         }
 
-        public Ray MouseRayAtMousePositionInViewer(int clientX, int clientY)
+        /// <summary>
+        /// The world ray under the client point (x, y) of this viewer; invalid (NaN) without a
+        /// native viewer.
+        /// </summary>
+        public unsafe Ray MouseRayAtMousePositionInViewer(int clientX, int clientY)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            Ray ray = Module1.Viewer_MouseRay(m_pViewer, clientX, clientY);
+            GC.KeepAlive(this);
+            return ray;
         }
 
+        /// <summary>
+        /// Fills the objects-under-cursor lists for the client point (x, y) and raises the mouse
+        /// leave events of the objects no longer under it and the enter events of the new ones
+        /// (the object's own, then the viewer's), and OnObjectsUnderCursorChanged when the list
+        /// changed.
+        /// </summary>
+        private void UpdateObjectsUnderCursor(int x, int y)
+        {
+            List<ObjectPartInfo> before = m_ObjectsUnderCursor;
+            List<ObjectPartInfo> now = castRayRespectingMouseColliderStatesVisibilityAndTransparency(MouseRayAtMousePositionInViewer(x, y), false);
+            List<ObjectPartInfo> nowByRenderDepthOffset = new List<ObjectPartInfo>(now);
+            nowByRenderDepthOffset.Sort(ObjectPartInfo.CompareObjectPartInfoByDistanceToRayOriginWithRenderOffsetWorldUnits);
+            m_ObjectsUnderCursor = now;
+            m_ObjectsUnderCursorConsideringRenderDepthOffset = nowByRenderDepthOffset;
+            bool changed = before.Count != now.Count;
+            foreach (ObjectPartInfo part in before)
+            {
+                if (!now.Exists(p => p.obj == part.obj))
+                {
+                    ViewerMouseEventArgs args = NewViewerMouseEventArgs(part);
+                    part.obj.InvokeOnMouseLeaveObjectEvent(args);
+                    raise_OnMouseLeaveObject(args);
+                    changed = true;
+                }
+            }
+            for (int i = 0; i < now.Count; i++)
+            {
+                if (!before.Exists(p => p.obj == now[i].obj))
+                {
+                    ViewerMouseEventArgs args = NewViewerMouseEventArgs(now[i]);
+                    now[i].obj.InvokeOnMouseEnterObjectEvent(args);
+                    raise_OnMouseEnterObject(args);
+                    changed = true;
+                }
+                else if (before[i].obj != now[i].obj)
+                {
+                    changed = true;
+                }
+            }
+            if (changed)
+            {
+                raise_OnObjectsUnderCursorChanged(this);
+            }
+        }
+
+        private static ViewerMouseEventArgs NewViewerMouseEventArgs(ObjectPartInfo part)
+        {
+            ViewerMouseEventArgs args = new ViewerMouseEventArgs(part);
+            args.ModifierKeys = Control.ModifierKeys;
+            return args;
+        }
+
+        /// <summary>
+        /// Raises a mouse move, down or up over the objects under the cursor: first the viewer's
+        /// ...BeforeProcessingObjects event (for the nearest part, null when there is none), then,
+        /// nearest first, the object's own event and the viewer's. A handler that sets
+        /// IgnoreFurtherEvents ends the round. True when it was ended so.
+        /// </summary>
+        private bool RaiseMouseObjectEvents(Action<ViewerMouseEventArgs> beforeProcessingObjects, Action<ViewerObject, ViewerMouseEventArgs> onObject, Action<ViewerMouseEventArgs> onViewer)
+        {
+            List<ObjectPartInfo> parts = new List<ObjectPartInfo>(m_ObjectsUnderCursor);
+            ViewerMouseEventArgs args = NewViewerMouseEventArgs(parts.Count > 0 ? parts[0] : null);
+            beforeProcessingObjects(args);
+            if (args.IgnoreFurtherEvents)
+            {
+                return true;
+            }
+            foreach (ObjectPartInfo part in parts)
+            {
+                args = NewViewerMouseEventArgs(part);
+                onObject(part.obj, args);
+                if (!args.IgnoreFurtherEvents)
+                {
+                    onViewer(args);
+                }
+                if (args.IgnoreFurtherEvents)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Builds the menu of the part's object through its GetContextMenuStripContent handlers
+        /// (ViewerObject.CreateContextMenuStripContent by default), then the viewer's
+        /// GetContextMenuStripContent and OnCreateContextMenu handlers add theirs, and shows it at
+        /// the cursor. A null part gives the viewer's entries only; nothing is shown while context
+        /// menus are disabled or when the menu stays empty. The former menu is closed.
+        /// </summary>
         public void ShowContextMenu(ObjectPartInfo objPart)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            if (ContextMenusDisabled)
+            {
+                return;
+            }
+            ContextMenu_CloseLastContextMenu(this, EventArgs.Empty);
+            ContextMenuStrip strip = new ContextMenuStrip();
+            if (m_ContextMenuToolStripRenderer != null)
+            {
+                strip.Renderer = m_ContextMenuToolStripRenderer;
+            }
+            GetContextMenuStripContentEvent objectContent = objPart?.obj?.GetContextMenuStripContent;
+            objectContent?.Invoke(strip.Items, objPart);
+            raise_GetContextMenuStripContent(strip.Items, objPart);
+            raise_OnCreateContextMenu(this, strip.Items);
+            if (strip.Items.Count == 0)
+            {
+                strip.Dispose();
+                return;
+            }
+            Point at = Control.MousePosition;
+            bool layoutDone = false;
+            raise_OnContextMenuBeforePerformLayout(this, strip, ref at, ref layoutDone);
+            if (!layoutDone)
+            {
+                PerformLayoutOnContextMenu(strip, at);
+            }
+            raise_OnContextMenuImmediatlyBeforeShow(this, strip, ref at);
+            strip.Closed += ContextMenu_OnClosed;
+            m_lastContextMenuStripReference = new WeakReference(strip);
+            strip.Show(at);
+            raise_OnContextMenuShown(strip);
+            GC.KeepAlive(this);
         }
 
+        /// <summary>A type is pickable when it has a kind bit of SetPickableObjectTypes' mask.</summary>
         private bool isPickableType(ViewerObjectType type)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            return (type & m_pInfo.m_PickableObjectTypes) != 0;
         }
 
-        private PolygonSelectionClick? PolygonSelectionCalculateNext(Ray ray)
+        /// <summary>
+        /// The polygon selection click of a ray under the current camera: its origin's window
+        /// position (MouseX/MouseY rounded, ties up), the camera's view, render and screen
+        /// matrices, and the view plane through the origin. Null without a camera or for an
+        /// invalid ray.
+        /// </summary>
+        private unsafe PolygonSelectionClick? PolygonSelectionCalculateNext(Ray ray)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
+            if (camera == null || !ray.isValid)
+            {
+                return null;
+            }
+            Vec3 window = Module1.CameraObject_ProjectToWindow(camera, ray.Origin);
+            Vec3 viewDir = GetCameraVector(camera, 3).GetNormalized();
+            PolygonSelectionClick click = new PolygonSelectionClick();
+            click.ScreenX = window.x;
+            click.ScreenY = window.y;
+            click.MouseX = Math.Floor(window.x + 0.5);
+            click.MouseY = Math.Floor(window.y + 0.5);
+            click.ClickRay = ray;
+            click.ViewMatrix = m_camera.GetRenderMatrix();
+            click.RenderMatrix = m_camera.GetRenderMatrix();
+            click.ScreenMatrix = m_camera.GetScreenMatrix();
+            click.ViewPlane = new CPlane(viewDir, viewDir.Dot(ray.Origin));
+            GC.KeepAlive(this);
+            return click;
         }
 
+        /// <summary>The click under the mouse of argsOrNull, or under the cursor when null.</summary>
         private PolygonSelectionClick? PolygonSelectionCalculateNext(MouseEventArgs argsOrNull)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            Point at = argsOrNull != null ? argsOrNull.Location : PointToClient(Control.MousePosition);
+            return PolygonSelectionCalculateNext(MouseRayAtMousePositionInViewer(at.X, at.Y));
         }
 
+        /// <summary>
+        /// Whether the clicks (and the pending one) draw a straight line (true), a polygon (false)
+        /// or no shape (null), by their window positions.
+        /// </summary>
         private bool? PolygonSelectionIsHalfPlaneMode(List<PolygonSelectionClick> clicks, PolygonSelectionClick? nextClick)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            List<PolygonSelectionClick> all = clicks != null ? new List<PolygonSelectionClick>(clicks) : new List<PolygonSelectionClick>();
+            if (nextClick.HasValue)
+            {
+                all.Add(nextClick.Value);
+            }
+            return Module1.PolygonSelection_IsHalfPlaneMode(PolygonSelectionWindowPoints(all));
         }
 
-        public Dictionary<ViewerObject, List<ViewerObject>> PolygonSelectionCutOutPieces(List<ViewerObject> affectedObjects, List<PolygonSelectionClick> currentClicks, bool keepBackupOfAllObjectsSynchronized, int textureCoord, bool cropInsteadOfCut, bool CutMeshAtPrism, bool cutMeshAtPrism_surfaceOnly_elseThrough, bool checkForHalfPlaneCutModeWhereUserMightWantedToDrawAStraightLine, Vec3 viewDir, Vec3 orthogonalVector)
+        private static double[] PolygonSelectionWindowPoints(List<PolygonSelectionClick> clicks)
         {
-            throw new NotImplementedException(PickingWorkIssue);
+            double[] xy = new double[2 * clicks.Count];
+            for (int i = 0; i < clicks.Count; i++)
+            {
+                xy[2 * i] = clicks[i].ScreenX;
+                xy[2 * i + 1] = clicks[i].ScreenY;
+            }
+            return xy;
         }
 
+        /// <summary>
+        /// Cuts each affected object along the prism that the clicks' window polygon (in the first
+        /// click's screen matrix) sweeps through the view; a straight line of clicks cuts along
+        /// its half plane when checkForHalfPlaneCutModeWhereUserMightWantedToDrawAStraightLine is
+        /// set. The object keeps the part inside; unless cropInsteadOfCut, the part outside becomes
+        /// a new object with the same matrix, added to the viewer and listed under the object.
+        /// CutMeshAtPrism with cutMeshAtPrism_surfaceOnly_elseThrough keeps only the surface facing
+        /// the viewer inside. An object with nothing inside is left as it is and not listed.
+        /// </summary>
+        public unsafe Dictionary<ViewerObject, List<ViewerObject>> PolygonSelectionCutOutPieces(List<ViewerObject> affectedObjects, List<PolygonSelectionClick> currentClicks, bool keepBackupOfAllObjectsSynchronized, int textureCoord, bool cropInsteadOfCut, bool CutMeshAtPrism, bool cutMeshAtPrism_surfaceOnly_elseThrough, bool checkForHalfPlaneCutModeWhereUserMightWantedToDrawAStraightLine, Vec3 viewDir, Vec3 orthogonalVector)
+        {
+            Dictionary<ViewerObject, List<ViewerObject>> result = new Dictionary<ViewerObject, List<ViewerObject>>();
+            if (affectedObjects == null || currentClicks == null || currentClicks.Count < 2)
+            {
+                return result;
+            }
+            Matrix4 worldToWindow = currentClicks[0].ScreenMatrix;
+            double[] xy = PolygonSelectionWindowPoints(currentClicks);
+            bool halfPlane = checkForHalfPlaneCutModeWhereUserMightWantedToDrawAStraightLine && PolygonSelectionIsHalfPlaneMode(currentClicks, null) == true;
+            bool frontFacingOnly = CutMeshAtPrism && cutMeshAtPrism_surfaceOnly_elseThrough;
+            foreach (ViewerObject obj in affectedObjects)
+            {
+                if (obj == null || obj.IsDisposedViewerObject || result.ContainsKey(obj))
+                {
+                    continue;
+                }
+                MelsaRen.IMesh* inside = Module1.CreateMesh();
+                MelsaRen.IMesh* outside = cropInsteadOfCut ? null : Module1.CreateMesh();
+                if (Module1.Object3D_PolygonSelectionCut(obj.GetObject3D(), worldToWindow, xy, halfPlane, frontFacingOnly, inside, outside) && inside->GetTriangleCount() > 0)
+                {
+                    List<ViewerObject> pieces = new List<ViewerObject>();
+                    obj.SetMeshContent(inside, false);
+                    if (outside != null && outside->GetTriangleCount() > 0)
+                    {
+                        ViewerObject piece = new ViewerObject(this, MelsaRen.Object3D.Create(outside), false);
+                        outside = null;
+                        piece.MatrixToWorld = obj.MatrixToWorld;
+                        AddObject(piece);
+                        pieces.Add(piece);
+                    }
+                    result.Add(obj, pieces);
+                }
+                MelsaRen.IMesh.Delete(inside);
+                MelsaRen.IMesh.Delete(outside);
+            }
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        /// <summary>
+        /// A weight function shape with its origin at position, turned so that its z axis runs
+        /// along direction; a zero direction leaves it unturned.
+        /// </summary>
         public WeightFunctionShapeObject AddWeightFunctionShapeObject(Vec3 position, Vec3 direction)
         {
-            throw new NotImplementedException(MeshWorkIssue);
+            WeightFunctionShapeObject shapeObject = new WeightFunctionShapeObject(this);
+            if (direction.isZeroVector)
+            {
+                shapeObject.MatrixToWorld = Matrix4.Translation(position);
+            }
+            else
+            {
+                Vec3 zAxis = direction.GetNormalized();
+                Vec3 xAxis = zAxis.GetOrthogonalVector();
+                shapeObject.MatrixToWorld = Matrix4.TransformationToCoordinateSystem(xAxis, zAxis.Cross(xAxis), zAxis, position);
+            }
+            AddObject(shapeObject);
+            GC.KeepAlive(this);
+            return shapeObject;
         }
 
         #endregion
