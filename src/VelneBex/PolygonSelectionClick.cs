@@ -115,6 +115,47 @@ namespace VelneBex
             this.ViewMatrix = viewMatrixNew;
         }
 
+        /// <summary>
+        /// The click of a ray under camera (what the viewer records for a mouse click): the window
+        /// position of the ray's origin (MouseX/MouseY rounded, ties up, as in Transform), the
+        /// camera's render matrix as view and render matrix, its screen matrix, and the view plane
+        /// through the origin. Null without a camera or for an invalid ray.
+        /// </summary>
+        internal static unsafe PolygonSelectionClick? FromRay(MelsaRen.CameraObject* camera, Ray ray)
+        {
+            if (camera == null || !ray.isValid)
+            {
+                return null;
+            }
+            float* d = stackalloc float[3];
+            Module1.CameraObject_GetViewDirection(camera, d);
+            Vec3 viewDir = new Vec3(d[0], d[1], d[2]).GetNormalized();
+            Vec3 window = Module1.CameraObject_ProjectToWindow(camera, ray.Origin);
+            PolygonSelectionClick click = new PolygonSelectionClick();
+            click.ScreenX = window.x;
+            click.ScreenY = window.y;
+            click.MouseX = Math.Floor(window.x + 0.5);
+            click.MouseY = Math.Floor(window.y + 0.5);
+            click.ClickRay = ray;
+            click.RenderMatrix = Module1.yje(Module1.CameraObject_GetRenderMatrix(camera));
+            click.ViewMatrix = click.RenderMatrix;
+            click.ScreenMatrix = Module1.yje(Module1.CameraObject_GetScreenMatrix(camera));
+            click.ViewPlane = new CPlane(viewDir, viewDir.Dot(ray.Origin));
+            return click;
+        }
+
+        /// <summary>The clicks' window points x0, y0, x1, y1, ... (ScreenX, ScreenY).</summary>
+        internal static double[] WindowPoints(System.Collections.Generic.List<PolygonSelectionClick> clicks)
+        {
+            double[] xy = new double[2 * clicks.Count];
+            for (int i = 0; i < clicks.Count; i++)
+            {
+                xy[2 * i] = clicks[i].ScreenX;
+                xy[2 * i + 1] = clicks[i].ScreenY;
+            }
+            return xy;
+        }
+
         public double GetScreenDistanceTo(PolygonSelectionClick pc)
         {
             double num = pc.ScreenX - this.ScreenX;

@@ -1603,30 +1603,12 @@ namespace VelneBex
         }
 
         /// <summary>
-        /// The polygon selection click of a ray under the current camera: its origin's window
-        /// position (MouseX/MouseY rounded, ties up), the camera's view, render and screen
-        /// matrices, and the view plane through the origin. Null without a camera or for an
-        /// invalid ray.
+        /// The polygon selection click of a ray under the current camera; null without a camera
+        /// or for an invalid ray.
         /// </summary>
         private unsafe PolygonSelectionClick? PolygonSelectionCalculateNext(Ray ray)
         {
-            MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
-            if (camera == null || !ray.isValid)
-            {
-                return null;
-            }
-            Vec3 window = Module1.CameraObject_ProjectToWindow(camera, ray.Origin);
-            Vec3 viewDir = GetCameraVector(camera, 3).GetNormalized();
-            PolygonSelectionClick click = new PolygonSelectionClick();
-            click.ScreenX = window.x;
-            click.ScreenY = window.y;
-            click.MouseX = Math.Floor(window.x + 0.5);
-            click.MouseY = Math.Floor(window.y + 0.5);
-            click.ClickRay = ray;
-            click.ViewMatrix = m_camera.GetRenderMatrix();
-            click.RenderMatrix = m_camera.GetRenderMatrix();
-            click.ScreenMatrix = m_camera.GetScreenMatrix();
-            click.ViewPlane = new CPlane(viewDir, viewDir.Dot(ray.Origin));
+            PolygonSelectionClick? click = PolygonSelectionClick.FromRay(m_camera != null ? m_camera.GetNative() : null, ray);
             GC.KeepAlive(this);
             return click;
         }
@@ -1649,18 +1631,7 @@ namespace VelneBex
             {
                 all.Add(nextClick.Value);
             }
-            return Module1.PolygonSelection_IsHalfPlaneMode(PolygonSelectionWindowPoints(all));
-        }
-
-        private static double[] PolygonSelectionWindowPoints(List<PolygonSelectionClick> clicks)
-        {
-            double[] xy = new double[2 * clicks.Count];
-            for (int i = 0; i < clicks.Count; i++)
-            {
-                xy[2 * i] = clicks[i].ScreenX;
-                xy[2 * i + 1] = clicks[i].ScreenY;
-            }
-            return xy;
+            return Module1.PolygonSelection_IsHalfPlaneMode(PolygonSelectionClick.WindowPoints(all));
         }
 
         /// <summary>
@@ -1680,7 +1651,7 @@ namespace VelneBex
                 return result;
             }
             Matrix4 worldToWindow = currentClicks[0].ScreenMatrix;
-            double[] xy = PolygonSelectionWindowPoints(currentClicks);
+            double[] xy = PolygonSelectionClick.WindowPoints(currentClicks);
             bool halfPlane = checkForHalfPlaneCutModeWhereUserMightWantedToDrawAStraightLine && PolygonSelectionIsHalfPlaneMode(currentClicks, null) == true;
             bool frontFacingOnly = CutMeshAtPrism && cutMeshAtPrism_surfaceOnly_elseThrough;
             foreach (ViewerObject obj in affectedObjects)

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using MelsaRen;
+using VelneBex;
+using Xunit;
+
+namespace VelneBex.Tests
+{
+    /// <summary>
+    /// What the viewer's picking runs on without a Viewer instance (none can be created here):
+    /// the polygon selection clicks it records for mouse rays, the cut along them, and the order
+    /// of the objects under the cursor.
+    /// </summary>
+    public unsafe class ViewerPickingTests
+    {
+        // A 2 x 2 plate in the plane z = 0, 4 x 4 cells of two triangles each.
+        static Object3D* Plate()
+        {
+            IMesh* m = Module1.CreateMesh();
+            CVertex*[,] v = new CVertex*[5, 5];
+            for (int i = 0; i < 5; i++)
+                for (int j = 0; j < 5; j++)
+                    v[i, j] = m->AddVertex(new Vec3(-1 + 0.5 * i, -1 + 0.5 * j, 0));
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                {
+                    m->AddTriangle(v[i, j], v[i + 1, j], v[i + 1, j + 1]);
+                    m->AddTriangle(v[i, j], v[i + 1, j + 1], v[i, j + 1]);
+                }
+            return Object3D.Create(m);
+        }
+
+        static double Area(IMesh* m)
+        {
+            double a = 0;
+            for (int t = 0; t < m->GetTriangleCount(); t++)
+                a += m->GetTriangle(t)->GetArea();
+            return a;
+        }
+
+        // The clicks of the mouse over the world points (x, y, 0), as the viewer records them.
+        static List<PolygonSelectionClick> Clicks(MelsaRen.Viewer* v, params double[] worldXY)
+        {
+            CameraObject* cam = Module1.Viewer_GetCamera(v);
+            List<PolygonSelectionClick> clicks = new List<PolygonSelectionClick>();
+            for (int i = 0; i < worldXY.Length; i += 2)
+            {
+                Vec3 w = Module1.CameraObject_ProjectToWindow(cam, new Vec3(worldXY[i], worldXY[i + 1], 0));
+                clicks.Add(PolygonSelectionClick.FromRay(cam, Module1.Viewer_MouseRay(v, w.x, w.y)).Value);
+            }
+            return clicks;
+        }
+
+        [Fact]
+        public void ClickOfTheMouseRayLiesUnderTheMouse()
+        {
+            MelsaRen.Viewer* v = Module1.Viewer_Create(IntPtr.Zero, 200, 100);
+            try
+            {
+                CameraObject* cam = Module1.Viewer_GetCamera(v);
+                Ray ray = Module1.Viewer_MouseRay(v, 37.3, 64.6);
+                PolygonSelectionClick click = PolygonSelectionClick.FromRay(cam, ray).Value;
+                Assert.Equal(37.3, click.ScreenX, 3);
+                Assert.Equal(64.6, click.ScreenY, 3);
+                Assert.Equal(37.0, click.MouseX);
+                Assert.Equal(65.0, click.MouseY);
+                // The view plane faces along the view and holds the ray's origin.
+                Assert.Equal(1.0, click.ViewPlane.Normal.Dot(ray.Direction), 6);
+                Assert.Equal(click.ViewPlane.Distance, click.ViewPlane.Normal.Dot(ray.Origin), 6);
+                Assert.Equal(ray.Origin.x, click.ClickRay.Origin.x);
+
+                // The click keeps the matrices it was made with; the camera moves on.
+                Module1.Viewer_MousePan(v, 10, 0);
+                Assert.Equal(37.3, click.ScreenMatrix.Mult(ray.Origin).x, 3);
+                Assert.Equal(47.3, PolygonSelectionClick.FromRay(cam, ray).Value.ScreenX, 3);
+
+                Assert.Null(PolygonSelectionClick.FromRay(cam, new Ray(Vec3.NaN, Vec3.NaN)));
+                Assert.Null(PolygonSelectionClick.FromRay(null, ray));
+            }
+            finally
+            {
+                Module1.Viewer_Destroy(v);
+            }
+        }
+
+        [Fact]
+        public void ClickedPolygonCutsThePlateUnderItAfterTheViewMoved()
+        {
+            MelsaRen.Viewer* v = Module1.Viewer_Create(IntPtr.Zero, 200, 200);
+            Object3D* plate = Plate();
+            IMesh* inside = Module1.CreateMesh();
+            IMesh* outside = Module1.CreateMesh();
+            try
+            {
+                List<PolygonSelectionClick> square = Clicks(v, -0.75, -0.75, 0.25, -0.75, 0.25, 0.25, -0.75, 0.25);
+                List<PolygonSelectionClick> line = Clicks(v, -0.25, -1, -0.25, 0, -0.25, 1);
+                Assert.False(Module1.PolygonSelection_IsHalfPlaneMode(PolygonSelectionClick.WindowPoints(square)));
+                Assert.True(Module1.PolygonSelection_IsHalfPlaneMode(PolygonSelectionClick.WindowPoints(line)));
+
+                // The cut uses the matrix the clicks were made with, not the camera's current one.
+                Module1.Viewer_MousePan(v, 30, 20);
+                Assert.True(Module1.Object3D_PolygonSelectionCut(plate, square[0].ScreenMatrix, PolygonSelectionClick.WindowPoints(square), false, false, inside, outside));
+                Assert.Equal(1.0, Area(inside), 5);
+                Assert.Equal(3.0, Area(outside), 5);
+
+                // The straight line cuts along its half plane: x > -0.25 is inside.
+                inside->Clear();
+                outside->Clear();
+                Assert.True(Module1.Object3D_PolygonSelectionCut(plate, line[0].ScreenMatrix, PolygonSelectionClick.WindowPoints(line), true, false, inside, outside));
+                Assert.Equal(2 * 1.25, Area(inside), 5);
+                Assert.Equal(2 * 0.75, Area(outside), 5);
+            }
+            finally
+            {
+                IMesh.Delete(inside);
+                IMesh.Delete(outside);
+                Object3D.Delete(plate);
+                Module1.Viewer_Destroy(v);
+            }
+        }
+
+        [Fact]
+        public void ObjectsUnderTheCursorSortNearestFirstWithRenderDepthOffset()
+        {
+            ViewerObject a = new ViewerObject(null, (Object3D*)null, false);
+            ViewerObject b = new ViewerObject(null, (Object3D*)null, false);
+            try
+            {
+                Ray ray = new Ray(Vec3.Zero, new Vec3(0, 0, 1));
+                ObjectPartInfo near = new ObjectPartInfo(a) { LocationGlobal = new Vec3(0, 0, 10), RayGlobal = ray };
+                ObjectPartInfo far = new ObjectPartInfo(b) { LocationGlobal = new Vec3(0, 0, 12), RayGlobal = ray };
+                List<ObjectPartInfo> parts = new List<ObjectPartInfo> { null, far, near };
+                parts.Sort(ObjectPartInfo.CompareObjectPartInfoByDistanceToRayOrigin);
+                Assert.Equal(new[] { near, far, null }, parts);
+                // Drawn 5 units nearer, the far object comes first (7 against 10).
+                b.RenderDepthOffsetInWorldUnits = 5;
+                parts.Sort(ObjectPartInfo.CompareObjectPartInfoByDistanceToRayOriginWithRenderOffsetWorldUnits);
+                Assert.Equal(new[] { far, near, null }, parts);
+            }
+            finally
+            {
+                a.Dispose();
+                b.Dispose();
+            }
+        }
+    }
+}
