@@ -1504,7 +1504,7 @@ namespace VelneBex
                     raise_OnMouseEnterObject(args);
                     changed = true;
                 }
-                else if (before[i].obj != now[i].obj)
+                else if (!changed && before[i].obj != now[i].obj)
                 {
                     changed = true;
                 }
