@@ -773,6 +773,9 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
 
   private void updatedContextMenusDisabled([MarshalAs(UnmanagedType.U1)] bool closeExistingContextMenu)
   {
+    // A menu of this viewer that is open when menus become disabled is closed when asked.
+    if (closeExistingContextMenu && ContextMenusDisabled)
+      ContextMenu_CloseLastContextMenu(this, EventArgs.Empty);
     raise_OnUpdatedContextMenusDisabled(ContextMenusDisabled, closeExistingContextMenu);
     EnforceDrawNow();
   }
