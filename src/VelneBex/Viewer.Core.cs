@@ -1706,5 +1706,21 @@ namespace VelneBex
         }
 
         #endregion
+
+        FreeformSettings m_FreeformSettings = new FreeformSettings { type = FreeformType.None, FixedToFirstObject = true };
+
+        /// <summary>
+        /// What a drag on a freeform object does; a new value raises
+        /// OnViewerFreeformModePropertiesChanged.
+        /// </summary>
+        public FreeformSettings FreeformSettings
+        {
+            get { return m_FreeformSettings; }
+            set
+            {
+                m_FreeformSettings = value;
+                raise_OnViewerFreeformModePropertiesChanged(this, EventArgs.Empty);
+            }
+        }
     }
 }
