@@ -184,6 +184,37 @@ internal partial class Module1
     }
 
     /// <summary>
+    /// A cube-map texture: its six faces (null faces stay transparent) stacked top to bottom in
+    /// one image of six times the first face's height, each face scaled to the first face's size;
+    /// its dimension is 3. Null when no face is given.
+    /// </summary>
+    internal static unsafe Texture* Texture_CreateCubeMap(Bitmap[] faces)
+    {
+        Bitmap first = faces == null ? null : System.Array.Find(faces, face => face != null);
+        if (first == null)
+        {
+            return null;
+        }
+        int w = first.Width, h = first.Height;
+        using (var strip = new Bitmap(w, 6 * h, PixelFormat.Format32bppArgb))
+        {
+            using (Graphics g = Graphics.FromImage(strip))
+            {
+                for (int i = 0; i < 6 && i < faces.Length; i++)
+                {
+                    if (faces[i] != null)
+                    {
+                        g.DrawImage(faces[i], new Rectangle(0, i * h, w, h));
+                    }
+                }
+            }
+            Texture* t = Texture_CreateFromBitmap(strip, true, false);
+            t->m_Dimension = 3;
+            return t;
+        }
+    }
+
+    /// <summary>
     /// A texture from an image file (any format System.Drawing decodes), flipped on import as
     /// with Texture_CreateFromBitmap's flipY; it keeps the file's bytes and extension. Null when
     /// the file cannot be read or decoded.

@@ -899,6 +899,11 @@ public partial class ITexture : IDisposable
 		return Owning(Module1.Texture_CreateFromBitmap(bitmap, useAlphaChannel, flipY));
 	}
 
+	internal static unsafe ITexture CreateCubeMap(Bitmap[] faces)
+	{
+		return Owning(Module1.Texture_CreateCubeMap(faces));
+	}
+
 	/// <summary>
 	/// Null when the file cannot be read as an image.
 	/// </summary>

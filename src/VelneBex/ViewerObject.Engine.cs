@@ -1404,9 +1404,19 @@ namespace VelneBex
         }
 
         /// <summary>
-        /// The engine has 1D and 2D textures only, no cube maps.
+        /// Sets a cube map made of the six bitmaps (null ones stay transparent); returns it when it
+        /// was set, else null.
         /// </summary>
-        public ITexture SetCubeMapTexture(int textureID, bool enabled, Bitmap[] bitmapsOfLength6) { throw new NotImplementedException("Cube map textures: the texture engine has 1D and 2D textures only"); }
+        public unsafe ITexture SetCubeMapTexture(int textureID, bool enabled, Bitmap[] bitmapsOfLength6)
+        {
+            ITexture texture = ITexture.CreateCubeMap(bitmapsOfLength6);
+            if (texture != null && SetTexture(textureID, enabled, texture, true, null) == RetVal.Success)
+            {
+                return texture;
+            }
+            texture?.Dispose();
+            return null;
+        }
 
         /// <summary>
         /// The first texture slot holding a 2D texture (an image, as a scan's colours); -1 for none.

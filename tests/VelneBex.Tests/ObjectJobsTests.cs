@@ -60,6 +60,17 @@ namespace VelneBex.Tests
                 Assert.Equal(Color.Red.ToArgb(), back.GetPixel(1, 2).ToArgb());
                 // Without an alpha channel the untouched (transparent) pixel comes back opaque.
                 Assert.Equal(Color.Black.ToArgb(), back.GetPixel(0, 0).ToArgb());
+
+                // A cube map from files: a missing face stays empty, the faces are stacked.
+                string face = Path.Combine(Path.GetTempPath(), "velnebex-face.png");
+                bmp.Save(face, System.Drawing.Imaging.ImageFormat.Png);
+                Assert.NotNull(cube.SetCubeMapTexture(2, true, new[] { "missing.png", face, null, null, null, null }));
+                Assert.Equal(3, dimension);
+                Bitmap faces = ITexture.SaveToBitmap(cube.GetTexture(2), false);
+                Assert.Equal(new Size(4, 18), faces.Size);
+                Assert.Equal(Color.Red.ToArgb(), faces.GetPixel(1, 3 + 2).ToArgb());
+                Assert.Equal(0, faces.GetPixel(1, 2).A);
+                Assert.Null(cube.SetCubeMapTexture(2, true, new[] { "missing.png" }));
             }
         }
 
