@@ -597,17 +597,7 @@ internal partial class Module1
     {
         float* m = stackalloc float[16];
         obj->GetMatrixToWorld(m);
-        return Matrix4FromFloats(m);
-    }
-
-    internal static unsafe Matrix4 Matrix4FromFloats(float* m)
-    {
-        Matrix4 r = Matrix4.Zero;
-        for (int i = 0; i < 16; i++)
-        {
-            r[i] = m[i];
-        }
-        return r;
+        return yje(m);
     }
 
     /// <summary>
@@ -646,7 +636,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Ray CameraObject_UnprojectWindowPoint(CameraObject* cam, double x, double y)
     {
-        Matrix4 toWindow = Matrix4FromFloats(CameraObject_GetScreenMatrix(cam));
+        Matrix4 toWindow = yje(CameraObject_GetScreenMatrix(cam));
         Matrix4 toWorld = toWindow.Inverse();
         if (toWorld.isZero)
         {
@@ -662,6 +652,6 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Vec3 CameraObject_ProjectToWindow(CameraObject* cam, Vec3 world)
     {
-        return Matrix4FromFloats(CameraObject_GetScreenMatrix(cam)).Mult(world);
+        return yje(CameraObject_GetScreenMatrix(cam)).Mult(world);
     }
 }
