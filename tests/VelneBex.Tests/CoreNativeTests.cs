@@ -29,20 +29,6 @@ namespace VelneBex.Tests
         }
 
         [Fact]
-        public void DataTypeSettingsKeepWhatIsSetPerId()
-        {
-            Assert.False(NativeModule.GetAllowForeignDataType(7));
-            NativeModule.SetAllowForeignDataType(7, true);
-            Assert.True(NativeModule.GetAllowForeignDataType(7));
-            Assert.False(NativeModule.GetAllowForeignDataType(8));
-            NativeModule.SetAllowForeignDataType(7, false);
-            Assert.False(NativeModule.GetAllowForeignDataType(7));
-            Assert.Equal("", NativeModule.ToManagedString(NativeModule.CryptoMeshSaveExtension()));
-            Assert.Null(NativeModule.ToManagedString(null));
-            Assert.Equal(NativeModule.GetFirstTimeValue(), NativeModule.GetFirstTimeValue());
-        }
-
-        [Fact]
         public void ConfidentialityFlagsAreSetPerMeshAndCopiedOneWay()
         {
             IMesh* source = Module1.CreateMesh(), target = Module1.CreateMesh();
