@@ -198,7 +198,7 @@ namespace VelneBex.Tests
 
         // A flat plate in z = 0 facing +z from -1 to 1: 4 x 4 cells of 0.5, each split along
         // the diagonal (x0, y0)-(x1, y1): 32 triangles.
-        static Object3D* Plate(bool flipped)
+        internal static Object3D* Plate(bool flipped)
         {
             IMesh* m = Module1.CreateMesh();
             CVertex*[,] v = new CVertex*[5, 5];
@@ -222,7 +222,7 @@ namespace VelneBex.Tests
             return Object3D.Create(m);
         }
 
-        static double Area(IMesh* m)
+        internal static double Area(IMesh* m)
         {
             double a = 0;
             for (int t = 0; t < m->GetTriangleCount(); t++)

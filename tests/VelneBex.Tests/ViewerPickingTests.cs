@@ -13,31 +13,6 @@ namespace VelneBex.Tests
     /// </summary>
     public unsafe class ViewerPickingTests
     {
-        // A 2 x 2 plate in the plane z = 0, 4 x 4 cells of two triangles each.
-        static Object3D* Plate()
-        {
-            IMesh* m = Module1.CreateMesh();
-            CVertex*[,] v = new CVertex*[5, 5];
-            for (int i = 0; i < 5; i++)
-                for (int j = 0; j < 5; j++)
-                    v[i, j] = m->AddVertex(new Vec3(-1 + 0.5 * i, -1 + 0.5 * j, 0));
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 4; j++)
-                {
-                    m->AddTriangle(v[i, j], v[i + 1, j], v[i + 1, j + 1]);
-                    m->AddTriangle(v[i, j], v[i + 1, j + 1], v[i, j + 1]);
-                }
-            return Object3D.Create(m);
-        }
-
-        static double Area(IMesh* m)
-        {
-            double a = 0;
-            for (int t = 0; t < m->GetTriangleCount(); t++)
-                a += m->GetTriangle(t)->GetArea();
-            return a;
-        }
-
         // The clicks of the mouse over the world points (x, y, 0), as the viewer records them.
         static List<PolygonSelectionClick> Clicks(MelsaRen.Viewer* v, params double[] worldXY)
         {
@@ -87,7 +62,7 @@ namespace VelneBex.Tests
         public void ClickedPolygonCutsThePlateUnderItAfterTheViewMoved()
         {
             MelsaRen.Viewer* v = Module1.Viewer_Create(IntPtr.Zero, 200, 200);
-            Object3D* plate = Plate();
+            Object3D* plate = PickingTests.Plate(false);
             IMesh* inside = Module1.CreateMesh();
             IMesh* outside = Module1.CreateMesh();
             try
@@ -100,15 +75,15 @@ namespace VelneBex.Tests
                 // The cut uses the matrix the clicks were made with, not the camera's current one.
                 Module1.Viewer_MousePan(v, 30, 20);
                 Assert.True(Module1.Object3D_PolygonSelectionCut(plate, square[0].ScreenMatrix, PolygonSelectionClick.WindowPoints(square), false, false, inside, outside));
-                Assert.Equal(1.0, Area(inside), 5);
-                Assert.Equal(3.0, Area(outside), 5);
+                Assert.Equal(1.0, PickingTests.Area(inside), 5);
+                Assert.Equal(3.0, PickingTests.Area(outside), 5);
 
                 // The straight line cuts along its half plane: x > -0.25 is inside.
                 inside->Clear();
                 outside->Clear();
                 Assert.True(Module1.Object3D_PolygonSelectionCut(plate, line[0].ScreenMatrix, PolygonSelectionClick.WindowPoints(line), true, false, inside, outside));
-                Assert.Equal(2 * 1.25, Area(inside), 5);
-                Assert.Equal(2 * 0.75, Area(outside), 5);
+                Assert.Equal(2 * 1.25, PickingTests.Area(inside), 5);
+                Assert.Equal(2 * 0.75, PickingTests.Area(outside), 5);
             }
             finally
             {
