@@ -25,6 +25,19 @@ public partial class MeshReferenceDotNet : IMeshReferenceDotNet
         return ret;
     }
 
+    // Checks if the handle holds a mesh.
+    public unsafe bool HasRef()
+    {
+        return _pMesh != null;
+    }
+
+    // Frees the held mesh and forgets it.
+    private unsafe void FreeResources()
+    {
+        IMesh.Delete(_pMesh);
+        _pMesh = null;
+    }
+
     protected virtual void Dispose(bool disposing)
     {
         FreeResources();

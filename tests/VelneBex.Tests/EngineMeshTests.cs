@@ -407,5 +407,25 @@ namespace VelneBex.Tests
             Assert.True(bad == c);
             IMesh.Delete(m);
         }
+
+        [Fact]
+        public void MeshReferenceHandsOverOrFreesItsMeshOnce()
+        {
+            IMesh* m = IMesh.AddOwner(Square(out _)); // two holders
+            var released = new MeshReferenceDotNet(m);
+            Assert.True(released.HasRef());
+            Assert.True(released.Release() == m);
+            Assert.False(released.HasRef());
+            released.Dispose();
+            Assert.Equal(1, m->m_ExtraOwners);
+
+            var holding = new MeshReferenceDotNet(m);
+            holding.Dispose();
+            Assert.False(holding.HasRef());
+            holding.Dispose();
+            Assert.Equal(0, m->m_ExtraOwners); // one holder dropped, not two
+            Assert.Equal(4, m->GetVertexCount());
+            IMesh.Delete(m);
+        }
     }
 }
