@@ -13,7 +13,7 @@ internal partial class Module1
     /// vectors p' = p * M; null for none); DeduceFromFile takes the format from the extension
     /// (MeshFileWriter.FormatFromExtension). Returns a RetVal code: Success; NullPointerError for
     /// no mesh or no file name; FileFormatUnknown for an extension that names no format;
-    /// Unsupported for any other format (the GDM, extended OFF, LCSDFA, Draco, binary XYZ,
+    /// Unsupported for any other format (the GDM, LCSDFA, Draco, binary XYZ,
     /// encrypted and other formats whose layout this engine does not know) and for a mesh that may only be
     /// saved encrypted (SaveMeshToFileAllowCryptoOnly; this engine has no encrypted format);
     /// FileOpenFailed when the file cannot be created; FileIOError when writing fails. Nothing

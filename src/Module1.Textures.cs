@@ -222,21 +222,21 @@ internal partial class Module1
     internal static unsafe Texture* Texture_LoadFromFile(string fileName, [MarshalAs(UnmanagedType.U1)] bool useAlphaChannel)
     {
         byte[] bytes;
-        Bitmap bitmap;
+        Image image;
         try
         {
             bytes = System.IO.File.ReadAllBytes(fileName);
-            using (System.IO.MemoryStream stream = new System.IO.MemoryStream(bytes))
-            using (Image image = Image.FromStream(stream))
-            {
-                bitmap = new Bitmap(image);
-            }
+            // The stream stays open: an image reads from it while it lives.
+            image = Image.FromStream(new System.IO.MemoryStream(bytes));
         }
         catch (System.Exception e) when (e is System.IO.IOException || e is System.ArgumentException || e is System.UnauthorizedAccessException || e is System.NotSupportedException || e is System.Runtime.InteropServices.ExternalException)
         {
             return null;
         }
-        using (bitmap)
+        // A bitmap's decoded pixels are taken as they are (drawing them anew would change
+        // semi-transparent colours); only a metafile is drawn into a bitmap.
+        using (image)
+        using (Bitmap bitmap = image as Bitmap ?? new Bitmap(image))
         {
             Texture* t = Texture_CreateFromBitmap(bitmap, useAlphaChannel, true);
             t->SetOriginalFile(bytes, System.IO.Path.GetExtension(fileName));

@@ -41,9 +41,7 @@ public partial struct Vec3
 
     public static Vec3 FromString(string str, Vec3 defaultValue)
     {
-        Vec3 result = defaultValue;
-        TryParse(str, out result);
-        return result;
+        return TryParse(str, out Vec3 result) ? result : defaultValue;
     }
 
     public string ToString(int precision)

@@ -38,9 +38,7 @@ public partial struct Vec4
 
     public static Vec4 FromString(string str, Vec4 defaultValue)
     {
-        Vec4 result = defaultValue;
-        TryParse(str, out result);
-        return result;
+        return TryParse(str, out Vec4 result) ? result : defaultValue;
     }
 
     /// <summary>

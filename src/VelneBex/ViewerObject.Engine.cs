@@ -310,7 +310,9 @@ namespace VelneBex
         /// <summary>
         /// Makes this object's mesh a new one holding the meshes of viewerObjects (this object
         /// may be one of them), each placed where it stands in the world, in this object's
-        /// coordinates; the old mesh is deleted as with SetMesh. Null objects are skipped.
+        /// coordinates; the old mesh is deleted as with SetMesh. Null objects are skipped. The new
+        /// mesh starts with this object's metadata, which Mesh_Merge keeps or, with mergeMetaData,
+        /// replaces by the entries of the merged meshes.
         /// </summary>
         public unsafe void SetMeshByMerging(List<ViewerObject> viewerObjects, bool? deleteOldMesh_if_you_specifiy_false_here_memory_leaks_might_occur, bool keepVertexNumbers, bool mergeMetaData)
         {
@@ -333,6 +335,14 @@ namespace VelneBex
                 }
             }
             IMesh* merged = ObjectManager.create_new_typed_mesh();
+            IMesh* own = GetMesh();
+            if (own != null)
+            {
+                foreach (KeyValuePair<string, MetaData> entry in own->GetMetaDataEntries())
+                {
+                    merged->GetMetaDataEntries()[entry.Key] = entry.Value.Copy();
+                }
+            }
             float** pm = stackalloc float*[Math.Max(1, count)];
             fixed (IMesh** ps = sources)
             fixed (float* pf = matrices)
@@ -551,7 +561,7 @@ namespace VelneBex
         /// <summary>
         /// The box around the mesh (world coordinates) whose Z axis is viewDirection and whose X and
         /// Y axes span the plane across it; EmptyBox without vertices or with a zero direction. The
-        /// axes passed to OBox3 are full edge vectors (edge length times unit axis).
+        /// axes passed to OBox3 are half-axes (half the edge length times unit axis).
         /// </summary>
         public unsafe OBox3 GetBoundingBoxO_XY(Vec3 viewDirection)
         {
@@ -579,7 +589,7 @@ namespace VelneBex
                 local.ExtendBy(new Vec3(p.Dot(x), p.Dot(y), p.Dot(z)));
             }
             Vec3 c = local.Center;
-            Vec3 e = local.Extends;
+            Vec3 e = local.Extends * 0.5;
             Vec3 center = x * c.x + y * c.y + z * c.z;
             return new OBox3(center, x * e.x, y * e.y, z * e.z);
         }
@@ -910,9 +920,14 @@ namespace VelneBex
             get { return m_RenderMaterial; }
             set
             {
+                bool colorChanged = m_RenderMaterial.ColorDiffuse.ToArgb() != value.ColorDiffuse.ToArgb();
                 m_RenderMaterial = value;
                 updateIlluminationColorToObject3d(true);
                 OnRenderMaterialChanged();
+                if (colorChanged)
+                {
+                    InvokeOnColorChangedEvent();
+                }
             }
         }
 

@@ -69,5 +69,13 @@ namespace VelneBex.Tests
             Assert.Equal(new Vec3(1, 2, 3), new Vec3(-1, 2, -3).Abs);
             Assert.Equal(0.0, new Vec3(1, 0, 0).CalculateInnerAngleOneSided(new Vec3(-1, 0, 0)), 12);
         }
+
+        [Fact]
+        public void FromStringGivesTheDefaultForUnreadableText()
+        {
+            Assert.Equal(new Vec3(7, 8, 9), Vec3.FromString("1;x;3", new Vec3(7, 8, 9)));
+            Assert.Equal(new Vec4(1, 2, 3, 4), Vec4.FromString("1;x;3;4", new Vec4(1, 2, 3, 4)));
+            Assert.Equal(new Vec3(1, 2, 3), Vec3.FromString("1;2;3", Vec3.Zero));
+        }
     }
 }

@@ -134,5 +134,94 @@ namespace VelneBex.Tests
             Assert.Equal(4, obj.VertexCount);
             Assert.Equal(2, obj.TriangleCount);
         }
+
+        [Fact]
+        public void ViewAlignedBoxHasTheMeshSize()
+        {
+            OBox3 box = MeshFactoryDotNet.CreateCuboid(null, 2, 3, 4, 1, 1, 1).BoundingBoxO_XY;
+            Assert.True(box.AxisLengths.isAlmostEqual(new Vec3(1, 1.5, 2)));
+            Assert.Equal(System.Math.Sqrt(29), box.DiagonalLength, 6);
+        }
+
+        [Fact]
+        public void DiffuseColourChangeRaisesOnColorChangedOnce()
+        {
+            var obj = new ViewerObject(null, (MelsaRen.Object3D*)null, false);
+            int raised = 0;
+            obj.OnColorChanged += o => raised++;
+            obj.ColorDiffuse = Color.Red;
+            obj.ColorDiffuse = Color.FromArgb(255, 0, 0);
+            obj.ColorSpecular = Color.Blue;
+            Assert.Equal(1, raised);
+            obj.RenderMaterial = RenderMaterial.GetDefaultRenderMaterial(Color.Green);
+            Assert.Equal(2, raised);
+        }
+
+        [Fact]
+        public void MergingKeepsTheObjectsOwnMetaData()
+        {
+            ViewerObject a = MeshFactoryDotNet.CreateCuboid(null, 1, 1, 1, 1, 1, 1);
+            ViewerObject b = MeshFactoryDotNet.CreateCuboid(null, 1, 1, 1, 1, 1, 1);
+            a.SetMeshData_Int("Own", 1);
+            b.SetMeshData_Int("Other", 2);
+            a.SetMeshByMerging(new List<ViewerObject> { a, b }, null, true, false);
+            Assert.Equal(16, a.VertexCount);
+            Assert.Equal(1, a.GetMeshData_Int("Own"));
+            Assert.Null(a.GetMeshData_Int("Other"));
+        }
+
+        [Fact]
+        public void PngTextureKeepsSemiTransparentColours()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "velnebex-alpha.png");
+            Color colour = Color.FromArgb(208, 90, 90, 21);
+            using (var bmp = new Bitmap(2, 2, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
+            {
+                bmp.SetPixel(1, 0, colour);
+                bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            ITexture tex = ITexture.LoadFromFile(null, file, true);
+            Assert.Equal(colour.ToArgb(), ITexture.SaveToBitmap(tex, true).GetPixel(1, 0).ToArgb());
+        }
+
+        [Fact]
+        public void ExtendedOffCarriesVertexDataAndMetaData()
+        {
+            var obj = new ViewerObject(null, (MelsaRen.Object3D*)null, false);
+            MelsaRen.IMesh* m = obj.GetMesh();
+            m->AddTriangle(m->AddVertex(new Vec3(0, 0, 0)), m->AddVertex(new Vec3(1, 0, 0)), m->AddVertex(new Vec3(0, 2, 0)));
+            m->GetVertex(1)->SetFeatureLabel((int)FeatureLabel.GINGIVA);
+            obj.SetMeshData_Int("Count", 5);
+            m->SetMetaData("Note", MelsaRen.MetaData.MetaDataType.String, "abc");
+            string file = Path.Combine(Path.GetTempPath(), "velnebex-mesh.eoff");
+            Assert.Equal(RetVal.Success, obj.SaveToFile(MeshFileFormat.OFF_BINARY_EXTENDED, file));
+            Assert.Equal(11 + 12 + 36 + 20 + 3 * 12, new FileInfo(file).Length);
+            Assert.Equal(RetVal.Success, obj.SaveToFile(MeshFileFormat.OFF_BINARY_EXTENDED_WITH_META_DATA, file));
+            using (var r = new BinaryReader(File.OpenRead(file)))
+            {
+                // The binary OFF: big-endian counts, coordinates and faces.
+                System.Func<int> bigEndian = () => { byte[] x = r.ReadBytes(4); System.Array.Reverse(x); return System.BitConverter.ToInt32(x, 0); };
+                Assert.Equal("OFF BINARY\n", new string(r.ReadChars(11)));
+                Assert.Equal(new[] { 3, 1, 0 }, new[] { bigEndian(), bigEndian(), bigEndian() });
+                float[] xyz = Enumerable.Range(0, 9).Select(_ => System.BitConverter.ToSingle(System.BitConverter.GetBytes(bigEndian()), 0)).ToArray();
+                Assert.Equal(new[] { 0f, 0, 0, 1, 0, 0, 0, 2, 0 }, xyz);
+                Assert.Equal(new[] { 3, 0, 1, 2, 0 }, Enumerable.Range(0, 5).Select(_ => bigEndian()).ToArray());
+                // Per vertex: feature label, colour, weight; then the entries in name order.
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Equal(i == 1 ? (int)FeatureLabel.GINGIVA : 0, r.ReadInt32());
+                    Assert.Equal(0xFFFFFFFFu, r.ReadUInt32());
+                    Assert.Equal(1f, r.ReadSingle());
+                }
+                Assert.Equal(2, r.ReadInt32());
+                Assert.Equal("Count", r.ReadString());
+                Assert.Equal((int)MelsaRen.MetaData.MetaDataType.Int, r.ReadInt32());
+                Assert.Equal(5, r.ReadInt32());
+                Assert.Equal("Note", r.ReadString());
+                Assert.Equal((int)MelsaRen.MetaData.MetaDataType.String, r.ReadInt32());
+                Assert.Equal("abc", r.ReadString());
+                Assert.Equal(r.BaseStream.Length, r.BaseStream.Position);
+            }
+        }
     }
 }

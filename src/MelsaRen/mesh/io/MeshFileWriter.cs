@@ -7,8 +7,9 @@ using VelneBex;
 namespace MelsaRen.mesh.io
 {
     /// <summary>
-    /// Writes an IMesh in the publicly specified mesh and point formats of MeshFileFormat, each
-    /// vertex moved by a native transform (16 floats, row vectors p' = p * M; null for none).
+    /// Writes an IMesh in the publicly specified mesh and point formats of MeshFileFormat and in
+    /// the project's own extended binary OFF (WriteExtendedOffData), each vertex moved by a
+    /// native transform (16 floats, row vectors p' = p * M; null for none).
     /// Numbers are written with the invariant culture. Normals (STL facets, XYZ with normals) are
     /// those of the moved geometry: the unit normal of a triangle by its winding, and at a vertex
     /// the normalized area-weighted sum of its triangles' normals (zero for a lone vertex).
@@ -26,6 +27,8 @@ namespace MelsaRen.mesh.io
                 case MeshFileFormat.STL_ASCII:
                 case MeshFileFormat.OFF_BINARY:
                 case MeshFileFormat.OFF_ASCII:
+                case MeshFileFormat.OFF_BINARY_EXTENDED:
+                case MeshFileFormat.OFF_BINARY_EXTENDED_WITH_META_DATA:
                 case MeshFileFormat.PointList:
                 case MeshFileFormat.OBJ_ASCII:
                 case MeshFileFormat.WRL_ASCII:
@@ -87,6 +90,11 @@ namespace MelsaRen.mesh.io
                     return;
                 case MeshFileFormat.OFF_BINARY:
                     WriteOffBinary(stream, p, t);
+                    return;
+                case MeshFileFormat.OFF_BINARY_EXTENDED:
+                case MeshFileFormat.OFF_BINARY_EXTENDED_WITH_META_DATA:
+                    WriteOffBinary(stream, p, t);
+                    WriteExtendedOffData(stream, mesh, format == MeshFileFormat.OFF_BINARY_EXTENDED_WITH_META_DATA);
                     return;
                 case MeshFileFormat.PLY_BINARY:
                     WritePlyBinary(stream, p, t);
@@ -275,6 +283,103 @@ namespace MelsaRen.mesh.io
                 WriteBigEndian(b, 0);
             }
             b.Flush();
+        }
+
+        /// <summary>
+        /// The project's own extended binary OFF (OFF_BINARY_EXTENDED, .eoff) is the binary OFF of
+        /// WriteOffBinary followed by this, little-endian as BinaryWriter writes it:
+        /// - per vertex, in vertex order, its additional data: int32 feature label, uint32 colour
+        ///   (ARGB), float32 deformation weight;
+        /// - with metaData (OFF_BINARY_EXTENDED_WITH_META_DATA) the mesh's metadata: int32 entry
+        ///   count, then per entry in name order its name (a BinaryWriter string: 7-bit encoded
+        ///   UTF-8 byte count, then the bytes), its type as int32 (MetaData.MetaDataType) and its
+        ///   value: Int int32, Int64 int64, Double float64, String a BinaryWriter string, Point and
+        ///   the directions three float64 (x, y, z); the arrays an int32 count, then the entries
+        ///   (points and directions three float64 each, IntArray int32, Matrix4 float32, the
+        ///   boxes and the cylinder float64).
+        /// </summary>
+        private static void WriteExtendedOffData(Stream stream, IMesh* mesh, bool metaData)
+        {
+            BinaryWriter b = new BinaryWriter(stream, Encoding.UTF8);
+            for (int i = 0; i < mesh->GetVertexCount(); i++)
+            {
+                CVertex* v = mesh->GetVertex(i);
+                b.Write(v->GetFeatureLabel());
+                b.Write(v->GetColor());
+                b.Write(v->GetDeformationWeight());
+            }
+            if (metaData)
+            {
+                b.Write(mesh->GetMetaDataEntries().Count);
+                foreach (System.Collections.Generic.KeyValuePair<string, MetaData> entry in mesh->GetMetaDataEntries())
+                {
+                    b.Write(entry.Key);
+                    b.Write((int)entry.Value.Type);
+                    WriteMetaDataValue(b, entry.Value.Value);
+                }
+            }
+            b.Flush();
+        }
+
+        /// <summary>
+        /// A metadata value in the layout of WriteExtendedOffData, by its CLR type
+        /// (MetaData.ValueTypeOf).
+        /// </summary>
+        private static void WriteMetaDataValue(BinaryWriter b, object value)
+        {
+            switch (value)
+            {
+                case int i:
+                    b.Write(i);
+                    break;
+                case long l:
+                    b.Write(l);
+                    break;
+                case double d:
+                    b.Write(d);
+                    break;
+                case string s:
+                    b.Write(s);
+                    break;
+                case Vec3 v:
+                    WriteDoubles(b, v);
+                    break;
+                case Vec3[] vs:
+                    b.Write(vs.Length);
+                    foreach (Vec3 v in vs)
+                    {
+                        WriteDoubles(b, v);
+                    }
+                    break;
+                case int[] ints:
+                    b.Write(ints.Length);
+                    foreach (int i in ints)
+                    {
+                        b.Write(i);
+                    }
+                    break;
+                case float[] floats:
+                    b.Write(floats.Length);
+                    foreach (float f in floats)
+                    {
+                        b.Write(f);
+                    }
+                    break;
+                case double[] doubles:
+                    b.Write(doubles.Length);
+                    foreach (double d in doubles)
+                    {
+                        b.Write(d);
+                    }
+                    break;
+            }
+        }
+
+        private static void WriteDoubles(BinaryWriter b, Vec3 v)
+        {
+            b.Write(v.x);
+            b.Write(v.y);
+            b.Write(v.z);
         }
 
         private static void WriteBigEndian(BinaryWriter b, int value)

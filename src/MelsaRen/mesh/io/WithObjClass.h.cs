@@ -37,6 +37,7 @@ public enum MeshFileFormat
 	STL_ASCII = 2,
 	OFF_BINARY = 3,
 	OFF_ASCII = 4,
+	OFF_BINARY_EXTENDED = 5,
 	PointList = 6,
 	OBJ_ASCII = 8,
 	WRL_ASCII = 10,
@@ -46,5 +47,6 @@ public enum MeshFileFormat
 	CURVE_ASCII = 20,
 	XYZ_WITH_NORMALS_ASCII = 26,
 	PLY_ASCII = 28,
+	OFF_BINARY_EXTENDED_WITH_META_DATA = 35,
 }
 }
