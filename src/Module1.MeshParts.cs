@@ -13,9 +13,8 @@ internal partial class Module1
     /// sources, in order, each moved by its native transform in matrices (16 floats, row vectors
     /// p' = p * M; matrices or an entry null for none); null sources are skipped and target may
     /// be one of them. Vertex numbers are kept with keepVertexNumbers, otherwise each vertex is
-    /// numbered by its new index. With mergeMetaData target's metadata is replaced by the entries
-    /// of all sources, a later source's entry replacing an earlier one of the same name; without,
-    /// target keeps its metadata. Either way the confidentiality enforcement flags of every source
+    /// numbered by its new index. Target keeps its metadata; with mergeMetaData the entries of
+    /// all sources are added, a later source's entry replacing an earlier one of the same name. Either way the confidentiality enforcement flags of every source
     /// are added to target, and IsConfidentialActivated(Flags) become the largest value and the
     /// union of the sources' flags where any source has them.
     /// </summary>
@@ -33,6 +32,10 @@ internal partial class Module1
         if (mergeMetaData)
         {
             System.Collections.Generic.SortedDictionary<string, MetaData> entries = merged->GetMetaDataEntries();
+            foreach (System.Collections.Generic.KeyValuePair<string, MetaData> entry in target->GetMetaDataEntries())
+            {
+                entries[entry.Key] = entry.Value.Copy();
+            }
             for (int i = 0; i < count; i++)
             {
                 if (sources[i] != null)

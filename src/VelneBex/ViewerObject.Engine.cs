@@ -311,8 +311,7 @@ namespace VelneBex
         /// Makes this object's mesh a new one holding the meshes of viewerObjects (this object
         /// may be one of them), each placed where it stands in the world, in this object's
         /// coordinates; the old mesh is deleted as with SetMesh. Null objects are skipped. The new
-        /// mesh starts with this object's metadata, which Mesh_Merge keeps or, with mergeMetaData,
-        /// replaces by the entries of the merged meshes.
+        /// mesh keeps this object's metadata; with mergeMetaData the merged meshes' entries are added.
         /// </summary>
         public unsafe void SetMeshByMerging(List<ViewerObject> viewerObjects, bool? deleteOldMesh_if_you_specifiy_false_here_memory_leaks_might_occur, bool keepVertexNumbers, bool mergeMetaData)
         {

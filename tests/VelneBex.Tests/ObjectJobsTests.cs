@@ -168,6 +168,12 @@ namespace VelneBex.Tests
             Assert.Equal(16, a.VertexCount);
             Assert.Equal(1, a.GetMeshData_Int("Own"));
             Assert.Null(a.GetMeshData_Int("Other"));
+
+            ViewerObject c = MeshFactoryDotNet.CreateCuboid(null, 1, 1, 1, 1, 1, 1);
+            c.SetMeshData_Int("Own", 3);
+            c.SetMeshByMerging(new List<ViewerObject> { b }, null, true, true);
+            Assert.Equal(3, c.GetMeshData_Int("Own"));
+            Assert.Equal(2, c.GetMeshData_Int("Other"));
         }
 
         [Fact]
