@@ -629,11 +629,18 @@ internal partial class Module1
         return height / (2.0 * Math.Tan(cam->m_View.FieldOfViewDegrees * Math.PI / 360.0));
     }
 
-    /// <summary>Moves the eye along the view axis to the given distance from the centre.</summary>
+    /// <summary>
+    /// Moves the eye along the view axis to the given distance from the centre; the near and far
+    /// distances move with it, so the depth range stays where it was in the scene (the near
+    /// distance kept above 0 as ZoomToBox keeps it).
+    /// </summary>
     private static unsafe void MoveEyeToFocalDistance(CameraObject* cam, double distance)
     {
         float* dir = stackalloc float[3];
         CameraObject_GetViewDirection(cam, dir);
+        float shift = (float)(distance - CameraObject_GetImagePlaneDistanceToFocalPoint(cam));
+        cam->m_View.Near = Math.Max(cam->m_View.Near + shift, (float)distance * 0.001f);
+        cam->m_View.Far += shift;
         for (int i = 0; i < 3; i++)
         {
             cam->m_View.Eye[i] = cam->m_View.Center[i] - dir[i] * (float)distance;

@@ -62,6 +62,7 @@ namespace VelneBex
             m_RenderMaterial = RenderMaterial.GetDefaultRenderMaterial(Color.LightGray);
             m_IlluminationEnabled = true;
             m_IlluminationFactorOnMouseOver = 1.0;
+            m_IsMouseCollider = true;
             m_IlluminationColorSelectedAdd = Color.FromArgb(0, 60, 60, 0);
             m_IlluminationColorPickableAdd = Color.FromArgb(0, 0, 30, 30);
             m_IlluminationColorBusyAdd = Color.FromArgb(0, 60, 0, 0);

@@ -118,5 +118,34 @@ namespace VelneBex.Tests
                 b.Dispose();
             }
         }
+
+        [Fact]
+        public void NewObjectIsUnderTheCursorAlsoAfterAPerspectiveWheelZoom()
+        {
+            MelsaRen.Viewer* v = Module1.Viewer_Create(IntPtr.Zero, 200, 200);
+            ViewerObject box = new ViewerObject(null, (Object3D*)null, false);
+            try
+            {
+                Module1.Mesh_InitCuboid(box.GetMesh(), 1, 1, 1, 1, 1, 1);
+                Assert.Equal(MouseColliderState.Always, box.IsMouseCollider);
+                CameraObject* cam = Module1.Viewer_GetCamera(v);
+                Module1.CameraObject_SetViewMode(cam, CameraObject.ViewMode.Perspective, true);
+                float* min = stackalloc float[] { -0.5f, -0.5f, -0.5f };
+                float* max = stackalloc float[] { 0.5f, 0.5f, 0.5f };
+                Module1.Viewer_ZoomToBox(v, min, max);
+                Assert.Equal(0.5, box.findRayIntersection(Module1.Viewer_MouseRay(v, 100, 100), 0.0, double.MaxValue).LocationGlobal.z, 4);
+                // Ten notches in: the eye at (0, 0, 1.29), the near plane still in front of the box.
+                Module1.Viewer_MouseWheel(v, 10f);
+                Assert.Equal(0.5, box.findRayIntersection(Module1.Viewer_MouseRay(v, 100, 100), 0.0, double.MaxValue).LocationGlobal.z, 4);
+                // The middle of the depth range is the box's centre.
+                Module1.CameraObject_LookAtFrustumCenter(cam);
+                Assert.Equal(1.29, Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(cam), 2);
+            }
+            finally
+            {
+                box.Dispose();
+                Module1.Viewer_Destroy(v);
+            }
+        }
     }
 }
