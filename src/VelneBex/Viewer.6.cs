@@ -1092,13 +1092,13 @@ namespace VelneBex
                 int position;
                 Track track;
                 Frame frame;
-                Matrix4 viewMatToPremultiply;
                 int position2;
                 Track track3;
                 ViewerFrame viewerFrame2;
                 VelneBex.Animation.Animation animation;
                 Track track4;
-                Matrix4 viewMatToPremultiply2;
+                // The target view with its mode, FOV and frustum offset.
+                viewerFrame2 = new ViewerFrame(ViewMatrix, ZoomFactor, Camera.GetViewMode(), Camera.GetPerspectiveViewFOV(), Camera.GetViewFrustumOffset());
                 // When an animation is already queued, the new target frame is attached to the
                 // existing MATRIX track of animation 0 rather than queued as a new animation. Only
                 // an empty player gets a fresh animation.
@@ -1106,7 +1106,6 @@ namespace VelneBex
                 {
                     position = m_viewAnimationPlayer.Position;
                     track2 = m_viewAnimationPlayer.GetAnimation(0).Get(this, VelneBex.Animation.ValueType.MATRIX);
-                    viewerFrame2 = new ViewerFrame(ViewMatrix, ZoomFactor);
                     frame = track2.FrameAt(position);
                     // An interrupting call starts a transition from the frame being shown at the
                     // current position toward the view that was set since AnimateFrom. That view
@@ -1119,13 +1118,11 @@ namespace VelneBex
                     track = m_viewAnimationPlayer.GetAnimation(0).Get(this, VelneBex.Animation.ValueType.MATRIX);
                     if (interruptCurrentAnimation)
                     {
-                        viewMatToPremultiply = ViewMatrix;
-                        track.AppendWithTransition(position2, duration, new ViewerFrame(viewMatToPremultiply, ZoomFactor), duration);
+                        track.AppendWithTransition(position2, duration, viewerFrame2, duration);
                     }
                     else
                     {
-                        viewMatToPremultiply2 = ViewMatrix;
-                        track.Append(new ViewerFrame(viewMatToPremultiply2, ZoomFactor), duration);
+                        track.Append(viewerFrame2, duration);
                     }
                 }
                 else
@@ -1135,12 +1132,11 @@ namespace VelneBex
                     animation.Append(new TrackIdentifier(this, VelneBex.Animation.ValueType.MATRIX), track3);
                     // The track starts at time 0 with the view captured when AnimateFrom began. It
                     // ends, after the given duration, at the view the caller has set since then.
-                    track3.Insert(0, new ViewerFrame(m_AnimateFromViewMatrix, m_AnimateFromZoomFactor));
+                    track3.Insert(0, new ViewerFrame(m_AnimateFromViewMatrix, m_AnimateFromZoomFactor, m_AnimateFromViewMode, m_AnimateFromFOV, m_AnimateFromFrustumOffset));
                     m_viewAnimationPlayer.Enqueue(animation);
                     m_viewAnimationPlayer.Play();
                     track4 = track3;
-                    Matrix4 vMDuration = ViewMatrix;
-                    track4.Append(new ViewerFrame(vMDuration, ZoomFactor), duration);
+                    track4.Append(viewerFrame2, duration);
                 }
                 // The target view now lives only in the track. The viewer is reset to the starting
                 // view so that the first drawn frame begins there and does not jump to the target.

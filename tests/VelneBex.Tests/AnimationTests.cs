@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using VelneBex;
 using VelneBex.Animation;
 using Xunit;
@@ -59,6 +60,24 @@ namespace VelneBex.Tests
             // Uneven neighbours bend the path: 0, 10, 20, 60 at t = 0.5 give 0.5 * (20 + 20*0.5 - 30*0.25 + 30*0.125).
             Matrix4 far = TurnZ(90, 1, new Vec3(60, 0, 0));
             Assert.Equal(13.125, Interpolator.interpolate(0.5f, m0, m1, m2, far)[12], 9);
+        }
+
+        [Fact]
+        public void PerspectiveViewerFramesStayPerspectiveWithTheirFovWhenBlendedAndCloned()
+        {
+            Func<Frame, double> fov = f => (double)typeof(ViewerFrame).GetField("FOV", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+            var track = new Track();
+            track.Append(new ViewerFrame(0, Matrix4.Identity, 1.0, ViewerCamera.ViewMode.Perspective, 30, Vec3.Zero));
+            track.Append(new ViewerFrame(100, TurnZ(90, 1, Vec3.Zero), 1.0, ViewerCamera.ViewMode.Perspective, 90, Vec3.Zero));
+            // The cotangents 3.732 and 1 blend to 2.366: 45.8 degrees.
+            var mid = (ViewerFrame)track.FrameAt(50);
+            var half = (ViewerFrame)Frame.Interpolate(0.5f, track.FirstFrame, track.LastFrame);
+            var clone = (ViewerFrame)mid.Clone();
+            foreach (ViewerFrame frame in new[] { mid, half, clone })
+            {
+                Assert.Equal(ViewerCamera.ViewMode.Perspective, frame.ViewMode);
+                Assert.Equal(45.8, fov(frame), 1);
+            }
         }
     }
 }

@@ -82,6 +82,15 @@ public static class Interpolator
     }
 
     /// <summary>
+    /// The view mode of a blend of two viewer frames: a mode cannot be blended, so the frame
+    /// nearer to t gives it (f0 below t = 0.5, f1 from there on).
+    /// </summary>
+    public static ViewerCamera.ViewMode getObliqueProjectionMode(float t, ViewerFrame f0, ViewerFrame f1)
+    {
+        return t < 0.5f ? f0.ViewMode : f1.ViewMode;
+    }
+
+    /// <summary>
     /// Rows 0 to 2 of m are the images of the local axes (points are row vectors), so their
     /// lengths are the scale and, made orthonormal (Gram-Schmidt), they form the rotation. A
     /// mirroring matrix gets a negative x scale so the rotation stays proper. False when an axis

@@ -29,28 +29,64 @@ public class ViewerFrame : Frame
     public override Frame Interpolate(int time, float t, Frame f0, Frame f1, Frame f2, Frame f3)
     {
         // Matrix and zoom both use the four-frame form of interpolate, with t taken as the position
-        // between f1 and f2.
+        // between f1 and f2; view mode, FOV and frustum offset come from the two-frame blend of f1
+        // and f2.
         var matrix = Interpolator.interpolate(t, ((ViewerFrame)f0).viewMatrix, ((ViewerFrame)f1).viewMatrix, ((ViewerFrame)f2).viewMatrix, ((ViewerFrame)f3).viewMatrix);
         var zoomValue = Interpolator.interpolate((double)t, ((ViewerFrame)f0).zoom, ((ViewerFrame)f1).zoom, ((ViewerFrame)f2).zoom, ((ViewerFrame)f3).zoom);
-        ViewerFrame frame = new ViewerFrame(time, matrix, zoomValue);
+        ViewerFrame frame = (ViewerFrame)Interpolate(time, t, f1, f2);
+        frame.viewMatrix = matrix;
+        frame.zoom = zoomValue;
         GC.KeepAlive(this);
         return frame;
     }
 
     public override Frame Interpolate(int time, float t, Frame f0, Frame f1)
     {
-        var matrix = Interpolator.interpolate(t, ((ViewerFrame)f0).viewMatrix, ((ViewerFrame)f1).viewMatrix);
-        // Zoom is blended linearly while the matrix uses the two-frame interpolate.
-        var zoomValue = Module1.LerpDouble(t, ((ViewerFrame)f0).zoom, ((ViewerFrame)f1).zoom);
-        ViewerFrame frame = new ViewerFrame(time, matrix, zoomValue);
+        ViewerFrame viewerFrame = (ViewerFrame)f0;
+        ViewerFrame viewerFrame2 = (ViewerFrame)f1;
+        ViewerCamera.ViewMode viewMode = Interpolator.getObliqueProjectionMode(t, (ViewerFrame)f0, (ViewerFrame)f1);
+        Matrix4 a = default(Matrix4);
+        if (viewMode == ViewerCamera.ViewMode.PerspectiveImageViewer)
+        {
+            // For this mode the inverses are blended and the result is inverted back, so the
+            // blend runs on the camera-to-world transform.
+            Matrix4 a2 = viewerFrame.viewMatrix.Inverse();
+            Matrix4 b = viewerFrame2.viewMatrix.Inverse();
+            Matrix4 a3 = Interpolator.interpolate(t, a2, b);
+            a = a3.Inverse();
+        }
+        else
+        {
+            Matrix4 matrix = viewerFrame.viewMatrix;
+            Matrix4 matrix2 = viewerFrame2.viewMatrix;
+            a = Interpolator.interpolate(t, matrix, matrix2);
+        }
+        double t2 = t;
+        double cotangent = viewerFrame.cotangent;
+        double cotangent2 = viewerFrame2.cotangent;
+        double a4 = Module1.LerpDouble(t2, cotangent, cotangent2);
+        Vec3 frustumOffset = viewerFrame.frustumOffset;
+        Vec3 b2 = viewerFrame2.frustumOffset;
+        Vec3 vec3 = Module1.LerpVec3(t, frustumOffset, b2);
+
+        if (viewMode == ViewerCamera.ViewMode.Perspective)
+        {
+            vec3 = ViewerFrame.BiasFrustumOffset(viewerFrame, viewerFrame2, vec3, a4);
+        }
+
+        // The FOV is rebuilt from the blended cotangent, so it does not change linearly. For
+        // example, 30° and 90° have cotangents 3.732 and 1. At t = 0.5 the blend is 2.366,
+        // which gives 2·atan(1/2.366) ≈ 45.8°, not 60°.
+        ViewerFrame result = new ViewerFrame(time, a, Module1.LerpDouble(t2, viewerFrame.zoom, viewerFrame2.zoom), viewMode, Math.Atan(1 / a4) * 180.0 / 3.141592653589793 * 2.0, vec3);
+
         GC.KeepAlive(this);
-        return frame;
+        return result;
     }
 
     public override object Clone()
     {
-        var frame = new ViewerFrame(time, viewMatrix, zoom);
-        return frame;
+        // The cotangent is recomputed from FOV rather than copied. The time is carried over.
+        return new ViewerFrame(this.time, this.viewMatrix, this.zoom, this.viewMode, this.FOV, this.frustumOffset);
     }
 
     /// <summary>
