@@ -186,7 +186,9 @@ internal partial class Module1
 
     /// <summary>
     /// One frame of the draw loop. The stand-in renderer draws nothing, but the frame is done
-    /// when one is due: it counts, clears the redraw request and marks the render result valid
+    /// when one is due: it counts, clears the redraw request, marks the render result valid and
+    /// records what it changed against the last drawn frame: the view (the camera's render or
+    /// projection matrix), the screen matrix, and whether mouse or key input came in between
     /// (true). Returns false when nothing was due, while hibernating or without a renderer.
     /// </summary>
     internal static unsafe bool Viewer_Draw(MelsaRen.Viewer* v, long flags)
@@ -213,8 +215,36 @@ internal partial class Module1
         v->m_RedrawPending = (byte)(animating ? 1 : 0);
         v->m_LastRenderResultValid = 1;
         v->m_IdleViewerDrawn = 1;
+        float* screen = CameraObject_GetScreenMatrix(v->m_pCamera);
+        bool viewChanged = CopyFloatsIfChanged(v->m_pCamera->m_RenderMatrix, v->m_DrawnRenderMatrix);
+        viewChanged |= CopyFloatsIfChanged(v->m_pCamera->m_ProjectionMatrix, v->m_DrawnProjectionMatrix);
+        v->m_DrawnViewChanged = (byte)(viewChanged ? 1 : 0);
+        v->m_DrawnScreenMatrixChanged = (byte)(CopyFloatsIfChanged(screen, v->m_DrawnScreenMatrix) ? 1 : 0);
+        v->m_DrawnAfterInput = v->m_InputSinceLastDraw;
+        v->m_InputSinceLastDraw = 0;
         return true;
     }
+
+    /// <summary>Copies the 16 floats of a matrix over the kept ones; true when they differed.</summary>
+    private static unsafe bool CopyFloatsIfChanged(float* matrix, float* kept)
+    {
+        bool changed = false;
+        for (int i = 0; i < 16; i++)
+        {
+            changed |= kept[i] != matrix[i];
+            kept[i] = matrix[i];
+        }
+        return changed;
+    }
+
+    /// <summary>The last frame Viewer_Draw drew showed another view than the frame before.</summary>
+    internal static unsafe bool Viewer_GetDrawnViewChanged(MelsaRen.Viewer* v) => v->m_DrawnViewChanged != 0;
+
+    /// <summary>The last frame Viewer_Draw drew had another screen matrix than the frame before.</summary>
+    internal static unsafe bool Viewer_GetDrawnScreenMatrixChanged(MelsaRen.Viewer* v) => v->m_DrawnScreenMatrixChanged != 0;
+
+    /// <summary>The last frame Viewer_Draw drew was the first after mouse or key input.</summary>
+    internal static unsafe bool Viewer_GetDrawnAfterInput(MelsaRen.Viewer* v) => v->m_DrawnAfterInput != 0;
 
     /// <summary>
     /// The kiosk turntable: the camera turns around the up axis through the focal point by the
@@ -373,6 +403,7 @@ internal partial class Module1
         }
         CameraObject_SetViewWidth(cam, (float)width);
         v->m_RedrawPending = 1;
+        v->m_InputSinceLastDraw = 1;
     }
 
     private static double ClampToLimits(double value, float min, float max)
@@ -428,6 +459,7 @@ internal partial class Module1
         if (v != null && keyCode >= 0 && keyCode < 256)
         {
             v->m_KeysDown[keyCode >> 5] |= 1u << (keyCode & 31);
+            v->m_InputSinceLastDraw = 1;
         }
     }
 
@@ -436,6 +468,7 @@ internal partial class Module1
         if (v != null && keyCode >= 0 && keyCode < 256)
         {
             v->m_KeysDown[keyCode >> 5] &= ~(1u << (keyCode & 31));
+            v->m_InputSinceLastDraw = 1;
         }
     }
 
@@ -491,6 +524,7 @@ internal partial class Module1
     {
         v->m_MouseX = x;
         v->m_MouseY = y;
+        v->m_InputSinceLastDraw = 1;
     }
 
     /// <summary>Mouse moves queued for the renderer thread and not yet applied.</summary>

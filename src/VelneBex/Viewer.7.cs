@@ -726,6 +726,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			ViewerWithLastMouseEvents = this;
 			m_LastMouseMovePosition = e.Location;
 			m_MouseDownPosition = e.Location;
+			Module1.Viewer_SetMousePosition(m_pViewer, e.X, e.Y);
 			UpdateObjectsUnderCursor(e.X, e.Y);
 			if (e.Button == System.Windows.Forms.MouseButtons.Left && m_PolygonSelectionMode != PolygonSelectionMode.None) {
 				// A left click in polygon selection mode adds a point; the native viewer shows the
@@ -758,6 +759,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				m_LastMouseUpTimeMiddle = now;
 			}
 			ViewerWithLastMouseEvents = this;
+			Module1.Viewer_SetMousePosition(m_pViewer, e.X, e.Y);
 			bool takenByObject = RaiseMouseObjectEvents(raise_OnMouseUpObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseUpObjectEvent(args), raise_OnMouseUpObject);
 			if (e.Button == System.Windows.Forms.MouseButtons.Right) {
 				// A right click that did not drag opens the menu of the nearest object under the

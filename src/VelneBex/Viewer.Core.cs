@@ -448,7 +448,9 @@ namespace VelneBex
         /// One native draw: skipped while drawing is suppressed, hibernating or already drawing.
         /// forceRedraw marks the last frame outdated first; doEvents lets queued window messages
         /// run afterwards. True when a frame was drawn; raises OnBeginFrame and OnFinishedFrame
-        /// around it.
+        /// around it, and for a drawn frame before OnFinishedFrame OnViewerDrawingAfterInput (the
+        /// first frame after mouse or key input), OnViewerDrawingViewChanged and
+        /// OnViewerDrawingScreenMatrixChanged (view or screen matrix not as in the last frame).
         /// </summary>
         private unsafe bool do_native_draw(bool forceRedraw, bool doEvents)
         {
@@ -469,6 +471,18 @@ namespace VelneBex
                 drawn = Module1.Viewer_Draw(nativeViewer, 0L);
                 if (drawn)
                 {
+                    if (Module1.Viewer_GetDrawnAfterInput(nativeViewer))
+                    {
+                        InvokeOnViewerDrawingAfterInput();
+                    }
+                    if (Module1.Viewer_GetDrawnViewChanged(nativeViewer))
+                    {
+                        InvokeOnViewerDrawingViewChanged();
+                    }
+                    if (Module1.Viewer_GetDrawnScreenMatrixChanged(nativeViewer))
+                    {
+                        InvokeOnViewerDrawingScreenMatrixChanged();
+                    }
                     raise_OnFinishedFrame(this);
                 }
             }

@@ -398,5 +398,38 @@ namespace VelneBex.Tests
                 Module1.CameraObject_Destroy(cam);
             }
         }
+
+
+        // A frame drawn on request: whether its view, its screen matrix changed and input came before it.
+        private static bool[] DrawnChanges(NativeViewer* v)
+        {
+            Module1.Viewer_InvalidateLastRenderResult(v, true, -1, -1, -1);
+            Assert.True(Module1.Viewer_Draw(v, 0L));
+            return new[] { Module1.Viewer_GetDrawnViewChanged(v), Module1.Viewer_GetDrawnScreenMatrixChanged(v), Module1.Viewer_GetDrawnAfterInput(v) };
+        }
+
+        [Fact]
+        public void DrawnFrameTellsWhetherViewScreenMatrixOrInputChanged()
+        {
+            NativeViewer* v = Module1.Viewer_Create(IntPtr.Zero, 200, 100);
+            try
+            {
+                Module1.Viewer_InitializeRenderer(v, "", (int)RendererAPI.OpenGL4, 0);
+                Assert.Equal(new[] { true, true, false }, DrawnChanges(v));
+                Assert.Equal(new[] { false, false, false }, DrawnChanges(v));
+                Module1.Viewer_MousePan(v, 10, 0);
+                Assert.Equal(new[] { true, true, false }, DrawnChanges(v));
+                Module1.Viewer_SetMousePosition(v, 5, 5);
+                Assert.Equal(new[] { false, false, true }, DrawnChanges(v));
+                Assert.Equal(new[] { false, false, false }, DrawnChanges(v));
+                // Twice the window at the same aspect: the same view, another screen matrix.
+                Module1.Viewer_SetViewportSize(v, 400, 200);
+                Assert.Equal(new[] { false, true, false }, DrawnChanges(v));
+            }
+            finally
+            {
+                Module1.Viewer_Destroy(v);
+            }
+        }
     }
 }

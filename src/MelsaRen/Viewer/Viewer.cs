@@ -31,12 +31,22 @@ namespace MelsaRen
         internal long m_FramesDrawn;
         /// <summary>Stopwatch time of the last frame of a running kiosk animation, 0 before the first.</summary>
         internal long m_KioskAnimationLastTicks;
+        /// <summary>The camera's render, projection and screen matrices at the last drawn frame.</summary>
+        internal fixed float m_DrawnRenderMatrix[16];
+        internal fixed float m_DrawnProjectionMatrix[16];
+        internal fixed float m_DrawnScreenMatrix[16];
+        /// <summary>What the last drawn frame changed against the frame before (see Viewer_Draw).</summary>
+        internal byte m_DrawnViewChanged;
+        internal byte m_DrawnScreenMatrixChanged;
+        internal byte m_DrawnAfterInput;
 
         // --- input ---
         internal int m_MouseX;
         internal int m_MouseY;
         internal int m_MouseButtons;
         internal int m_PendingMouseMoves;
+        /// <summary>1 after mouse or key input until the next drawn frame.</summary>
+        internal byte m_InputSinceLastDraw;
         /// <summary>One bit per virtual key code 0..255.</summary>
         internal fixed uint m_KeysDown[8];
         internal int m_UserInputDisabled;
