@@ -833,7 +833,10 @@ namespace VelneBex
             }
         }
 
-        /// <summary>Moves the view (eye and centre together) so that it looks at center.</summary>
+        /// <summary>
+        /// The eye stays and looks at center, which becomes the focal point (the callers set the
+        /// view matrix first and then give the centre that view looks at).
+        /// </summary>
         public unsafe void SetViewCenter(Vec3 center)
         {
             MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
@@ -841,8 +844,7 @@ namespace VelneBex
             {
                 return;
             }
-            Vec3 shift = center - GetCameraVector(camera, 1);
-            SetLookAt(camera, GetCameraVector(camera, 0) + shift, center, GetCameraVector(camera, 2));
+            SetLookAt(camera, GetCameraVector(camera, 0), center, GetCameraVector(camera, 2));
             EnforceDrawSoon();
             GC.KeepAlive(this);
         }
