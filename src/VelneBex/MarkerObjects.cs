@@ -123,7 +123,7 @@ namespace VelneBex
     }
 
     /// <summary>
-    /// A text marker that labels Arrow (Viewer.AddArrowTextMarker).
+    /// A text marker that labels Arrow (Viewer.AddArrowTextMarker), its anchor at the arrow's start.
     /// </summary>
     [Serializable]
     public class ArrowTextObject : TextObject
@@ -133,6 +133,7 @@ namespace VelneBex
         public ArrowTextObject(Viewer viewer, ArrowObject arrow, string text, double fontSize) : base(viewer, text, fontSize)
         {
             m_Arrow = arrow;
+            Location = arrow.Start;
         }
 
         public ArrowObject Arrow

@@ -64,6 +64,20 @@ namespace VelneBex
 		}
 
 		/// <summary>
+		/// The text's anchor, the point the alignments refer to (the plate's origin); a rebuilt
+		/// plate keeps it. Setting moves the text so that its anchor lies there.
+		/// </summary>
+		public override Vec3 Location
+		{
+			get
+			{
+				return MatrixToWorld.Mult(Vec3.Zero);
+			}
+		}
+
+		public override bool LocationIsCalculatedAsBoundingBoxCenter => false;
+
+		/// <summary>
 		/// Setting a different text raises OnTextChanged (and PropertyChanged "Text").
 		/// </summary>
 		public string Text

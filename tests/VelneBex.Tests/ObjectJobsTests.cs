@@ -134,5 +134,22 @@ namespace VelneBex.Tests
             Assert.Equal(4, obj.VertexCount);
             Assert.Equal(2, obj.TriangleCount);
         }
+
+        [Fact]
+        public void TextMarkerAnchorStaysWhereItWasPut()
+        {
+            // As Viewer.AddTextMarker places it: "Hi", 1 high, at (3, 4, 5).
+            var text = new TextObject(null, "Hi", 1);
+            text.Location = new Vec3(3, 4, 5);
+            text.Text = "Hello";
+            text.HorizontalAlignment = 0.5;
+            Assert.Equal(new[] { 3.0, 4.0, 5.0 }, new[] { text.Location.x, text.Location.y, text.Location.z });
+            // "Hello" is 3 wide, centred across the anchor.
+            Assert.Equal(1.5, text.BoundingBox.Min.x, 6);
+            Assert.Equal(4.0, text.BoundingBox.Min.y, 6);
+            var arrow = new ArrowObject(null, new LineSegment(new Vec3(1, 2, 3), new Vec3(1, 2, 9)));
+            Vec3 label = new ArrowTextObject(null, arrow, "A", 1).Location;
+            Assert.Equal(new[] { 1.0, 2.0, 3.0 }, new[] { label.x, label.y, label.z });
+        }
     }
 }
