@@ -448,7 +448,9 @@ namespace VelneBex
         /// One native draw: skipped while drawing is suppressed, hibernating or already drawing.
         /// forceRedraw marks the last frame outdated first; doEvents lets queued window messages
         /// run afterwards. True when a frame was drawn; raises OnBeginFrame and OnFinishedFrame
-        /// around it.
+        /// around it, and for a drawn frame before OnFinishedFrame OnViewerDrawingAfterInput (the
+        /// first frame after mouse or key input), OnViewerDrawingViewChanged and
+        /// OnViewerDrawingScreenMatrixChanged (view or screen matrix not as in the last frame).
         /// </summary>
         private unsafe bool do_native_draw(bool forceRedraw, bool doEvents)
         {
@@ -469,6 +471,18 @@ namespace VelneBex
                 drawn = Module1.Viewer_Draw(nativeViewer, 0L);
                 if (drawn)
                 {
+                    if (Module1.Viewer_GetDrawnAfterInput(nativeViewer))
+                    {
+                        InvokeOnViewerDrawingAfterInput();
+                    }
+                    if (Module1.Viewer_GetDrawnViewChanged(nativeViewer))
+                    {
+                        InvokeOnViewerDrawingViewChanged();
+                    }
+                    if (Module1.Viewer_GetDrawnScreenMatrixChanged(nativeViewer))
+                    {
+                        InvokeOnViewerDrawingScreenMatrixChanged();
+                    }
                     raise_OnFinishedFrame(this);
                 }
             }
@@ -819,7 +833,10 @@ namespace VelneBex
             }
         }
 
-        /// <summary>Moves the view (eye and centre together) so that it looks at center.</summary>
+        /// <summary>
+        /// The eye stays and looks at center, which becomes the focal point (the callers set the
+        /// view matrix first and then give the centre that view looks at).
+        /// </summary>
         public unsafe void SetViewCenter(Vec3 center)
         {
             MelsaRen.CameraObject* camera = m_camera != null ? m_camera.GetNative() : null;
@@ -827,8 +844,7 @@ namespace VelneBex
             {
                 return;
             }
-            Vec3 shift = center - GetCameraVector(camera, 1);
-            SetLookAt(camera, GetCameraVector(camera, 0) + shift, center, GetCameraVector(camera, 2));
+            SetLookAt(camera, GetCameraVector(camera, 0), center, GetCameraVector(camera, 2));
             EnforceDrawSoon();
             GC.KeepAlive(this);
         }
