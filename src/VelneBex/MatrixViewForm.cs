@@ -25,8 +25,8 @@ namespace VelneBex
         /// <summary>
         /// Fills tbMatrix with the 16 elements, one matrix row a line (element [4 * row + column]),
         /// tab-separated, each with the invariant digits that read back to the same double. The
-        /// tab stop is set to the longest value plus two characters, and width to four such
-        /// columns plus the text box's border.
+        /// tab stop is set to the longest value plus two characters, and width to the widest row
+        /// as the text box lays it out plus two characters and the text box's border.
         /// </summary>
         private unsafe void MakeMatrixString(Matrix4 mat)
         {
@@ -38,11 +38,13 @@ namespace VelneBex
                 longest = Math.Max(longest, values[i].Length);
             }
             StringBuilder text = new StringBuilder();
+            int[] lastValueStart = new int[4];
             for (int row = 0; row < 4; row++)
             {
                 if (row > 0)
                     text.Append("\r\n");
                 text.Append(string.Join("\t", values, 4 * row, 4));
+                lastValueStart[row] = text.Length - values[4 * row + 3].Length;
             }
             tbMatrix.Text = text.ToString();
 
@@ -54,7 +56,13 @@ namespace VelneBex
             Size letters = TextRenderer.MeasureText("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz",
                 tbMatrix.Font, Size.Empty, TextFormatFlags.NoPadding);
             double averageCharWidth = letters.Width / 52.0;
-            width = (int)Math.Ceiling(4 * columnChars * averageCharWidth) + tbMatrix.Width - tbMatrix.ClientSize.Width;
+            // Mono's text box takes no tab stops and sets its tabs its own way: the rows' right
+            // ends are taken from the text box itself.
+            int right = 0;
+            for (int row = 0; row < 4; row++)
+                right = Math.Max(right, tbMatrix.GetPositionFromCharIndex(lastValueStart[row]).X
+                    + TextRenderer.MeasureText(values[4 * row + 3], tbMatrix.Font, Size.Empty, TextFormatFlags.NoPadding).Width);
+            width = right + (int)Math.Ceiling(2 * averageCharWidth) + tbMatrix.Width - tbMatrix.ClientSize.Width;
         }
 
         /// <summary>
@@ -100,6 +108,7 @@ namespace VelneBex
                 TextBox tb = new TextBox();
                 tbMatrix = tb;
                 tb.Multiline = true;
+                tb.WordWrap = false;
                 tb.ReadOnly = true;
                 tb.AutoSize = false;
                 tb.Dock = DockStyle.Fill;

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using VelneBex;
@@ -47,6 +48,25 @@ namespace VelneBex.Tests
                 Assert.False(form.IsDisposed);
                 Assert.True(form.Press(Keys.Escape));
                 Assert.True(form.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void TheLastRowShowsUnwrappedInsideTheBox()
+        {
+            Matrix4 m = Matrix4.Translation(new Vec3(1.5, -2, 3));
+            using (KeyedMatrixViewForm form = Open(m))
+            {
+                TextBox box = (TextBox)form.Controls[0];
+                ScreensTests.Shot(form, "matrixview-rows").Dispose();
+                // The last row starts on the fourth line, and its last value ends inside the box.
+                int lineHeight = box.GetPositionFromCharIndex(box.Text.IndexOf('\n') + 1).Y - box.GetPositionFromCharIndex(0).Y;
+                Point first = box.GetPositionFromCharIndex(box.Text.LastIndexOf('\n') + 1);
+                Point last = box.GetPositionFromCharIndex(box.Text.Length - 1);
+                Assert.Equal(3 * lineHeight, first.Y - box.GetPositionFromCharIndex(0).Y);
+                Assert.Equal(first.Y, last.Y);
+                Assert.True(last.X + TextRenderer.MeasureText("1", box.Font).Width <= box.ClientSize.Width);
+                Assert.True(last.Y + lineHeight <= box.ClientSize.Height);
             }
         }
     }
