@@ -3138,11 +3138,14 @@ namespace VelneBex
         }
 
         /// <summary>
-        /// Projects the point selected by a click onto the mesh.
+        /// Projects the point selected by a click onto the mesh; with none selected nothing.
         /// </summary>
         private void btnProjectCur_Click(object sender, EventArgs e)
         {
-            ProjectPointArray(m_PointArraySelectedPoint);
+            if (m_PointArraySelectedPoint >= 0)
+            {
+                ProjectPointArray(m_PointArraySelectedPoint);
+            }
         }
 
         private void btnProjectAll_Click(object sender, EventArgs e)

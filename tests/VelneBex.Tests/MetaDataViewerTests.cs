@@ -184,5 +184,22 @@ namespace VelneBex.Tests
                 Assert.Equal((int)FeatureLabel.GINGIVA, mesh->GetVertex(4)->GetFeatureLabel());
             }
         }
+
+        [Fact]
+        public unsafe void ProjectCurrentWithNoPointSelectedLeavesThePoints()
+        {
+            var vo = new ViewerObject(null, (MelsaRen.Object3D*)null, false);
+            MelsaRen.IMesh* mesh = vo.GetMesh();
+            Module1.Mesh_InitCuboid(mesh, 1, 1, 1, 1, 1, 1);
+            Vec3[] points = { new Vec3(0, 0, 3), new Vec3(2, 0.1, 0.2) };
+            mesh->SetMetaData("pts", MelsaRen.MetaData.MetaDataType.PointArray, points);
+            using (var viewer = new MetaDataViewer { ViewerObject = vo })
+            using (vo)
+            {
+                Get<ListBox>(viewer, "lbMetaNames").SelectedIndex = 0;
+                Get<Button>(viewer, "btnProjectCur").PerformClick();
+                Assert.Equal(points, (Vec3[])mesh->GetMetaData("pts").Value);
+            }
+        }
     }
 }
