@@ -84,13 +84,19 @@ namespace MelsaRen
     }
 
     /// <summary>
-    /// A point set whose points the user drags; with DragOnMeshOnly a dragged point stays on the
-    /// surface of the mesh it was placed on.
+    /// A point set whose points the user drags (EditObjectDrag); with DragOnMeshOnly a dragged
+    /// point goes onto the meshes of the other objects of the scene.
     /// </summary>
     public unsafe struct PointEditObject
     {
         internal CanvasObject m_Canvas;
         internal byte m_DragOnMeshOnly;
+        /// <summary>
+        /// The point a press grabbed (-1: none) and its world position minus the mouse ray's point
+        /// on the plane through it that faces the camera, at the press.
+        /// </summary>
+        internal int m_DragVertex;
+        internal Vec3 m_DragOffset;
 
         public static PointEditObject* Create(IMesh* points, float defaultPointRadius)
         {
@@ -148,6 +154,12 @@ namespace MelsaRen
         internal Vec3 m_Center;
         internal Vec3 m_RotationAxis;
         internal float m_Angle;
+        /// <summary>
+        /// At the press: the world direction from the centre to the mouse ray's point on the plane
+        /// through the centre normal to the axis, and the angle.
+        /// </summary>
+        internal Vec3 m_DragStartDirection;
+        internal float m_DragStartAngle;
 
         public static AngleEditObject* Create(Vec3 center, Vec3 rotationAxis, float angle)
         {
@@ -160,6 +172,136 @@ namespace MelsaRen
             obj->m_RotationAxis = rotationAxis.GetNormalized();
             obj->m_Angle = angle;
             return obj;
+        }
+    }
+
+    /// <summary>
+    /// The drags of the edit objects under the mouse ray of the viewer (Module1.Viewer_MouseRay
+    /// at the mouse position the viewer last took): the press keeps what the steps need, each
+    /// step moves the grabbed element to follow the mouse. Positions are turned between the
+    /// object's coordinates and the world by the object's transformation.
+    /// </summary>
+    public static unsafe class EditObjectDrag
+    {
+        /// <summary>
+        /// Grabs point vertex of the point set (-1 or an index outside the points: none).
+        /// </summary>
+        public static void BeginPointDrag(PointEditObject* obj, Viewer* v, int vertex)
+        {
+            obj->m_DragVertex = vertex;
+            CVertex* grabbed = obj->m_Canvas.m_Object3D.m_Mesh->GetVertex(vertex);
+            if (grabbed != null)
+            {
+                Vec3 position = Module1.Object3D_GetMatrix4((Object3D*)obj).Mult(grabbed->GetPosition());
+                obj->m_DragOffset = position - OnViewPlane(v, position);
+            }
+        }
+
+        /// <summary>
+        /// Moves the grabbed point with the mouse in the plane through it that faces the camera;
+        /// with DragOnMeshOnly to where the mouse ray first hits the mesh of one of the scene's
+        /// objects (null entries stand for none), and nowhere while it hits none.
+        /// </summary>
+        public static void PointDragStep(PointEditObject* obj, Viewer* v, Object3D*[] scene)
+        {
+            CVertex* grabbed = obj->m_Canvas.m_Object3D.m_Mesh->GetVertex(obj->m_DragVertex);
+            if (grabbed == null)
+            {
+                return;
+            }
+            Matrix4 toWorld = Module1.Object3D_GetMatrix4((Object3D*)obj);
+            Vec3 position = Vec3.NaN;
+            if (obj->GetDragOnMeshOnly())
+            {
+                Ray ray = MouseRay(v);
+                double nearest = double.MaxValue;
+                MeshHit hit;
+                foreach (Object3D* other in scene)
+                {
+                    if (Module1.Object3D_FindRayIntersection(other, ray, 0.0, nearest, 0, 0, &hit))
+                    {
+                        nearest = hit.Distance;
+                        position = hit.Location;
+                    }
+                }
+                if (position.isNaN_Or_Infinity)
+                {
+                    return;
+                }
+            }
+            else
+            {
+                position = OnViewPlane(v, toWorld.Mult(grabbed->GetPosition())) + obj->m_DragOffset;
+            }
+            grabbed->SetPosition(toWorld.Inverse().Mult(position));
+        }
+
+        /// <summary>
+        /// Turns the arrow about its origin toward the mouse ray's point on the plane through its
+        /// tip that faces the camera, so that on screen its tip points at the mouse; the direction
+        /// becomes a unit vector.
+        /// </summary>
+        public static void DirectionDragStep(DirectionEditObject* obj, Viewer* v)
+        {
+            Matrix4 toWorld = Module1.Object3D_GetMatrix4((Object3D*)obj);
+            Vec3 origin = toWorld.Mult(obj->m_Origin);
+            Vec3 tip = toWorld.Mult(obj->m_Origin + obj->m_Direction.GetNormalized() * obj->m_ArrowLength);
+            obj->m_Direction = toWorld.Inverse().MultDirMatrix(OnViewPlane(v, tip) - origin).GetNormalized();
+        }
+
+        public static void BeginAngleDrag(AngleEditObject* obj, Viewer* v)
+        {
+            obj->m_DragStartDirection = AngleDirection(obj, v);
+            obj->m_DragStartAngle = obj->m_Angle;
+        }
+
+        /// <summary>
+        /// The angle at the press plus the angle about the axis from the direction at the press to
+        /// the direction now; it stays while the plane is seen edge-on.
+        /// </summary>
+        public static void AngleDragStep(AngleEditObject* obj, Viewer* v)
+        {
+            Vec3 axis = Module1.Object3D_GetMatrix4((Object3D*)obj).MultDirMatrix(obj->m_RotationAxis).GetNormalized();
+            Vec3 start = obj->m_DragStartDirection;
+            Vec3 now = AngleDirection(obj, v);
+            if (!(now - start).isNaN_Or_Infinity)
+            {
+                obj->m_Angle = (float)(obj->m_DragStartAngle + System.Math.Atan2(axis.Dot(start.Cross(now)), start.Dot(now)));
+            }
+        }
+
+        /// <summary>
+        /// The world direction from the centre to the mouse ray's point on the plane through the
+        /// centre normal to the axis.
+        /// </summary>
+        static Vec3 AngleDirection(AngleEditObject* obj, Viewer* v)
+        {
+            Matrix4 toWorld = Module1.Object3D_GetMatrix4((Object3D*)obj);
+            Vec3 center = toWorld.Mult(obj->m_Center);
+            return OnPlane(MouseRay(v), toWorld.MultDirMatrix(obj->m_RotationAxis), center) - center;
+        }
+
+        static Ray MouseRay(Viewer* v)
+        {
+            return Module1.Viewer_MouseRay(v, v->m_MouseX, v->m_MouseY);
+        }
+
+        /// <summary>
+        /// The mouse ray's point on the plane through point that faces the camera.
+        /// </summary>
+        static Vec3 OnViewPlane(Viewer* v, Vec3 point)
+        {
+            float* d = stackalloc float[3];
+            Module1.CameraObject_GetViewDirection(v->m_pCamera, d);
+            return OnPlane(MouseRay(v), new Vec3(d[0], d[1], d[2]), point);
+        }
+
+        /// <summary>
+        /// The point of the ray's line on the plane through point with normal.
+        /// </summary>
+        static Vec3 OnPlane(Ray ray, Vec3 normal, Vec3 point)
+        {
+            return ray.Origin + ray.Direction * (normal.Dot(point - ray.Origin) / normal.Dot(ray.Direction));
         }
     }
 }

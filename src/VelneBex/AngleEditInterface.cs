@@ -17,6 +17,24 @@ namespace VelneBex
         }
 
         /// <summary>
+        /// The press keeps the angle and where the mouse is about the axis.
+        /// </summary>
+        protected override unsafe void HandleDragStart(ObjectPartInfo part)
+        {
+            MelsaRen.EditObjectDrag.BeginAngleDrag((MelsaRen.AngleEditObject*)___GetObject3DPointer(), Viewer.getViewerNative());
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The angle follows the mouse about the rotation axis.
+        /// </summary>
+        protected override unsafe void HandleDragStep()
+        {
+            MelsaRen.EditObjectDrag.AngleDragStep((MelsaRen.AngleEditObject*)___GetObject3DPointer(), Viewer.getViewerNative());
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
         /// Radians.
         /// </summary>
         public unsafe float GetAngle()

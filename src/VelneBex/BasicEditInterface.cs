@@ -270,6 +270,7 @@ namespace VelneBex
             {
                 opi_last_click = args.ObjectPartInfo;
                 m_Dragging = true;
+                HandleDragStart(args.ObjectPartInfo);
                 // The press belongs to this edit; objects behind it do not react.
                 args.IgnoreFurtherEvents = true;
                 raise_EditActionStartEvent(this);
@@ -277,15 +278,32 @@ namespace VelneBex
         }
 
         /// <summary>
-        /// Each move during a drag is one edit step. e is null when a camera change replays the
-        /// move.
+        /// Each move during a drag is one edit step: the grabbed element follows the mouse, then
+        /// the step is raised. e is null when a camera change replays the move.
         /// </summary>
         private void handle_mouse_move_event(object sender, MouseEventArgs e)
         {
             if (m_Dragging)
             {
+                HandleDragStep();
                 raise_EditActionStepEvent(this);
             }
+        }
+
+        /// <summary>
+        /// A press began a drag of part (null when the press was forced over nothing): the native
+        /// edit object keeps what its steps need.
+        /// </summary>
+        protected virtual void HandleDragStart(ObjectPartInfo part)
+        {
+        }
+
+        /// <summary>
+        /// One drag step: the native edit object moves what was grabbed to follow the viewer's
+        /// mouse.
+        /// </summary>
+        protected virtual void HandleDragStep()
+        {
         }
 
         private void end_dragging()

@@ -27,6 +27,15 @@ namespace VelneBex
         }
 
         /// <summary>
+        /// The arrow's tip follows the mouse.
+        /// </summary>
+        protected override unsafe void HandleDragStep()
+        {
+            MelsaRen.EditObjectDrag.DirectionDragStep((MelsaRen.DirectionEditObject*)___GetObject3DPointer(), Viewer.getViewerNative());
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
         /// The arrow's direction, as the user turned it.
         /// </summary>
         public unsafe Vec3 Direction

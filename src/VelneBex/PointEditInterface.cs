@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using MelsaRen;
 
 namespace VelneBex
@@ -40,6 +41,34 @@ namespace VelneBex
                 canvas->FreeRadii();
             }
             base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// The press grabs the point under the mouse.
+        /// </summary>
+        protected override unsafe void HandleDragStart(ObjectPartInfo part)
+        {
+            EditObjectDrag.BeginPointDrag((PointEditObject*)___GetObject3DPointer(), Viewer.getViewerNative(), (part != null) ? part.VertexID : -1);
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The grabbed point follows the mouse; with DragOnMeshOnly onto the meshes of the
+        /// viewer's other objects.
+        /// </summary>
+        protected override unsafe void HandleDragStep()
+        {
+            List<ViewerObject> objects = Viewer.ViewerObjects;
+            Object3D*[] scene = new Object3D*[objects.Count];
+            for (int i = 0; i < scene.Length; i++)
+            {
+                if (objects[i] != this)
+                {
+                    scene[i] = objects[i].___GetObject3DPointer();
+                }
+            }
+            EditObjectDrag.PointDragStep((PointEditObject*)___GetObject3DPointer(), Viewer.getViewerNative(), scene);
+            GC.KeepAlive(this);
         }
 
         /// <summary>
