@@ -61,10 +61,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The field that holds the address of the source's cancel flag (see AtomicLoad).
+    /// The field that holds the address of the source's cancel flag (see AtomicLoad), with the
+    /// flag brought up to date first: a deadline that has passed sets it.
     /// </summary>
     internal static unsafe CancelState** GetCancelFlag(TimeoutCancellationTokenSource* self)
     {
+        self->m_pState->IsCancellationRequested();
         return &self->m_pState;
     }
 

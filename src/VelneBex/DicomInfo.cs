@@ -35,7 +35,7 @@ namespace VelneBex
             // A null root is treated as empty. Splitting an empty string gives one empty segment,
             // so a match can then only reach one segment and no path is rewritten.
             root_directory = rootdir ?? "";
-            parts_rootdir = root_directory.Split(new char[]{'/', '\\'});
+            parts_rootdir = PathSegments(root_directory);
 
             for (i = 0; i < this.filenames.Count; ++i) {
                 if (!Path.IsPathRooted(this.filenames[i]))
@@ -142,6 +142,21 @@ namespace VelneBex
                 // Passed on as it is; the engine reports it as unreadable.
                 return filename;
             }
+        }
+
+        /// <summary>
+        /// The segments of a path split at either separator. An empty segment after the first (of
+        /// a trailing or doubled separator) names no folder and is left out; the first stays, so a
+        /// rooted path keeps its empty leading segment.
+        /// </summary>
+        private static string[] PathSegments(string path)
+        {
+            List<string> segments = new List<string>();
+            foreach (string segment in path.Split(new char[]{'/', '\\'})) {
+                if (segments.Count == 0 || segment.Length > 0)
+                    segments.Add(segment);
+            }
+            return segments.ToArray();
         }
 
         private unsafe DicomInfo(

@@ -16,6 +16,7 @@ namespace VelneBex
         {
             native_image = ni;
             this.parent = parent;
+            has_volume_data_media_storage_class = MelsaRenDicom.DicomImage.has_volume_storage_class(ni);
         }
 
         public unsafe MelsaRenDicom.DicomImage* get_native()

@@ -175,5 +175,33 @@ namespace VelneBex.Tests
                 Assert.Contains("unsupported transfer syntax 1.2.840.10008.1.2.2", info.LoadErrors);
             }
         }
+
+        [Fact]
+        public void RootWithTrailingOrDoubledSeparatorFindsTheSameFiles()
+        {
+            var files = new[] { WriteImage("root/a1.dcm", SeriesA, "1.2.3.4.1.1", true), WriteImage("other/b.dcm", SeriesB, "1.2.3.4.2.1", false) };
+            string root = Path.Combine(dir, "root");
+            foreach (string given in new[] { root, root + "/", dir + "//root" })
+                using (var info = new DicomInfo(given, files))
+                {
+                    Assert.Empty(info.SkippedFiles);
+                    Assert.Equal(2, Assert.Single(Assert.Single(info.Patients).Studies).Series.Count);
+                    Assert.Equal("../other/b.dcm", info.Filenames[1]);
+                }
+        }
+
+        [Fact]
+        public void VolumeStorageClassIsFlaggedForCtButNotForSecondaryCapture()
+        {
+            string ct = WriteImage("ct.dcm", SeriesA, "1.2.3.4.1.1", true);
+            string sc = Write("sc.dcm", "1.2.840.10008.5.1.4.1.1.7", "1.2.840.10008.1.2.1",
+                T(0x00100020, "LO", "P1"), T(0x0020000E, "UI", SeriesB), E(0x7FE00010, "OW", new byte[8]));
+            using (var info = new DicomInfo(dir, new[] { ct, sc }))
+            {
+                Assert.True(info.FindSeriesByUID(SeriesA).HasVolumeDataMediaStorageClass);
+                Assert.True(info.FindSeriesByUID(SeriesA).Images[0].HasVolumeDataMediaStorageClass);
+                Assert.False(info.FindSeriesByUID(SeriesB).HasVolumeDataMediaStorageClass);
+            }
+        }
     }
 }

@@ -303,7 +303,6 @@ namespace VelneBex.Tests
                     Assert.Equal(rms, RmsZ(m));
 
                     timed.SetMaximumExecutionTimeFromNowOn(0);
-                    Assert.False(timed.CancellationPending);
                     Assert.Equal((int)RetVal.TimeoutOccured, Module1.MeshFactory_SmoothMeshWithAdvancedSmoothingParameters(m, p.getNative(), null, null, null,
                         Module1.AsyncOperationWatchDog_createProgressTracker(timed.getNative())));
                     Assert.True(timed.CancellationPending);
@@ -331,6 +330,20 @@ namespace VelneBex.Tests
             wd.Dispose();
             Assert.False(wd.CancellationPending);
             Assert.Equal(0, wd.SubStepCount);
+        }
+
+        [Fact]
+        public void WatchdogIsCancelledOnceItsTimeLimitHasPassed()
+        {
+            using (AsyncOperationWatchDog wd = new AsyncOperationWatchDog())
+            {
+                wd.SetMaximumExecutionTimeFromNowOn(100);
+                Assert.False(wd.CancellationPending);
+                System.Threading.Thread.Sleep(200);
+                // No job has polled the watchdog's state yet.
+                Assert.True(wd.CancellationPending);
+                Assert.True(wd.GetOrCreateCancellationTokenSource().IsCancellationRequested);
+            }
         }
     }
 }

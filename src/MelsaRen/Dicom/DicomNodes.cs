@@ -25,6 +25,25 @@ namespace MelsaRenDicom
             DicomBase.destruct(&self->@base);
             Module1.delete(self, (ulong)sizeof(DicomImage));
         }
+
+        /// <summary>
+        /// The storage SOP classes of images that are slices of a volume: CT, MR, PET and nuclear
+        /// medicine with their enhanced and legacy converted forms, the 3D X-ray classes
+        /// (angiographic, craniofacial, breast tomosynthesis) and the enhanced ultrasound volume.
+        /// </summary>
+        static readonly HashSet<string> VolumeStorageClasses = new HashSet<string> {
+            "1.2.840.10008.5.1.4.1.1.2", "1.2.840.10008.5.1.4.1.1.2.1", "1.2.840.10008.5.1.4.1.1.2.2",
+            "1.2.840.10008.5.1.4.1.1.4", "1.2.840.10008.5.1.4.1.1.4.1", "1.2.840.10008.5.1.4.1.1.4.4",
+            "1.2.840.10008.5.1.4.1.1.128", "1.2.840.10008.5.1.4.1.1.128.1", "1.2.840.10008.5.1.4.1.1.130",
+            "1.2.840.10008.5.1.4.1.1.20", "1.2.840.10008.5.1.4.1.1.13.1.1", "1.2.840.10008.5.1.4.1.1.13.1.2",
+            "1.2.840.10008.5.1.4.1.1.13.1.3", "1.2.840.10008.5.1.4.1.1.6.2" };
+
+        /// <summary>Whether the image's media storage SOP class (0002,0002) is a volume class.</summary>
+        internal static bool has_volume_storage_class(DicomImage* self)
+        {
+            char* sop_class = DicomBase.find_tag((DicomBase*)self, 0x0002, 0x0002);
+            return sop_class != null && VolumeStorageClasses.Contains(new string(sop_class));
+        }
     }
 
     /// <summary>A window preset: centre and width in output units, and its explanation.</summary>

@@ -21,7 +21,8 @@ namespace solveren.threading
     /// The shared state of a cancellation: the atomic cancel flag (the first byte, which
     /// Module1.AtomicLoad reads), whether a deadline caused it, and the deadline itself
     /// (Stopwatch ticks; 0 for none). A passed deadline sets the flag the next time somebody asks
-    /// IsCancellationRequested, so a job that polls sees it as a cancellation.
+    /// IsCancellationRequested (a job that polls, or the watchdog reading its flag), so it counts
+    /// as a cancellation.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct CancelState
@@ -102,7 +103,7 @@ namespace solveren.threading
         }
 
         /// <summary>
-        /// Cancels milliSeconds from now (0: at once, at the next poll); replaces an earlier
+        /// Cancels milliSeconds from now (0: at once); replaces an earlier
         /// deadline.
         /// </summary>
         internal void SetTimeout(uint milliSeconds)
