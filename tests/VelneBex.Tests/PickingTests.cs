@@ -507,5 +507,72 @@ namespace VelneBex.Tests
                 Module1.CameraObject_Destroy(cam);
             }
         }
+
+        // Whether every boundary vertex of the piece lies on the clicked border (window points xy).
+        static bool OpenOnlyAlongBorder(IMesh* m, Matrix4 screen, double[] xy)
+        {
+            for (int i = 0; i < m->GetVertexCount(); i++)
+            {
+                Vec3 p = screen.Mult(m->GetVertex(i)->GetPosition());
+                double nearest = double.MaxValue;
+                for (int k = 0, n = xy.Length / 2; k < n; k++)
+                {
+                    double ax = xy[2 * k], ay = xy[2 * k + 1], dx = xy[(2 * k + 2) % xy.Length] - ax, dy = xy[(2 * k + 3) % xy.Length] - ay;
+                    double along = Math.Max(0, Math.Min(1, ((p.x - ax) * dx + (p.y - ay) * dy) / (dx * dx + dy * dy)));
+                    nearest = Math.Min(nearest, Math.Sqrt(Math.Pow(ax + along * dx - p.x, 2) + Math.Pow(ay + along * dy - p.y, 2)));
+                }
+                if (m->GetVertex(i)->IsBoundaryPoint() && nearest > 1e-3)
+                    return false;
+            }
+            return true;
+        }
+
+        [Fact]
+        public void PolygonCutPiecesAreCleanMeshes()
+        {
+            CameraObject* cam = Module1.CameraObject_Create(200, 200);
+            Object3D* plate = Plate(false);
+            Object3D* sphere = Sphere(1.0, 2);
+            Object3D* box = Cuboid(1.2f, 1.0f, 0.8f);
+            IMesh* inside = Module1.CreateMesh();
+            IMesh* outside = Module1.CreateMesh();
+            try
+            {
+                Matrix4 screen = Module1.yje(Module1.CameraObject_GetScreenMatrix(cam));
+                // On the plate: a square along the grid lines, a quadrilateral off the grid, a
+                // triangle within one plate triangle (with the area inside). Across the closed
+                // sphere, and the box with corners on its outline, where its sides are seen edge-on.
+                var cuts = new List<(IntPtr, double[], double)> {
+                    ((IntPtr)plate, Window(cam, -0.5, -0.5, 0.5, -0.5, 0.5, 0.5, -0.5, 0.5), 1.0),
+                    ((IntPtr)plate, Window(cam, -0.8, -0.6, 0.55, -0.9, 0.7, 0.4, -0.3, 0.8), 1.7),
+                    ((IntPtr)plate, Window(cam, 0.05, 0.3, 0.2, 0.35, 0.1, 0.45), 0.01),
+                    ((IntPtr)sphere, Window(cam, -0.5, -0.4, 0.6, -0.5, 0.4, 0.6, -0.45, 0.5), double.NaN),
+                    ((IntPtr)box, Window(cam, -0.6, -0.2, 0.6, -0.2, 0.6, 0.2), double.NaN) };
+                foreach ((IntPtr obj, double[] xy, double insideArea) in cuts)
+                {
+                    inside->Clear();
+                    outside->Clear();
+                    Assert.True(Module1.Object3D_PolygonSelectionCut((Object3D*)obj, screen, xy, false, false, inside, outside));
+                    // Valid but for the open border (32): shared vertices, no zero-area triangle, manifold.
+                    Assert.Equal(0, Module1.MeshFactory_check_validity(inside, int.MaxValue & ~32));
+                    Assert.Equal(0, Module1.MeshFactory_check_validity(outside, int.MaxValue & ~32));
+                    Assert.Equal(Area(((Object3D*)obj)->GetMesh()), Area(inside) + Area(outside), 5);
+                    if (!double.IsNaN(insideArea))
+                        Assert.Equal(insideArea, Area(inside), 5);
+                    // The pieces of a closed mesh are open only along the cut.
+                    else
+                        Assert.True(OpenOnlyAlongBorder(inside, screen, xy) && OpenOnlyAlongBorder(outside, screen, xy));
+                }
+            }
+            finally
+            {
+                IMesh.Delete(inside);
+                IMesh.Delete(outside);
+                Object3D.Delete(plate);
+                Object3D.Delete(sphere);
+                Object3D.Delete(box);
+                Module1.CameraObject_Destroy(cam);
+            }
+        }
     }
 }
