@@ -88,6 +88,70 @@ internal partial class Module1
         return distinct.ToArray();
     }
 
+    /// <summary>
+    /// The hit of the world ray nearest to its origin on what the mouse picks of the object: the
+    /// points of a point edit object, each a sphere of its radius about it (the hit's vertex that
+    /// point, its distance where the ray enters the sphere), the shaft of a direction edit object
+    /// (from its origin to its tip, within its thickness), the mesh triangles of any other.
+    /// </summary>
+    internal static unsafe bool Object3D_FindMouseRayIntersection(Object3D* obj, Ray ray, MeshHit* hit)
+    {
+        if (obj == null || obj->m_Kind == Object3DKind.Mesh || !ray.isValid)
+        {
+            return Object3D_FindRayIntersection(obj, ray, 0.0, double.MaxValue, 0, 0, hit);
+        }
+        Matrix4 toWorld = Object3D_GetMatrix4(obj);
+        Vec3 d = ray.Direction.GetNormalized();
+        MeshHit best = new MeshHit();
+        best.Distance = double.MaxValue;
+        if (obj->m_Kind == Object3DKind.PointEdit)
+        {
+            CanvasObject* canvas = (CanvasObject*)obj;
+            int n = (obj->m_Mesh != null) ? obj->m_Mesh->GetVertexCount() : 0;
+            for (int i = 0; i < n; i++)
+            {
+                CVertex* vertex = obj->m_Mesh->GetVertex(i);
+                Vec3 toCenter = toWorld.Mult(vertex->GetPosition()) - ray.Origin;
+                double along = toCenter.Dot(d);
+                double r = canvas->GetPointRadius(i);
+                double halfChord2 = r * r - (toCenter.Dot(toCenter) - along * along);
+                if (halfChord2 >= 0.0 && along + Math.Sqrt(halfChord2) >= 0.0 && Math.Max(0.0, along - Math.Sqrt(halfChord2)) < best.Distance)
+                {
+                    best.Distance = Math.Max(0.0, along - Math.Sqrt(halfChord2));
+                    best.Vertex = vertex;
+                }
+            }
+        }
+        else
+        {
+            // The closest points of the ray (s >= 0) and the shaft (t in [0, 1]).
+            DirectionEditObject* arrow = (DirectionEditObject*)obj;
+            Vec3 start = toWorld.Mult(arrow->m_Origin);
+            Vec3 shaft = toWorld.Mult(arrow->m_Origin + arrow->m_Direction.GetNormalized() * arrow->m_ArrowLength) - start;
+            Vec3 w = ray.Origin - start;
+            double b = d.Dot(shaft), c = d.Dot(w), e = shaft.Dot(shaft), f = shaft.Dot(w);
+            double s = (e - b * b > 0.0) ? Math.Max(0.0, (b * f - c * e) / (e - b * b)) : 0.0;
+            double t = (e > 0.0) ? (b * s + f) / e : 0.0;
+            if (t < 0.0 || t > 1.0)
+            {
+                t = Math.Min(1.0, Math.Max(0.0, t));
+                s = Math.Max(0.0, b * t - c);
+            }
+            if ((ray.Origin + d * s - (start + shaft * t)).GetLength() <= arrow->m_ArrowThickness)
+            {
+                best.Distance = s;
+            }
+        }
+        if (best.Distance == double.MaxValue)
+        {
+            return false;
+        }
+        best.Location = ray.Origin + d * best.Distance;
+        best.LocationLocal = toWorld.Inverse().Mult(best.Location);
+        *hit = best;
+        return true;
+    }
+
     static unsafe List<MeshHit> RayHits(Object3D* obj, Ray ray, double minDist, double maxDist, int ignoreFL, int restrictFL, bool nearestOnly, int numberOfThreads)
     {
         List<MeshHit> hits = new List<MeshHit>();

@@ -103,6 +103,7 @@ namespace MelsaRen
             PointEditObject* obj = (PointEditObject*)Module1.@new((ulong)sizeof(PointEditObject));
             *obj = default(PointEditObject);
             obj->m_Canvas.InitCanvas(points, defaultPointRadius);
+            obj->m_Canvas.m_Object3D.m_Kind = Object3DKind.PointEdit;
             return obj;
         }
 
@@ -136,6 +137,7 @@ namespace MelsaRen
             *obj = default(DirectionEditObject);
             Object3D* basePart = Object3D.Create(null);
             obj->m_Object3D = *basePart;
+            obj->m_Object3D.m_Kind = Object3DKind.DirectionEdit;
             Module1.delete(basePart, (ulong)sizeof(Object3D));
             obj->m_Origin = origin;
             obj->m_Direction = direction;

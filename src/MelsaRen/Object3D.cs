@@ -22,6 +22,11 @@ namespace MelsaRen
         /// A GCHandle (as a number) to a WeakReference to that ViewerObject, 0 when none is set.
         /// </summary>
         internal long m_ViewerObjectReference;
+        /// <summary>
+        /// What the mouse picks of the object (Module1.Object3D_FindMouseRayIntersection): its
+        /// mesh, set by the edit objects' Create to their points or arrow.
+        /// </summary>
+        internal Object3DKind m_Kind;
 
         /// <summary>
         /// A new object holding mesh (may be null), which it deletes with itself.
@@ -155,5 +160,12 @@ namespace MelsaRen
                 m_ViewerObjectReference = GCHandle.ToIntPtr(GCHandle.Alloc(reference)).ToInt64();
             }
         }
+    }
+
+    internal enum Object3DKind : byte
+    {
+        Mesh,
+        PointEdit,
+        DirectionEdit
     }
 }

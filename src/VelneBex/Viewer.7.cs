@@ -692,9 +692,10 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			Module1.Viewer_SetMousePosition(v, e.X, e.Y);
 			UpdateObjectsUnderCursor(e.X, e.Y);
 			bool takenByObject = RaiseMouseObjectEvents(raise_OnMouseMoveOverObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseMoveOverObjectEvent(args), raise_OnMouseMoveOverObject);
-			// A drag moves the camera unless a handler took the move: the left button turns the
-			// view (not while polygon points are clicked), the right or middle one pans it.
-			if (!takenByObject && (dx != 0 || dy != 0) && !Module1.Viewer_GetSuppressUserInput(v)) {
+			// A drag moves the camera unless a handler took the move or an object took the press of its
+			// button: the left button turns the view (not while polygon points are clicked), the right
+			// or middle one pans it.
+			if (!takenByObject && (e.Button & m_MouseButtonsTakenByObject) == 0 && (dx != 0 || dy != 0) && !Module1.Viewer_GetSuppressUserInput(v)) {
 				if (e.Button == System.Windows.Forms.MouseButtons.Left && m_PolygonSelectionMode == PolygonSelectionMode.None) {
 					Module1.Viewer_MouseRotate(v, dx, dy);
 					InvokeOnViewerCameraChangedByUserInput();
@@ -736,8 +737,8 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 					Module1.Viewer_SetPolygonSelectionMode(m_pViewer, (MelsaRen.PolygonSelectionModeBase)m_PolygonSelectionMode);
 				}
 			}
-			else {
-				RaiseMouseObjectEvents(raise_OnMouseDownObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseDownObjectEvent(args), raise_OnMouseDownObject);
+			else if (RaiseMouseObjectEvents(raise_OnMouseDownObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseDownObjectEvent(args), raise_OnMouseDownObject)) {
+				m_MouseButtonsTakenByObject |= e.Button;
 			}
 			this.IdleMode = false;
 			TriggerRedrawViewerOnGuiEventIfNecessary();
@@ -759,6 +760,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				m_LastMouseUpTimeMiddle = now;
 			}
 			ViewerWithLastMouseEvents = this;
+			m_MouseButtonsTakenByObject &= ~e.Button;
 			Module1.Viewer_SetMousePosition(m_pViewer, e.X, e.Y);
 			bool takenByObject = RaiseMouseObjectEvents(raise_OnMouseUpObjectBeforeProcessingObjects, (obj, args) => obj.InvokeOnMouseUpObjectEvent(args), raise_OnMouseUpObject);
 			if (e.Button == System.Windows.Forms.MouseButtons.Right) {

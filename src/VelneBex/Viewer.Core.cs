@@ -31,6 +31,9 @@ namespace VelneBex
         /// <summary>Where the last mouse button went down, to tell a click from a drag.</summary>
         [NonSerialized]
         private Point m_MouseDownPosition;
+        /// <summary>The buttons whose press an object took; their drags leave the camera still.</summary>
+        [NonSerialized]
+        private MouseButtons m_MouseButtonsTakenByObject;
 
         public Viewer()
         {
@@ -1460,7 +1463,7 @@ namespace VelneBex
                 {
                     continue;
                 }
-                ObjectPartInfo hit = obj.findRayIntersection(mouseRay, 0.0, double.MaxValue);
+                ObjectPartInfo hit = obj.findMouseRayIntersection(mouseRay);
                 if (hit != null)
                 {
                     (state == MouseColliderState.IfNothingElseIsUnderMouse ? hitsIfNothingElse : hits).Add(hit);

@@ -1517,6 +1517,19 @@ namespace VelneBex
         }
 
         /// <summary>
+        /// The nearest hit of ray on what the mouse picks of this object (the points or the arrow
+        /// of an edit object, the mesh of any other), as the viewer finds the objects under the
+        /// cursor; null on a miss.
+        /// </summary>
+        internal unsafe ObjectPartInfo findMouseRayIntersection(Ray ray)
+        {
+            MeshHit hit;
+            ObjectPartInfo ret = Module1.Object3D_FindMouseRayIntersection(m_pObject3D, ray, &hit) ? PartInfoFromHit(&hit, ray) : null;
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
         /// Every hit of ray, in the engine's order; empty on a miss.
         /// </summary>
         public unsafe List<ObjectPartInfo> findRayIntersections(Ray ray, double minDist, double maxDist, FeatureLabel ignoreVerticesWithTheseLabels, FeatureLabel restrictToTheseVertexLabels)

@@ -147,5 +147,53 @@ namespace VelneBex.Tests
                 Module1.Viewer_Destroy(v);
             }
         }
+
+        [Fact]
+        public void MousePicksThePointsOfAPointEditObjectAndTheShaftOfAnArrow()
+        {
+            IMesh* mesh = Module1.CreateMesh();
+            for (int i = 0; i < 3; i++)
+            {
+                mesh->AddVertex(new Vec3(i, 0, 0));
+            }
+            PointEditObject* native = PointEditObject.Create(mesh, 0.1f);
+            ((CanvasObject*)native)->SetPointRadius(0.3f, 1, -1);
+            ViewerObject points = new ViewerObject(null, (Object3D*)native, false);
+            ViewerObject arrow = new ViewerObject(null, (Object3D*)DirectionEditObject.Create(Vec3.Zero, new Vec3(0, 2, 0), 1f), false);
+            ViewerObject box = new ViewerObject(null, (Object3D*)null, false);
+            try
+            {
+                // The points moved to y = 5: point 1 at (1, 5, 0) with its own radius 0.3.
+                float* m = stackalloc float[16];
+                ((Object3D*)native)->GetMatrixToWorld(m);
+                m[13] = 5;
+                ((Object3D*)native)->SetMatrixToWorld(m);
+                Ray down = new Ray(new Vec3(1.25, 5, 10), new Vec3(0, 0, -1));
+                ObjectPartInfo hit = points.findMouseRayIntersection(down);
+                Assert.Same(points, hit.ViewerObject);
+                Assert.Equal(1, hit.VertexID);
+                Assert.Equal(10 - Math.Sqrt(0.3 * 0.3 - 0.25 * 0.25), (hit.LocationGlobal - down.Origin).GetLength(), 6);
+                Assert.Null(points.findMouseRayIntersection(new Ray(new Vec3(1.35, 5, 10), new Vec3(0, 0, -1))));
+                Assert.Null(points.findRayIntersection(down));
+                // Along the row from +x: the nearest point, 2, is taken.
+                Assert.Equal(2, points.findMouseRayIntersection(new Ray(new Vec3(5, 5, 0), new Vec3(-1, 0, 0))).VertexID);
+
+                // The arrow's shaft runs from the origin to (0, 1, 0), 0.02 thick.
+                hit = arrow.findMouseRayIntersection(new Ray(new Vec3(0.01, 0.5, 10), new Vec3(0, 0, -2)));
+                Assert.Equal(new Vec3(0.01, 0.5, 0), hit.LocationGlobal);
+                Assert.Equal(-1, hit.VertexID);
+                Assert.Null(arrow.findMouseRayIntersection(new Ray(new Vec3(0, 1.05, 10), new Vec3(0, 0, -1))));
+
+                Module1.Mesh_InitCuboid(box.GetMesh(), 1, 1, 1, 1, 1, 1);
+                Assert.Equal(new Vec3(0.3, 0.3, 0.5), box.findMouseRayIntersection(new Ray(new Vec3(0.3, 0.3, 10), new Vec3(0, 0, -1))).LocationGlobal);
+            }
+            finally
+            {
+                ((CanvasObject*)native)->FreeRadii();
+                points.Dispose();
+                arrow.Dispose();
+                box.Dispose();
+            }
+        }
     }
 }
