@@ -115,9 +115,14 @@ internal partial class Module1
                 double along = toCenter.Dot(d);
                 double r = canvas->GetPointRadius(i);
                 double halfChord2 = r * r - (toCenter.Dot(toCenter) - along * along);
-                if (halfChord2 >= 0.0 && along + Math.Sqrt(halfChord2) >= 0.0 && Math.Max(0.0, along - Math.Sqrt(halfChord2)) < best.Distance)
+                if (halfChord2 < 0.0 || along + Math.Sqrt(halfChord2) < 0.0)
                 {
-                    best.Distance = Math.Max(0.0, along - Math.Sqrt(halfChord2));
+                    continue;
+                }
+                double entry = Math.Max(0.0, along - Math.Sqrt(halfChord2));
+                if (entry < best.Distance)
+                {
+                    best.Distance = entry;
                     best.Vertex = vertex;
                 }
             }

@@ -133,10 +133,10 @@ namespace VelneBex.Tests
                 float* min = stackalloc float[] { -0.5f, -0.5f, -0.5f };
                 float* max = stackalloc float[] { 0.5f, 0.5f, 0.5f };
                 Module1.Viewer_ZoomToBox(v, min, max);
-                Assert.Equal(0.5, box.findRayIntersection(Module1.Viewer_MouseRay(v, 100, 100), 0.0, double.MaxValue).LocationGlobal.z, 4);
+                Assert.Equal(0.5, box.findMouseRayIntersection(Module1.Viewer_MouseRay(v, 100, 100)).LocationGlobal.z, 4);
                 // Ten notches in: the eye at (0, 0, 1.29), the near plane still in front of the box.
                 Module1.Viewer_MouseWheel(v, 10f);
-                Assert.Equal(0.5, box.findRayIntersection(Module1.Viewer_MouseRay(v, 100, 100), 0.0, double.MaxValue).LocationGlobal.z, 4);
+                Assert.Equal(0.5, box.findMouseRayIntersection(Module1.Viewer_MouseRay(v, 100, 100)).LocationGlobal.z, 4);
                 // The middle of the depth range is the box's centre.
                 Module1.CameraObject_LookAtFrustumCenter(cam);
                 Assert.Equal(1.29, Module1.CameraObject_GetImagePlaneDistanceToFocalPoint(cam), 2);
