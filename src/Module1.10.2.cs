@@ -646,8 +646,7 @@ internal partial class Module1
         // along the ray comes back, in the order castRay returns them.
         List<ObjectPartInfo> hits = viewer.castRay(ray, false, true, false, 0.0, 3.4028234663852886e+38);
         ViewerObject viewerObject = null;
-        // If no hit qualifies, the loop ends with viewerObject set to the last hit, not null. Null
-        // comes back only when there are no hits at all.
+        // If no hit qualifies, the result is null.
         foreach (ObjectPartInfo hit in hits)
         {
             viewerObject = hit.ViewerObject;
@@ -657,6 +656,7 @@ internal partial class Module1
             {
                 break;
             }
+            viewerObject = null;
         }
         return viewerObject;
     }
@@ -852,7 +852,7 @@ internal partial class Module1
             return null;
         }
         double value;
-        if (double.TryParse(text.Replace(",", "::"), NumberStyles.Number, CultureInfo.InvariantCulture, out value))
+        if (double.TryParse(text.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture, out value))
         {
             // Text that fails to parse also yields null.
             return value;
@@ -870,7 +870,7 @@ internal partial class Module1
             return null;
         }
         long value;
-        if (long.TryParse(text.Replace(",", "::"), NumberStyles.Number, CultureInfo.InvariantCulture, out value))
+        if (long.TryParse(text.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture, out value))
         {
             return value;
         }

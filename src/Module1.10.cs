@@ -850,6 +850,7 @@ internal unsafe partial class Module1
 					{
 						break;
 					}
+					result = null;
 				}
 				while (enumerator.MoveNext());
 			}
@@ -863,7 +864,7 @@ internal unsafe partial class Module1
 		// found.
 		VelneBex.Vec3 vec = new VelneBex.Vec3(-1.0, -1.0, -1.0);
 		VelneBex.Vec3 result = vec;
-		XmlTextReader xmlTextReader = new XmlTextReader(pathOfXML);
+		using XmlTextReader xmlTextReader = new XmlTextReader(pathOfXML);
 		// With a null resolver the reader does not fetch external resources named in the file.
 		xmlTextReader.XmlResolver = null;
 		if (xmlTextReader.Read())
@@ -903,7 +904,7 @@ internal unsafe partial class Module1
 	{
 		VelneBex.Vec3 vec = new VelneBex.Vec3(-1.0, -1.0, -1.0);
 		VelneBex.Vec3 result = vec;
-		XmlTextReader xmlTextReader = new XmlTextReader(pathOfXML);
+		using XmlTextReader xmlTextReader = new XmlTextReader(pathOfXML);
 		xmlTextReader.XmlResolver = null;
 		if (xmlTextReader.Read())
 		{
@@ -1066,7 +1067,7 @@ internal unsafe partial class Module1
 		else
 		{
 			double parsedValue = 0.0;
-			if (double.TryParse(text.Replace(",", "::"), NumberStyles.Number, CultureInfo.InvariantCulture, out parsedValue))
+			if (double.TryParse(text.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture, out parsedValue))
 			{
 				result = parsedValue;
 			}
@@ -1089,7 +1090,7 @@ internal unsafe partial class Module1
 		else
 		{
 			long parsedValue = 0L;
-			if (long.TryParse(text.Replace(",", "::"), NumberStyles.Number, CultureInfo.InvariantCulture, out parsedValue))
+			if (long.TryParse(text.Replace(",", "."), NumberStyles.Number, CultureInfo.InvariantCulture, out parsedValue))
 			{
 				result = parsedValue;
 			}
