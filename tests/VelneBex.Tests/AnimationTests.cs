@@ -79,5 +79,22 @@ namespace VelneBex.Tests
                 Assert.Equal(45.8, fov(frame), 1);
             }
         }
+
+        [Fact]
+        public void TrackKeepsItsFramesInTimeOrderAndMovesFramesItSharesWithItsTransitionOnce()
+        {
+            Func<int, ViewerFrame> at = t => new ViewerFrame(t, Matrix4.Identity, 1.0);
+            var track = new Track();
+            track.Append(at(100));
+            track.Append(at(200));
+            track.Insert(50, at(0));
+            Assert.Equal(50, track.FirstFrame.time);
+            // The transition keeps the old frames in a copy of the track that shares them.
+            track.AppendWithTransition(150, 50, at(0), 100);
+            Matrix4 move = TurnZ(0, 1, new Vec3(1, 0, 0));
+            Assert.Equal(4, track.PremultiplyViewMatrix(move));
+            Equal(move, ((ViewerFrame)track.FirstFrame).ViewMatrix);
+        }
+
     }
 }

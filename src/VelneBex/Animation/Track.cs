@@ -184,7 +184,7 @@ public partial class Track : IDisposable
     public void Insert(int time, Frame frame)
     {
         frame.time = time;
-        int index = FrameIndexAt(time) + 1;
+        int index = !Empty && time < FirstFrame.time ? 0 : FrameIndexAt(time) + 1;
         _keyFrames.Insert(index, frame);
         GC.KeepAlive(this);
     }
@@ -353,13 +353,14 @@ public partial class Track : IDisposable
     {
         int index;
         var count = 0;
+        var done = new HashSet<Frame>();
         var keyFrames = _keyFrames;
         if (keyFrames != null)
         {
             index = 0;
             while (index < _keyFrames.Count)
             {
-                if (_keyFrames[index].PremultiplyViewMatrix(viewMatToPremultiply))
+                if (done.Add(_keyFrames[index]) && _keyFrames[index].PremultiplyViewMatrix(viewMatToPremultiply))
                 {
                     count++;
                 }
@@ -371,11 +372,30 @@ public partial class Track : IDisposable
         var prevoiusTrack = _prevoiusTrack;
         if (prevoiusTrack != null && !ReferenceEquals(this, prevoiusTrack))
         {
-            _prevoiusTrack!.PremultiplyViewMatrix(viewMatToPremultiply);
+            PremultiplyPreviousTracks(prevoiusTrack, this, viewMatToPremultiply, done);
         }
 
         GC.KeepAlive(this);
         return count;
+    }
+
+    private static void PremultiplyPreviousTracks(Track? track, Track self, Matrix4 viewMatToPremultiply, HashSet<Frame> done)
+    {
+        while (track != null && !ReferenceEquals(track, self))
+        {
+            if (track._keyFrames != null)
+            {
+                foreach (var frame in track._keyFrames)
+                {
+                    if (done.Add(frame))
+                    {
+                        frame.PremultiplyViewMatrix(viewMatToPremultiply);
+                    }
+                }
+            }
+
+            track = track._prevoiusTrack;
+        }
     }
 
     private void ReleaseFrames() => _keyFrames = null!;
