@@ -139,7 +139,6 @@ public class AsyncOperationWatchDog : IDisposable
 					parent.MainStepLabel.Equals(_changeMainLabel);
 					Interlocked.Increment(ref parent._changedLabelCountMain);
 					GC.KeepAlive(this);
-					return;
 				}
 				else
 				{

@@ -333,6 +333,19 @@ namespace VelneBex.Tests
         }
 
         [Fact]
+        public void WatchdogLabelScopesRestoreTheLabelsOnlyWhenTheOuterScopeEnds()
+        {
+            using (AsyncOperationWatchDog wd = new AsyncOperationWatchDog())
+            {
+                var outer = new AsyncOperationWatchDog.TemporarySetLabel(wd, "Export", "Writing");
+                new AsyncOperationWatchDog.TemporarySetLabel(wd, "Inner", "Step").Dispose();
+                Assert.Equal(("Export", "Writing"), (wd.MainStepLabel, wd.SubStepLabel));
+                outer.Dispose();
+                Assert.Equal(("", ""), (wd.MainStepLabel, wd.SubStepLabel));
+            }
+        }
+
+        [Fact]
         public void WatchdogIsCancelledOnceItsTimeLimitHasPassed()
         {
             using (AsyncOperationWatchDog wd = new AsyncOperationWatchDog())
