@@ -299,8 +299,23 @@ public class AutoRegistrationDebugHelper : IDisposable
 	{
 	}
 
-	protected virtual void Dispose(bool disposing)
+	protected unsafe virtual void Dispose(bool disposing)
 	{
+		if (M_scan_reposition != null)
+		{
+			Module1.delete(M_scan_reposition, 64uL);
+			M_scan_reposition = null;
+		}
+		if (M_dicom_reposition != null)
+		{
+			Module1.delete(M_dicom_reposition, 64uL);
+			M_dicom_reposition = null;
+		}
+		if (triplet_search != null)
+		{
+			Module1.delete(triplet_search, 12uL);
+			triplet_search = null;
+		}
 	}
 
 	/// <summary>

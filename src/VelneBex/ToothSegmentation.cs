@@ -392,8 +392,23 @@ namespace VelneBex
 		#endregion
 
 		#region IDisposable Implementation
-		protected virtual void Dispose(bool disposing)
+		protected unsafe virtual void Dispose(bool disposing)
 		{
+			if (M_scan_reposition != null)
+			{
+				Module1.delete(M_scan_reposition, 64UL);
+				M_scan_reposition = null;
+			}
+			if (M_dicom_reposition != null)
+			{
+				Module1.delete(M_dicom_reposition, 64UL);
+				M_dicom_reposition = null;
+			}
+			if (triplet_search != null)
+			{
+				Module1.delete(triplet_search, 12UL);
+				triplet_search = null;
+			}
 		}
 		#endregion
 
