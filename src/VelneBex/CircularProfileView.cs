@@ -58,13 +58,13 @@ namespace VelneBex
         {
             // Reads and writes go straight to the assigned curve, so changing this property still
             // raises the event while CircularProfileCurve keeps the same curve.
-            get => CircularProfileCurve.Ellipticity;
+            get => CircularProfileCurve?.Ellipticity ?? 0.0;
             set 
             {
                 // Clamped to [0,1] before comparing, so 1.5 is stored as 1.0, and if the curve
                 // already holds 1.0 nothing is raised.
                 value = Math.Min(1.0, Math.Max(value, 0.0));
-                if (value != m_CircularProfileCurve.Ellipticity)
+                if (m_CircularProfileCurve != null && value != m_CircularProfileCurve.Ellipticity)
                 {
                     m_CircularProfileCurve.Ellipticity = value;
                     OnCircularProfileCurveChanged?.Invoke(this, new EventArgs());
@@ -77,11 +77,11 @@ namespace VelneBex
         [Category("Circular Profile Curve")]
         public double Circularity
         {
-            get => CircularProfileCurve.Circularity;
+            get => CircularProfileCurve?.Circularity ?? 0.0;
             set 
             {
                 value = Math.Min(1.0, Math.Max(value, 0.0));
-                if (m_CircularProfileCurve.Circularity != value)
+                if (m_CircularProfileCurve != null && m_CircularProfileCurve.Circularity != value)
                 {
                     m_CircularProfileCurve.Circularity = value;
                     OnCircularProfileCurveChanged?.Invoke(this, new EventArgs());
@@ -94,11 +94,11 @@ namespace VelneBex
         public double HangoverX
         {
             // HangoverX and HangoverY map to ExcentricX and ExcentricY with the same [0,1] clamp.
-            get => CircularProfileCurve.ExcentricX;
+            get => CircularProfileCurve?.ExcentricX ?? 0.0;
             set 
             {
                 value = Math.Min(1.0, Math.Max(value, 0.0));
-                if (m_CircularProfileCurve.ExcentricX != value)
+                if (m_CircularProfileCurve != null && m_CircularProfileCurve.ExcentricX != value)
                 {
                     m_CircularProfileCurve.ExcentricX = value;
                     OnCircularProfileCurveChanged?.Invoke(this, new EventArgs());
@@ -110,11 +110,11 @@ namespace VelneBex
         [Category("Circular Profile Curve")]
         public double HangoverY
         {
-            get => CircularProfileCurve.ExcentricY;
+            get => CircularProfileCurve?.ExcentricY ?? 0.0;
             set 
             {
                 value = Math.Min(1.0, Math.Max(value, 0.0));
-                if (m_CircularProfileCurve.ExcentricY != value)
+                if (m_CircularProfileCurve != null && m_CircularProfileCurve.ExcentricY != value)
                 {
                     m_CircularProfileCurve.ExcentricY = value;
                     OnCircularProfileCurveChanged?.Invoke(this, new EventArgs());

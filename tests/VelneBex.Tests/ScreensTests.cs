@@ -45,6 +45,8 @@ namespace VelneBex.Tests
             {
                 int changes = 0;
                 view.OnCircularProfileCurveChanged += (s, e) => changes++;
+                // Before a curve is set, as a designer reads and writes the values.
+                view.Ellipticity = view.Circularity + 0.5;
                 view.CircularProfileCurve = new CircularProfileCurve();
                 view.Ellipticity = 1.5;
                 Assert.Equal(1.0, view.Ellipticity);
