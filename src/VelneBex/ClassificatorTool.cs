@@ -21,8 +21,13 @@ public class ClassificatorTool : IDisposable
 	/// </summary>
 	private unsafe void ReleaseNative()
 	{
-		Module1.aksq(debug);
+		if (debug != null)
+		{
+			Module1.aksq(debug);
+			debug = null;
+		}
 		DentalConstruction.AutoRegistration.ClassificatorTool* ptr = native_classificator;
+		native_classificator = null;
 		if (ptr != null)
 		{
 			Module1.aksk(ptr);
