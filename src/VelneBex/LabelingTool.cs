@@ -36,6 +36,10 @@ public class LabelingTool : IDisposable
 	/// </summary>
 	private unsafe void ReleaseNative()
 	{
+		if (native_tool == null && debug == null)
+		{
+			return;
+		}
 		viewer.RemoveObject(mesh, true);
 		Module1.akty(native_tool);
 		DentalConstruction.AutoRegistration.LabelingTool* ptr = native_tool;
@@ -44,7 +48,9 @@ public class LabelingTool : IDisposable
 			Module1.aksr(ptr);
 			Module1.delete(ptr, 256uL);
 		}
+		native_tool = null;
 		Module1.aksq(debug);
+		debug = null;
 		GC.KeepAlive(this);
 	}
 
