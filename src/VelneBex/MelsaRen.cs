@@ -177,7 +177,7 @@ namespace VelneBex
                   for (; !(this.AnimationCount() == 0); )
                   {
                      // An animation with zero or negative duration finishes on the first pass, and
-                     // with Loop on it would be retired again on every pass.
+                     // with Loop on it is retired once per call.
                      int duration = this._animations[0].GetMaxDuration();
                      if (duration > this._playTime)
                         break;
@@ -198,6 +198,9 @@ namespace VelneBex
 
                      if (!(this.AnimationCount() == 0))
                         this._animations[0].StartedPlaying(false);
+
+                     if (this._loop && duration <= 0)
+                        break;
                   }
 
                   if (!(this.AnimationCount() == 0))

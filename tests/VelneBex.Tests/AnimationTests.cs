@@ -96,5 +96,19 @@ namespace VelneBex.Tests
             Equal(move, ((ViewerFrame)track.FirstFrame).ViewMatrix);
         }
 
+        [Fact]
+        public void LoopingPlayerRetiresAnAnimationWithoutDurationOncePerFrame()
+        {
+            var animation = new VelneBex.Animation.Animation();
+            int finished = 0;
+            animation.FinishedPlayingEvent += (a, looping) => finished++;
+            var player = new Player { Loop = true };
+            player.Enqueue(animation);
+            player.Play();
+            var render = System.Threading.Tasks.Task.Run(() => player.RenderFrames(1000));
+            Assert.True(render.Wait(5000), "RenderFrames did not return");
+            Assert.Equal(1, finished);
+            Assert.True(player.IsPlaying());
+        }
     }
 }
