@@ -2144,9 +2144,11 @@ namespace VelneBex
                 double dTmpAngle = 0;
                 if (!Module1.TryParseDouble(tbMatrix4Angle.Text, ref dTmpAngle))
                 {
-                    // On a parse failure the last good angle is written back, in radians, even
-                    // when "deg" is checked.
-                    tbMatrix4Angle.Text = rotationAngle.ToString();
+                    // On a parse failure the last good angle is written back in the unit that is
+                    // checked.
+                    tbMatrix4Angle.Text = (rbMatrix4AngleRad.Checked)
+                           ? rotationAngle.ToString()
+                           : ((float)(rotationAngle * 180.0 / (float)Math.PI)).ToString();
                     GC.KeepAlive(this);
                     return;
                 }
