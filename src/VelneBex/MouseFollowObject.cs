@@ -76,7 +76,8 @@ namespace VelneBex
             _vobj.Visible = true;
             // The collider state is saved and set to Never so the object does not catch the ray
             // meant for the surface beneath it.
-            _mouseColliderStateBackup = _vobj.IsMouseCollider;
+            if (!_isActive)
+                _mouseColliderStateBackup = _vobj.IsMouseCollider;
             _vobj.IsMouseCollider = MouseColliderState.Never;
 
             if (restoreLastTransformation)
@@ -113,9 +114,12 @@ namespace VelneBex
             ViewerObject tmp_vobj = _vobj;
 			if (tmp_vobj != null && !tmp_vobj.IsDisposedViewerObject)
 			{
+				if (_isActive)
+				{
 				_vobj.FreeformingAllowed = false;
             	// Restores the collider state saved on activation or on the last mouse move.
             	_vobj.IsMouseCollider = _mouseColliderStateBackup;
+				}
 
             	if (doreset)
                 Reset(true);
