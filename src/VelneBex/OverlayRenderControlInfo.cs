@@ -163,6 +163,7 @@ namespace VelneBex
                       // The target can be null if the child has been collected while its handle is
                       // still in the map.
                       Control c = (Control)m_ChildHwndMap[hwnd].Target;
+                      if (c == null) return;
                       int h = c.Height;
                       int w = c.Width;
                       System.Drawing.Rectangle rect0 = new System.Drawing.Rectangle( 0, 0, w, h );
@@ -247,7 +248,7 @@ namespace VelneBex
 
 
       /// <summary>
-      /// The bitmap is deselected from the memory DC before deletion, because a bitmap still
+      /// The memory DC is deleted before the bitmap, because a bitmap still
       /// selected into a DC cannot be deleted.
       /// </summary>
       public unsafe void DeleteBitmap()
@@ -260,16 +261,16 @@ namespace VelneBex
             SelectObject(this.m_hdcBmp, zero);
          }
          
-         if (m_hBitmap.ToPointer() != null)
-         {
-            DeleteObject(m_hBitmap);
-            m_hBitmap = new IntPtr(0);
-         }
-         
          if (m_hdcBmp.ToPointer() != null)
          {
             DeleteDC(m_hdcBmp);
             m_hdcBmp = new IntPtr(0);
+         }
+         
+         if (m_hBitmap.ToPointer() != null)
+         {
+            DeleteObject(m_hBitmap);
+            m_hBitmap = new IntPtr(0);
          }
          
          m_hBitmapHeight = 0;
