@@ -33,11 +33,11 @@ namespace VelneBex {
           if (!screenMatrixChange.isAlmostEqual(current)) {
             viewMatrixChange = viewMatrixNew.Inverse();
             viewMatrixChange = ViewMatrix * viewMatrixChange;
-            // Projects through the old ScreenMatrix, which is why the matrices are reassigned only
+            // Projects through the new screen matrix; the stored matrices are reassigned only
             // at the end.
             Vec3 screenPos = ClickRay.Origin;
             Matrix4 temp1 = new Matrix4();
-            temp1 = ScreenMatrix;
+            temp1 = screenMatrixNew;
             screenPos = temp1.Mult(screenPos);
             double sp_x = screenPos.x;
             ScreenX = sp_x;
