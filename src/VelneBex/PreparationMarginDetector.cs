@@ -269,7 +269,7 @@ namespace VelneBex
 
                 if (!m_BackgroundWorker.CancellationPending)
                 {
-                    cancelRequestID = m_internCancellationPendingID.PostIncrement();
+                    cancelRequestID = m_internCancellationPendingID.PostIncrement() + 1;
 
                     try
                     {
