@@ -65,6 +65,8 @@ public class AutoRegistrationDebugHelper : IDisposable
 	public AutoRegistrationDebugHelper(Viewer viewer, ViewerObject scan_data, ViewerObject dicom_data, string region_classificator)
 		: this(viewer)
 	{
+		scan_object = scan_data;
+		dicom_object = dicom_data;
 	}
 
 	public unsafe AutoRegistrationDebugHelper(Viewer viewer)

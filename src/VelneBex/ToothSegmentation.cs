@@ -158,7 +158,8 @@ namespace VelneBex
 		#region Constructors
 		public AutoRegistrationDebugHelper(Viewer viewer, ViewerObject scan_data, ViewerObject dicom_data) : this(viewer)
 		{
-
+			this.scan_object = scan_data;
+			this.dicom_object = dicom_data;
 		}
 		#endregion
 
