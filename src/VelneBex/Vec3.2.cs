@@ -45,7 +45,11 @@ namespace VelneBex
 
 		public static Vec3 FromString(string str, Vec3 defaultValue)
 		{
-			TryParse(str, out defaultValue);
+			Vec3 result;
+			if (TryParse(str, out result))
+			{
+				return result;
+			}
 			return defaultValue;
 		}
 
