@@ -362,8 +362,8 @@ namespace VelneBex
 		}
 
 		/// <summary>
-		/// The getter returns the cached flag. The setter leaves early when the cached flag already
-		/// equals the native one. Otherwise it stores the value, pushes it to the native viewer and
+		/// The getter returns the cached flag. The setter leaves early when the value already
+		/// equals both the cached and the native flag. Otherwise it stores the value, pushes it to the native viewer and
 		/// raises the changed event; with no native viewer nothing happens.
 		/// </summary>
 		public unsafe bool TouchScreenButtonsRenderedAtLeastOnce
@@ -379,7 +379,7 @@ namespace VelneBex
 				MelsaRen.Viewer* pRenderWindow = m_pViewer;
 				if (pRenderWindow != null)
 				{
-					if (m_TouchScreenButtonsRenderedAtLeastOnce == NativeMethods.RenderWindow_TouchScreenButtonsRenderedAtLeastOnce(pRenderWindow))
+					if (value == m_TouchScreenButtonsRenderedAtLeastOnce && value == NativeMethods.RenderWindow_TouchScreenButtonsRenderedAtLeastOnce(pRenderWindow))
 					{
 						GC.KeepAlive(this);
 						return;

@@ -410,7 +410,7 @@ public partial class Viewer : UserControl, ISerializable {
             MelsaRen.Viewer* pThis = m_pViewer;
             if(pThis is not null) {
                 bool value0 = m_TouchScreenButtonsRenderedAtLeastOnce;
-                if(value0 != Module1.RenderWindow_TouchScreenButtonsRenderedAtLeastOnce(pThis)) {
+                if(value != value0 || value != Module1.RenderWindow_TouchScreenButtonsRenderedAtLeastOnce(pThis)) {
                     m_TouchScreenButtonsRenderedAtLeastOnce = value;
                     Module1.RenderWindow_TouchScreenButtonsRenderedAtLeastOnce_set(m_pViewer, value);
                     raise_OnTouchScreenButtonsRenderedAtLeastOnceChanged(this, new EventArgs());
