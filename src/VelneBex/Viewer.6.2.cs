@@ -517,9 +517,9 @@ public partial class Viewer : UserControl
                 do
                 {
                     ViewerObject current = enumerator.Current;
-                    // Disposed objects are kept in the result whatever their type, and every other
+                    // Disposed objects are skipped whatever their type, and every other
                     // object must share at least one type bit with the filter.
-                    if (current.IsDisposedViewerObject || (current.Type & type) != 0)
+                    if (!current.IsDisposedViewerObject && (current.Type & type) != 0)
                     {
                         list.Add(current);
                     }
