@@ -31,7 +31,13 @@ namespace VelneBex
 				{
 					return false;
 				}
-				var retval = pViewer->GetRendererNative()->UseAmbientOcclusion;
+				var rdr = pViewer->GetRendererNative();
+				if (rdr == null)
+				{
+					GC.KeepAlive(this);
+					return false;
+				}
+				var retval = rdr->UseAmbientOcclusion;
 				GC.KeepAlive(this);
 				return retval;
 			}

@@ -394,7 +394,11 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				if (viewer == null) {
 					return false;
 				}
-				var ret = Module1.Renderer_GetUseAmbientOcclusion(Module1.Viewer_GetRenderer(viewer));
+				var renderer = Module1.Viewer_GetRenderer(viewer);
+				if (renderer == null) {
+					return false;
+				}
+				var ret = Module1.Renderer_GetUseAmbientOcclusion(renderer);
 				GC.KeepAlive(this);
 				return ret;
 			}
