@@ -60,6 +60,10 @@ namespace VelneBex
                     OnGotFocus(null);
                 }
             }
+            else
+            {
+                OnGotFocus(null);
+            }
         }
 
         private IntPtr mainWindowHandle;
