@@ -439,9 +439,9 @@ namespace VelneBex
 				{
 					OnMeshChangedEventHandlerInformation VTypedEventHandlerInformation = m_OnMeshChangedEventHandlerInformation[i];
 					// Entries are matched by the handler's target object, so every handler of that
-					// object gets the delay. A static handler has a null target, and calling
-					// Equals on it throws.
-					if (VTypedEventHandlerInformation.h.Target.Equals(targetObject))
+					// object gets the delay. A static handler has a null target and never
+					// matches.
+					if (object.Equals(VTypedEventHandlerInformation.h.Target, targetObject))
 					{
 						// The entry is read again, changed and stored back in the list; changing
 						// only the copy taken above would not stay in the list.
