@@ -615,9 +615,9 @@ namespace VelneBex
 				for (int i = 0; i < m_OnMeshChangedEventHandlerInformation.Count; i++)
 				{
 					OnMeshChangedEventHandlerInformation VTypedEventHandlerInformation = m_OnMeshChangedEventHandlerInformation[i];
-					// Here the match is by reference, not by delegate equality, so an equal
-					// delegate that is a different instance leaves its entries untouched.
-					if (Object.ReferenceEquals(VTypedEventHandlerInformation.h, forThisEventHandler))
+					// Matched by delegate equality, so an equal delegate that is a different
+					// instance finds the same entries.
+					if (VTypedEventHandlerInformation.h.Equals(forThisEventHandler))
 					{
 						OnMeshChangedEventHandlerInformation x = m_OnMeshChangedEventHandlerInformation[i];
 						x.ResetByThisViewerObject(this);

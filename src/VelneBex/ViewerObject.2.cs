@@ -388,7 +388,7 @@ namespace VelneBex
                 {
                     OnMeshChangedEventHandlerInformation mi = m_OnMeshChangedEventHandlerInformation[i];
                     // check if handler is already known!	
-                    if (mi.h.Target.Equals(targetObject))
+                    if (object.Equals(mi.h.Target, targetObject))
                     {
                         OnMeshChangedEventHandlerInformation m = m_OnMeshChangedEventHandlerInformation[i];
                         m.sendAgainLaterCustomDelay = delayInMS;
@@ -555,7 +555,7 @@ namespace VelneBex
                 {
                     OnMeshChangedEventHandlerInformation mi = m_OnMeshChangedEventHandlerInformation[i];
                     // check if handler is already known!	
-                    if (object.ReferenceEquals(mi.h, forThisEventHandler))
+                    if (mi.h.Equals(forThisEventHandler))
                     {
                         mi.ResetByThisViewerObject(this);
                         m_OnMeshChangedEventHandlerInformation[i] = mi;
