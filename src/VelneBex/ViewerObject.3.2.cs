@@ -350,7 +350,7 @@ namespace VelneBex
 			{
 				return "Undefined";
 			}
-			return "Any";
+			return type.ToString().Replace(",", "");
 		}
 
 		/// <summary>
