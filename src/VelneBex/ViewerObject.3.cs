@@ -233,7 +233,7 @@ namespace VelneBex
         {
             if (type != ViewerObjectType.Undefined)
             {
-                return "Any";
+                return type.ToString().Replace(",", "");
             }
             else
             {

@@ -65,6 +65,13 @@ namespace VelneBex.Tests
         }
 
         [Fact]
+        public void ViewerObjectTypeNameReadsBackAsTheSameType()
+        {
+            var type = ViewerObjectType.Tooth | ViewerObjectType.Pontic;
+            Assert.Equal(type, ViewerObject.ViewerObjectTypeFromString(ViewerObject.ViewerObjectTypeToString(type)));
+        }
+
+        [Fact]
         public void TrackInterpolatesBetweenTwoFrames()
         {
             var track = new Track();
