@@ -923,11 +923,7 @@ namespace VelneBex
 
 			private void OnTimedEvent(object __unnamed000, ElapsedEventArgs e)
 			{
-				if (timer != null)
-				{
-					timer.Dispose();
-					timer = null;
-				}
+				SetTimeout(0);
 				ADestroy();
 			}
 
