@@ -434,6 +434,8 @@ namespace VelneBex
             {
                 this._changeMainLabel = mainStep;
                 this._changeSubLabel = subStep;
+                if (parent != null)
+                    this.IncrementLock(parent);
             }
 
             /// <summary>
@@ -443,6 +445,8 @@ namespace VelneBex
             public TemporarySetLabel(AsyncOperationWatchDog parent, string mainOrSubstep) : base(parent)
             {
                 this._changeMainOrSubLabel = mainOrSubstep;
+                if (parent != null)
+                    this.IncrementLock(parent);
             }
 
             public override void IncrementLock(AsyncOperationWatchDog parent)
@@ -486,18 +490,18 @@ namespace VelneBex
                     if (this._changeMainLabel != null)
                     {
                         // While an outer scope holds the main backup, only the main count is
-                        // raised. The method returns here, so the sub label of this scope is
-                        // neither counted nor applied.
+                        // raised. The sub label of this scope is still handled below.
                         if (parent._MainStepLabelBackup != null)
                         {
                             parent.MainStepLabel.Equals(this._changeMainLabel);
                             Interlocked.Increment(ref parent._changedLabelCountMain);
-                            GC.KeepAlive((object) this);
-                            return;
                         }
-                        if (Interlocked.Increment(ref parent._changedLabelCountMain) == 1)
-                            parent._MainStepLabelBackup = parent._MainStepLabel;
-                        parent.MainStepLabel = this._changeMainLabel;
+                        else
+                        {
+                            if (Interlocked.Increment(ref parent._changedLabelCountMain) == 1)
+                                parent._MainStepLabelBackup = parent._MainStepLabel;
+                            parent.MainStepLabel = this._changeMainLabel;
+                        }
                     }
                     if (this._changeSubLabel != null)
                     {
