@@ -813,7 +813,7 @@ internal unsafe partial class Module1
 	internal static bool ahwr(float arg1, float arg2)
 	{
 		float difference = arg1 - arg2;
-		float tolerance = alnz();
+		float tolerance = SinglePrecisionTolerance();
 		return -tolerance <= difference && difference <= tolerance;
 	}
 

@@ -328,8 +328,8 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsNearZero(float arg)
 	{
-		// Runs the same test, with the tolerance taken from alnz.
-		float epsilon = alnz();
+		// Runs the same test, with the tolerance taken from SinglePrecisionTolerance.
+		float epsilon = SinglePrecisionTolerance();
 		return -epsilon <= arg && arg <= epsilon;
 	}
 
@@ -469,11 +469,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Returns the square root of the alnz tolerance; a tolerance of 1e-6 would give 1e-3.
+	/// Returns the square root of SinglePrecisionTolerance; a tolerance of 1e-6 would give 1e-3.
 	/// </summary>
 	internal static float SqrtEpsilon()
 	{
-		return (float)Math.Sqrt(alnz());
+		return (float)Math.Sqrt(SinglePrecisionTolerance());
 	}
 
 	internal static unsafe void EraseBfiKey(google.bfi* table, MelsaRen.ano* key)

@@ -129,7 +129,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)] internal static unsafe bool adan(ObjectPropertyVisualizationObject.testDirectionStructure* value) => false;
     /// <summary>
     /// Elements are 128 bytes each, so resizing to 4 elements requests 512 bytes. The null and
-    /// equal-count cases behave as in acvi.
+    /// equal-count cases behave as in ResizeTrianglePointerArray.
     /// </summary>
     internal static unsafe ObjectPropertyVisualizationObject.testDirectionStructure* adao(ObjectPropertyVisualizationObject.testDirectionStructure* pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
         pOld == null ? (ObjectPropertyVisualizationObject.testDirectionStructure*)my_malloc(nNewElems * 128ul)

@@ -540,7 +540,7 @@ internal unsafe partial class Module1
 			} else {
 				viewerObject = viewer.GetViewerObject(objThatWasOriginallyMovedByMouseIfDifferent);
 			}
-			global::VelneBex.Matrix4 transFormXformMxBeforeTemp = yje(transformationMatrix);
+			global::VelneBex.Matrix4 transFormXformMxBeforeTemp = Matrix4FromNative(transformationMatrix);
 			global::VelneBex.ViewerObject viewerObject2 = viewer.GetViewerObject(pObject);
 			viewer.InvokeOnViewerFreeformMovement(viewerObject2, transFormXformMxBeforeTemp, viewerObject);
 		}

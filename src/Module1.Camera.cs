@@ -422,7 +422,7 @@ internal partial class Module1
     /// <summary>
     /// A native 16-float matrix (the camera's blocks) as a Matrix4; the block stays the camera's.
     /// </summary>
-    internal static unsafe VelneBex.Matrix4 yje(float* matrix16) => new VelneBex.Matrix4((IntPtr)matrix16, false);
+    internal static unsafe VelneBex.Matrix4 Matrix4FromNative(float* matrix16) => new VelneBex.Matrix4((IntPtr)matrix16, false);
 
     // ---------------------------------------------------------------- matrices
 

@@ -39,7 +39,7 @@ internal partial class Module1
     /// <summary>
     /// The single-precision tolerance (float machine epsilon, 2^-23).
     /// </summary>
-    internal static float alnz()
+    internal static float SinglePrecisionTolerance()
     {
         return 1.1920929E-07f;
     }
@@ -47,7 +47,7 @@ internal partial class Module1
     /// <summary>
     /// The double tolerance of isAlmostZero.
     /// </summary>
-    internal static double aknl()
+    internal static double DoublePrecisionTolerance()
     {
         return 1E-08;
     }

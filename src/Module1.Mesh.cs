@@ -31,22 +31,22 @@ internal partial class Module1
     /// returned pointer, not pOld. Example: growing from 3 to 5 elements requests 40 bytes.
     /// copyData is not read.
     /// </summary>
-    internal static unsafe MelsaRen.CTriangle** acvi(MelsaRen.CTriangle** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
+    internal static unsafe MelsaRen.CTriangle** ResizeTrianglePointerArray(MelsaRen.CTriangle** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
         pOld == null ? (MelsaRen.CTriangle**)my_malloc(nNewElems * 8ul)
         : nOldElems == nNewElems ? pOld
         : (MelsaRen.CTriangle**)my_realloc((void*)pOld, nNewElems * 8ul);
 
-    internal static unsafe CVertex** acxy(CVertex** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
+    internal static unsafe CVertex** ResizeVertexPointerArray(CVertex** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
         pOld == null ? (CVertex**)my_malloc(nNewElems * 8ul)
         : nOldElems == nNewElems ? pOld : (CVertex**)my_realloc((void*)pOld, nNewElems * 8ul);
 
-    internal static unsafe void acyc(CVertex** p) { if (p != null) { my_free((void*)p); } }
+    internal static unsafe void FreeVertexPointerArray(CVertex** p) { if (p != null) { my_free((void*)p); } }
 
     /// <summary>
     /// Tolerates null so an empty array, which is represented as null, can be released without a
     /// check by the caller.
     /// </summary>
-    internal unsafe static void ytt(MelsaRen.CTriangle** p)
+    internal unsafe static void FreeTrianglePointerArray(MelsaRen.CTriangle** p)
     {
         if (p != null)
         {

@@ -666,7 +666,7 @@ internal partial class Module1
     {
         float* m = stackalloc float[16];
         obj->GetMatrixToWorld(m);
-        return yje(m);
+        return Matrix4FromNative(m);
     }
 
     /// <summary>
@@ -705,7 +705,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Ray CameraObject_UnprojectWindowPoint(CameraObject* cam, double x, double y)
     {
-        Matrix4 toWindow = yje(CameraObject_GetScreenMatrix(cam));
+        Matrix4 toWindow = Matrix4FromNative(CameraObject_GetScreenMatrix(cam));
         Matrix4 toWorld = toWindow.Inverse();
         if (toWorld.isZero)
         {
@@ -721,6 +721,6 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Vec3 CameraObject_ProjectToWindow(CameraObject* cam, Vec3 world)
     {
-        return yje(CameraObject_GetScreenMatrix(cam)).Mult(world);
+        return Matrix4FromNative(CameraObject_GetScreenMatrix(cam)).Mult(world);
     }
 }

@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 using MelsaRen;
 
 /// <summary>
-/// The engine's texture functions: the texture slots of meshes (amlk, anno, aoje under the names
-/// ViewerObject's texture configuration calls; the TextureSlot_* functions), textures made from
+/// The engine's texture functions: the texture slots of meshes (Mesh_GetTextureSlot and the
+/// TextureSlot_* functions that ViewerObject's texture configuration calls), textures made from
 /// bitmaps and image files and given back as bitmaps, and the 1D colour-scale textures. Colours
 /// are ARGB (alpha in the top byte), as System.Drawing.Color.ToArgb gives them. A texture made
 /// here is held by its caller, who gives it back with Texture_Release.
@@ -21,7 +21,7 @@ internal partial class Module1
     /// <summary>
     /// The texture slot textureID (0 to 3) of mesh; null for another id or a null mesh.
     /// </summary>
-    internal static unsafe TextureDescriptor* amlk(IMesh* mesh, int textureID)
+    internal static unsafe TextureDescriptor* Mesh_GetTextureSlot(IMesh* mesh, int textureID)
     {
         return mesh == null ? null : mesh->GetTextureSlot(textureID);
     }
@@ -31,7 +31,7 @@ internal partial class Module1
     /// edge; false for another coordinate or a null slot.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool anno(TextureDescriptor* texture, int iTextureCoord)
+    internal static unsafe bool TextureSlot_IsClamped(TextureDescriptor* texture, int iTextureCoord)
     {
         if (texture == null || iTextureCoord < 0 || iTextureCoord > 2)
         {
@@ -44,7 +44,7 @@ internal partial class Module1
     /// Associates the texture slot with the renderer (its GPU copy); the renderer stand-in keeps
     /// only the association. A null slot does nothing.
     /// </summary>
-    internal static unsafe void aoje(Renderer* renderer, TextureDescriptor* texture)
+    internal static unsafe void TextureSlot_SetRenderer(Renderer* renderer, TextureDescriptor* texture)
     {
         if (texture != null)
         {

@@ -154,11 +154,11 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// Inclusive band around zero: both -aknl() and aknl() pass. A NaN argument fails both
+    /// Inclusive band around zero: both -DoublePrecisionTolerance() and DoublePrecisionTolerance() pass. A NaN argument fails both
     /// comparisons and returns false.
     /// </summary>
     internal static bool ykb(double arg) {
-        double limit = aknl();
+        double limit = DoublePrecisionTolerance();
         return arg >= -limit && arg <= limit;
     }
 

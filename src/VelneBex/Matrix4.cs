@@ -231,12 +231,12 @@ public partial struct Matrix4
     }
 
     /// <summary>
-    /// Per-element box test against Module1.aknl(), the tolerance of Vec3.isAlmostEqual. A NaN
+    /// Per-element box test against Module1.DoublePrecisionTolerance(), the tolerance of Vec3.isAlmostEqual. A NaN
     /// element makes the result false.
     /// </summary>
     public bool isAlmostEqual(Matrix4 m)
     {
-        double eps = Module1.aknl();
+        double eps = Module1.DoublePrecisionTolerance();
         for (int i = 0; i < 16; i++)
         {
             double d = this[i] - m[i];

@@ -855,7 +855,7 @@ public partial class ITexture : IDisposable
 	/// </summary>
 	public static unsafe ITexture GetFromMesh(MelsaRen.IMesh* pMesh, int textureId)
 	{
-		MelsaRen.Texture* texture = Module1.TextureSlot_GetTexture(Module1.amlk(pMesh, textureId));
+		MelsaRen.Texture* texture = Module1.TextureSlot_GetTexture(Module1.Mesh_GetTextureSlot(pMesh, textureId));
 		return (texture != null) ? new ITexture(texture) : null;
 	}
 

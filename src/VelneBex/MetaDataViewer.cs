@@ -144,7 +144,7 @@ namespace VelneBex
 
         private System.ComponentModel.Container components;
 
-        private void amod()
+        private void Destruct()
         {
             // Remove event explicitly, since it is required to dispose the hook to this object.
             if (m_ViewerObject != null)
@@ -3434,7 +3434,7 @@ namespace VelneBex
                 {
                     // The teardown is in try/finally so the base control is disposed even if
                     // cleanup throws.
-                    amod();
+                    Destruct();
                 }
                 finally
                 {

@@ -137,9 +137,9 @@ namespace VelneBex
             click.MouseX = Math.Floor(window.x + 0.5);
             click.MouseY = Math.Floor(window.y + 0.5);
             click.ClickRay = ray;
-            click.RenderMatrix = Module1.yje(Module1.CameraObject_GetRenderMatrix(camera));
+            click.RenderMatrix = Module1.Matrix4FromNative(Module1.CameraObject_GetRenderMatrix(camera));
             click.ViewMatrix = click.RenderMatrix;
-            click.ScreenMatrix = Module1.yje(Module1.CameraObject_GetScreenMatrix(camera));
+            click.ScreenMatrix = Module1.Matrix4FromNative(Module1.CameraObject_GetScreenMatrix(camera));
             click.ViewPlane = new CPlane(viewDir, viewDir.Dot(ray.Origin));
             return click;
         }

@@ -8,10 +8,10 @@ namespace VelneBex
 	public partial class TextObject : ViewerObject
 	{
 		[NonSerialized]
-		private EventHandler alvb = null;
+		private EventHandler m_OnTextChanged = null;
 
 		[NonSerialized]
-		private EventHandler alvc = null;
+		private EventHandler m_OnFontSizeChanged = null;
 
 		private bool m_drawInOverlay = false;
 
@@ -169,13 +169,13 @@ namespace VelneBex
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				alvb = (EventHandler)Delegate.Combine(alvb, value);
+				m_OnTextChanged = (EventHandler)Delegate.Combine(m_OnTextChanged, value);
 				GC.KeepAlive(this);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				alvb = (EventHandler)Delegate.Remove(alvb, value);
+				m_OnTextChanged = (EventHandler)Delegate.Remove(m_OnTextChanged, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -183,7 +183,7 @@ namespace VelneBex
 		[SpecialName]
 		protected void raise_OnTextChanged(object value0, EventArgs value1)
 		{
-			EventHandler eventHandler = alvb;
+			EventHandler eventHandler = m_OnTextChanged;
 			if (eventHandler != null)
 			{
 				eventHandler(value0, value1);
@@ -195,13 +195,13 @@ namespace VelneBex
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				alvc = (EventHandler)Delegate.Combine(alvc, value);
+				m_OnFontSizeChanged = (EventHandler)Delegate.Combine(m_OnFontSizeChanged, value);
 				GC.KeepAlive(this);
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				alvc = (EventHandler)Delegate.Remove(alvc, value);
+				m_OnFontSizeChanged = (EventHandler)Delegate.Remove(m_OnFontSizeChanged, value);
 				GC.KeepAlive(this);
 			}
 		}
@@ -209,7 +209,7 @@ namespace VelneBex
 		[SpecialName]
 		protected void raise_OnFontSizeChanged(object value0, EventArgs value1)
 		{
-			EventHandler eventHandler = alvc;
+			EventHandler eventHandler = m_OnFontSizeChanged;
 			if (eventHandler != null)
 			{
 				eventHandler(value0, value1);
@@ -219,7 +219,7 @@ namespace VelneBex
 		public void RaiseOnTextChangedEvent()
 		{
 			OnPropertyChanged("Text");
-			EventHandler eventHandler = alvb;
+			EventHandler eventHandler = m_OnTextChanged;
 			EventArgs e = new EventArgs();
 			if (eventHandler != null)
 			{
@@ -230,7 +230,7 @@ namespace VelneBex
 		public void RaiseFontSizeChangedEvent()
 		{
 			OnPropertyChanged("FontSize");
-			EventHandler eventHandler = alvc;
+			EventHandler eventHandler = m_OnFontSizeChanged;
 			EventArgs e = new EventArgs();
 			if (eventHandler != null)
 			{

@@ -152,7 +152,7 @@ public partial struct Vec3
         {
             if (isNaN_Or_Infinity)
                 return false;
-            return -Module1.alnz() <= x && x <= Module1.alnz() && -Module1.alnz() <= y && y <= Module1.alnz() && -Module1.alnz() <= z && z <= Module1.alnz();
+            return -Module1.SinglePrecisionTolerance() <= x && x <= Module1.SinglePrecisionTolerance() && -Module1.SinglePrecisionTolerance() <= y && y <= Module1.SinglePrecisionTolerance() && -Module1.SinglePrecisionTolerance() <= z && z <= Module1.SinglePrecisionTolerance();
         }
     }
 
@@ -389,7 +389,7 @@ public partial struct Vec3
     }
 
     /// <summary>
-    /// Per-component box test against Module1.aknl(), unlike the spherical test above. A diagonal
+    /// Per-component box test against Module1.DoublePrecisionTolerance(), unlike the spherical test above. A diagonal
     /// difference can reach √3 times the tolerance and still pass.
     /// </summary>
     public bool isEqual(Vec3 v)
@@ -403,7 +403,7 @@ public partial struct Vec3
         double num7 = num - num4;
         double num8 = num2 - num5;
         double num9 = num3 - num6;
-        double num10 = Module1.aknl();
+        double num10 = Module1.DoublePrecisionTolerance();
         return -num10 <= num7 && num7 <= num10 && -num10 <= num8 && num8 <= num10 && -num10 <= num9 && num9 <= num10;
     }
 
@@ -413,11 +413,11 @@ public partial struct Vec3
     }
 
     /// <summary>
-    /// The per-component box test of isEqual(Vec3) with the single-precision tolerance alnz.
+    /// The per-component box test of isEqual(Vec3) with SinglePrecisionTolerance.
     /// </summary>
     public bool isAlmostEqual_SinglePrecision(Vec3 v)
     {
-        double num = Module1.alnz();
+        double num = Module1.SinglePrecisionTolerance();
         double num2 = x - v.x;
         double num3 = y - v.y;
         double num4 = z - v.z;

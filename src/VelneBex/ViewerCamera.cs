@@ -239,7 +239,7 @@ namespace VelneBex
                 return result;
             }
             
-            Matrix4 result2 = Module1.yje(Module1.CameraObject_GetScreenMatrix(cameraObject));
+            Matrix4 result2 = Module1.Matrix4FromNative(Module1.CameraObject_GetScreenMatrix(cameraObject));
             System.GC.KeepAlive(this);
             return result2;
         }
@@ -258,7 +258,7 @@ namespace VelneBex
                 return result;
             }
             
-            Matrix4 result2 = Module1.yje(Module1.CameraObject_GetRenderMatrix(cameraObject));
+            Matrix4 result2 = Module1.Matrix4FromNative(Module1.CameraObject_GetRenderMatrix(cameraObject));
             System.GC.KeepAlive(this);
             return result2;
         }
@@ -277,7 +277,7 @@ namespace VelneBex
                 return result;
             }
             
-            Matrix4 result2 = Module1.yje(Module1.CameraObject_GetProjectionMatrix(cameraObject));
+            Matrix4 result2 = Module1.Matrix4FromNative(Module1.CameraObject_GetProjectionMatrix(cameraObject));
             System.GC.KeepAlive(this);
             return result2;
         }
@@ -347,7 +347,7 @@ namespace VelneBex
         
         /// <summary>
         /// Unlike SetViewMode, this reports a result: false without a native camera, otherwise
-        /// whatever Module1.akqg returns. Animation handling matches SetViewMode.
+        /// whatever Module1.CameraObject_SetViewModeByUser returns. Animation handling matches SetViewMode.
         /// </summary>
         public unsafe bool SetViewModeByUser(ViewerCamera.ViewMode mode)
         {
@@ -743,7 +743,7 @@ namespace VelneBex.CameraUtils
                     temp = (MelsaRen.CameraUtils.ViewModeChangeByUserLock*)Module1.@new(8UL);
                     if (temp != null)
                     {
-                        // temp is cleared only after Module1.akpl returns. If it throws, the
+                        // temp is cleared only after Module1.CameraUtils_ViewModeChangeByUserLock_Init returns. If it throws, the
                         // finally block frees the raw block, and no constructed object is left
                         // behind.
                         MelsaRen.CameraUtils.ViewModeChangeByUserLock* temp2 = Module1.CameraUtils_ViewModeChangeByUserLock_Init(temp, cameraObject);
@@ -775,7 +775,7 @@ namespace VelneBex.CameraUtils
             MelsaRen.CameraUtils.ViewModeChangeByUserLock* @lock = this.m_lock;
             if (@lock != null)
             {
-                // Module1.akpk runs on the object before its memory is freed. Nulling m_lock
+                // Module1.CameraUtils_ViewModeChangeByUserLock_Deinit runs on the object before its memory is freed. Nulling m_lock
                 // afterwards makes a repeated Dispose a no-op.
                 Module1.CameraUtils_ViewModeChangeByUserLock_Deinit(@lock);
                 Module1.delete((void*)@lock, 8UL);

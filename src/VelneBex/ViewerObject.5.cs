@@ -61,7 +61,7 @@ namespace VelneBex
 					MelsaRen.IMesh* mesh = vobj.GetMesh();
 					if (mesh != null)
 					{
-						td = Module1.amlk(mesh, onlyThisTextureId);
+						td = Module1.Mesh_GetTextureSlot(mesh, onlyThisTextureId);
 					}
 					ITexture texture = vobj.GetTexture(onlyThisTextureId);
 					if (!object.ReferenceEquals(texture, null))
@@ -135,7 +135,7 @@ namespace VelneBex
 					if (mesh != null)
 					{
 						for (int i = 0; i < 4; i++)
-							Module1.aoje(renderer, Module1.amlk(mesh, i));
+							Module1.TextureSlot_SetRenderer(renderer, Module1.Mesh_GetTextureSlot(mesh, i));
 						GC.KeepAlive(this);
 						return;
 					}
@@ -155,7 +155,7 @@ namespace VelneBex
 					return false;
 				}
 
-				bool ax = Module1.anno(Module1.amlk(mesh, textureID), iTextureCoord);
+				bool ax = Module1.TextureSlot_IsClamped(Module1.Mesh_GetTextureSlot(mesh, textureID), iTextureCoord);
 				GC.KeepAlive(this);
 				return ax;
 			}
@@ -342,11 +342,11 @@ namespace VelneBex
 		{
 			if (A_0)
 			{
-				apuu();
+				Destruct();
 			}
 			else
 			{
-				apuv();
+				ReleaseOnFinalize();
 			}
 		}
 
@@ -386,7 +386,7 @@ namespace VelneBex
 			/// <summary>
 			/// Gives the render lock back once; further calls do nothing.
 			/// </summary>
-			private unsafe void apwi()
+			private unsafe void ReleaseRenderLockNative()
 			{
 				MelsaRen.IMesh* mesh = (MelsaRen.IMesh*)m_pRenderLockNative;
 				m_pRenderLockNative = null;
@@ -395,18 +395,18 @@ namespace VelneBex
 			}
 			private void AfinalizerHandling()
 			{
-				apwi();
+				ReleaseRenderLockNative();
 			}
 
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
 			{
 				if (A_0)
 				{
-					apwi();
+					ReleaseRenderLockNative();
 				}
 				else
 				{
-					apwi();
+					ReleaseRenderLockNative();
 				}
 			}
 

@@ -113,7 +113,7 @@ namespace VelneBex
         /// Dispose(true): leaves the viewer (giving back the ID), the parent and the children, drops
         /// the mesh-changed handlers and frees the native object. Runs once.
         /// </summary>
-        void apuu()
+        void Destruct()
         {
             if (m_ViewerObjectDisposed)
             {
@@ -157,7 +157,7 @@ namespace VelneBex
         /// Dispose(false), from the finalizer: only the native memory is freed, managed objects may
         /// already be gone.
         /// </summary>
-        void apuv()
+        void ReleaseOnFinalize()
         {
             ReleaseNativeObject3D();
         }
@@ -1382,7 +1382,7 @@ namespace VelneBex
 
         public unsafe bool IsTextureEnabled(int textureID)
         {
-            bool enabled = Module1.TextureSlot_IsEnabled(Module1.amlk(GetMesh(), textureID));
+            bool enabled = Module1.TextureSlot_IsEnabled(Module1.Mesh_GetTextureSlot(GetMesh(), textureID));
             GC.KeepAlive(this);
             return enabled;
         }
@@ -1396,7 +1396,7 @@ namespace VelneBex
         /// </summary>
         public unsafe RetVal SetTexture(int textureID, bool enabled, ITexture tex, bool alwaysRefreshTextureCoordinates, TextureDescriptor* descriptor)
         {
-            TextureDescriptor* slot = Module1.amlk(GetMesh(), textureID);
+            TextureDescriptor* slot = Module1.Mesh_GetTextureSlot(GetMesh(), textureID);
             Texture* texture = (tex != null) ? (Texture*)tex.__native() : null;
             if (!Module1.TextureSlot_SetTexture(slot, texture, enabled))
             {
@@ -1414,7 +1414,7 @@ namespace VelneBex
 
         public unsafe void SetTextureMaterialMode(int textureID, TextureMaterialMode mode, Color materialColor)
         {
-            Module1.TextureSlot_SetMaterialMode(Module1.amlk(GetMesh(), textureID), (int)mode, (uint)materialColor.ToArgb());
+            Module1.TextureSlot_SetMaterialMode(Module1.Mesh_GetTextureSlot(GetMesh(), textureID), (int)mode, (uint)materialColor.ToArgb());
             GC.KeepAlive(this);
         }
 
@@ -1441,7 +1441,7 @@ namespace VelneBex
             IMesh* mesh = GetMesh();
             for (int i = 0; i < IMesh.TextureSlotCount; i++)
             {
-                Texture* texture = Module1.TextureSlot_GetTexture(Module1.amlk(mesh, i));
+                Texture* texture = Module1.TextureSlot_GetTexture(Module1.Mesh_GetTextureSlot(mesh, i));
                 if (texture != null && texture->GetDimension() == 2)
                 {
                     return i;
@@ -1459,7 +1459,7 @@ namespace VelneBex
             get
             {
                 int slot = First2DTextureSlot();
-                bool? shown = (slot >= 0) ? Module1.TextureSlot_IsEnabled(Module1.amlk(GetMesh(), slot)) : (bool?)null;
+                bool? shown = (slot >= 0) ? Module1.TextureSlot_IsEnabled(Module1.Mesh_GetTextureSlot(GetMesh(), slot)) : (bool?)null;
                 GC.KeepAlive(this);
                 return shown;
             }
@@ -1624,7 +1624,7 @@ namespace VelneBex
                 }
                 if (promiseThat1DTextureWasAlreadyCreated)
                 {
-                    Module1.TextureSlot_SetEnabled(Module1.amlk(on.GetMesh(), textureID), true);
+                    Module1.TextureSlot_SetEnabled(Module1.Mesh_GetTextureSlot(on.GetMesh(), textureID), true);
                     continue;
                 }
                 uint[] texels = Module1.FalseColorTexture1D(Module1.FalseColorTextureWidth, lo, hi, expectedDist, acceptedDeviation, invertColors, textureWithAlphaChannel);

@@ -383,7 +383,7 @@ namespace VelneBex.Tests
 
                 // The copy reads the camera's block as it is and leaves it to the camera.
                 float* render = Module1.CameraObject_GetRenderMatrix(cam);
-                Matrix4 m = Module1.yje(render);
+                Matrix4 m = Module1.Matrix4FromNative(render);
                 for (int i = 0; i < 16; i++)
                 {
                     Assert.Equal(render[i], m[i], 6);

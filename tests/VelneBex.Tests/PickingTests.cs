@@ -264,7 +264,7 @@ namespace VelneBex.Tests
             IMesh* outside = Module1.CreateMesh();
             try
             {
-                Matrix4 screen = Module1.yje(Module1.CameraObject_GetScreenMatrix(cam));
+                Matrix4 screen = Module1.Matrix4FromNative(Module1.CameraObject_GetScreenMatrix(cam));
                 // Half plane along x = -0.25, drawn upwards: the right side (x > -0.25) is inside.
                 // Each of the 4 crossed cells gives 3 triangles to either side.
                 Assert.True(Module1.Object3D_PolygonSelectionCut(plate, screen, Window(cam, -0.25, -1, -0.25, 1), true, false, inside, outside));
@@ -321,7 +321,7 @@ namespace VelneBex.Tests
             IMesh* inside = Module1.CreateMesh();
             try
             {
-                Matrix4 screen = Module1.yje(Module1.CameraObject_GetScreenMatrix(cam));
+                Matrix4 screen = Module1.Matrix4FromNative(Module1.CameraObject_GetScreenMatrix(cam));
                 double[] all = Window(cam, -2, -2, 2, -2, 2, 2, -2, 2);
                 Assert.True(Module1.Object3D_PolygonSelectionCut(front, screen, all, false, true, inside, null));
                 Assert.Equal(32, inside->GetTriangleCount());
@@ -538,7 +538,7 @@ namespace VelneBex.Tests
             IMesh* outside = Module1.CreateMesh();
             try
             {
-                Matrix4 screen = Module1.yje(Module1.CameraObject_GetScreenMatrix(cam));
+                Matrix4 screen = Module1.Matrix4FromNative(Module1.CameraObject_GetScreenMatrix(cam));
                 // On the plate: a square along the grid lines, a quadrilateral off the grid, a
                 // triangle within one plate triangle (with the area inside). Across the closed
                 // sphere, and the box with corners on its outline, where its sides are seen edge-on.

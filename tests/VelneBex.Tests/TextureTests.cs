@@ -104,22 +104,22 @@ namespace VelneBex.Tests
         public void MeshSlotsHoldTextures()
         {
             IMesh* m = Module1.CreateMesh();
-            TextureDescriptor* slot = Module1.amlk(m, 1);
-            Assert.True(slot == Module1.amlk(m, 1) && Module1.amlk(m, 4) == null && Module1.amlk(null, 0) == null);
+            TextureDescriptor* slot = Module1.Mesh_GetTextureSlot(m, 1);
+            Assert.True(slot == Module1.Mesh_GetTextureSlot(m, 1) && Module1.Mesh_GetTextureSlot(m, 4) == null && Module1.Mesh_GetTextureSlot(null, 0) == null);
             Assert.False(Module1.TextureSlot_IsEnabled(slot));
             Texture* t = Module1.Texture_CreateTwoColor1D(1u, 2u, false);
             Assert.True(Module1.TextureSlot_SetTexture(slot, t, true));
             Assert.True(Module1.TextureSlot_GetTexture(slot) == t && Module1.TextureSlot_IsEnabled(slot));
-            Assert.True(Module1.anno(slot, 0) && !Module1.anno(slot, 3) && !Module1.anno(null, 0));
+            Assert.True(Module1.TextureSlot_IsClamped(slot, 0) && !Module1.TextureSlot_IsClamped(slot, 3) && !Module1.TextureSlot_IsClamped(null, 0));
             Module1.Texture_Release(t); // the slot still holds it
             Assert.Equal(1, t->m_RefCount);
 
-            TextureDescriptor* other = Module1.amlk(m, 2);
+            TextureDescriptor* other = Module1.Mesh_GetTextureSlot(m, 2);
             Module1.TextureSlot_SetMaterialMode(other, 2, 0xFF112233u);
             Module1.TextureSlot_CopyConfigurationFrom(slot, other);
             Assert.Equal(2, Module1.TextureSlot_GetMaterialMode(slot));
-            Assert.False(Module1.anno(slot, 1));
-            Module1.aoje((Renderer*)0x1000, slot);
+            Assert.False(Module1.TextureSlot_IsClamped(slot, 1));
+            Module1.TextureSlot_SetRenderer((Renderer*)0x1000, slot);
             Assert.True(Module1.TextureSlot_GetRenderer(slot) == (Renderer*)0x1000);
 
             Texture* image;
@@ -128,7 +128,7 @@ namespace VelneBex.Tests
             Assert.True(Module1.TextureSlot_SetTexture(slot, image, false)); // t freed
             Module1.Texture_Release(image);
             Assert.Equal(3, Module1.TextureSlot_GetTexture(slot)->GetWidth());
-            Assert.False(Module1.anno(slot, 0));
+            Assert.False(Module1.TextureSlot_IsClamped(slot, 0));
             m->DeleteTextureSlots();
             IMesh.Delete(m);
         }

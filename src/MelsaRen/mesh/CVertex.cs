@@ -489,7 +489,7 @@ namespace MelsaRen
             if (m_nTriangles == m_TrianglesCapacity)
             {
                 int capacity = m_TrianglesCapacity == 0 ? 8 : 2 * m_TrianglesCapacity;
-                m_Triangles = Module1.acvi(m_Triangles, (ulong)m_TrianglesCapacity, (ulong)capacity, true);
+                m_Triangles = Module1.ResizeTrianglePointerArray(m_Triangles, (ulong)m_TrianglesCapacity, (ulong)capacity, true);
                 m_TrianglesCapacity = capacity;
             }
             m_Triangles[m_nTriangles++] = tri;
@@ -516,7 +516,7 @@ namespace MelsaRen
 
         internal void FreeTriangleRefs()
         {
-            Module1.ytt(m_Triangles);
+            Module1.FreeTrianglePointerArray(m_Triangles);
             m_Triangles = null;
             m_nTriangles = 0;
             m_TrianglesCapacity = 0;

@@ -73,8 +73,8 @@ namespace MelsaRen
             mesh->Clear();
             mesh->FreeAccelerators();
             mesh->DeleteTextureSlots();
-            Module1.acyc(mesh->m_VertexChunks);
-            Module1.ytt(mesh->m_TriangleChunks);
+            Module1.FreeVertexPointerArray(mesh->m_VertexChunks);
+            Module1.FreeTrianglePointerArray(mesh->m_TriangleChunks);
             GCHandle.FromIntPtr(mesh->m_MetaData).Free();
             Module1.delete(mesh, (ulong)sizeof(IMesh));
         }
@@ -135,7 +135,7 @@ namespace MelsaRen
             int index = m_nVertices;
             if (index / ChunkSize == m_nVertexChunks)
             {
-                m_VertexChunks = Module1.acxy(m_VertexChunks, (ulong)m_nVertexChunks, (ulong)(m_nVertexChunks + 1), true);
+                m_VertexChunks = Module1.ResizeVertexPointerArray(m_VertexChunks, (ulong)m_nVertexChunks, (ulong)(m_nVertexChunks + 1), true);
                 m_VertexChunks[m_nVertexChunks++] = Module1.AllocateCVertexArray(ChunkSize);
             }
             CVertex* v = m_VertexChunks[index / ChunkSize] + index % ChunkSize;
@@ -166,7 +166,7 @@ namespace MelsaRen
                 int index = m_nTriangles;
                 if (index / ChunkSize == m_nTriangleChunks)
                 {
-                    m_TriangleChunks = Module1.acvi(m_TriangleChunks, (ulong)m_nTriangleChunks, (ulong)(m_nTriangleChunks + 1), true);
+                    m_TriangleChunks = Module1.ResizeTrianglePointerArray(m_TriangleChunks, (ulong)m_nTriangleChunks, (ulong)(m_nTriangleChunks + 1), true);
                     m_TriangleChunks[m_nTriangleChunks++] = Module1.AllocateCTriangleArray(ChunkSize);
                 }
                 CTriangle* tri = m_TriangleChunks[index / ChunkSize] + index % ChunkSize;
