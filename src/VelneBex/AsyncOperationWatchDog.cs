@@ -238,7 +238,7 @@ public class AsyncOperationWatchDog : IDisposable
 		{
 			System.Threading.CancellationToken cancellationToken = cancelToken;
 			cancellationToken.Register(new Action(this.CancelAsync));
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 			flag = true;
 		}
 		finally
@@ -566,7 +566,7 @@ public class AsyncOperationWatchDog : IDisposable
 	public void RegisterWithCancellationToken(System.Threading.CancellationToken token)
 	{
 		token.Register(new Action(this.CancelAsync));
-		GC.KeepAlive((object)this);
+		GC.KeepAlive(this);
 	}
 
 	public void RegisterWithCancellationTokenSource(System.Threading.CancellationTokenSource tokenSource)
@@ -579,13 +579,13 @@ public class AsyncOperationWatchDog : IDisposable
 		// The source this watchdog created itself is not linked back to it.
 		if (tokenSource1 != null && object.ReferenceEquals((object)tokenSource, (object)tokenSource1))
 		{
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 		else
 		{
 			System.Threading.CancellationToken token = tokenSource.Token;
 			token.Register(new Action(this.CancelAsync));
-			GC.KeepAlive((object)this);
+			GC.KeepAlive(this);
 		}
 	}
 
@@ -603,7 +603,7 @@ public class AsyncOperationWatchDog : IDisposable
 				this.myCancellationTokenSource.Cancel();
 			}
 		}
-		GC.KeepAlive((object)this);
+		GC.KeepAlive(this);
 		return this.myCancellationTokenSource;
 	}
 

@@ -133,7 +133,7 @@ public partial class Viewer
         {
             int num = this.m_ContextMenusDisabled_ExpertWizardButtonDisabled.Value > 0 ? 1 : 0;
             // Keeps the viewer reachable until the value has been read.
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
             return num != 0;
         }
     }
@@ -178,7 +178,7 @@ public partial class Viewer
         [return:MarshalAs(UnmanagedType.U1)] get
         {
             int num = this.m_SuppressDraw.Value > 0 ? 1 : 0;
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
             return num != 0;
         }
     }
@@ -215,13 +215,13 @@ public partial class Viewer
             MelsaRen.Viewer* viewerNative = this.getViewerNative();
             if (viewerNative == null)
             {
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
                 return false;
             }
             // The KeepAlive calls stop the finalizer from running while the native viewer pointer
             // is still in use.
             bool flag = Module1.Viewer_GetSuppressUserInput(viewerNative);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
             return flag;
         }
     }
@@ -240,7 +240,7 @@ public partial class Viewer
             if (viewerNative == null)
                 return false;
             bool flag = Module1.Viewer_GetSuppressUserZoom(viewerNative);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
             return flag;
         }
     }
@@ -268,7 +268,7 @@ public partial class Viewer
             if (m_ContextMenuToolStripRenderer is IToolStripProfessionalRendererApplyLayout contextMenuToolStripRenderer)
             {
                 contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, maxDepth, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue((object) pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue((object) this));
-                GC.KeepAlive((object) this);
+                GC.KeepAlive(this);
             }
             else
             {
@@ -315,7 +315,7 @@ public partial class Viewer
         if (contextMenuToolStripRenderer != null)
         {
             contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, 2, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue((object) pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue((object) this));
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         else
             this.PerformLayoutOnContextMenu(tm, 2, pointInScreenCoordinatesWhereItIsSupposedToBeShown);
@@ -335,7 +335,7 @@ public partial class Viewer
         if (contextMenuToolStripRenderer != null)
         {
             contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, 2, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue((object) pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue((object) this));
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         else
         {
@@ -361,7 +361,7 @@ public partial class Viewer
         // size.
         strip.AutoSize = false;
         strip.AutoSize = true;
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
     }
 
     public void PerformLayoutOnContextMenu(
@@ -384,13 +384,13 @@ public partial class Viewer
         add
         {
             this.m_OnCreateContextMenuHandler = (OnCreateContextMenuEvent) Delegate.Combine((Delegate) this.m_OnCreateContextMenuHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnCreateContextMenuHandler = (OnCreateContextMenuEvent) Delegate.Remove((Delegate) this.m_OnCreateContextMenuHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -410,13 +410,13 @@ public partial class Viewer
         add
         {
             this.m_GetContextMenuStripContentHandler = (GetContextMenuStripContentEvent) Delegate.Combine((Delegate) this.m_GetContextMenuStripContentHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_GetContextMenuStripContentHandler = (GetContextMenuStripContentEvent) Delegate.Remove((Delegate) this.m_GetContextMenuStripContentHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -434,13 +434,13 @@ public partial class Viewer
         add
         {
             this.m_OnContextMenuBeforePerformLayoutHandler = (OnContextMenuBeforePerformLayoutEvent) Delegate.Combine((Delegate) this.m_OnContextMenuBeforePerformLayoutHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnContextMenuBeforePerformLayoutHandler = (OnContextMenuBeforePerformLayoutEvent) Delegate.Remove((Delegate) this.m_OnContextMenuBeforePerformLayoutHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -466,13 +466,13 @@ public partial class Viewer
         add
         {
             this.m_OnContextMenuShownHandler = (OnContextMenuShownEvent) Delegate.Combine((Delegate) this.m_OnContextMenuShownHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnContextMenuShownHandler = (OnContextMenuShownEvent) Delegate.Remove((Delegate) this.m_OnContextMenuShownHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -490,13 +490,13 @@ public partial class Viewer
         add
         {
             this.m_OnContextMenuImmediatlyBeforeShowHandler = (OnContextMenuImmediatlyBeforeShowEvent) Delegate.Combine((Delegate) this.m_OnContextMenuImmediatlyBeforeShowHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnContextMenuImmediatlyBeforeShowHandler = (OnContextMenuImmediatlyBeforeShowEvent) Delegate.Remove((Delegate) this.m_OnContextMenuImmediatlyBeforeShowHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -517,13 +517,13 @@ public partial class Viewer
         add
         {
             this.m_OnCreateCutViewContextMenuHandler = (OnCreateCutViewContextMenuEvent) Delegate.Combine((Delegate) this.m_OnCreateCutViewContextMenuHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnCreateCutViewContextMenuHandler = (OnCreateCutViewContextMenuEvent) Delegate.Remove((Delegate) this.m_OnCreateCutViewContextMenuHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -551,13 +551,13 @@ public partial class Viewer
         add
         {
             this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler = (TemporaryExternal3DMouseEventBlockedCheckerEventHandler) Delegate.Combine((Delegate) this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler = (TemporaryExternal3DMouseEventBlockedCheckerEventHandler) Delegate.Remove((Delegate) this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -589,13 +589,13 @@ public partial class Viewer
         add
         {
             this.m_OnViewerKeyDownHandler = (KeyEventHandler) Delegate.Combine((Delegate) this.m_OnViewerKeyDownHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnViewerKeyDownHandler = (KeyEventHandler) Delegate.Remove((Delegate) this.m_OnViewerKeyDownHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -621,13 +621,13 @@ public partial class Viewer
         add
         {
             this.m_OnViewerKeyUpHandler = (KeyEventHandler) Delegate.Combine((Delegate) this.m_OnViewerKeyUpHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnViewerKeyUpHandler = (KeyEventHandler) Delegate.Remove((Delegate) this.m_OnViewerKeyUpHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -650,13 +650,13 @@ public partial class Viewer
         add
         {
             this.m_OnViewerObjectSelectedHandler = (OnViewerObjectSelectedEvent) Delegate.Combine((Delegate) this.m_OnViewerObjectSelectedHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
             this.m_OnViewerObjectSelectedHandler = (OnViewerObjectSelectedEvent) Delegate.Remove((Delegate) this.m_OnViewerObjectSelectedHandler, (Delegate) value);
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -691,7 +691,7 @@ public partial class Viewer
                 foreach (ViewerObject viewerObject in ViewerObjects)
                     viewerObject.updateIlluminationColorToObject3d(false);
             }
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -709,7 +709,7 @@ public partial class Viewer
                 foreach (ViewerObject viewerObject in ViewerObjects)
                     viewerObject.updateIlluminationColorToObject3d(false);
             }
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -728,7 +728,7 @@ public partial class Viewer
             else
                 num = value > 1.0 ? 1.0 : value;
             m_SollaDorSelectedColorInfluence = num;
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 
@@ -755,7 +755,7 @@ public partial class Viewer
                 foreach (ViewerObject viewerObject in ViewerObjects)
                     viewerObject.updateIlluminationColorToObject3d(false);
             }
-            GC.KeepAlive((object) this);
+            GC.KeepAlive(this);
         }
     }
 

@@ -29,7 +29,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         if (enforceDrawNow)
           viewer.EnforceDrawNow();
       }
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
 
     private void OnDispose()
@@ -56,7 +56,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
             target.m_AlwaysForceRedraw.Value = 0;
         }
       }
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -68,7 +68,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     {
       Dispose(true);
       GC.SuppressFinalize((object)this);
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
   }
 
@@ -93,7 +93,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         // notifies with true.
         viewer.updatedContextMenusDisabled(closeExistingContextMenu);
       }
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
 
     public ContextMenusDisabledLock(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool keepExpertButtonEnabled)
@@ -134,7 +134,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
           target.updatedContextMenusDisabled();
         }
       }
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
 
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -146,7 +146,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     {
       Dispose(true);
       GC.SuppressFinalize((object)this);
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
   }
 
@@ -189,7 +189,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     {
       Dispose(true);
       GC.SuppressFinalize((object)this);
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
   }
 
@@ -214,7 +214,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
           viewer.updatedContextMenusDisabled();
         }
       }
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
 
     private void OnDispose()
@@ -238,7 +238,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
               Module1.Viewer_EnableUserInput(ptr);
             viewer.updatedContextMenusDisabled();
           }
-          GC.KeepAlive((object)this);
+          GC.KeepAlive(this);
         }
       }
     }
@@ -252,7 +252,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     {
       Dispose(true);
       GC.SuppressFinalize((object)this);
-      GC.KeepAlive((object)this);
+      GC.KeepAlive(this);
     }
   }
 
@@ -270,11 +270,11 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         MelsaRen.Viewer* ptr = viewer.getViewerNative();
         // Without a native viewer, zoom is left unchanged.
         if (ptr == null)
-          GC.KeepAlive((object)this);
+          GC.KeepAlive(this);
         else
         {
           Module1.Viewer_DisableUserZoom(ptr);
-          GC.KeepAlive((object)this);
+          GC.KeepAlive(this);
         }
       }
     }
@@ -285,11 +285,11 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       {
         MelsaRen.Viewer* ptr = viewer.getViewerNative();
         if (ptr == null)
-          GC.KeepAlive((object)this);
+          GC.KeepAlive(this);
         else
         {
           Module1.Viewer_EnableUserZoom(ptr);
-          GC.KeepAlive((object)this);
+          GC.KeepAlive(this);
         }
       }
     }
@@ -493,7 +493,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     // A call made while the previous animation is still playing is ignored, not queued.
     if (sphereAnimationPlayer != null && sphereAnimationPlayer.IsPlaying())
     {
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
     else
     {
@@ -523,7 +523,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       m_sphereAnimationPlayer.Play();
       Matrix4 matrixFromWorld1 = m_sphereMarkerForAnimation.MatrixFromWorld;
       track.Append((Frame) ViewerFrame.CreateSphereAnimationFrame(matrixFromWorld1, finalScale), duration);
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
   }
 
@@ -533,7 +533,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     // prism cutting off and the straight-line check on.
     Vec3 orthogonalVector = viewDir.GetOrthogonalVector();
     Dictionary<ViewerObject, List<ViewerObject>> objectListDictionary = PolygonSelectionCutOutPieces(affectedObjects, currentClicks, keepBackupOfAllObjectsSynchronized, textureCoord, false, false, false, true, viewDir, orthogonalVector);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     return objectListDictionary;
   }
 
@@ -561,10 +561,10 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       // The view direction is taken from the first click's view plane, and the second axis is any
       // vector orthogonal to it.
       Dictionary<ViewerObject, List<ViewerObject>> objectListDictionary = PolygonSelectionCutOutPieces(affectedObjects, currentClicks, keepBackupOfAllObjectsSynchronized, textureCoord, cropInsteadOfCut, CutMeshAtPrism, cutMeshAtPrism_surfaceOnly_elseThrough, checkForHalfPlaneCutModeWhereUserMightWantedToDrawAStraightLine, normal, orthogonalVector);
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
       return objectListDictionary;
     }
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
     return new Dictionary<ViewerObject, List<ViewerObject>>();
   }
 
@@ -598,7 +598,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         return 1.0;
       double viewerRotCenterVisRadius = Module1.Viewer_GetViewerRotCenterVisRadius(pViewer);
       // Keeps this object reachable until the native call has returned.
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
       return viewerRotCenterVisRadius;
     }
     set{
@@ -608,7 +608,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       {
         // The native side stores a float, so precision beyond float is lost on a round trip.
         Module1.Viewer_SetViewerRotCenterVisRadius(pViewer, (float) value);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
       }
     }
   }
@@ -621,7 +621,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       if (pViewer == null)
         return false;
       bool rotCenterDuringRot = Module1.Viewer_GetViewerRotCenterDuringRot(pViewer);
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
       return rotCenterDuringRot;
     }
     [param: MarshalAs(UnmanagedType.U1)] set{
@@ -630,7 +630,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       if (pViewer != null)
       {
         Module1.Viewer_SetViewerRotCenterVisibleDuringRot(pViewer, value);
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
       }
     }
   }
@@ -639,11 +639,11 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
   {
     [MethodImpl(MethodImplOptions.Synchronized)] add{
     m_SimpleEventHandler3 = (EventHandler) Delegate.Combine((Delegate) m_SimpleEventHandler3, (Delegate) value);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
   [MethodImpl(MethodImplOptions.Synchronized)] remove{
     m_SimpleEventHandler3 = (EventHandler) Delegate.Remove((Delegate) m_SimpleEventHandler3, (Delegate) value);
-    GC.KeepAlive((object) this);
+    GC.KeepAlive(this);
   }
   }
 
@@ -682,11 +682,11 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       MelsaRen.Renderer* rendererCurrent = Module1.Viewer_GetRenderer(pViewer);
       if (rendererCurrent == null)
       {
-        GC.KeepAlive((object) this);
+        GC.KeepAlive(this);
         return 0.0;
       }
       double textOutlineDeviation = Module1.Renderer_GetTextOutlineDeviation(rendererCurrent);
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
       return textOutlineDeviation;
     }
     set{
@@ -697,13 +697,13 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         MelsaRen.Renderer* rendererCurrent = Module1.Viewer_GetRenderer(pViewer);
         if (rendererCurrent == null)
         {
-          GC.KeepAlive((object) this);
+          GC.KeepAlive(this);
         }
         else
         {
           // Narrowed to float, and silently ignored when no renderer exists.
           Module1.Renderer_SetTextOutlineDeviation(rendererCurrent, (float) value);
-          GC.KeepAlive((object) this);
+          GC.KeepAlive(this);
         }
       }
     }
@@ -720,12 +720,12 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         MelsaRen.Renderer* rendererCurrent = Module1.Viewer_GetRenderer(pViewer);
         if (rendererCurrent == null)
         {
-          GC.KeepAlive((object) this);
+          GC.KeepAlive(this);
         }
         else
         {
           Module1.Renderer_SetAmdFlickringMitigation(rendererCurrent, value);
-          GC.KeepAlive((object) this);
+          GC.KeepAlive(this);
         }
       }
     }
@@ -789,7 +789,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
   {
     MelsaRen.Viewer* pViewer = m_pViewer;
     if (pViewer == null || !Module1.Viewer_Draw(pViewer, 0L))
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
   }
 
   private void m_thread_timer_for_redraw_callback_ellapsed(object o, ElapsedEventArgs ea)
@@ -869,13 +869,13 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     public override void IncrementLock(Viewer viewer)
     {
       viewer.m_polygonSelectionDisabled.Increment();
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
 
     public override void DecrementLock(Viewer viewer)
     {
       viewer.m_polygonSelectionDisabled.Decrement();
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
   }
 
@@ -905,7 +905,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       // m_taken is set only if the monitor was entered within m_timeout milliseconds. On timeout
       // the map stays unlocked, so callers must check LockTaken.
       Monitor.TryEnter((object) viewer.m_Map_ID_TO_ViewerObject, m_timeout, ref m_taken);
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
 
     public override void DecrementLock(Viewer viewer)
@@ -914,7 +914,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       // Monitor throws.
       if (m_taken)
         Monitor.Exit((object) viewer.m_Map_ID_TO_ViewerObject);
-      GC.KeepAlive((object) this);
+      GC.KeepAlive(this);
     }
 
     public bool LockTaken
