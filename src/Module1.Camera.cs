@@ -54,7 +54,7 @@ internal partial class Module1
 
     internal static unsafe float CameraObject_GetAspectRatio(CameraObject* cam)
     {
-        return (float)cam->m_View.ViewportWidth / (float)cam->m_View.ViewportHeight;
+        return cam->m_View.ViewportWidth / (float)cam->m_View.ViewportHeight;
     }
 
     // ---------------------------------------------------------------- eye, centre, up

@@ -131,7 +131,7 @@ internal partial class Module1
                 {
                     if (fromChildHandle is ContextMenuStrip)
                     {
-                        if (((ToolStripDropDown)(fromChildHandle as ContextMenuStrip)).Visible == visible)
+                        if ((fromChildHandle as ContextMenuStrip).Visible == visible)
                         {
                             return fromChildHandle;
                         }

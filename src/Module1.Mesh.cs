@@ -34,13 +34,13 @@ internal partial class Module1
     internal static unsafe MelsaRen.CTriangle** ResizeTrianglePointerArray(MelsaRen.CTriangle** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
         pOld == null ? (MelsaRen.CTriangle**)my_malloc(nNewElems * 8ul)
         : nOldElems == nNewElems ? pOld
-        : (MelsaRen.CTriangle**)my_realloc((void*)pOld, nNewElems * 8ul);
+        : (MelsaRen.CTriangle**)my_realloc(pOld, nNewElems * 8ul);
 
     internal static unsafe CVertex** ResizeVertexPointerArray(CVertex** pOld, ulong nOldElems, ulong nNewElems, [MarshalAs(UnmanagedType.U1)] bool copyData) =>
         pOld == null ? (CVertex**)my_malloc(nNewElems * 8ul)
-        : nOldElems == nNewElems ? pOld : (CVertex**)my_realloc((void*)pOld, nNewElems * 8ul);
+        : nOldElems == nNewElems ? pOld : (CVertex**)my_realloc(pOld, nNewElems * 8ul);
 
-    internal static unsafe void FreeVertexPointerArray(CVertex** p) { if (p != null) { my_free((void*)p); } }
+    internal static unsafe void FreeVertexPointerArray(CVertex** p) { if (p != null) { my_free(p); } }
 
     /// <summary>
     /// Tolerates null so an empty array, which is represented as null, can be released without a

@@ -25,7 +25,7 @@ internal partial class Module1
     /// <summary>Null while no GPU was asked (the stand-in never asks one).</summary>
     internal static unsafe bool? Renderer_HasShaderSupport(Renderer* r)
     {
-        return r->m_ShaderSupport < 0 ? (bool?)null : r->m_ShaderSupport != 0;
+        return r->m_ShaderSupport < 0 ? null : r->m_ShaderSupport != 0;
     }
 
     internal static unsafe int Renderer_GetAntiAliasingSampleCount(Renderer* r) => r->m_AntiAliasingSampleCount;

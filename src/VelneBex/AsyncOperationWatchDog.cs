@@ -384,7 +384,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				uint result = Module1.TrackerProgress((IProgressTracker*)Module1.GetMainTracker(ptr));
+				uint result = Module1.TrackerProgress(Module1.GetMainTracker(ptr));
 				GC.KeepAlive(this);
 				// A tracker value above int.MaxValue comes back negative after this cast.
 				return (int)result;
@@ -397,7 +397,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				Module1.TrackerProgress((IProgressTracker*)Module1.GetMainTracker(ptr), (uint)value);
+				Module1.TrackerProgress(Module1.GetMainTracker(ptr), (uint)value);
 			}
 			GC.KeepAlive(this);
 		}
@@ -410,7 +410,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				uint result = Module1.TrackerStepCount((IProgressTracker*)Module1.GetMainTracker(ptr));
+				uint result = Module1.TrackerStepCount(Module1.GetMainTracker(ptr));
 				GC.KeepAlive(this);
 				return (int)result;
 			}
@@ -422,7 +422,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				Module1.TrackerStepCount((IProgressTracker*)Module1.GetMainTracker(ptr), (uint)value);
+				Module1.TrackerStepCount(Module1.GetMainTracker(ptr), (uint)value);
 			}
 			GC.KeepAlive(this);
 		}
@@ -435,7 +435,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				uint result = Module1.TrackerProgress((IProgressTracker*)Module1.GetSubTracker(ptr));
+				uint result = Module1.TrackerProgress(Module1.GetSubTracker(ptr));
 				GC.KeepAlive(this);
 				return (int)result;
 			}
@@ -447,7 +447,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				Module1.TrackerProgress((IProgressTracker*)Module1.GetSubTracker(ptr), (uint)value);
+				Module1.TrackerProgress(Module1.GetSubTracker(ptr), (uint)value);
 			}
 			GC.KeepAlive(this);
 		}
@@ -460,7 +460,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				uint result = Module1.TrackerStepCount((IProgressTracker*)Module1.GetSubTracker(ptr));
+				uint result = Module1.TrackerStepCount(Module1.GetSubTracker(ptr));
 				GC.KeepAlive(this);
 				return (int)result;
 			}
@@ -472,7 +472,7 @@ public class AsyncOperationWatchDog : IDisposable
 			Supervisor* ptr = m_pNative;
 			if (ptr != null)
 			{
-				Module1.TrackerStepCount((IProgressTracker*)Module1.GetSubTracker(ptr), (uint)value);
+				Module1.TrackerStepCount(Module1.GetSubTracker(ptr), (uint)value);
 			}
 			GC.KeepAlive(this);
 		}
@@ -483,7 +483,7 @@ public class AsyncOperationWatchDog : IDisposable
 		Supervisor* ptr = m_pNative;
 		if (ptr != null)
 		{
-			Module1.TrackerStepDone((IProgressTracker*)Module1.GetSubTracker(ptr));
+			Module1.TrackerStepDone(Module1.GetSubTracker(ptr));
 		}
 		GC.KeepAlive(this);
 	}
@@ -493,7 +493,7 @@ public class AsyncOperationWatchDog : IDisposable
 		Supervisor* ptr = m_pNative;
 		if (ptr != null)
 		{
-			Module1.TrackerStepDone((IProgressTracker*)Module1.GetMainTracker(ptr));
+			Module1.TrackerStepDone(Module1.GetMainTracker(ptr));
 		}
 		GC.KeepAlive(this);
 	}
@@ -577,7 +577,7 @@ public class AsyncOperationWatchDog : IDisposable
 		}
 		System.Threading.CancellationTokenSource tokenSource1 = this.myCancellationTokenSource;
 		// The source this watchdog created itself is not linked back to it.
-		if (tokenSource1 != null && object.ReferenceEquals((object)tokenSource, (object)tokenSource1))
+		if (tokenSource1 != null && object.ReferenceEquals(tokenSource, tokenSource1))
 		{
 			GC.KeepAlive(this);
 		}

@@ -147,7 +147,7 @@ public partial struct Vertex
 			MelsaRen.CVertex* pVertexNative = this.pVertex;
 			if (pVertexNative != null)
 				return (FeatureLabel)pVertexNative->GetFeatureLabel();
-			return (FeatureLabel)0;
+			return FeatureLabel.NONE;
 		}
 		set
 		{
@@ -286,7 +286,7 @@ public partial struct Vertex
 		// null vertex does not throw in these members.
 		if (pVertexNative != null)
 		{ 
-			pVertexNative->SetColorA((uint)alphaAsByte);
+			pVertexNative->SetColorA(alphaAsByte);
 		}
 	}
 
@@ -524,7 +524,7 @@ public partial struct Vertex
 
 	public void op_MultiplicationAssignment(int d)
 	{
-		Position = Position * (double)d;
+		Position = Position * d;
 	}
 
 	public void op_MultiplicationAssignment(float d)
@@ -541,7 +541,7 @@ public partial struct Vertex
 	{
 		// Dividing by int 2 halves each coordinate, because the divisor is converted to double
 		// first.
-		Position = Position / (double)d;
+		Position = Position / d;
 	}
 
 	public void op_DivisionAssignment(float d)
@@ -574,7 +574,7 @@ public partial struct Vertex
 		, FeatureLabel stopOnTheseFeatureLabels, FeatureLabel restrictToTheseFeatureLabels)
 	{
 		return GetNeighborhood(maxEuclideanDistance
-			, stopOnTheseFeatureLabels, restrictToTheseFeatureLabels, (SurfaceType)0);
+			, stopOnTheseFeatureLabels, restrictToTheseFeatureLabels, SurfaceType.UNDEFINED);
 	}
 
 	/// <summary>
@@ -1059,7 +1059,7 @@ public partial class ITexture : IDisposable
 			{
 				ms = memoryStream;
 				bmp.Save(ms, forcedFileFormatOrNullptrForDefault);
-				ms.Position = (long)0;
+				ms.Position = 0;
 
 				var result = new Tuple<Byte[], ImageFormat>(ms.ToArray(), forcedFileFormatOrNullptrForDefault);
 				return result;
@@ -1096,7 +1096,7 @@ public partial class ITexture : IDisposable
 
 		// Whitespace is trimmed before the leading dots, so " .PNG" gives Png. TrimStart removes
 		// every leading dot, so "..jpg" still gives Jpeg.
-		string x = ((string)ext).Trim();
+		string x = ext.Trim();
 		x = x.TrimStart('.');
 		// A blank string or a lone "." is empty at this point and yields null.
 		if (x.Length == 0)

@@ -244,7 +244,7 @@ namespace VelneBex
           // Progress is tied to the watchdog only when it has a native object; otherwise a dummy
           // tracker takes the reports.
           if (wd != null && wd.getNative() != null)
-              prog = (solveren.threading.IProgressTracker*)Module1.AsyncOperationWatchDog_createProgressTracker(wd.getNative());
+              prog = Module1.AsyncOperationWatchDog_createProgressTracker(wd.getNative());
           else
               prog = Module1.get_dummyProgressTracker();
           RetVal rv=(RetVal)Module1.MeshFactory_SmoothMeshWithAdvancedSmoothingParameters(mesh, p.getNative(), null, null, null, prog);

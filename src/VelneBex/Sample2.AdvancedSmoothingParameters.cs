@@ -46,7 +46,7 @@ namespace VelneBex
             {
               if (!initSuccessfull)
                 {
-                    Module1.delete((void*)newObj, 68ul);
+                    Module1.delete(newObj, 68ul);
                 }
             }
         }
@@ -61,7 +61,7 @@ namespace VelneBex
         {
             // Frees with the same 68-byte size used for the allocation; the field is set to null
             // afterwards.
-            Module1.delete((void*)mAdvancedSmoothingParameters, 68ul);
+            Module1.delete(mAdvancedSmoothingParameters, 68ul);
             mAdvancedSmoothingParameters = null;
         }
 

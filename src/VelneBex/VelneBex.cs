@@ -490,7 +490,7 @@ namespace VelneBex
         /// must not be null.
         /// </summary>
         public static unsafe void ClearLastErrorMessageQueueInformation()
-            => NativeModule.ClearLastErrorMessageQueue(*(long*)NativeModule.GetLastErrorMessageQueue());
+            => NativeModule.ClearLastErrorMessageQueue(*NativeModule.GetLastErrorMessageQueue());
         public static void Error(string str) => MelsaRenNatives.Error(str);
         /// <summary>
         /// Note the swapped argument order: the level comes first in the native call.

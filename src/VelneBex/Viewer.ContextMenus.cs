@@ -153,7 +153,7 @@ public partial class Viewer
     {
         // The lock constructor receives the negated flag: false here arrives as true there.
         byte num = !alsoDisabledExpertWizardButton ? (byte) 1 : (byte) 0;
-        return new ContextMenusDisabledLock(this, num != (byte) 0);
+        return new ContextMenusDisabledLock(this, num != 0);
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ public partial class Viewer
         int maxDepth,
         System.Nullable<Point> pointInScreenCoordinatesWhereItIsSupposedToBeShown)
     {
-        if ((object) tm == null)
+        if (tm == null)
             return;
         // A null Tag contributes nothing to the label, because string concatenation treats null as
         // empty.
@@ -267,7 +267,7 @@ public partial class Viewer
             // branch.
             if (m_ContextMenuToolStripRenderer is IToolStripProfessionalRendererApplyLayout contextMenuToolStripRenderer)
             {
-                contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, maxDepth, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue((object) pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue((object) this));
+                contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, maxDepth, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue(pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue(this));
                 GC.KeepAlive(this);
             }
             else
@@ -275,13 +275,13 @@ public partial class Viewer
                 System.Windows.Forms.ToolStripMenuItem toolStripMenuItem = tm as System.Windows.Forms.ToolStripMenuItem;
                 // Menu items named "VertexFeatures" or "VertexSurfaceTypes" are left as they are,
                 // including everything below them.
-                if (!((object) toolStripMenuItem != null && (toolStripMenuItem.Name == "VertexFeatures" || toolStripMenuItem.Name == "VertexSurfaceTypes")))
+                if (!(toolStripMenuItem != null && (toolStripMenuItem.Name == "VertexFeatures" || toolStripMenuItem.Name == "VertexSurfaceTypes")))
                 {
                     tm.AutoToolTip = false;
                     tm.Overflow = System.Windows.Forms.ToolStripItemOverflow.Never;
                     // Each level decrements maxDepth. Depth 2 reaches the item, its children and
                     // its grandchildren.
-                    if (maxDepth > 0 && (object) toolStripMenuItem != null && toolStripMenuItem.HasDropDownItems && toolStripMenuItem.DropDownItems != null)
+                    if (maxDepth > 0 && toolStripMenuItem != null && toolStripMenuItem.HasDropDownItems && toolStripMenuItem.DropDownItems != null)
                     {
                         foreach (System.Windows.Forms.ToolStripItem tm1 in toolStripMenuItem.DropDownItems)
                         {
@@ -314,7 +314,7 @@ public partial class Viewer
         IToolStripProfessionalRendererApplyLayout contextMenuToolStripRenderer = m_ContextMenuToolStripRenderer as IToolStripProfessionalRendererApplyLayout;
         if (contextMenuToolStripRenderer != null)
         {
-            contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, 2, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue((object) pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue((object) this));
+            contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, 2, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue(pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue(this));
             GC.KeepAlive(this);
         }
         else
@@ -329,12 +329,12 @@ public partial class Viewer
         System.Windows.Forms.ToolStripItemCollection tm,
         System.Nullable<Point> pointInScreenCoordinatesWhereItIsSupposedToBeShown)
     {
-        if ((object) tm == null)
+        if (tm == null)
             return;
         IToolStripProfessionalRendererApplyLayout contextMenuToolStripRenderer = this.m_ContextMenuToolStripRenderer as IToolStripProfessionalRendererApplyLayout;
         if (contextMenuToolStripRenderer != null)
         {
-            contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, 2, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue((object) pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue((object) this));
+            contextMenuToolStripRenderer.ApplyLayoutOnContextMenu(tm, 2, pointInScreenCoordinatesWhereItIsSupposedToBeShown.HasValue ? RuntimeHelpers.GetObjectValue(pointInScreenCoordinatesWhereItIsSupposedToBeShown.Value) : RuntimeHelpers.GetObjectValue(this));
             GC.KeepAlive(this);
         }
         else
@@ -354,8 +354,8 @@ public partial class Viewer
         // ResumeLayout(true) runs it.
         strip.SuspendLayout();
         this.PerformLayoutOnContextMenu(strip.Items, pointInScreenCoordinatesWhereItIsSupposedToBeShown);
-        ((ToolStrip) strip).CanOverflow = false;
-        ((ToolStrip) strip).ShowItemToolTips = false;
+        strip.CanOverflow = false;
+        strip.ShowItemToolTips = false;
         strip.ResumeLayout(true);
         // Same AutoSize toggle as for items, so the strip re-measures after its items have changed
         // size.
@@ -370,7 +370,7 @@ public partial class Viewer
     {
         if (strip == null)
             return;
-        ((ToolStripDropDown) strip).DropShadowEnabled = false;
+        strip.DropShadowEnabled = false;
         this.PerformLayoutOnContextMenu((ToolStrip) strip, pointInScreenCoordinatesWhereItIsSupposedToBeShown);
     }
 
@@ -383,13 +383,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnCreateContextMenuHandler = (OnCreateContextMenuEvent) Delegate.Combine((Delegate) this.m_OnCreateContextMenuHandler, (Delegate) value);
+            this.m_OnCreateContextMenuHandler = (OnCreateContextMenuEvent) Delegate.Combine(m_OnCreateContextMenuHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnCreateContextMenuHandler = (OnCreateContextMenuEvent) Delegate.Remove((Delegate) this.m_OnCreateContextMenuHandler, (Delegate) value);
+            this.m_OnCreateContextMenuHandler = (OnCreateContextMenuEvent) Delegate.Remove(m_OnCreateContextMenuHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -409,13 +409,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_GetContextMenuStripContentHandler = (GetContextMenuStripContentEvent) Delegate.Combine((Delegate) this.m_GetContextMenuStripContentHandler, (Delegate) value);
+            this.m_GetContextMenuStripContentHandler = (GetContextMenuStripContentEvent) Delegate.Combine(m_GetContextMenuStripContentHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_GetContextMenuStripContentHandler = (GetContextMenuStripContentEvent) Delegate.Remove((Delegate) this.m_GetContextMenuStripContentHandler, (Delegate) value);
+            this.m_GetContextMenuStripContentHandler = (GetContextMenuStripContentEvent) Delegate.Remove(m_GetContextMenuStripContentHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -433,13 +433,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnContextMenuBeforePerformLayoutHandler = (OnContextMenuBeforePerformLayoutEvent) Delegate.Combine((Delegate) this.m_OnContextMenuBeforePerformLayoutHandler, (Delegate) value);
+            this.m_OnContextMenuBeforePerformLayoutHandler = (OnContextMenuBeforePerformLayoutEvent) Delegate.Combine(m_OnContextMenuBeforePerformLayoutHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnContextMenuBeforePerformLayoutHandler = (OnContextMenuBeforePerformLayoutEvent) Delegate.Remove((Delegate) this.m_OnContextMenuBeforePerformLayoutHandler, (Delegate) value);
+            this.m_OnContextMenuBeforePerformLayoutHandler = (OnContextMenuBeforePerformLayoutEvent) Delegate.Remove(m_OnContextMenuBeforePerformLayoutHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -465,13 +465,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnContextMenuShownHandler = (OnContextMenuShownEvent) Delegate.Combine((Delegate) this.m_OnContextMenuShownHandler, (Delegate) value);
+            this.m_OnContextMenuShownHandler = (OnContextMenuShownEvent) Delegate.Combine(m_OnContextMenuShownHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnContextMenuShownHandler = (OnContextMenuShownEvent) Delegate.Remove((Delegate) this.m_OnContextMenuShownHandler, (Delegate) value);
+            this.m_OnContextMenuShownHandler = (OnContextMenuShownEvent) Delegate.Remove(m_OnContextMenuShownHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -489,13 +489,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnContextMenuImmediatlyBeforeShowHandler = (OnContextMenuImmediatlyBeforeShowEvent) Delegate.Combine((Delegate) this.m_OnContextMenuImmediatlyBeforeShowHandler, (Delegate) value);
+            this.m_OnContextMenuImmediatlyBeforeShowHandler = (OnContextMenuImmediatlyBeforeShowEvent) Delegate.Combine(m_OnContextMenuImmediatlyBeforeShowHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnContextMenuImmediatlyBeforeShowHandler = (OnContextMenuImmediatlyBeforeShowEvent) Delegate.Remove((Delegate) this.m_OnContextMenuImmediatlyBeforeShowHandler, (Delegate) value);
+            this.m_OnContextMenuImmediatlyBeforeShowHandler = (OnContextMenuImmediatlyBeforeShowEvent) Delegate.Remove(m_OnContextMenuImmediatlyBeforeShowHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -516,13 +516,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnCreateCutViewContextMenuHandler = (OnCreateCutViewContextMenuEvent) Delegate.Combine((Delegate) this.m_OnCreateCutViewContextMenuHandler, (Delegate) value);
+            this.m_OnCreateCutViewContextMenuHandler = (OnCreateCutViewContextMenuEvent) Delegate.Combine(m_OnCreateCutViewContextMenuHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnCreateCutViewContextMenuHandler = (OnCreateCutViewContextMenuEvent) Delegate.Remove((Delegate) this.m_OnCreateCutViewContextMenuHandler, (Delegate) value);
+            this.m_OnCreateCutViewContextMenuHandler = (OnCreateCutViewContextMenuEvent) Delegate.Remove(m_OnCreateCutViewContextMenuHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -550,13 +550,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler = (TemporaryExternal3DMouseEventBlockedCheckerEventHandler) Delegate.Combine((Delegate) this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler, (Delegate) value);
+            this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler = (TemporaryExternal3DMouseEventBlockedCheckerEventHandler) Delegate.Combine(m_TemporaryExternal3DMouseEventBlockedCheckerHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler = (TemporaryExternal3DMouseEventBlockedCheckerEventHandler) Delegate.Remove((Delegate) this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler, (Delegate) value);
+            this.m_TemporaryExternal3DMouseEventBlockedCheckerHandler = (TemporaryExternal3DMouseEventBlockedCheckerEventHandler) Delegate.Remove(m_TemporaryExternal3DMouseEventBlockedCheckerHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -588,13 +588,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnViewerKeyDownHandler = (KeyEventHandler) Delegate.Combine((Delegate) this.m_OnViewerKeyDownHandler, (Delegate) value);
+            this.m_OnViewerKeyDownHandler = (KeyEventHandler) Delegate.Combine(m_OnViewerKeyDownHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnViewerKeyDownHandler = (KeyEventHandler) Delegate.Remove((Delegate) this.m_OnViewerKeyDownHandler, (Delegate) value);
+            this.m_OnViewerKeyDownHandler = (KeyEventHandler) Delegate.Remove(m_OnViewerKeyDownHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -612,7 +612,7 @@ public partial class Viewer
     /// </summary>
     public void InvokeOnViewerKeyDownEvent(KeyEventArgs e)
     {
-        this.raise_OnViewerKeyDown((object) this, e);
+        this.raise_OnViewerKeyDown(this, e);
     }
 
     public event KeyEventHandler OnViewerKeyUp
@@ -620,13 +620,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnViewerKeyUpHandler = (KeyEventHandler) Delegate.Combine((Delegate) this.m_OnViewerKeyUpHandler, (Delegate) value);
+            this.m_OnViewerKeyUpHandler = (KeyEventHandler) Delegate.Combine(m_OnViewerKeyUpHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnViewerKeyUpHandler = (KeyEventHandler) Delegate.Remove((Delegate) this.m_OnViewerKeyUpHandler, (Delegate) value);
+            this.m_OnViewerKeyUpHandler = (KeyEventHandler) Delegate.Remove(m_OnViewerKeyUpHandler, value);
             GC.KeepAlive(this);
         }
     }
@@ -641,7 +641,7 @@ public partial class Viewer
 
     public void InvokeOnViewerKeyUpEvent(KeyEventArgs e)
     {
-        this.raise_OnViewerKeyUp((object) this, e);
+        this.raise_OnViewerKeyUp(this, e);
     }
 
     public event OnViewerObjectSelectedEvent OnViewerObjectSelected
@@ -649,13 +649,13 @@ public partial class Viewer
         [MethodImpl(MethodImplOptions.Synchronized)]
         add
         {
-            this.m_OnViewerObjectSelectedHandler = (OnViewerObjectSelectedEvent) Delegate.Combine((Delegate) this.m_OnViewerObjectSelectedHandler, (Delegate) value);
+            this.m_OnViewerObjectSelectedHandler = (OnViewerObjectSelectedEvent) Delegate.Combine(m_OnViewerObjectSelectedHandler, value);
             GC.KeepAlive(this);
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         remove
         {
-            this.m_OnViewerObjectSelectedHandler = (OnViewerObjectSelectedEvent) Delegate.Remove((Delegate) this.m_OnViewerObjectSelectedHandler, (Delegate) value);
+            this.m_OnViewerObjectSelectedHandler = (OnViewerObjectSelectedEvent) Delegate.Remove(m_OnViewerObjectSelectedHandler, value);
             GC.KeepAlive(this);
         }
     }

@@ -526,7 +526,7 @@ namespace VelneBex
             Size size = ClientSize;
             if (nativeViewer == null || size.Width <= 0 || size.Height <= 0)
             {
-                m_ViewerDotNetResizeUpdatePending = nativeViewer == null ? (bool?)null : true;
+                m_ViewerDotNetResizeUpdatePending = nativeViewer == null ? null : true;
                 return;
             }
             Module1.Viewer_SetViewportSize(nativeViewer, size.Width, size.Height);

@@ -121,7 +121,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// already registered, its existing ID is returned and no second entry is added.
 				while (m_Map_ID_TO_ViewerObject.ContainsKey(idProbe)) {
 					ViewerObject obj_other = (ViewerObject)m_Map_ID_TO_ViewerObject[idProbe];
-					if ((object)obj_other == obj) {
+					if (obj_other == obj) {
 						GC.KeepAlive(this);
 						return idProbe;
 					}
@@ -195,7 +195,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public RetVal AddOrUpdateOverlayRenderControl(System.Windows.Forms.Control ctrl) { return RetVal.Unsupported; }
 	public RetVal UpdateOverlayRenderControlOnlyIfItWasAdded(System.Windows.Forms.Control ctrl) {
 		unchecked {
-			if ((object)(ctrl) != null && m_OverlayRenderControls != null) {
+			if (ctrl != null && m_OverlayRenderControls != null) {
 				var sortedidx = m_OverlayRenderControls.Keys.IndexOf(ctrl);
 				if (sortedidx < 0) {
 					GC.KeepAlive(this);
@@ -211,7 +211,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	}
 	public RetVal RemoveOverlayRenderControl(System.Windows.Forms.Control ctrl) {
 		unchecked {
-			if ((object)(ctrl) != null && m_OverlayRenderControls != null) {
+			if (ctrl != null && m_OverlayRenderControls != null) {
 				if (!m_OverlayRenderControls.ContainsKey(ctrl)) {
 					GC.KeepAlive(this);
 					return RetVal.CouldNotBeFound;
@@ -232,7 +232,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 			for (int i = 0; i < m_OverlayRenderControls.Count; ++i) {
 				System.Windows.Forms.Control overlayctrl = m_OverlayRenderControls.Keys[i];
 				OverlayRenderControlInfo overlaycontrolinfo = m_OverlayRenderControls.Values[i];
-				if ((object)overlayctrl != null && overlaycontrolinfo != null) {
+				if (overlayctrl != null && overlaycontrolinfo != null) {
 					var pointInScreenCoordinates = this.PointToScreen(pointInViewerCoordinates);
 					System.Windows.Forms.Control parent_ctrl = overlayctrl;
 					var pointInControlCoordinates = overlayctrl.PointToClient(pointInScreenCoordinates);
@@ -243,7 +243,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 					while (pointInControlCoordinates.X >= 0 && parent_ctrl.Width > pointInControlCoordinates.X && pointInControlCoordinates.Y >= 0 && parent_ctrl.Height > pointInControlCoordinates.Y) {
 						if (!findOverlayControlsChildAtPoint) return parent_ctrl;
 						var childAtPoint = parent_ctrl.GetChildAtPoint(pointInControlCoordinates);
-						if ((object)childAtPoint == null) return parent_ctrl;
+						if (childAtPoint == null) return parent_ctrl;
 						parent_ctrl = childAtPoint;
 						pointInControlCoordinates = childAtPoint.PointToClient(pointInScreenCoordinates);
 					}
@@ -789,7 +789,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// One wheel notch maps to 1.0. With the usual scroll delta of 120, a delta of -240
 				// is passed as -2.0. A zero delta, or wheel input with Shift or Ctrl held, is not
 				// forwarded.
-				Module1.Viewer_MouseWheel(m_pViewer, (float)(((double)e.Delta) / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
+				Module1.Viewer_MouseWheel(m_pViewer, (float)(e.Delta / ((double)System.Windows.Forms.SystemInformation.MouseWheelScrollDelta)));
 				if (this.IdleMode && Module1.Viewer_GetIsAnimationRunning(m_pViewer) != 0) {
 					this.IdleMode = false;
 				}
@@ -846,7 +846,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				// handling from reaching the base handler.
 				try {
 					var cursor = this.CursorOnFocus;
-					if ((object)(cursor) != (System.Windows.Forms.Cursor)null && cursor != System.Windows.Forms.Cursors.Default) {
+					if ((object)(cursor) != null && cursor != System.Windows.Forms.Cursors.Default) {
 						this.Cursor = cursor;
 					}
 				}
@@ -908,7 +908,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 				contextmenu = (contextmenuRef.Target as System.Windows.Forms.ContextMenuStrip);
 				// The reference is cleared before Close, so a second call finds nothing to close.
 				m_lastContextMenuStripReference = null;
-				if ((object)(contextmenu) != null) {
+				if (contextmenu != null) {
 					contextmenu.Close();
 				}
 				GC.KeepAlive(this);
@@ -933,7 +933,7 @@ public partial class Viewer : System.Windows.Forms.UserControl, System.IDisposab
 	public bool intern_IsViewKeyboardHotkeyAllowed(int key, int shift, int control) {
 		unchecked {
 			// prevent up/down/pageup/pagedown keypresses from going to Viewer so that the program doesn't lose its focus when these keys are used
-			if ((object)Module1.FindVisibleMenuWindow() != null) {
+			if (Module1.FindVisibleMenuWindow() != null) {
 				switch (key) {
 				case (int)System.Windows.Forms.Keys.Up:
 				case (int)System.Windows.Forms.Keys.Down:

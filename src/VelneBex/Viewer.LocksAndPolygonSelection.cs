@@ -20,7 +20,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
 
     public AlwaysForceRedrawHolder(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool enforceDrawNow)
     {
-      if ((object)viewer != null)
+      if (viewer != null)
       {
         // A weak reference keeps the holder from keeping the viewer alive. If the viewer is
         // already collected, release does nothing.
@@ -47,7 +47,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       if (viewerRef != null)
       {
         target = viewerRef.Target as Viewer;
-        if ((object)target != null)
+        if (target != null)
         {
           target.m_AlwaysForceRedraw.Decrement();
           InterlockedInteger alwaysForceRedraw = target.m_AlwaysForceRedraw;
@@ -67,7 +67,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     public void Dispose()
     {
       Dispose(true);
-      GC.SuppressFinalize((object)this);
+      GC.SuppressFinalize(this);
       GC.KeepAlive(this);
     }
   }
@@ -80,7 +80,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     public ContextMenusDisabledLock(Viewer viewer, [MarshalAs(UnmanagedType.U1)] bool keepExpertButtonEnabled, [MarshalAs(UnmanagedType.U1)] bool closeExistingContextMenu)
     {
       _keepExpertButtonEnabled = true;
-      if ((object)viewer != null)
+      if (viewer != null)
       {
         m_viewerRef = new WeakReference(viewer);
         viewer.m_ContextMenusDisabled.Increment();
@@ -119,7 +119,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       if (viewerRef != null)
       {
         target = viewerRef.Target as Viewer;
-        if ((object)target != null)
+        if (target != null)
         {
           target.m_ContextMenusDisabled.Decrement();
           InterlockedInteger contextMenusDisabled = target.m_ContextMenusDisabled;
@@ -145,7 +145,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     public void Dispose()
     {
       Dispose(true);
-      GC.SuppressFinalize((object)this);
+      GC.SuppressFinalize(this);
       GC.KeepAlive(this);
     }
   }
@@ -188,7 +188,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     public void Dispose()
     {
       Dispose(true);
-      GC.SuppressFinalize((object)this);
+      GC.SuppressFinalize(this);
       GC.KeepAlive(this);
     }
   }
@@ -199,7 +199,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
 
     public SuppressUserInputLock(Viewer viewer)
     {
-      if ((object)viewer != null)
+      if (viewer != null)
       {
         unsafe
         {
@@ -251,7 +251,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     public void Dispose()
     {
       Dispose(true);
-      GC.SuppressFinalize((object)this);
+      GC.SuppressFinalize(this);
       GC.KeepAlive(this);
     }
   }
@@ -330,7 +330,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     public void Dispose()
     {
       Dispose(true);
-      GC.SuppressFinalize((object)this);
+      GC.SuppressFinalize(this);
     }
   }
 
@@ -508,7 +508,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
         m_sphereAnimationPlayer.Clear(true);
       m_sphereAnimationStartRadius = startRadius;
       if (m_sphereMarkerForAnimation != null && !m_sphereMarkerForAnimation.IsDisposedViewerObject)
-        RemoveObject((ViewerObject) m_sphereMarkerForAnimation, true);
+        RemoveObject(m_sphereMarkerForAnimation, true);
       SphereObject sphereMarkerForAnimation = AddSphereMarker(position, m_sphereAnimationStartRadius, color, true);
       m_sphereMarkerForAnimation = sphereMarkerForAnimation;
       m_sphereMarkerForAnimation.RenderDepthOffsetInWorldUnits = renderDepthOffset;
@@ -518,11 +518,11 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       Matrix4 matrixFromWorld = m_sphereMarkerForAnimation.MatrixFromWorld;
       // The start frame holds the marker's current matrix at scale 1.0 and time 0. The end frame,
       // scaled by finalScale, is reached after duration.
-      track.Insert(0, (Frame) ViewerFrame.CreateSphereAnimationFrame(matrixFromWorld, 1.0));
+      track.Insert(0, ViewerFrame.CreateSphereAnimationFrame(matrixFromWorld, 1.0));
       m_sphereAnimationPlayer.Enqueue(animation);
       m_sphereAnimationPlayer.Play();
       Matrix4 matrixFromWorld1 = m_sphereMarkerForAnimation.MatrixFromWorld;
-      track.Append((Frame) ViewerFrame.CreateSphereAnimationFrame(matrixFromWorld1, finalScale), duration);
+      track.Append(ViewerFrame.CreateSphereAnimationFrame(matrixFromWorld1, finalScale), duration);
       GC.KeepAlive(this);
     }
   }
@@ -638,11 +638,11 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
   public event EventHandler OnVisibilityGroupNameChanged
   {
     [MethodImpl(MethodImplOptions.Synchronized)] add{
-    m_SimpleEventHandler3 = (EventHandler) Delegate.Combine((Delegate) m_SimpleEventHandler3, (Delegate) value);
+    m_SimpleEventHandler3 = (EventHandler) Delegate.Combine(m_SimpleEventHandler3, value);
     GC.KeepAlive(this);
   }
   [MethodImpl(MethodImplOptions.Synchronized)] remove{
-    m_SimpleEventHandler3 = (EventHandler) Delegate.Remove((Delegate) m_SimpleEventHandler3, (Delegate) value);
+    m_SimpleEventHandler3 = (EventHandler) Delegate.Remove(m_SimpleEventHandler3, value);
     GC.KeepAlive(this);
   }
   }
@@ -664,9 +664,9 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     EventArgs eventArgs = new EventArgs();
     // The sender is the changed object, or the viewer itself when no object is given.
     if (vobjOrnull == null)
-      obj = (object) this;
+      obj = this;
     else
-      obj = (object) vobjOrnull;
+      obj = vobjOrnull;
     raise_OnVisibilityGroupNameChanged(obj, eventArgs);
   }
 
@@ -739,15 +739,15 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       if (target != null)
         target.FormClosed -= m_EventHandlerForm_CatchFormClose;
     }
-    m_EventHandlerForm_CatchFormClose = (FormClosedEventHandler) null;
-    m_EventHandlerForm_CatchFormCloseTarget = (WeakReference) null;
+    m_EventHandlerForm_CatchFormClose = null;
+    m_EventHandlerForm_CatchFormCloseTarget = null;
   }
 
   private void EventHandlerForm_Update()
   {
-    Form form = ((Control) this).FindForm();
+    Form form = this.FindForm();
     WeakReference eventHandlerEventHandler = m_EventHandlerForm_CatchFormCloseTarget;
-    Form target = eventHandlerEventHandler != null ? eventHandlerEventHandler.Target as Form : (Form) null;
+    Form target = eventHandlerEventHandler != null ? eventHandlerEventHandler.Target as Form : null;
     // The handler is detached from a form the control no longer belongs to. The form is held
     // weakly so the control does not keep a closed form alive.
     if (target != form || m_EventHandlerForm_CatchFormClose == null)
@@ -757,7 +757,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     FormClosedEventHandler closedEventHandler = new FormClosedEventHandler(CatchFormClose);
     m_EventHandlerForm_CatchFormClose = closedEventHandler;
     form.FormClosed += closedEventHandler;
-    m_EventHandlerForm_CatchFormCloseTarget = new WeakReference((object) form);
+    m_EventHandlerForm_CatchFormCloseTarget = new WeakReference(form);
   }
 
   private void CatchFormClose(object sender, FormClosedEventArgs args)
@@ -904,7 +904,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
     {
       // m_taken is set only if the monitor was entered within m_timeout milliseconds. On timeout
       // the map stays unlocked, so callers must check LockTaken.
-      Monitor.TryEnter((object) viewer.m_Map_ID_TO_ViewerObject, m_timeout, ref m_taken);
+      Monitor.TryEnter(viewer.m_Map_ID_TO_ViewerObject, m_timeout, ref m_taken);
       GC.KeepAlive(this);
     }
 
@@ -913,7 +913,7 @@ public partial class Viewer : UserControl, IDisposable, ISerializable, IDeserial
       // Exit runs only when the enter succeeded. It must run on the thread that took the lock, or
       // Monitor throws.
       if (m_taken)
-        Monitor.Exit((object) viewer.m_Map_ID_TO_ViewerObject);
+        Monitor.Exit(viewer.m_Map_ID_TO_ViewerObject);
       GC.KeepAlive(this);
     }
 

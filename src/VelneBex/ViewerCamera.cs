@@ -306,7 +306,7 @@ namespace VelneBex
                 return ViewerCamera.ViewMode.Orthographic;
             }
             
-            MelsaRen.CameraObject.ViewMode result = (MelsaRen.CameraObject.ViewMode) Module1.CameraObject_GetViewMode(cameraObject);
+            MelsaRen.CameraObject.ViewMode result = Module1.CameraObject_GetViewMode(cameraObject);
             System.GC.KeepAlive(this);
             return (ViewerCamera.ViewMode) result;
         }
@@ -759,7 +759,7 @@ namespace VelneBex.CameraUtils
                 {
                     if (temp != null)
                     {
-                        Module1.delete((void*)temp, 8UL);
+                        Module1.delete(temp, 8UL);
                     }
                 }
             }
@@ -778,7 +778,7 @@ namespace VelneBex.CameraUtils
                 // Module1.CameraUtils_ViewModeChangeByUserLock_Deinit runs on the object before its memory is freed. Nulling m_lock
                 // afterwards makes a repeated Dispose a no-op.
                 Module1.CameraUtils_ViewModeChangeByUserLock_Deinit(@lock);
-                Module1.delete((void*)@lock, 8UL);
+                Module1.delete(@lock, 8UL);
             }
             this.m_lock = null;
         }
@@ -850,7 +850,7 @@ namespace VelneBex.CameraUtils
             {
                 if (temp != null)
                 {
-                    Module1.delete((void*)temp, 104UL);
+                    Module1.delete(temp, 104UL);
                 }
             }
         }
@@ -866,7 +866,7 @@ namespace VelneBex.CameraUtils
             if (guard != null)
             {
                 Module1.CameraUtils_TemporaryViewSetupGuard_Deinit(guard);
-                Module1.delete((void*)guard, 104UL);
+                Module1.delete(guard, 104UL);
             }
             // Nulling m_guard makes a repeated Dispose a no-op.
             this.m_guard = null;

@@ -1323,7 +1323,7 @@ namespace VelneBex
         public void Backup_BindUndoRedoEventHandlersToNativeObject3D(bool onOff, bool disableMultithreadedBackups)
         {
             m_HasBindUndoRedoEventHandlersToNativeObject3D = onOff;
-            m_HasBindUndoRedoEventHandlersToNativeObject3D_DisableMultithreadedBackups = onOff ? (bool?)disableMultithreadedBackups : null;
+            m_HasBindUndoRedoEventHandlersToNativeObject3D_DisableMultithreadedBackups = onOff ? disableMultithreadedBackups : null;
         }
         #endregion
 
@@ -1459,7 +1459,7 @@ namespace VelneBex
             get
             {
                 int slot = First2DTextureSlot();
-                bool? shown = (slot >= 0) ? Module1.TextureSlot_IsEnabled(Module1.Mesh_GetTextureSlot(GetMesh(), slot)) : (bool?)null;
+                bool? shown = (slot >= 0) ? Module1.TextureSlot_IsEnabled(Module1.Mesh_GetTextureSlot(GetMesh(), slot)) : null;
                 GC.KeepAlive(this);
                 return shown;
             }

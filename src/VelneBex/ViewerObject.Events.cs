@@ -650,7 +650,7 @@ namespace VelneBex
                     mi.sendAgainLater = true;
                     // Each raised change sets this to 1, which the existing comment marks as the
                     // undelayed path.
-                    mi.sendAgainLaterLastInvocationTime = (ulong)1; // standard way to call a mesh changed event - no delays added
+                    mi.sendAgainLaterLastInvocationTime = 1; // standard way to call a mesh changed event - no delays added
                     // Flags are OR-merged into what is already pending, so several changes before
                     // one processing pass reach each handler as a single notice with the union of
                     // flags. Only a reset clears them.

@@ -317,7 +317,7 @@ namespace VelneBex
 		public void RaiseOnVisibilityGroupNameChanged()
 		{
 			// Object-level handlers run before the viewer is told.
-			raise_OnVisibilityGroupNameChanged((object)this, new System.EventArgs());
+			raise_OnVisibilityGroupNameChanged(this, new System.EventArgs());
 			if (!object.ReferenceEquals(m_ViewerRef, null))
 				m_ViewerRef.RaiseOnVisibilityGroupNameChanged(this);
 		}

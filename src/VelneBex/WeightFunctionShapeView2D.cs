@@ -388,7 +388,7 @@ namespace VelneBex
                 area[samples + 1] = new PointF(0f, height - 1);
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 Brush fill = m_Colorize
-                    ? (Brush)new LinearGradientBrush(new PointF(-1f, 0f), new PointF((float)shapeWidth + 1f, 0f), Color.Orange, Color.RoyalBlue)
+                    ? new LinearGradientBrush(new PointF(-1f, 0f), new PointF((float)shapeWidth + 1f, 0f), Color.Orange, Color.RoyalBlue)
                     : new SolidBrush(Color.FromArgb(64, ForeColor));
                 using (fill)
                 {

@@ -178,7 +178,7 @@ namespace MelsaRenDicom
         {
             double result;
             string text = value(tags, tag, index);
-            return text != null && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : (double?)null;
+            return text != null && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : null;
         }
     }
 

@@ -49,7 +49,7 @@ namespace MelsaRen
         public int? GetMetaData_Int(string name)
         {
             MetaData entry = GetMetaData(name);
-            return entry != null && entry.Type == MetaData.MetaDataType.Int ? (int)entry.Value : (int?)null;
+            return entry != null && entry.Type == MetaData.MetaDataType.Int ? (int)entry.Value : null;
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace MelsaRen
         public double? GetMetaData_Double(string name)
         {
             MetaData entry = GetMetaData(name);
-            return entry != null && entry.Type == MetaData.MetaDataType.Double ? (double)entry.Value : (double?)null;
+            return entry != null && entry.Type == MetaData.MetaDataType.Double ? (double)entry.Value : null;
         }
 
         public string GetMetaData_String(string name)

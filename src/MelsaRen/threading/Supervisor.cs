@@ -33,7 +33,7 @@ namespace solveren.threading
 
         internal void Cancel()
         {
-            Volatile.Write(ref m_Cancelled, (byte)1);
+            Volatile.Write(ref m_Cancelled, 1);
         }
 
         internal bool IsCancellationRequested()
