@@ -305,7 +305,7 @@ internal partial class Module1
         {
             if (weight[i] != 0.0)
             {
-                HeightStatistics(p, i, neighbourhood[i], normals[i], out double mean, out double variance);
+                HeightStatistics(p, i, neighbourhood[i], normals[i], out _, out double variance);
                 sum += variance;
                 count++;
             }

@@ -16,7 +16,6 @@ public abstract class LabelScope : IDisposable
 
 	private void ReleaseParent()
 	{
-		AsyncOperationWatchDog asyncOperationWatchDog = null;
 		// The reference is cleared before the decrement, so a second Dispose finds null and never
 		// decrements the parent twice.
 		WeakReference weakReference = m_parentRef;
@@ -25,7 +24,7 @@ public abstract class LabelScope : IDisposable
 		{
 			// The parent is held only weakly, so a scope does not keep the watchdog alive. If the
 			// watchdog has already been collected, no decrement happens.
-			asyncOperationWatchDog = weakReference.Target as AsyncOperationWatchDog;
+			AsyncOperationWatchDog asyncOperationWatchDog = weakReference.Target as AsyncOperationWatchDog;
 			if (asyncOperationWatchDog != null)
 			{
 				DecrementLock(asyncOperationWatchDog);

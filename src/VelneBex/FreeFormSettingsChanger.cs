@@ -293,8 +293,7 @@ namespace VelneBex
 		/// </summary>
 		public PerObjectFreeFormSettings Get(ViewerObject vobj)
 		{
-			PerObjectFreeFormSettings value = null;
-			_partsToMove.TryGetValue(vobj, out value);
+			_partsToMove.TryGetValue(vobj, out PerObjectFreeFormSettings value);
 			GC.KeepAlive(this);
 			return value;
 		}
@@ -438,8 +437,6 @@ namespace VelneBex
 
 		private void OnViewerKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			ViewerObject vobj = null;
-			PerObjectFreeFormSettings ffs = null;
 			// Only Ctrl or Shift presses matter. Other keys change no mode.
 			if (!e.Control && !e.Shift)
 			{
@@ -447,8 +444,8 @@ namespace VelneBex
 			}
 			else if (_enabled)
 			{
-				vobj = null;
-				ffs = null;
+				ViewerObject vobj = null;
+				PerObjectFreeFormSettings ffs = null;
 				if (FindSettingsFromFreeformObjectsCurrentlyActive(ref vobj, ref ffs))
 				{
 					InvokeBeforeSettingsChanged(ffs, vobj);
@@ -554,7 +551,7 @@ namespace VelneBex
 				return;
 			}
 			ViewerObject vobj = args.ObjectPartInfo?.ViewerObject;
-			PerObjectFreeFormSettings ffs = null;
+			PerObjectFreeFormSettings ffs;
 			if (vobj == null || !_partsToMove.TryGetValue(vobj, out ffs))
 			{
 				return;

@@ -32,7 +32,7 @@ namespace VelneBex
         /// <returns>A pointer to the DicomTag instance or NULL if no such instance exists.</returns>
         public DicomTag GetTag(DicomTagID id)
         {
-            DicomTag match = null;
+            DicomTag match;
             // Returns null for an unknown id rather than throwing.
             if (tag_dict.TryGetValue(id, out match))
             {

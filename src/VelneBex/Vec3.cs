@@ -34,8 +34,7 @@ public partial struct Vec3
     /// </summary>
     public static Vec3 FromString(string str)
     {
-        Vec3 result = NaN;
-        TryParse(str, out result);
+        TryParse(str, out Vec3 result);
         return result;
     }
 

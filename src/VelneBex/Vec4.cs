@@ -31,8 +31,7 @@ public partial struct Vec4
 
     public static Vec4 FromString(string str)
     {
-        Vec4 result = NaN;
-        TryParse(str, out result);
+        TryParse(str, out Vec4 result);
         return result;
     }
 

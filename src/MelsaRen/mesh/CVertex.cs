@@ -194,8 +194,7 @@ namespace MelsaRen
             {
                 return null;
             }
-            int count;
-            return ScanNeighbors(id, out count);
+            return ScanNeighbors(id, out _);
         }
 
         /// <summary>

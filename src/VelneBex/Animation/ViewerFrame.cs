@@ -45,7 +45,7 @@ public class ViewerFrame : Frame
         ViewerFrame viewerFrame = (ViewerFrame)f0;
         ViewerFrame viewerFrame2 = (ViewerFrame)f1;
         ViewerCamera.ViewMode viewMode = Interpolator.getObliqueProjectionMode(t, (ViewerFrame)f0, (ViewerFrame)f1);
-        Matrix4 a = default(Matrix4);
+        Matrix4 a;
         if (viewMode == ViewerCamera.ViewMode.PerspectiveImageViewer)
         {
             // For this mode the inverses are blended and the result is inverted back, so the
