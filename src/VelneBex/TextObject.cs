@@ -273,7 +273,7 @@ namespace VelneBex
 					{
 						m_drawInOverlay = true;
 						m_depthOffset = base.RenderDepthOffset;
-						base.RenderDepthOffset = 3.4028234663852886E+38;
+						base.RenderDepthOffset = float.MaxValue;
 					}
 					return;
 				}

@@ -77,7 +77,7 @@ public class ViewerFrame : Frame
         // The FOV is rebuilt from the blended cotangent, so it does not change linearly. For
         // example, 30° and 90° have cotangents 3.732 and 1. At t = 0.5 the blend is 2.366,
         // which gives 2·atan(1/2.366) ≈ 45.8°, not 60°.
-        ViewerFrame result = new ViewerFrame(time, a, Module1.LerpDouble(t2, viewerFrame.zoom, viewerFrame2.zoom), viewMode, Math.Atan(1 / a4) * 180.0 / 3.141592653589793 * 2.0, vec3);
+        ViewerFrame result = new ViewerFrame(time, a, Module1.LerpDouble(t2, viewerFrame.zoom, viewerFrame2.zoom), viewMode, Math.Atan(1 / a4) * 180.0 / Math.PI * 2.0, vec3);
 
         GC.KeepAlive(this);
         return result;
@@ -146,7 +146,7 @@ public class ViewerFrame : Frame
         this.FOV = FOV;
         // This stores cot(FOV/2) with FOV taken in degrees, so 90° gives 1. Interpolate blends
         // this value, not the angle itself.
-        this.cotangent = 1 / Math.Tan(FOV * 0.5 / 180.0 * 3.141592653589793);
+        this.cotangent = 1 / Math.Tan(FOV * 0.5 / 180.0 * Math.PI);
         this.frustumOffset = frustumOffset;
     }
 
