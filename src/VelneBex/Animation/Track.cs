@@ -349,11 +349,15 @@ public partial class Track : IDisposable
     /// Counts only this track's frames that changed; frames in the previous-track chain are updated
     /// but not counted.
     /// </summary>
-    public int PremultiplyViewMatrix(Matrix4 viewMatToPremultiply)
+    public int PremultiplyViewMatrix(Matrix4 viewMatToPremultiply) => PremultiplyViewMatrix(viewMatToPremultiply, new HashSet<Frame>());
+
+    /// <summary>
+    /// A transition's copy shares frame objects with this track; done keeps each frame to one turn.
+    /// </summary>
+    private int PremultiplyViewMatrix(Matrix4 viewMatToPremultiply, HashSet<Frame> done)
     {
         int index;
         var count = 0;
-        var done = new HashSet<Frame>();
         var keyFrames = _keyFrames;
         if (keyFrames != null)
         {
@@ -372,30 +376,11 @@ public partial class Track : IDisposable
         var prevoiusTrack = _prevoiusTrack;
         if (prevoiusTrack != null && !ReferenceEquals(this, prevoiusTrack))
         {
-            PremultiplyPreviousTracks(prevoiusTrack, this, viewMatToPremultiply, done);
+            _prevoiusTrack!.PremultiplyViewMatrix(viewMatToPremultiply, done);
         }
 
         GC.KeepAlive(this);
         return count;
-    }
-
-    private static void PremultiplyPreviousTracks(Track? track, Track self, Matrix4 viewMatToPremultiply, HashSet<Frame> done)
-    {
-        while (track != null && !ReferenceEquals(track, self))
-        {
-            if (track._keyFrames != null)
-            {
-                foreach (var frame in track._keyFrames)
-                {
-                    if (done.Add(frame))
-                    {
-                        frame.PremultiplyViewMatrix(viewMatToPremultiply);
-                    }
-                }
-            }
-
-            track = track._prevoiusTrack;
-        }
     }
 
     private void ReleaseFrames() => _keyFrames = null!;
