@@ -714,16 +714,16 @@ internal partial class Module1
                 }
                 // ReadElementContentAsInt moves past the Number element and throws if its content
                 // is not an integer. The extra Read then steps one more node before the search for
-                // AxisMesial starts.
+                // the named vector starts.
                 if (reader.Name == "Number" && reader.ReadElementContentAsInt() == toothNumber && reader.Read())
                 {
                     bool found = false;
-                    // Scans forward to the next AxisMesial element. The scan is not limited to
-                    // this tooth's parent element, so it can reach an AxisMesial that follows a
+                    // Scans forward to the next element named nameOfVectorOfVec3. The scan is not
+                    // limited to this tooth's parent element, so it can reach one that follows a
                     // later Number.
                     while (true)
                     {
-                        if (reader.MoveToContent() == XmlNodeType.Element && reader.Name == "AxisMesial")
+                        if (reader.MoveToContent() == XmlNodeType.Element && reader.Name == nameOfVectorOfVec3)
                         {
                             found = true;
                             break;
@@ -733,13 +733,13 @@ internal partial class Module1
                             break;
                         }
                     }
-                    // Reaching the end of the file without an AxisMesial leaves the result
+                    // Reaching the end of the file without that element leaves the result
                     // unchanged. The outer Read then returns false.
                     if (!found)
                     {
                         continue;
                     }
-                    // Reading happens inside the AxisMesial subtree, so x, y and z are taken only
+                    // Reading happens inside that element's subtree, so x, y and z are taken only
                     // from that element.
                     XmlReader subtree = reader.ReadSubtree();
                     if (subtree.ReadToDescendant("x"))

@@ -918,9 +918,9 @@ internal unsafe partial class Module1
 					bool axisFound = false;
 					do
 					{
-						// Takes the first AxisMesial after the matching Number, wherever it sits
-						// in the file.
-						if (xmlTextReader.MoveToContent() == XmlNodeType.Element && xmlTextReader.Name == "AxisMesial")
+						// Takes the first element named nameOfVectorOfVec3 after the matching
+						// Number, wherever it sits in the file.
+						if (xmlTextReader.MoveToContent() == XmlNodeType.Element && xmlTextReader.Name == nameOfVectorOfVec3)
 						{
 							axisFound = true;
 							break;

@@ -214,7 +214,7 @@ namespace ModelAttachmentsDotNet
                 for (int i = 0; i < array.Length; i++)
                 {
                     SwitchedMeshProvider.Case @case = array[i];
-                    this.paramdeps.UnionWith(@case.SubMesh.paramdeps);
+                    this.paramdeps.UnionWith(@case.SubMesh.ParameterDependencies);
                 }
             }
             GC.KeepAlive(this);

@@ -705,6 +705,16 @@ namespace VelneBex
                 }
                 return _findViewerFromNative(ptr);
             }
+            private set
+            {
+                // The native side holds the focus: a viewer takes it, null takes it from the
+                // current holder.
+                MelsaRen.Viewer* ptr = value != null ? value.getViewerNative() : Module1.RendererAcceptsInputOrDeferred();
+                if (ptr != null)
+                {
+                    Module1.Viewer_SetInputConnected(ptr, value != null);
+                }
+            }
         }
 
         public static Viewer ViewerWithLastMouseEvents

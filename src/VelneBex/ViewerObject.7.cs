@@ -504,11 +504,7 @@ namespace VelneBex
             deserializeMelsaRenNatives?.Invoke(pInfo, pNativeViewerObjectDeserialized);
         }
 
-        /// <summary>
-        /// This field has no NonSerialized attribute, unlike the other event fields, so its
-        /// subscribers are included when the object is serialized.
-        /// </summary>
-        private OnRestartAfterDeserializationEvent restartAfterDeserialization;
+        [NonSerialized()] private OnRestartAfterDeserializationEvent restartAfterDeserialization;
         public event OnRestartAfterDeserializationEvent OnRestartAfterDeserialization
         {
             [MethodImpl(MethodImplOptions.Synchronized)] add

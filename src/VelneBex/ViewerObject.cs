@@ -828,6 +828,7 @@ namespace VelneBex
         #endregion
 
         #region OnRestartAfterDeserialization
+        [field: NonSerialized]
         public event OnRestartAfterDeserializationEvent OnRestartAfterDeserialization;
         protected void raise_OnRestartAfterDeserialization()
         {

@@ -16,7 +16,7 @@ namespace VelneBex
       public static event Win32Hook.CallWndProcEvent OnCallWndProc;
       
       // Internal hook to catch messages
-      private delegate Int32 HOOKPROC(Int32 nCode, Int32 wParam, Int32 lParam);
+      private delegate IntPtr HOOKPROC(Int32 nCode, IntPtr wParam, IntPtr lParam);
 
       /// <summary>
       /// Hook type that sees messages before the window procedure gets them.
@@ -33,9 +33,9 @@ namespace VelneBex
       [DllImport("kernel32")]
          static extern Int32 GetCurrentThreadId();
       [DllImport("user32")]
-         static extern Int32 SetWindowsHookEx(UInt32 idHook, HOOKPROC lpfn, Int32 hmod, Int32 dwThreadId);
+         static extern IntPtr SetWindowsHookEx(UInt32 idHook, HOOKPROC lpfn, IntPtr hmod, Int32 dwThreadId);
       [DllImport("user32")]
-      static extern Int32 CallNextHookEx(IntPtr hhook, Int32 nCode, Int32 wParam, Int32 lparam);
+      static extern IntPtr CallNextHookEx(IntPtr hhook, Int32 nCode, IntPtr wParam, IntPtr lparam);
       
       
       /// <summary>
@@ -48,7 +48,7 @@ namespace VelneBex
          // Install my internal callback mechanism with the win platform
          hookProc = HookProcCallback;
          var thisSystemThreadId = GetCurrentThreadId();
-         SetWindowsHookEx(WH_CALLWNDPROC, hookProc, 0, thisSystemThreadId);
+         SetWindowsHookEx(WH_CALLWNDPROC, hookProc, IntPtr.Zero, thisSystemThreadId);
       }      
       
       /// <summary>
@@ -68,11 +68,11 @@ namespace VelneBex
       /// it is raised as OnCallWndProc. Negative codes go on untouched, as the hook contract
       /// requires, and every message is passed on to the next hook.
       /// </summary>
-      private static Int32 HookProcCallback(Int32 nCode, Int32 wParam, Int32 lParam)
+      private static IntPtr HookProcCallback(Int32 nCode, IntPtr wParam, IntPtr lParam)
       {
-         if (nCode >= 0 && lParam != 0)
+         if (nCode >= 0 && lParam != IntPtr.Zero)
          {
-            var message = (CWPSTRUCT)Marshal.PtrToStructure(new IntPtr(lParam), typeof(CWPSTRUCT));
+            var message = (CWPSTRUCT)Marshal.PtrToStructure(lParam, typeof(CWPSTRUCT));
             raise_OnCallWndProc(message.hwnd, message.message, (Int32)message.wParam.ToInt64(), (Int32)message.lParam.ToInt64());
          }
          return CallNextHookEx(IntPtr.Zero, nCode, wParam, lParam);

@@ -37,6 +37,8 @@ namespace VelneBex.Tests
             obj.Transform(Matrix4.Translation(new Vec3(10, 0, -3)));
             Assert.True(obj.GetCenter().isAlmostEqual(centre + new Vec3(10, 0, -3)));
             Assert.Equal(box.Min.x + 10, obj.BoundingBox.Min.x, 6);
+            // The hash of the moved vertices is not the hash of the mesh as stored.
+            Assert.False(obj.GetMeshGeometryHashWithMatrix(false).IsGeometryOnlyEqual(obj.GetMeshGeometryHashWithMatrix(true)));
             // Transform applies after the current matrix: a turn now moves the moved box.
             obj.Transform(Matrix4.TransformationToCoordinateSystem(Vec3.AxisY, -Vec3.AxisX, Vec3.AxisZ, Vec3.Zero));
             Assert.True(obj.GetCenter().isAlmostEqual(new Vec3(-centre.y, centre.x + 10, centre.z - 3)));
@@ -69,6 +71,22 @@ namespace VelneBex.Tests
         {
             var type = ViewerObjectType.Tooth | ViewerObjectType.Pontic;
             Assert.Equal(type, ViewerObject.ViewerObjectTypeFromString(ViewerObject.ViewerObjectTypeToString(type)));
+        }
+
+        [Fact]
+        public void ViewerObjectSerializesWithoutItsEventSubscribers()
+        {
+            var obj = Cube(1);
+            var form = new System.Windows.Forms.Form();
+            obj.OnRestartAfterDeserialization += () => form.Text = "restarted";
+            var stream = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, obj);
+            stream.Position = 0;
+            var copy = (ViewerObject)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(stream);
+            copy.InvokeOnRestartAfterDeserialization();
+            Assert.Equal("", form.Text);
+            form.Dispose();
+            obj.Dispose();
         }
 
         [Fact]
